@@ -1,0 +1,6 @@
+using FO.Module_Stores;
+using DevExpress.XtraScheduler;
+
+
+namespace FO.Module_Calendar {
+}

@@ -1,0 +1,6 @@
+using System.Data.Linq;
+using FO.Data;
+using DC = FO.Data.FODataContext;
+
+namespace FO.Module_Serv {
+}

@@ -132,7 +132,7 @@ namespace FO.Users {
 
         public static PermissionObject ServOrders = new PermissionObject() { ObjectID = 1200, Key = "permission_ServOrders" };
         public static PermissionObject ServWorkers = new PermissionObject() { ObjectID = 1300, Key = "permission_ServWorkers" };
-        public static PermissionObject ServJobCards = new PermissionObject() { ObjectID = 1400, Key = "permission_ServJobCards" };
+        public static PermissionObject ServJobCards = new PermissionObject() { ObjectID = 1400, Key = "permission_servJobCards" };
         public static PermissionObject ServCalendar = new PermissionObject() { ObjectID = 1500, Key = "permission_ServCalendar" };
 		#endregion
 

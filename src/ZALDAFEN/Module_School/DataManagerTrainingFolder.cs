@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ZALDAFEN.Data;
+using FO.Data;
 using System.Data;
 using System.Data.SqlClient;
-using ZALDAFEN.Module_MainBooks;
-using ZALDAFEN.Online;
+using FO.Module_MainBooks;
+using FO.Online;
 
-namespace ZALDAFEN.Module_School
+namespace FO.Module_School
 {
     /// <summary>
     /// Loads and saves training folders together with their tasks, flight records, licences and

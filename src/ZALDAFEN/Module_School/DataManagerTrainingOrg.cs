@@ -1,7 +1,7 @@
-using ZALDAFEN.Data;
+using FO.Data;
 using System.Data.SqlClient;
 
-namespace ZALDAFEN.Module_School
+namespace FO.Module_School
 {
     public class DataManagerTrainingOrg : DataManager
     {    

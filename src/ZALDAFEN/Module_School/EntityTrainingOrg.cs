@@ -1,12 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
-using ZALDAFEN.Data;
-using ZALDAFEN.Module_Lists;
-using ZALDAFEN.ValueTypes;
-using ZALDAFEN.Users;
+using FO.Data;
+using FO.Module_Lists;
+using FO.Users;
 
-namespace ZALDAFEN.Module_School
+namespace FO.Module_School
 {
     /// <summary>
     /// Holds one training organisation as a single row in TableOrg plus its training kinds as child
@@ -78,8 +77,8 @@ namespace ZALDAFEN.Module_School
             LoadEntity(TableOrg.colTrainingOrgID.GetValue<int>());
             // The global lists are refreshed only after a successful save, so drop-downs elsewhere
             // show the new names.
-            ZALDAFEN.Module_Lists.GlobalLists.TrainingKindList.Refresh();
-            ZALDAFEN.Module_Lists.GlobalLists.TrainingOrgList.Refresh();           
+            FO.Module_Lists.GlobalLists.TrainingKindList.Refresh();
+            FO.Module_Lists.GlobalLists.TrainingOrgList.Refresh();           
         }
 
         public override void DeleteEntity()

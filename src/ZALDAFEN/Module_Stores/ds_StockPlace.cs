@@ -1,10 +1,9 @@
 using System;
 using System.Data;
 using System.Collections.Generic;
-using ZALDAFEN.Data;
-using ZALDAFEN.Data.DbProvider;
+using FO.Data;
 
-namespace ZALDAFEN.Module_Stores
+namespace FO.Module_Stores
 {
 	/// <summary>
 	/// Trida v nejvyssi urovni slouzi pro praci s konkretni strukturou skladu nebo skladu. Vycet
@@ -119,7 +118,7 @@ namespace ZALDAFEN.Module_Stores
 		public override void SaveEntity()
 		{
 			// Audit columns are set before every save, including saves of new records.
-			EntityDataTableStdColumns.SetAuditColumns(_tblStockPlace, ZALDAFEN.Users.User.Current.UserName);
+			EntityDataTableStdColumns.SetAuditColumns(_tblStockPlace, FO.Users.User.Current.UserName);
 			_dm.SaveStockPlace(this);
 			// Reloading after the save replaces the data set with the stored state, including the
 			// ID assigned to a new record.
@@ -149,7 +148,7 @@ namespace ZALDAFEN.Module_Stores
 			StockPlaceAmountRow row = (StockPlaceAmountRow)_tblAmount.NewChildRow(_tblStockPlace.EntityRow, null);
 			// A new record place gets its opening amount row in the previous period, the period
 			// the activity report reads opening balances from.
-			row.PeriodCode = ZALDAFEN.Gen.TimePeriod.PeriodPrevious.Code;
+			row.PeriodCode = FO.Gen.TimePeriod.PeriodPrevious.Code;
 			_tblAmount.Rows.Add(row);
 			return row;
 		}

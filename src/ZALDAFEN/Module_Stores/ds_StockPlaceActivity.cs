@@ -2,11 +2,11 @@ using System;
 using System.Data;
 using System.Collections.Generic;
 using System.Linq;
-using ZALDAFEN.Data;
+using FO.Data;
 
 using System.Xml.XPath;
 
-namespace ZALDAFEN.Module_Stores
+namespace FO.Module_Stores
 {
     /// <summary>
     /// Report data set for one warehouse location: a summary table with one row per supply type and
@@ -137,14 +137,14 @@ namespace ZALDAFEN.Module_Stores
 
 			// pocatecni stav pro skupinu naplnit z poctecnich amountu
 			decimal amounPrevWithConsumTax 
-                = _placeDS.TableAmounts.GetSupplyAmountWithConsumTax(stockSupplyId, ZALDAFEN.Gen.TimePeriod.PeriodPrevious.Code);
+                = _placeDS.TableAmounts.GetSupplyAmountWithConsumTax(stockSupplyId, FO.Gen.TimePeriod.PeriodPrevious.Code);
             decimal amounPrevWithoutConsumTax
-                = _placeDS.TableAmounts.GetSupplyAmountWithoutConsumTax(stockSupplyId, ZALDAFEN.Gen.TimePeriod.PeriodPrevious.Code);
+                = _placeDS.TableAmounts.GetSupplyAmountWithoutConsumTax(stockSupplyId, FO.Gen.TimePeriod.PeriodPrevious.Code);
 		
 			// vytvorit radek v prehledovem zobrazeni skupin
 			StockSupplyActivityRow rowSupply = _tblStockSupply.NewRow() as StockSupplyActivityRow;
 			rowSupply.StockSupplyID = stockSupplyId;
-			rowSupply.Name = ZALDAFEN.Module_Lists.GlobalLists.StockSupplyList.TableList.GetStockSupplyName(stockSupplyId);
+			rowSupply.Name = FO.Module_Lists.GlobalLists.StockSupplyList.TableList.GetStockSupplyName(stockSupplyId);
 			// Opening balance is the previous period amount plus the movements before From. For
 			// example, 1000 brought forward plus 200 received and 150 issued gives 1050.
 			rowSupply.AmountWithConsumTax = amounPrevWithConsumTax + amountCunsumTax;

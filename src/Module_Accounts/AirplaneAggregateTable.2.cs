@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data;
 using FO.Data;
-using FO.Module_Lists.GlobalLists;
+using GlobalListManager = FO.Module_Lists.GlobalLists;
 
 namespace FO.Module_Accounts {
     public partial class AirplaneAggregateTable {

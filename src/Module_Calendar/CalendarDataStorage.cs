@@ -11,7 +11,7 @@ using FO.Data;
 using FO.Data.Filtering;
 using FO.Gen;
 using FO.Module_Accounts;
-using FO.Module_Lists.GlobalLists;
+using FO.Module_Lists;
 using FO.Module_MainBooks;
 using System.Data;
 using System.Windows.Forms;

@@ -5,7 +5,6 @@ using System.Linq;
 using FO.Data;
 using FO.Module_Accounts;
 using FO.Settings;
-using FO.Module_Lists.GlobalLists;
 using FO.Module_Stores;
 using FO.Globalization;
 

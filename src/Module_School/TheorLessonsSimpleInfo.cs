@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using FO.Data;
-using FO.Module_Lists.GlobalLists;
+using static FO.Module_Lists.GlobalLists;
 
 namespace FO.Module_School
 {

@@ -4,7 +4,7 @@ using System.Data;
 using System.Diagnostics;
 using System.Linq;
 using FO.Data;
-using FO.Module_Lists.GlobalLists;
+using static FO.Module_Lists.GlobalLists;
 
 
 namespace FO.Module_School {

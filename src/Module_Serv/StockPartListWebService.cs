@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using System.Linq;
 using FO.Data;
 using FO.Module_Lists;
-using FO.Module_Lists.GlobalLists;
 using FO.Module_Stores;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 

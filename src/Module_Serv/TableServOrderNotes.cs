@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
 using FO.Data;
-using FO.Module_Lists.GlobalLists;
 
 namespace FO.Module_Serv
 {

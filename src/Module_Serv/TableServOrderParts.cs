@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using FO.Data;
 using FO.Gen;
-using FO.Module_Lists.GlobalLists;
+using FO.Module_Lists;
 using FO.Module_Stores;
 using FO.Settings;
 

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using FO.Data;
-using FO.Module_Lists.GlobalLists;
+using FO.Module_Lists;
 
 namespace FO.Module_Serv
 {

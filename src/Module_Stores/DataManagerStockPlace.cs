@@ -1,5 +1,5 @@
 using FO.Data;
-using FO.Gen.TimePeriod;
+using static FO.Gen.TimePeriod;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,7 @@
 using System.Data;
 using DevExpress.XtraReports.UI;
 using FO.Data;
-using FO.Module_Lists.GlobalLists;
+using static FO.Module_Lists.GlobalLists;
 
 
 namespace FO.Module_Stores.Reports {

@@ -74,7 +74,7 @@ namespace FO.Module_Accounts
 		public void LoadAccountsInfo()
 		{
             // chache account info
-            AccountTablePrimaryList alist = GlobalLists.AccountLookupList.TableList;
+            AccountListTable alist = GlobalLists.AccountLookupList.TableList;
 			foreach (AccountInterestItemRow row in _tblItems.Rows)
 			{
                 if (row.RowState != DataRowState.Deleted)

@@ -8,14 +8,6 @@ namespace FO.Gen
 {
     #region Predefined time ranges
 
-    public enum PredefTimeRangeKind
-    {
-        Unknown,
-
-        CurrentPeriod, PreviousPeriod, CurrentYear, PreviousYear, CurrentHalfYear, PreviousHalfYear,
-        CurrentQuarter, PreviousQuarter, CurrentMonth, PreviousMonth, CurrentWeek, PreviousWeek
-    }
-
     public class PredefTimeRange
     {        
         /// <summary>

@@ -61,10 +61,6 @@ namespace FO.Module_Accounts {
 
         int PtcInitialStateID { get; set; }
 
-        int HoursRestriction { get; set; }
-
-        int TakeoffsRestriction { get; set; }
-
         int CyclesRestriction { get; set; }
 
         decimal HobbsRestriction { get; set; }
@@ -74,10 +70,6 @@ namespace FO.Module_Accounts {
         decimal RinRestriction { get; set; }
 
         decimal TachRestriction { get; set; }
-
-        int HoursTotal { get; set; }
-
-        int TakeoffsTotal { get; set; }
 
         int CyclesTotal { get; set; }
 

@@ -26,7 +26,7 @@ namespace FO.Module_Accounts
 				LoadRelatedTable(ctx, adp, accountId, ds, ds.TableAirplane, ds.TableAirplane.colAccountID);
 				// Minimal or lower stops after the airplane row, so callers asking for Minimal get
 				// no attachments, year totals or child tables.
-				if (complex <= AirplaneLoadingComplexity.Minimal)
+				if (complex <= AirplaneLoadingComplexity.Account)
 					return;
 				// An account without an airplane row has nothing further to load; ds then holds
 				// only the account.

@@ -263,7 +263,7 @@ namespace FO.Module_Accounts
             // Items are looked up by the original list ID before any new rows are added, so the
             // list being read holds only original items.
             AirplaneParaPriceListItemRow[] rowsOrigHeightTable = _tableParaPriceListsItems.GetItems(
-                rowOrigPriceList.AirplaneToParaPriceListID);
+                rowOrigPriceList.AirplaneToParaPriceListID, DataViewRowState.CurrentRows);
 
             foreach (AirplaneParaPriceListItemRow rowOrigHeight in rowsOrigHeightTable)
             {

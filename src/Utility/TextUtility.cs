@@ -24,7 +24,7 @@ namespace FO.Utility
             return (stringBuilder.ToString());  
         }
 
-        public static StringBuilder AppendWithSeparatorWithCheck(this StringBuilder sb, string text, string separator)
+        public static StringBuilder AppendWithSeparatorWithCheck(this StringBuilder sb, string text, string separator = ", ")
         {
             if (string.IsNullOrEmpty(text))
                 return sb;
@@ -32,7 +32,7 @@ namespace FO.Utility
             return sb.AppendWithSeparator(text, separator);
         }
 
-        public static StringBuilder AppendWithSeparator(this StringBuilder sb, string text, string separator)
+        public static StringBuilder AppendWithSeparator(this StringBuilder sb, string text, string separator = ", ")
         {
             // Separator goes only between items, never before the first.
             if (sb.Length > 0)

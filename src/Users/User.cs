@@ -64,7 +64,7 @@ namespace FO.Users
             if (dataManager.LoginUser(user, pinHash))
             {
                 // A successful login with UserId 0 is treated as Root; any other id is Internal.
-                user.UserType = user.UserId != 0 ? UserType.Internal : UserType.Root;
+                user.UserType = user.UserId != 0 ? UserType.Operator : UserType.AccountOwner;
 
                 // Current changes only on success; a failed login leaves the previous user in
                 // place.

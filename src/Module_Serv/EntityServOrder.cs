@@ -809,7 +809,7 @@ namespace FO.Module_Serv
             ServOrderState currentState = TableServOrder.colServOrderState.GetValue<ServOrderState>();
             ServOrderState newState = currentState;
 
-            if (currentState == ServOrderState.Ordered)
+            if (currentState == ServOrderState.Planned)
             {
                 if (TableWorkRecords.UndeletedRows().Count() > 0)
                 {

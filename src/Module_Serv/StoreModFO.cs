@@ -53,7 +53,7 @@ namespace FO.Module_Serv
                     Name = part.g.FirstOrDefault().ConvertField<string>("Name"),
                     Amount = part.g.Sum(p => p.ConvertField<decimal>("AmountWithConsumTax")),
                     PlaceName = part.g.FirstOrDefault().ConvertField<string>("PlaceName"),
-                    StockSnType = part.g.FirstOrDefault().ConvertField<bool>("IsSerialNumber") ? StockSnType.SnExists : StockSnType.SnNotExists,
+                    StockSnType = part.g.FirstOrDefault().ConvertField<bool>("IsSerialNumber") ? StockSnType.SerialNumber : StockSnType.None,
                     StockType = StockType.Karta,
                     Unit = part.g.FirstOrDefault().ConvertField<string>("MeasureUnit"),
                     UnitPrice = part.g.FirstOrDefault().ConvertField<decimal>("UnitPrice"),

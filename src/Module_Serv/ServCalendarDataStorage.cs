@@ -114,18 +114,18 @@ namespace FO.Module_Serv
           if (flt.ServOrders)
           {
             // Loads service orders along with their assigned workers and responsible workers.
-            DataManagerServCalendar.LoadServOrders(ctx, _tblCalendar, _tblWorkers, _tblRespWorkers, interval: interval);
+            DataManagerServCalendar.LoadServOrders(ctx, _tblCalendar, _tblWorkers, _tblRespWorkers, timeRange: interval);
 
             // load dependencies
             BuildOrderDependencies();
           }
           if (flt.Events)
           {
-            DataManagerServCalendar.LoadEvents(ctx, _tblCalendar, _tblWorkers, interval: interval);
+            DataManagerServCalendar.LoadEvents(ctx, _tblCalendar, _tblWorkers, timeRange: interval);
           }
           if (flt.Aggregates)
           {
-            DataManagerServCalendar.LoadAggregates(ctx, _tblCalendar, interval: interval);
+            DataManagerServCalendar.LoadAggregates(ctx, _tblCalendar, timeRange: interval);
           }
         });
       }

@@ -243,10 +243,10 @@ namespace FO.Module_Serv.Reports {
         /// current row.
         /// </summary>
         private void ItemName_GetValue(object sender, DevExpress.XtraReports.UI.GetValueEventArgs e) {
-            FO.Module_Serv.ServPrintExtensions.GetAccessoryItemName(e);
+            FO.Module_Serv.Reports.ServPrintExtensions.GetAccessoryItemName(e);
         }
         private void TakeoverItemName_GetValue(object sender, DevExpress.XtraReports.UI.GetValueEventArgs e) {
-            FO.Module_Serv.ServPrintExtensions.GetAccessoryItemName(e);
+            FO.Module_Serv.Reports.ServPrintExtensions.GetAccessoryItemName(e);
         }
 
         /// <summary>
@@ -261,7 +261,7 @@ namespace FO.Module_Serv.Reports {
             // the field is left unset and the note cell prints empty.
             EntityServOrder entServOrder = DataSource as EntityServOrder;
             if (entServOrder != null) {
-                FO.Module_Serv.ServPrintExtensions.GetNANote(e, entServOrder);
+                FO.Module_Serv.Reports.ServPrintExtensions.GetNANote(e, entServOrder);
             }
         }
 

@@ -1260,7 +1260,7 @@ namespace FO.Module_Serv
             int accountId = TableServOrder.colCustomerAccountID.GetValue<int>();
             if (accountId != 0)
             {
-                Address address = AccountsHelper.GetAddressFromAccount(accountId);
+                Gen.Address address = AccountsHelper.GetAddressFromAccount(accountId);
                 contract.Address.City = address.City;
                 contract.Address.Street = address.Street;
                 contract.Address.Zip = address.Zip;

@@ -220,7 +220,7 @@ namespace FO.Module_Stores
 
             RunInDataContext(ctx =>
             {
-                if (prm.ComputationType == ConsumTaxComputationType.Vzorec_A)
+                if (prm.ComputationType == ConsumTaxComputationType.A)
                 {
                     LoadFlights_A(tblBookTmp, prm, EntityMainBookRecord.EngineBookParam.DbTable, "engineBook", ctx);
                     LoadFlights_A(tblBookTmp, prm, EntityMainBookRecord.GliderBookParam.DbTable, "gliderBook", ctx);

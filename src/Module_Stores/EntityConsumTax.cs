@@ -105,7 +105,7 @@ namespace FO.Module_Stores
             // Type A takes the non-aerial-work volume from movements plus flights and derives
             // aerial work as the remainder. Type B takes aerial work from the flight book and
             // derives non-aerial work as the remainder.
-            if (prm.ComputationType == ConsumTaxComputationType.Computation_A)
+            if (prm.ComputationType == ConsumTaxComputationType.A)
             {
                 Calculation_A(supplyId, consumTaxRow, tblMove, prm, tblBook); //vypocet
             }

@@ -88,7 +88,7 @@ namespace FO.Module_Calendar {
 
             // The kind filter can only narrow the result. A resource already hidden by the
             // used-only rule stays hidden.
-            if(_grouping.ResourceKindFilter != ResourceKind.AllResources) {
+            if(_grouping.ResourceKindFilter != ResourceKind.All) {
                 if(show) {
                     var accTypeId                 = Module_Lists.GlobalLists.AccountLookupList.TableList.GetAccountTypeId(r.GetId());
                     // People, organizations and others all count as pilots here.
@@ -629,7 +629,7 @@ namespace FO.Module_Calendar {
                 return false;
             }
 
-            if(ds.TableOrder.colOrderState.GetValue<int>() != (int)OrderState.OfferNew) {
+            if(ds.TableOrder.colOrderState.GetValue<int>() != (int)FlightOrderState.Offer) {
                 return false;
             }
 

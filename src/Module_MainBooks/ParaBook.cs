@@ -317,7 +317,7 @@ namespace FO.Module_MainBooks
 		public void SetParaDropAccountId(int accountId)
 		{
 			// The account is applied to every row that is not deleted.
-			UndeletedRows.Select(r => r as ParaBookJumpTableRow).ToList()
+			UndeletedRows().Select(r => r as ParaBookJumpTableRow).ToList()
 				.ForEach(r => {
 					r.PerDropAccountID = accountId;
 				});

@@ -6,6 +6,7 @@ using FO.Module_FinancialEvidence;
 using FO.Module_MainBooks;
 using FO.Utility;
 using FO.Settings;
+using AccountMoveType = FO.Module_FinancialEvidence.ExternalMoveType;
 
 namespace FO.Module_Accounts
 {

@@ -105,12 +105,12 @@ namespace FO.Module_Statistics
             row[colUseTimeRange] = true;
             row[colTimeRangeKind] = (int)TimeRangeKind.Predef;
             row[colFloatDateFrom] = new System.DateTime(System.DateTime.Today.Year, 1, 1);
-            row[colFloatDateFromYearKind] = (int)YearKind.Kalendar;
+            row[colFloatDateFromYearKind] = (int)FloatYearKind.ThisYear;
             row[colFloatDateTo] = new System.DateTime(System.DateTime.Today.Year, 12, 31);
-            row[colFloatDateToYearKind] = (int)YearKind.Kalendar;
+            row[colFloatDateToYearKind] = (int)FloatYearKind.ThisYear;
             row[colPreDefTimeRangeID] = 1;
             row[colDaysBefore] = 30;
-            row[colTimeScale] = (int)Gen.TimeScale.Month;
+            row[colTimeScale] = (int)TimeScaleKind.Months;
             return row;
         }
 

@@ -101,7 +101,7 @@ namespace FO.Module_MainBooks {
             }
 
             var colMap = new ColumnMap();
-            headers.GetColumnMap(';', colMap.Columns);
+            CsvHelper.GetColumnMap(headers, ';', colMap.Columns);
 
             for (int i = 1; i < lines.Length; i++) {
                 string line = lines[i].Trim();

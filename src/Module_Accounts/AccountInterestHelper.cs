@@ -112,7 +112,7 @@ namespace FO.Module_Accounts {
         /// interest period, in short date form.
         /// </summary>
         public static string GetInternalMoveSubject(this EntityAccountInterest entityDS,bool isCredit) {
-            string subjectTagret = isCredit ? Properties.Resources.accountInterestIntMoveSubjectCredit : Properties.Resources.accountInterestIntMoveSubjectDebit;
+            string subjectTagret = isCredit ? Resources.accountInterestIntMoveSubjectCredit : Resources.accountInterestIntMoveSubjectDebit;
             return string.Format( subjectTagret,
                 entityDS.TableInterest.EntityTypedRow.DateFrom.ToShortDateString(), entityDS.TableInterest.EntityTypedRow.DateTo.ToShortDateString());
         }

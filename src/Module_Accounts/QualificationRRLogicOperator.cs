@@ -33,7 +33,7 @@ namespace FO.Module_Accounts
             new QualificationRRLogicOperator()
                 {
                     SQLOperator = "AND",
-                    Name = FO.Resources.QualificationLogicOperator_And_Name,
+                    Name = FO.Module_Accounts.Resources.QualificationLogicOperator_And_Name,
                     ExecProc = (a, b) => a && b
                 };
 
@@ -41,7 +41,7 @@ namespace FO.Module_Accounts
             new QualificationRRLogicOperator()
                 {
                     SQLOperator = "OR",
-                    Name = FO.Resources.QualificationLogicOperator_Or_Name,
+                    Name = FO.Module_Accounts.Resources.QualificationLogicOperator_Or_Name,
                     ExecProc = (a, b) => a || b
                 };
 

@@ -230,7 +230,7 @@ namespace FO.Module_FinancialEvidence {
         /// from the global account list.
         /// </summary>
         string GetMoveSettErrDescription( int accountId, string docNumber ) {
-            return String.Format( Properties.Resources.err_invoiceAlreadyContainsExtMoveSettlement
+            return String.Format( Resources.err_invoiceAlreadyContainsExtMoveSettlement
                 , docNumber, FO.Module_Lists.GlobalLists.AccountLookupList.TableList.GetAccountIndex( accountId )
                 , FO.Module_Lists.GlobalLists.AccountLookupList.TableList.GetAccountName( accountId ) );
         }

@@ -11,7 +11,7 @@ using FO.Data;
 using FO.Data.Filtering;
 using FO.Gen;
 using FO.Module_Accounts;
-using FO.Module_Lists.GlobalLists;
+using FO.Module_Lists;
 using FO.Module_MainBooks;
 using System.Data;
 using System.Windows.Forms;
@@ -88,7 +88,7 @@ namespace FO.Module_Calendar {
 
             // The kind filter can only narrow the result. A resource already hidden by the
             // used-only rule stays hidden.
-            if(_grouping.ResourceKindFilter != ResourceKind.AllResources) {
+            if(_grouping.ResourceKindFilter != ResourceKind.All) {
                 if(show) {
                     var accTypeId                 = Module_Lists.GlobalLists.AccountLookupList.TableList.GetAccountTypeId(r.GetId());
                     // People, organizations and others all count as pilots here.
@@ -629,7 +629,7 @@ namespace FO.Module_Calendar {
                 return false;
             }
 
-            if(ds.TableOrder.colOrderState.GetValue<int>() != (int)OrderState.OfferNew) {
+            if(ds.TableOrder.colOrderState.GetValue<int>() != (int)FlightOrderState.Offer) {
                 return false;
             }
 

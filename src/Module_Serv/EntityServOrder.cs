@@ -809,7 +809,7 @@ namespace FO.Module_Serv
             ServOrderState currentState = TableServOrder.colServOrderState.GetValue<ServOrderState>();
             ServOrderState newState = currentState;
 
-            if (currentState == ServOrderState.Ordered)
+            if (currentState == ServOrderState.Planned)
             {
                 if (TableWorkRecords.UndeletedRows().Count() > 0)
                 {
@@ -1260,7 +1260,7 @@ namespace FO.Module_Serv
             int accountId = TableServOrder.colCustomerAccountID.GetValue<int>();
             if (accountId != 0)
             {
-                Address address = AccountsHelper.GetAddressFromAccount(accountId);
+                Gen.Address address = AccountsHelper.GetAddressFromAccount(accountId);
                 contract.Address.City = address.City;
                 contract.Address.Street = address.Street;
                 contract.Address.Zip = address.Zip;

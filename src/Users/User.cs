@@ -63,7 +63,7 @@ namespace FO.Users
             // Only the hash of the PIN is passed to the lookup.
             if (dataManager.LoginUser(user, pinHash))
             {
-                // A successful login with UserId 0 is treated as Root; any other id is Internal.
+                // A login with a user id is an operator; one by account (UserId 0) is an account owner.
                 user.UserType = user.UserId != 0 ? UserType.Operator : UserType.AccountOwner;
 
                 // Current changes only on success; a failed login leaves the previous user in

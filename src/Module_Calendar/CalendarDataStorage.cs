@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DevExpress.XtraScheduler;
-using DevExpress.XtraScheduler.Native;
 using DevExpress.Data;
 using System.ComponentModel;
 using FO.Settings;

@@ -4,7 +4,6 @@ using FO.Module_Lists;
 using DevExpress.XtraScheduler;
 using System.Data;
 using FO.Module_System;
-using DevExpress.XtraEditors.Controls;
 using FO.Integration.AOS.Airplanes;
 using FO.Integration.AOS;
 using FO.Base;

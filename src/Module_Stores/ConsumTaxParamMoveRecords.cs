@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using FO.Data;
-using DevExpress.XtraEditors;
 
 
 namespace FO.Module_Stores

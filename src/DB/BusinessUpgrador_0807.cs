@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using FO.Data.SQLite;
 using FO.Data.DbUpgrade;
 using FO.Data;
 using FO.Module_Accounts;

@@ -1,6 +1,4 @@
-using FO.Base;
 using FO.Data;
-using DC = FO.Module_Accounts.AggregateBookDataContext;
 using System.Data.Linq;
 
 namespace FO.Module_Accounts {

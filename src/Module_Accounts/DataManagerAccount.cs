@@ -8,8 +8,6 @@ using System.Data.Common;
 using System.Text;
 
 using Entity = FO.Data.EntityDataColumn;
-using FieldAttribute = FO.Data.FieldAttribute;
-using TableAttribute = FO.Data.TableAttribute;
 using CommandParam = FO.Data.CommandParam;
 using FO.Data;
 using FO.Gen;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Data;
 using FO.Data;
-using FO.Data.SQL;
 
 namespace FO.Module_Accounts
 {

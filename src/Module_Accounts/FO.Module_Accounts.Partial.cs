@@ -1,4 +1,3 @@
-using DC = FO.Data.FODataContext;
 
 
 namespace FO.Module_Accounts {

@@ -4,7 +4,6 @@ namespace FO.Module_Accounts {
     using FO;
     using FO.Data;
     using FO.Gen;
-    using FO.Integration;
     using FO.Users;
     using FO.Module_Lists;
     using System.Data;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using FO.Data;
 using System.Data;
-using FO.Explore;
 
 namespace FO.Module_Accounts
 {

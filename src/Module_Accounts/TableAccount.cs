@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using FO.Data;
 using FO.Gen;
-using FO.Interfaces;
 using FO.Module_MainBooks;
 
 namespace FO.Module_Accounts

@@ -7,11 +7,9 @@ using FO.Gen;
 using FO.Data;
 using FO.Users;
 using FO.Settings;
-using FO.Utilities;
 
 using FO.Module_Lists;
 using FO.Module_Accounts;
-using FO.Extensions;
 
 using DevExpress.XtraScheduler;
 using FO.Module_MainBooks;

@@ -3,11 +3,7 @@ using System.Linq;
 using FO.Module_Lists;
 using DevExpress.XtraScheduler;
 using System.Data;
-using FO.Module_System;
 using DevExpress.XtraEditors.Controls;
-using FO.Integration.AOS.Airplanes;
-using FO.Integration.AOS;
-using FO.Base;
 
 namespace FO.Module_Calendar
 {

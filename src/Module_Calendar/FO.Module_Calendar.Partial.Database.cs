@@ -1,7 +1,6 @@
 using DevExpress.XtraScheduler;
 using FO.Data;
 using System.Data.Linq.Mapping;
-using DC = FO.Data.FODataContext;
 
 
 namespace FO.Module_Calendar {

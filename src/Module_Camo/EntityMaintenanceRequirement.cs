@@ -3,7 +3,6 @@ using System.Linq;
 using FO.Data;
 using System.Data;
 using FO.Module_Accounts;
-using FO.Data.Entity;
 using FO.Users;
 
 namespace FO.Module_Camo

@@ -1,8 +1,5 @@
 using System.Data;
 using FO.Data;
-using FO.Module_Lists.Global;
-using FO.Module_Lists.Global.Entity;
-using FO.Module_Lists.Global.Table;
 
 namespace FO.Module_Lists
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using FO.Builders.Queries;
 using FO.Data;
 using FO.Module_Accounts;
 using System.Linq;

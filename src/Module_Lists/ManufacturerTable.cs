@@ -3,7 +3,6 @@ using System.Linq;
 using System.Data;
 using System.Data.SqlClient;
 using FO.Data;
-using FO.Data.Entity;
 
 namespace FO.Module_Lists
 {

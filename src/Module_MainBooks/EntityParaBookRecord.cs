@@ -4,10 +4,6 @@ using System.Linq;
 using FO.Data;
 using FO.Gen;
 using FO.Module_Accounts;
-using FO.Module_MainBooks.Global;
-using FO.Module_MainBooks.Global.Data;
-using FO.Module_MainBooks.Global.Entity;
-using FO.Module_MainBooks.Global.Table;
 using FO.Users;
 
 namespace FO.Module_MainBooks

@@ -1,11 +1,8 @@
 using FO.Module_Accounts;
 using FO.Module_FinancialEvidence;
-using FO.Module_MainBooks.Cache;
 using FO.Module_Stores;
 using FO.Module_Calendar;
 using System.Data.Linq;
-using DC = FO.Data.FODataContext;
-using DS = FO.Module_MainBooks.Cache.Settings;
 
 namespace FO.Module_MainBooks {
     /// <summary>

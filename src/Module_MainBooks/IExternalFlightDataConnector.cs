@@ -5,7 +5,6 @@ using FO.Module_Calendar;
 using FO.Module_FinancialEvidence;
 using FO.Module_Stores;
 using System.Data.Linq;
-using DC = FO.Data.FODataContext;
 
 namespace FO.Module_MainBooks {
   /// <summary>

@@ -1,8 +1,5 @@
 using FO.Module_MainBooks;
-using DCFlight = FO.Module_MainBooks.DataCache.TechnicalLogBook.Flight;
 using System.Data.Linq;
-using DC = FO.Data.FODataContext;
-using DS = FO.Module_MainBooks.Cache.Settings;
 
 namespace FO.Module_MainBooks {
     /// <summary>

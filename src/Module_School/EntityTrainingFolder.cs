@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using FO.Data;
-using FO.Module_Financial;
 using FO.Module_Lists;
 using FO.Users;
 using FO.Utility;
 using FO.FileStore;
 using DevExpress.XtraScheduler;
-using FO.Data.Legacy;
 
 namespace FO.Module_School
 {

@@ -3,7 +3,6 @@ using FO.Module_Accounts;
 using FO.Module_Calendar;
 using FO.Module_MainBooks;
 using System.Data.Linq;
-using DC = FO.Data.FODataContext;
 
 
 namespace FO.Module_School {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using FO.Data;
 using FO.Utility;
 using FO.Settings;
-using FO.Extension.ReportDesigner;
 using DevExpress.XtraReports.UI;
 
 namespace FO.Module_School

@@ -9,12 +9,9 @@ using FO.POHODA.XML;
 using FO.POHODA;
 using FO.Module_Lists;
 using FO.Gen;
-using FO.Localization;
 using FO.Settings;
-using FO.POHODA.XML.Import;
 using FO.Module_Stores;
 using FO.Module_Accounts;
-using FO.Module_Jobs;
 
 namespace FO.Module_Serv
 {

@@ -1,7 +1,5 @@
 using System.Data.Linq;
 using FO.Data;
-using DS = FO.Module_Serv.Cache.Settings;
-using DC = FO.Data.FODataContext;
 
 namespace FO.Module_Serv {
   /// <summary>

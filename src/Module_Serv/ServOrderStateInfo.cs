@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using System.Linq;
 using FO.Data;
 using FO.Module_Accounts;
-using FO.Module_CRM;
 
 namespace FO.Module_Serv
 {

@@ -2,7 +2,6 @@ using FO.Data;
 using FO.Module_Calendar;
 using FO.Module_FinancialEvidence;
 using FO.Module_Stores;
-using DC = FO.Data.FODataContext;
 
 namespace FO.Module_Serv {
   /// <summary>

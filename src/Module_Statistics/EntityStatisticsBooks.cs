@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Data.Common;
 using FO.Data;
-using FO.Data.Sql;
 using FO.Properties;
 
 namespace FO.Module_Statistics

@@ -2,7 +2,6 @@ using FO.Module_Stores;
 using System.Data.Linq.Mapping;
 using System.Xml.XPath;
 using FO.Module_Accounts;
-using DC = FO.Data.FODataContext;
 
 namespace FO.Module_Statistics {
   /// <summary>

@@ -2,9 +2,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 using FO.Data;
-using FO.Data.Sql;
-using FO.Module_ServiceStats;
-using FO.Module_Common;
 using FO.Module_Lists;
 
 namespace FO.Module_Statistics

@@ -1,6 +1,5 @@
 using System.Linq;
 using FO.Module_FinancialEvidence;
-using DC = FO.Data.FODataContext;
 
 namespace FO.Module_Stores {
   /// <summary>

@@ -1,8 +1,5 @@
 using FO.Data;
-using FO.Data.Adapters;
 using FO.Module_MainBooks;
-using FO.Module_Pilots;
-using FO.Module_Stores.Adapters;
 using FO.Properties;
 using FO.Users;
 using Microsoft.Practices.EnterpriseLibrary.Data;

@@ -1,8 +1,5 @@
 using System.Data.Linq;
-using FO.Base;
 using FO.Data;
-using DS = FO.Module_Stores.Cache.Settings;
-using DC = FO.Data.FODataContext;
 
 namespace FO.Module_Stores {
     /// <summary>

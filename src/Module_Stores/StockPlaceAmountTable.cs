@@ -4,7 +4,6 @@ using System.Linq;
 using FO.Data;
 using System.Data;
 using FO.Gen;
-using FO.Data.Strings;
 
 namespace FO.Module_Stores
 {

@@ -6,7 +6,6 @@ using System.Linq.Expressions;
 
 using FO.Data;
 using FO.Gen;
-using FO.Data.Entity;
 using FO.Module_Accounts;
 using FO.Settings;
 

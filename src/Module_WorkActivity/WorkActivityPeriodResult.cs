@@ -2,7 +2,6 @@ using System;
 using System.Data;
 
 using FO.Data;
-using FO.Data.Sql;
 using FO.Module_Lists;
 
 

@@ -1,6 +1,5 @@
 using System.Data;
 using FO.Data;
-using FO.Data.Sql;
 using FO.Module_Lists;
 using FO.FileStore;
 

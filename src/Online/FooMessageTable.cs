@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 
 using FO.Data;
-using FO.Data.Sql;
 using FO.Module_Lists;
 
 

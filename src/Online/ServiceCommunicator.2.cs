@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Text;
-using FO.Business.Integration.Interchange;
 using FO.Data;
 
 namespace FO.Online {

@@ -1,7 +1,6 @@
 using FO.Module_FinancialEvidence;
 using FO.Data;
 using System.Data.Linq;
-using DS = FO.POHODA.Cache.Settings;
 
 namespace FO.POHODA {
     #region TpBv Partial

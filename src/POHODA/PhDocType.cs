@@ -5,9 +5,7 @@ using System.Data.SqlClient;
 using System.Data.SqlTypes;
 using System.Dynamic;
 using System.Linq;
-using FO.Attachments;
 using FO.Data;
-using FO.Func;
 using FO.Module_Stores;
 
 namespace FO.POHODA

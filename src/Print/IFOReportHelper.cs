@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using DevExpress.XtraReports.UI;
 using DevExpress.XtraReports.Parameters;
-using FO.Common;
 using FO.Data;
 
 namespace FO.Print

@@ -7,7 +7,6 @@ using System.Linq;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using FO.Data;
 using FO.Module_Accounts;
-using FO.Module_Att_AccConn;
 
 namespace FO.Users
 {

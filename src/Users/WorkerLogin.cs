@@ -1,5 +1,4 @@
 using FO.Data;
-using FO.Data.Sql;
 using FO.Module_Lists;
 
 

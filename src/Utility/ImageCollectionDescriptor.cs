@@ -1,4 +1,3 @@
-using FO.Common;
 using System.Drawing.Drawing2D;
 using System.Xml.Serialization;
 

@@ -1,5 +1,4 @@
 using DevExpress.XtraReports.UI;
-using FO.Explore;
 
 namespace FO.Module_Accounts.Reports
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using FO.Data;
-using FO.Module_MainBooks.Forms;
 using FO.Module_Lists;
 using System.Data;
 using FO.Properties;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using FO.Module_Aircrafts;
 using FO.Module_Lists;
 using FO.Data;
 

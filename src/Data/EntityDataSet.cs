@@ -1,0 +1,94 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace FO.Data
+{
+    /// <summary>
+    /// A business entity: a data set of entity tables with its own New / Load / Save / Copy /
+    /// Delete, validation (column errors and BusinessErrors, resource keys) and recalculation
+    /// suspension.
+    /// </summary>
+    public abstract class EntityDataSet : DataSet
+    {
+        int _suspendRecalc;
+
+        protected EntityDataSet()
+        {
+            BusinessErrors = new List<string>();
+        }
+
+        /// <summary>Errors of the whole entity (resource keys), filled by Validate.</summary>
+        public List<string> BusinessErrors { get; private set; }
+
+        public bool SuspendedRecalc
+        {
+            get { return _suspendRecalc > 0; }
+        }
+
+        /// <summary>The first entity table has a row read from the database.</summary>
+        public bool IsLoaded
+        {
+            get
+            {
+                foreach (DataTable t in Tables)
+                {
+                    EntityDataTable et = t as EntityDataTable;
+                    if (et != null)
+                        return et.IsLoaded;
+                }
+                return false;
+            }
+        }
+
+        public abstract void NewEntity();
+
+        public abstract EntityDataSet CopyEntity();
+
+        public abstract void LoadEntity(int id);
+
+        public abstract void SaveEntity();
+
+        public virtual void DeleteEntity()
+        {
+            string[] usings;
+            DeleteEntity(out usings);
+        }
+
+        /// <summary>Deletes the entity; usings names what still refers to it when it may not be deleted.</summary>
+        public virtual void DeleteEntity(out string[] usings)
+        {
+            usings = new string[0];
+            DeleteEntity();
+        }
+
+        /// <summary>Clears the errors, then validates every entity table; subclasses add their rules.</summary>
+        public virtual void Validate()
+        {
+            BusinessErrors.Clear();
+            foreach (DataTable t in Tables)
+                foreach (DataRow r in t.Rows)
+                    r.ClearErrors();
+            foreach (DataTable t in Tables)
+            {
+                EntityDataTable et = t as EntityDataTable;
+                if (et != null)
+                    et.Validate();
+            }
+        }
+
+        /// <summary>Runs the action with the tables' recalculations suspended.</summary>
+        public void RunWithSupenedRecalc(Action action)
+        {
+            _suspendRecalc++;
+            try
+            {
+                action();
+            }
+            finally
+            {
+                _suspendRecalc--;
+            }
+        }
+    }
+}

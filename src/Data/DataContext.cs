@@ -39,8 +39,8 @@ namespace FO.Data
         }
 
         /// <summary>
-        /// A command for the SQL. The parameters are added in the order their names stand in the
-        /// SQL (a name used twice is added twice), so the provider's positional binding fits.
+        /// A command for the SQL. The parameters are added in the order their names first stand
+        /// in the SQL, so the provider's positional binding (one value per distinct name) fits.
         /// </summary>
         public DbCommand CreateCommand(string sql, params CommandParam[] prms)
         {
@@ -50,7 +50,7 @@ namespace FO.Data
             var byName = new Dictionary<string, CommandParam>(StringComparer.OrdinalIgnoreCase);
             foreach (CommandParam p in prms)
                 byName[p.Name] = p;
-            var names = ParamRegex.Matches(sql).Cast<Match>().Select(m => m.Value).ToList();
+            var names = ParamRegex.Matches(sql).Cast<Match>().Select(m => m.Value).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
             IEnumerable<CommandParam> ordered = names.Count > 0 && names.All(byName.ContainsKey)
                 ? names.Select(n => byName[n]) : prms;
             foreach (CommandParam p in ordered)
@@ -74,6 +74,12 @@ namespace FO.Data
         public T RunSqlGetScalar<T>(string sql, params CommandParam[] prms)
         {
             return DataUtility.ConvertValue<T>(CreateCommand(sql, prms).ExecuteScalar());
+        }
+
+        /// <summary>The first column of the first row; null when there is no row.</summary>
+        public object RunSqlGetScalar(string sql, params CommandParam[] prms)
+        {
+            return CreateCommand(sql, prms).ExecuteScalar();
         }
 
         /// <summary>Adds to the table the rows whose column equals the id.</summary>

@@ -126,6 +126,12 @@ namespace FO.Data
             });
         }
 
+        /// <summary>Loads the rows whose key column is one of the ids in the given context.</summary>
+        public void RunLoadEntityTablesSimple(DataContext ctx, DataTable tbl, DataColumn keyCol, int[] ids)
+        {
+            ctx.LoadEntityTable(tbl, keyCol, ids);
+        }
+
         /// <summary>Loads the main table through an adapter, then lets the action load the related tables.</summary>
         public void RunLoadEntityTables(DataTable tbl, DataColumn keyCol, int id, Action<Database, DbConnection, DbDataAdapter> action)
         {

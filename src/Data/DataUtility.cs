@@ -9,7 +9,7 @@ namespace FO.Data
     public static class DataUtility
     {
         /// <summary>Converts a database value: null and DBNull give default(T); nullable and enum types are handled.</summary>
-        public static T ConvertValue<T>(object value)
+        public static T ConvertValue<T>(this object value)
         {
             if (value == null || value == DBNull.Value)
                 return default(T);
@@ -82,23 +82,18 @@ namespace FO.Data
             return tbl.Columns.Cast<DataColumn>().Where(c => c.Expression.Length == 0 && !(c is EntityDataColumn && ((EntityDataColumn)c).IsComputed));
         }
 
-        /// <summary>The stored columns of the table as a SELECT field list, in brackets.</summary>
-        public static string CreateFieldString(DataTable tbl)
-        {
-            return CreateFieldString(tbl, string.Empty, ", ", true, false, true, true, true);
-        }
-
         /// <summary>
-        /// The field list of the table: each column name with the prefix, joined by the separator,
-        /// in brackets when useBrackets; computed columns only when includeComputed.
+        /// The field list of the table's stored columns, joined by the separator: in brackets when
+        /// useBrackets, qualified by the prefix (a table alias) when usePrefix; the last flags
+        /// leave out auto-increment, read-only and not-copied columns when false.
         /// </summary>
-        public static string CreateFieldString(DataTable tbl, string prefix, string separator, bool useBrackets, bool includeComputed,
-            bool includeAutoIncrement, bool includeReadOnly, bool includeNotCopied)
+        public static string CreateFieldString(DataTable tbl, string prefix = "", string separator = ", ", bool useBrackets = true, bool usePrefix = false,
+            bool includeAutoIncrement = true, bool includeReadOnly = true, bool includeNotCopied = true)
         {
-            var cols = (includeComputed ? tbl.Columns.Cast<DataColumn>() : StoredColumns(tbl))
-                .Where(c => (includeAutoIncrement || !c.AutoIncrement) && (includeReadOnly || !c.ReadOnly)
-                    && (includeNotCopied || !(c is EntityDataColumn) || ((EntityDataColumn)c).Copy));
-            return string.Join(separator, cols.Select(c => prefix + (useBrackets ? "[" + c.ColumnName + "]" : c.ColumnName)));
+            var cols = StoredColumns(tbl).Where(c => (includeAutoIncrement || !c.AutoIncrement) && (includeReadOnly || !c.ReadOnly)
+                && (includeNotCopied || !(c is EntityDataColumn) || ((EntityDataColumn)c).Copy));
+            string pre = usePrefix && !string.IsNullOrEmpty(prefix) ? prefix + "." : string.Empty;
+            return string.Join(separator, cols.Select(c => pre + (useBrackets ? "[" + c.ColumnName + "]" : c.ColumnName)));
         }
 
         public static string CreateString<T>(IEnumerable<T> values, string separator)
@@ -215,9 +210,14 @@ namespace FO.Data
             columns.AddRange(cols);
         }
 
-        public static IEnumerable<DataRow> UndeletedRows(this DataTable tbl)
+        public static void AddRange(this DataTableCollection tables, params DataTable[] tbls)
         {
-            return tbl.Rows.Cast<DataRow>().UndeletedRows();
+            tables.AddRange(tbls);
+        }
+
+        public static EnumerableRowCollection<DataRow> UndeletedRows(this DataTable tbl)
+        {
+            return tbl.AsEnumerable().Where(r => r.RowState != DataRowState.Deleted);
         }
 
         public static IEnumerable<DataRow> UndeletedRows(this IEnumerable<DataRow> rows)
@@ -229,7 +229,7 @@ namespace FO.Data
     /// <summary>LINQ helpers over data tables.</summary>
     public static class DataLinqExtensions
     {
-        public static IEnumerable<DataRow> UndeletedRows(DataTable tbl)
+        public static EnumerableRowCollection<DataRow> UndeletedRows(DataTable tbl)
         {
             return DataUtility.UndeletedRows(tbl);
         }

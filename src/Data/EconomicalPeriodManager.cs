@@ -19,6 +19,10 @@ namespace FO.Data
         public DateTime StartDate { get { return new DateTime(Year, 1, 1); } }
 
         public DateTime EndDate { get { return new DateTime(Year, 12, 31); } }
+
+        public DateTime DateFrom { get { return StartDate; } }
+
+        public DateTime DateTo { get { return EndDate; } }
     }
 
     /// <summary>

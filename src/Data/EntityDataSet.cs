@@ -41,24 +41,42 @@ namespace FO.Data
             }
         }
 
-        public abstract void NewEntity();
+        public virtual void NewEntity()
+        {
+            throw new NotSupportedException();
+        }
 
-        public abstract EntityDataSet CopyEntity();
 
-        public abstract void LoadEntity(int id);
+        public virtual EntityDataSet CopyEntity()
+        {
+            throw new NotSupportedException();
+        }
 
-        public abstract void SaveEntity();
+
+        public virtual void LoadEntity(int id)
+        {
+            throw new NotSupportedException();
+        }
+
+
+        public virtual void SaveEntity()
+        {
+            throw new NotSupportedException();
+        }
+
 
         public virtual void DeleteEntity()
         {
-            string[] usings;
-            DeleteEntity(out usings);
+            throw new NotSupportedException();
         }
 
-        /// <summary>Deletes the entity; usings names what still refers to it when it may not be deleted.</summary>
+        /// <summary>
+        /// Deletes the entity unless something still refers to it; then usings names those
+        /// references (null when the entity was deleted).
+        /// </summary>
         public virtual void DeleteEntity(out string[] usings)
         {
-            usings = new string[0];
+            usings = null;
             DeleteEntity();
         }
 

@@ -61,7 +61,7 @@ namespace FO.Data
             _periodColumn = col;
         }
 
-        public IEnumerable<DataRow> UndeletedRows()
+        public EnumerableRowCollection<DataRow> UndeletedRows()
         {
             return DataUtility.UndeletedRows(this);
         }
@@ -115,6 +115,15 @@ namespace FO.Data
             }
         }
 
+        /// <summary>Adds a copy of the row as a new child row of the parent row.</summary>
+        public DataRow AddCopyEntityRow(DataRow src, DataRow parentRow)
+        {
+            DataRow row = NewChildRow(parentRow);
+            CopyEntityRow(src, row);
+            Rows.Add(row);
+            return row;
+        }
+
         /// <summary>Copies the columns marked Copy (not keys, not computed) from one row to another.</summary>
         public void CopyEntityRow(DataRow src, DataRow dst)
         {
@@ -152,6 +161,13 @@ namespace FO.Data
         public int GetLockingLevel(DataRow row)
         {
             return Columns.Contains(LockLevelColumnName) ? row.ConvertField<int>(LockLevelColumnName) : 0;
+        }
+
+        /// <summary>Removes the LockLevel column: the table is not locked.</summary>
+        public void CancelLocking()
+        {
+            if (Columns.Contains(LockLevelColumnName))
+                Columns.Remove(LockLevelColumnName);
         }
 
         /// <summary>The entity row is locked as a record.</summary>

@@ -21,14 +21,15 @@ namespace FO.Data
             return (T)Convert.ChangeType(value, t);
         }
 
+        /// <summary>The column's value converted to T; a deleted row is read in its original version.</summary>
         public static T ConvertField<T>(this DataRow row, DataColumn col)
         {
-            return ConvertValue<T>(row[col, Version(row)]);
+            return ConvertValue<T>(row.RowState == DataRowState.Deleted ? row[col, DataRowVersion.Original] : row[col]);
         }
 
         public static T ConvertField<T>(this DataRow row, string colName)
         {
-            return ConvertValue<T>(row[colName, Version(row)]);
+            return ConvertField<T>(row, row.Table.Columns[colName]);
         }
 
         public static T ConvertField<T>(this DataRow row, DataColumn col, DataRowVersion version)
@@ -39,12 +40,6 @@ namespace FO.Data
         public static T ConvertField<T>(this DataRow row, string colName, DataRowVersion version)
         {
             return ConvertValue<T>(row[colName, version]);
-        }
-
-        /// <summary>A deleted row is read in its original version.</summary>
-        static DataRowVersion Version(DataRow row)
-        {
-            return row.RowState == DataRowState.Deleted ? DataRowVersion.Original : DataRowVersion.Default;
         }
 
         public static object NullToDbNull(this object value)

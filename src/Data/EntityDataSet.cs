@@ -80,7 +80,10 @@ namespace FO.Data
             DeleteEntity();
         }
 
-        /// <summary>Clears the errors, then validates every entity table; subclasses add their rules.</summary>
+        /// <summary>
+        /// Clears the errors and checks the period columns of the entity tables; subclasses add
+        /// their rules and call their tables' Validate.
+        /// </summary>
         public virtual void Validate()
         {
             BusinessErrors.Clear();
@@ -91,7 +94,7 @@ namespace FO.Data
             {
                 EntityDataTable et = t as EntityDataTable;
                 if (et != null)
-                    et.Validate();
+                    et.ValidatePeriod();
             }
         }
 

@@ -45,8 +45,14 @@ namespace FO.Data
             }
         }
 
-        /// <summary>Checks the period column (SetPeriodValidation): its date must lie in the current economic period.</summary>
+        /// <summary>The table's own checks; the base checks the period column.</summary>
         public virtual void Validate()
+        {
+            ValidatePeriod();
+        }
+
+        /// <summary>Checks the period column (SetPeriodValidation): its date must lie in the current economic period.</summary>
+        internal void ValidatePeriod()
         {
             if (_periodColumn == null || EntityRow == null || EntityRow.RowState == DataRowState.Deleted)
                 return;

@@ -197,9 +197,10 @@ namespace FO.Data
         }
 
         /// <summary>
-        /// Writes the changed rows of the table: DELETE, UPDATE and INSERT by the key column. After
-        /// an insert the new auto-increment key (SELECT @@IDENTITY) is written back into the row;
-        /// the data set's relations carry it to the child rows.
+        /// Writes the changed rows of the table: DELETE, UPDATE and INSERT by the key column. The key
+        /// is the table's auto-increment column: an insert leaves it to the database (unless
+        /// insertKey), then the new key (SELECT @@IDENTITY) is written back into the row and the
+        /// data set's relations carry it to the child rows.
         /// </summary>
         internal static void UpdateTable(DataContext ctx, DataTable tbl, DataColumn keyCol, bool acceptChanges, bool insertKey)
         {
@@ -216,7 +217,7 @@ namespace FO.Data
                             .Concat(new[] { ColumnParam(keyCol, row[keyCol, DataRowVersion.Original]) }).ToArray());
                         break;
                     case DataRowState.Added:
-                        bool newKey = !insertKey && (builder.IsIdentity || row.IsNull(keyCol));
+                        bool newKey = !insertKey;
                         ctx.RunSql(newKey ? builder.InsertSqlNoKey : builder.InsertSql,
                             (newKey ? builder.UpdateColumns : builder.InsertColumns).Select(c => ColumnParam(c, row[c])).ToArray());
                         if (newKey)

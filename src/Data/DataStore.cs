@@ -93,9 +93,9 @@ namespace FO.Data.DbStruct
         /// <summary>Opens (creating them if needed) the support database and the database of the year.</summary>
         public void Open(int year)
         {
-            Database support = SupportDatabase;
+            GetDatabase(DataSource.SupportDb.Name);
             EconomicalPeriodManager.SetCurrent(year);
-            Database period = PeriodDatabase;
+            GetDatabase(year.ToString());
         }
 
         protected virtual void CreateDatabase(Database db, string scriptResource)

@@ -23,7 +23,6 @@ namespace FO.Data
             _tbl = tbl;
             _keyCol = keyCol;
             List<DataColumn> cols = DataUtility.StoredColumns(tbl).ToList();
-            IsIdentity = keyCol.AutoIncrement;
             UpdateColumns = cols.Where(c => c != keyCol).ToArray();
             InsertColumns = cols.ToArray();
             string t = "[" + tbl.TableName + "]";
@@ -41,9 +40,6 @@ namespace FO.Data
             return string.Format("INSERT INTO {0} ({1}) VALUES ({2})", t,
                 string.Join(", ", cols.Select(c => "[" + c.ColumnName + "]")), string.Join(", ", cols.Select(c => "@" + c.ColumnName)));
         }
-
-        /// <summary>The key is an auto-increment column: left out of INSERT, read back with @@IDENTITY.</summary>
-        public bool IsIdentity { get; private set; }
 
         public DataColumn[] InsertColumns { get; private set; }
 
@@ -84,7 +80,7 @@ namespace FO.Data
         public void SetDataAdapter(ref DbDataAdapter adapter, DbConnection conn, DbTransaction trans)
         {
             SetDataAdapterSelect(ref adapter, conn, trans);
-            adapter.InsertCommand = IsIdentity ? AdapterCommand(InsertSqlNoKey, conn, trans, UpdateColumns, null) : AdapterCommand(InsertSql, conn, trans, InsertColumns, null);
+            adapter.InsertCommand = AdapterCommand(InsertSqlNoKey, conn, trans, UpdateColumns, null);
             adapter.UpdateCommand = AdapterCommand(UpdateSql, conn, trans, UpdateColumns, _keyCol);
             adapter.DeleteCommand = AdapterCommand(DeleteSql, conn, trans, new DataColumn[0], _keyCol);
         }

@@ -48,7 +48,6 @@ namespace FO.Data
         {
             get
             {
-                var ds = (MSAccessDataStore)DataStore.Instance;
                 string folder = DataConfiguration.Instance.DBFolder;
                 if (!Directory.Exists(folder))
                     return new int[0];

@@ -76,7 +76,7 @@ namespace FO.Module_MainBooks {
         public int RecordCount { get; private set; }
 
         private void DownloadData(TableExternalFlightData tbl, FlightTrackerIdentifier trackerId, int lastId) {
-            string url = "https://flight-track.eu/public/gate_fo.php?foTID={0}&foFID={1}&foKey={2}&foKey2={3}";
+            string url = (System.Configuration.ConfigurationManager.AppSettings["FlightTrackerUrl"] ?? "https://flight-track.eu/public/gate_fo.php") + "?foTID={0}&foFID={1}&foKey={2}&foKey2={3}";
             string targetUrl = String.Format(url
                 , trackerId.SerialNumber
                 , lastId

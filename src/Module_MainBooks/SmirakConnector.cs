@@ -82,7 +82,7 @@ namespace FO.Module_MainBooks
         {
             // Placeholders {1} and {2} are query field names, and {3} and {4} are their
             // timestamps, so the argument order below must match.
-            string baseUrl = "https://smirakonline.cz/api/flight/export?apiKey={0}&callerName=FlightOffice&exportType=flightoffice&{1}={3}&{2}={4}";
+            string baseUrl = (System.Configuration.ConfigurationManager.AppSettings["SmirakExportUrl"] ?? "https://smirakonline.cz/api/flight/export") + "?apiKey={0}&callerName=FlightOffice&exportType=flightoffice&{1}={3}&{2}={4}";
             var tsFrom = prm.DateFrom.ToUnix();
             // One day is added so the whole last day is included. A DateTo at midnight becomes the
             // following midnight.

@@ -8,6 +8,7 @@ using FO.Properties;
 
 namespace FO.Module_MainBooks.Reports
 {
+    using Resources = FO.Properties.Resources;
     /// <summary>
     /// Main-book table with two computed report columns, Crew and AirplaneType, which are filled
     /// after loading from the pilot names, pilot mode and aircraft.

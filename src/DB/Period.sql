@@ -1379,6 +1379,24 @@ CREATE TABLE tblInvoiceToExternalMove (
   [Percent] CURRENCY
 );
 
+CREATE TABLE tblInvoiceToFlight (
+  [InvoiceToFlightID] COUNTER PRIMARY KEY,
+  [InvoiceID] LONG,
+  [AccountID] LONG,
+  [RecordID] LONG,
+  [WA] TEXT(255),
+  [DocNumber] TEXT(255),
+  [MoveType] LONG,
+  [TotalPrice] CURRENCY,
+  [VATrate] DOUBLE,
+  [VATamount] CURRENCY,
+  [PriceWithoutVAT] CURRENCY,
+  [SettlementID] LONG,
+  [Registration] TEXT(255),
+  [FlightDate] DATETIME,
+  [Description] MEMO
+);
+
 CREATE TABLE tblInvoiceToParaJump (
   [InvoiceToParaJumpID] COUNTER PRIMARY KEY,
   [InvoiceID] LONG,

@@ -332,8 +332,8 @@ namespace FO.Module_Accounts
 			if (ids == null || ids.Length == 0)
 				return;
 
-			// The same field-list builder is used for the aggregate table and for the defect
-			// common fields, so both queries fill the same column set.
+			// The aggregate table's field list, and below the defect's common fields in the same
+			// form, so both queries fill the same column set.
 			var func = new System.Func<DataTable, string>(tb => DataUtility.CreateFieldString(tb, "AGG", ", ", true, true, true, true, true));
 			var fields = func(table);
 			var idsStr = DataUtility.CreateString<int>(ids, ", ");
@@ -361,7 +361,7 @@ namespace FO.Module_Accounts
 			ctx.FillTable(sql, table, CommandParam.Bool("@FALSE", false), CommandParam.Bool("@TRUE", true));
 
 			var tblDefect = new TableTechnicalLogBookDefect();
-			fields = func(tblDefect.AggregatesCommonFields);
+			fields = DataUtility.CreateString(tblDefect.AggregatesCommonFields.Select(c => "AGG.[" + c.ColumnName + "]"), ", ");
 			// The defect id is aliased as AirplaneToAggregateID so defect rows fit the aggregate
 			// table's key column.
 			sql = string.Format(

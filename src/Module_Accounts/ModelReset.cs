@@ -1,5 +1,4 @@
 using FO.Data;
-using DxLib;
 using FO.Module_Accounts;
 
 namespace FO.Module_Accounts {

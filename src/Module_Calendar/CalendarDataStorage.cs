@@ -535,11 +535,11 @@ namespace FO.Module_Calendar {
         }
 
         /// <summary>
-        /// At Restricted or below, only entries where the user is pilot, second pilot or a linked
+        /// At ReadOwnRecords or below, only entries where the user is pilot, second pilot or a linked
         /// account are loaded. An empty string adds no condition.
         /// </summary>
         private string GetSecurityFilterSql() {
-            if(CurrentPermissionLevel <= FO.Users.PermissionLevel.Restricted) {
+            if(CurrentPermissionLevel <= FO.Users.PermissionLevel.ReadOwnRecords) {
                 return string.Format(@"PilotAccountID={0} OR Pilot2AccountID={0} OR tblCalendar.CalendarID IN (SELECT CalendarID FROM tblCalendarToAccount WHERE AccountID={0})", 
                     User.Current.AccountId);
             }

@@ -81,7 +81,7 @@ namespace FO.Module_Lists
             // ID 0 stands for "not assigned"; it is inserted at index 0 so it stays first, ahead
             // of the name order.
             rowUnassigned["ServPlaceID"] = 0;
-            rowUnassigned["Name"] = Resources.unassigned;
+            rowUnassigned["Name"] = Properties.Resources.unassigned;
 
             tbl.Rows.InsertAt(rowUnassigned, 0);
         }
@@ -98,7 +98,7 @@ namespace FO.Module_Lists
 
             DataRow rowUnassigned = tbl.NewRow();
             rowUnassigned["ServPlaceID"] = 0;
-            rowUnassigned["Name"] = Resources.unassigned;
+            rowUnassigned["Name"] = Properties.Resources.unassigned;
 
             tbl.Rows.InsertAt(rowUnassigned, 0);
 

@@ -34,30 +34,6 @@ namespace FO.Module_FinancialEvidence.Reports
             base.Dispose(disposing);
         }
 
-        /// <summary>A table row of cells, each bound to an expression or holding a fixed text ("=text").</summary>
-        private static XRTableRow CreateRow(params string[] cells)
-        {
-            XRTableRow row = new XRTableRow();
-            foreach (string cell in cells)
-            {
-                XRTableCell xrCell = new XRTableCell();
-                if (cell.StartsWith("="))
-                    xrCell.Text = cell.Substring(1);
-                else
-                    xrCell.ExpressionBindings.Add(new ExpressionBinding("BeforePrint", "Text", cell));
-                row.Cells.Add(xrCell);
-            }
-            return row;
-        }
-
-        private static XRTable CreateTable(params XRTableRow[] rows)
-        {
-            XRTable table = new XRTable();
-            table.Rows.AddRange(rows);
-            table.SizeF = new System.Drawing.SizeF(731F, 25F * rows.Length);
-            return table;
-        }
-
         /// <summary>The lines of one kind of items: a caption, then document number, texts and prices per line.</summary>
         private static DetailReportBand CreateItems(int level, string relation, string caption, params string[] texts)
         {
@@ -65,12 +41,12 @@ namespace FO.Module_FinancialEvidence.Reports
             report.DataMember = "tblInvoice." + relation;
             report.Level = level;
             ReportHeaderBand header = new ReportHeaderBand();
-            header.Controls.Add(CreateTable(CreateRow("=" + caption)));
+            header.Controls.Add(ReportTableBuilder.CreateTable(731F, ReportTableBuilder.CreateRow("=" + caption)));
             DetailBand detail = new DetailBand();
             List<string> cells = new List<string> { "[DocNumber]" };
             cells.AddRange(texts);
             cells.AddRange(new[] { "[PriceWithoutVAT]", "[VATrate]", "[VATamount]", "[TotalPrice]" });
-            detail.Controls.Add(CreateTable(CreateRow(cells.ToArray())));
+            detail.Controls.Add(ReportTableBuilder.CreateTable(731F, ReportTableBuilder.CreateRow(cells.ToArray())));
             report.Bands.AddRange(new Band[] { header, detail });
             return report;
         }
@@ -86,13 +62,13 @@ namespace FO.Module_FinancialEvidence.Reports
             // 
             // ReportHeader
             // 
-            this.tblHeader = CreateTable(
-                CreateRow("=Faktura", "Iif(IsNullOrEmpty([ExternalDocNumber]), [DocNumber], [ExternalDocNumber])"),
-                CreateRow("=Datum vystavení", "[DateIssue]", "=Datum zdanitelného plnění", "[DateTax]"),
-                CreateRow("=Datum splatnosti", "[DateMaturity]", "=Variabilní symbol", "[SymbolVar]"),
-                CreateRow("=Odběratel", "[AddressName]", "[AddressStreet]", "[AddressZIP]", "[AddressCity]"),
-                CreateRow("=IČO", "[AddressICO]", "=DIČ", "[AddressDIC]"),
-                CreateRow("[Subject]"));
+            this.tblHeader = ReportTableBuilder.CreateTable(731F,
+                ReportTableBuilder.CreateRow("=Faktura", "Iif([UseExternalNumber], [ExternalDocNumber], [DocNumber])"),
+                ReportTableBuilder.CreateRow("=Datum vystavení", "[DateIssue]|{0:d}", "=Datum zdanitelného plnění", "[DateTax]|{0:d}"),
+                ReportTableBuilder.CreateRow("=Datum splatnosti", "[DateMaturity]|{0:d}", "=Variabilní symbol", "[SymbolVar]"),
+                ReportTableBuilder.CreateRow("=Odběratel", "[AddressName]", "[AddressStreet]", "[AddressZIP]", "[AddressCity]"),
+                ReportTableBuilder.CreateRow("=IČO", "[AddressICO]", "=DIČ", "[AddressDIC]"),
+                ReportTableBuilder.CreateRow("[Subject]"));
             this.ReportHeader.Controls.Add(this.tblHeader);
             this.ReportHeader.Name = "ReportHeader";
             this.ReportHeader.HeightF = 150F;
@@ -104,12 +80,12 @@ namespace FO.Module_FinancialEvidence.Reports
             // 
             // ReportFooter
             // 
-            this.tblSums = CreateTable(
-                CreateRow("=Celkem bez DPH", "[SumWithoutVAT]", "=DPH", "[SumVATamount]", "=Celkem", "[SumTotalPrice]"),
-                CreateRow("=Zálohy", "[SumAdvanceWithoutVAT]", "=DPH", "[SumAdvanceVATamount]", "=Celkem", "[SumAdvancePrice]"),
-                CreateRow("=K úhradě", "[SumResultWithoutVAT]", "=DPH", "[SumResultVATamount]", "=Celkem", "[SumResultPrice]"),
-                CreateRow("[Note]"),
-                CreateRow("=Vystavil", "[IssuePerson]"));
+            this.tblSums = ReportTableBuilder.CreateTable(731F,
+                ReportTableBuilder.CreateRow("=Celkem bez DPH", "[SumWithoutVAT]", "=DPH", "[SumVATamount]", "=Celkem", "[SumTotalPrice]"),
+                ReportTableBuilder.CreateRow("=Zálohy", "[SumAdvanceWithoutVAT]", "=DPH", "[SumAdvanceVATamount]", "=Celkem", "[SumAdvancePrice]"),
+                ReportTableBuilder.CreateRow("=K úhradě", "[SumResultWithoutVAT]", "=DPH", "[SumResultVATamount]", "=Celkem", "[SumResultPrice]"),
+                ReportTableBuilder.CreateRow("[Note]"),
+                ReportTableBuilder.CreateRow("=Vystavil", "[IssuePerson]"));
             this.ReportFooter.Controls.Add(this.tblSums);
             this.ReportFooter.Name = "ReportFooter";
             this.ReportFooter.HeightF = 125F;
@@ -153,9 +129,9 @@ namespace FO.Module_FinancialEvidence.Reports
             report.DataMember = "tblInvoice.InvoiceToVATrecapResult";
             report.Level = level;
             ReportHeaderBand header = new ReportHeaderBand();
-            header.Controls.Add(CreateTable(CreateRow("=Sazba DPH (%)", "=Základ", "=DPH", "=Celkem")));
+            header.Controls.Add(ReportTableBuilder.CreateTable(731F, ReportTableBuilder.CreateRow("=Sazba DPH (%)", "=Základ", "=DPH", "=Celkem")));
             DetailBand detail = new DetailBand();
-            detail.Controls.Add(CreateTable(CreateRow("[VATrate]", "[PriceWithoutVAT]", "[VATamount]", "[TotalPrice]")));
+            detail.Controls.Add(ReportTableBuilder.CreateTable(731F, ReportTableBuilder.CreateRow("[VATrate]", "[PriceWithoutVAT]", "[VATamount]", "[TotalPrice]")));
             report.Bands.AddRange(new Band[] { header, detail });
             return report;
         }

@@ -44,30 +44,6 @@ namespace FO.Module_Stores.Reports
             base.Dispose(disposing);
         }
 
-        /// <summary>A table row of cells, each bound to an expression or holding a fixed text ("=text").</summary>
-        private static XRTableRow CreateRow(params string[] cells)
-        {
-            XRTableRow row = new XRTableRow();
-            foreach (string cell in cells)
-            {
-                XRTableCell xrCell = new XRTableCell();
-                if (cell.StartsWith("="))
-                    xrCell.Text = cell.Substring(1);
-                else
-                    xrCell.ExpressionBindings.Add(new ExpressionBinding("BeforePrint", "Text", cell));
-                row.Cells.Add(xrCell);
-            }
-            return row;
-        }
-
-        private static XRTable CreateTable(params XRTableRow[] rows)
-        {
-            XRTable table = new XRTable();
-            table.Rows.AddRange(rows);
-            table.SizeF = new System.Drawing.SizeF(1075F, 25F * rows.Length);
-            return table;
-        }
-
         private void InitializeComponent()
         {
             this.Detail = new DetailBand();
@@ -85,11 +61,11 @@ namespace FO.Module_Stores.Reports
             // 
             // ReportHeader
             // 
-            this.tblHeader = CreateTable(
-                CreateRow("=Evidence pohybu vybraných výrobků", "?prmYear"),
-                CreateRow("=Výrobek", "?prmSupplyName", "=Kód nomenklatury", "?prmNomenclature"),
-                CreateRow("?prmInitialAmountText", "?prmInitialAmount"));
-            this.tblColumns = CreateTable(CreateRow(Enumerable.Range(1, 17).Select(i => "=" + i).ToArray()));
+            this.tblHeader = ReportTableBuilder.CreateTable(1075F,
+                ReportTableBuilder.CreateRow("=Evidence pohybu vybraných výrobků", "?prmYear"),
+                ReportTableBuilder.CreateRow("=Výrobek", "?prmSupplyName", "=Kód nomenklatury", "?prmNomenclature"),
+                ReportTableBuilder.CreateRow("?prmInitialAmountText", "?prmInitialAmount"));
+            this.tblColumns = ReportTableBuilder.CreateTable(1075F, ReportTableBuilder.CreateRow(Enumerable.Range(1, 17).Select(i => "=" + i).ToArray()));
             this.tblColumns.LocationFloat = new DevExpress.Utils.PointFloat(0F, 75F);
             this.ReportHeader.Controls.AddRange(new XRControl[] { this.tblHeader, this.tblColumns });
             this.ReportHeader.HeightF = 100F;
@@ -97,15 +73,14 @@ namespace FO.Module_Stores.Reports
             // 
             // Detail
             // 
-            // Column 1 is the record's order number (col_01 holds it negated for sorting).
-            this.tblRecords = CreateTable(CreateRow(new[] { "[ID]" }.Concat(Enumerable.Range(2, 16).Select(i => string.Format("[col_{0:00}]", i))).ToArray()));
+            this.tblRecords = ReportTableBuilder.CreateTable(1075F, ReportTableBuilder.CreateRow(Enumerable.Range(1, 17).Select(i => string.Format(i == 2 || i == 3 ? "[col_{0:00}]|{{0:d}}" : "[col_{0:00}]", i)).ToArray()));
             this.Detail.Controls.Add(this.tblRecords);
             this.Detail.HeightF = 25F;
             this.Detail.Name = "Detail";
             // 
             // ReportFooter
             // 
-            this.tblFooter = CreateTable(CreateRow("=Konečný stav množství vybraných výrobků", "?prmFinalAmount"));
+            this.tblFooter = ReportTableBuilder.CreateTable(1075F, ReportTableBuilder.CreateRow("=Konečný stav množství vybraných výrobků", "?prmFinalAmount"));
             this.ReportFooter.Controls.Add(this.tblFooter);
             this.ReportFooter.HeightF = 25F;
             this.ReportFooter.Name = "ReportFooter";

@@ -46,7 +46,11 @@ CREATE TABLE tblAccount (
   [FooPrevFlightTimeEng] LONG,
   [FooPrevFlightTimeGld] LONG,
   [FooPrevVoluntaryHours] CURRENCY,
-  [InvoiceAccountID] LONG
+  [InvoiceAccountID] LONG,
+  [RecordCreateDate] DATETIME,
+  [RecordCreateBy] TEXT(255),
+  [RecordEditDate] DATETIME,
+  [RecordEditBy] TEXT(255)
 );
 
 CREATE TABLE tblAccountInterest (
@@ -64,7 +68,11 @@ CREATE TABLE tblAccountInterest (
   [IsOther] YESNO,
   [Note] MEMO,
   [InternalDocNumberCredit] TEXT(255),
-  [InternalDocNumberDebit] TEXT(255)
+  [InternalDocNumberDebit] TEXT(255),
+  [RecordCreateDate] DATETIME,
+  [RecordCreateBy] TEXT(255),
+  [RecordEditDate] DATETIME,
+  [RecordEditBy] TEXT(255)
 );
 
 CREATE TABLE tblAccountInterestItem (
@@ -513,7 +521,11 @@ CREATE TABLE tblBankMove (
   [NoInvoice] YESNO,
   [MoveType] LONG,
   [ExternalDocNumber] TEXT(255),
-  [LockLevel] LONG
+  [LockLevel] LONG,
+  [RecordCreateDate] DATETIME,
+  [RecordCreateBy] TEXT(255),
+  [RecordEditDate] DATETIME,
+  [RecordEditBy] TEXT(255)
 );
 
 CREATE TABLE tblBankMoveSettlement (
@@ -610,7 +622,11 @@ CREATE TABLE tblCashMove (
   [NoInvoice] YESNO,
   [MoveType] LONG,
   [ExternalDocNumber] TEXT(255),
-  [LockLevel] LONG
+  [LockLevel] LONG,
+  [RecordCreateDate] DATETIME,
+  [RecordCreateBy] TEXT(255),
+  [RecordEditDate] DATETIME,
+  [RecordEditBy] TEXT(255)
 );
 
 CREATE TABLE tblCashMoveSettlement (
@@ -792,7 +808,11 @@ CREATE TABLE tblEngineBook (
   [FuelStockSupplyID] LONG,
   [TariffFuelChargePerHour] CURRENCY,
   [FuelChargePrice] CURRENCY,
-  [LockLevel] LONG
+  [LockLevel] LONG,
+  [RecordCreateDate] DATETIME,
+  [RecordCreateBy] TEXT(255),
+  [RecordEditDate] DATETIME,
+  [RecordEditBy] TEXT(255)
 );
 
 CREATE TABLE tblEngineBookToSettlement (
@@ -841,7 +861,11 @@ CREATE TABLE tblExternalFlightData (
   [LaunchMethod] TEXT(255),
   [TowId] LONG,
   [TowIdInternal] LONG,
-  [TowCallsign] TEXT(255)
+  [TowCallsign] TEXT(255),
+  [RecordCreateDate] DATETIME,
+  [RecordCreateBy] TEXT(255),
+  [RecordEditDate] DATETIME,
+  [RecordEditBy] TEXT(255)
 );
 
 CREATE TABLE tblFileAttachment (
@@ -922,7 +946,12 @@ CREATE TABLE tblFlightOrder (
   [IsPaid] YESNO,
   [AirplaneID] LONG,
   [PriceListItemID] LONG,
-  [SecurityCode] TEXT(255)
+  [SecurityCode] TEXT(255),
+  [LockLevel] LONG,
+  [RecordCreateDate] DATETIME,
+  [RecordCreateBy] TEXT(255),
+  [RecordEditDate] DATETIME,
+  [RecordEditBy] TEXT(255)
 );
 
 CREATE TABLE tblFlightOrderDeleted (
@@ -933,7 +962,11 @@ CREATE TABLE tblFlightOrderPriceList (
   [FlightOrderPriceListID] COUNTER PRIMARY KEY,
   [AirplaneTypeID] LONG,
   [Description] MEMO,
-  [VoucherImage] MEMO
+  [VoucherImage] MEMO,
+  [RecordCreateDate] DATETIME,
+  [RecordCreateBy] TEXT(255),
+  [RecordEditDate] DATETIME,
+  [RecordEditBy] TEXT(255)
 );
 
 CREATE TABLE tblFlightOrderPriceListItem (
@@ -1154,7 +1187,11 @@ CREATE TABLE tblGliderBook (
   [FuelStockSupplyID] LONG,
   [TariffFuelChargePerHour] CURRENCY,
   [FuelChargePrice] CURRENCY,
-  [LockLevel] LONG
+  [LockLevel] LONG,
+  [RecordCreateDate] DATETIME,
+  [RecordCreateBy] TEXT(255),
+  [RecordEditDate] DATETIME,
+  [RecordEditBy] TEXT(255)
 );
 
 CREATE TABLE tblGliderBookToSettlement (
@@ -1182,7 +1219,12 @@ CREATE TABLE tblImportBankMove (
   [NoVAT] YESNO,
   [NoInvoice] YESNO,
   [MoveType] LONG,
-  [ExternalDocNumber] TEXT(255)
+  [ExternalDocNumber] TEXT(255),
+  [LockLevel] LONG,
+  [RecordCreateDate] DATETIME,
+  [RecordCreateBy] TEXT(255),
+  [RecordEditDate] DATETIME,
+  [RecordEditBy] TEXT(255)
 );
 
 CREATE TABLE tblImportBankMoveSettlement (
@@ -1210,7 +1252,12 @@ CREATE TABLE tblImportCashMove (
   [NoVAT] YESNO,
   [NoInvoice] YESNO,
   [MoveType] LONG,
-  [ExternalDocNumber] TEXT(255)
+  [ExternalDocNumber] TEXT(255),
+  [LockLevel] LONG,
+  [RecordCreateDate] DATETIME,
+  [RecordCreateBy] TEXT(255),
+  [RecordEditDate] DATETIME,
+  [RecordEditBy] TEXT(255)
 );
 
 CREATE TABLE tblImportCashMoveSettlement (
@@ -1245,7 +1292,11 @@ CREATE TABLE tblInternalMove (
   [NoVAT] YESNO,
   [NoInvoice] YESNO,
   [EnableAmountEdit] YESNO,
-  [LockLevel] LONG
+  [LockLevel] LONG,
+  [RecordCreateDate] DATETIME,
+  [RecordCreateBy] TEXT(255),
+  [RecordEditDate] DATETIME,
+  [RecordEditBy] TEXT(255)
 );
 
 CREATE TABLE tblInternalMovePayer (
@@ -1308,7 +1359,11 @@ CREATE TABLE tblInvoice (
   [SymbolVar] TEXT(255),
   [SymbolConst] TEXT(255),
   [AccountID] LONG,
-  [LockLevel] LONG
+  [LockLevel] LONG,
+  [RecordCreateDate] DATETIME,
+  [RecordCreateBy] TEXT(255),
+  [RecordEditDate] DATETIME,
+  [RecordEditBy] TEXT(255)
 );
 
 CREATE TABLE tblInvoiceSettlement (
@@ -1543,7 +1598,11 @@ CREATE TABLE tblMaintenanceRequirement (
   [SNpropeller1] TEXT(255),
   [SNengine2] TEXT(255),
   [SNpropeller2] TEXT(255),
-  [SNNote] MEMO
+  [SNNote] MEMO,
+  [RecordCreateDate] DATETIME,
+  [RecordCreateBy] TEXT(255),
+  [RecordEditDate] DATETIME,
+  [RecordEditBy] TEXT(255)
 );
 
 CREATE TABLE tblMaintenanceRequirementFutureItem (
@@ -1683,7 +1742,11 @@ CREATE TABLE tblParaBook (
   [EngineHours] CURRENCY,
   [Note] MEMO,
   [FlightDocument] TEXT(255),
-  [LockLevel] LONG
+  [LockLevel] LONG,
+  [RecordCreateDate] DATETIME,
+  [RecordCreateBy] TEXT(255),
+  [RecordEditDate] DATETIME,
+  [RecordEditBy] TEXT(255)
 );
 
 CREATE TABLE tblParaBookJump (
@@ -1936,7 +1999,12 @@ CREATE TABLE tblRiskReport (
   [AirplaneRegistration] TEXT(255),
   [PilotName] TEXT(255),
   [Headline] TEXT(255),
-  [Description] MEMO
+  [Description] MEMO,
+  [LockLevel] LONG,
+  [RecordCreateDate] DATETIME,
+  [RecordCreateBy] TEXT(255),
+  [RecordEditDate] DATETIME,
+  [RecordEditBy] TEXT(255)
 );
 
 CREATE TABLE tblServAccessoriesItems (
@@ -1978,7 +2046,11 @@ CREATE TABLE tblServCalendar (
   [DateFinish] DATETIME,
   [ServPlaceID] LONG,
   [IsExternal] YESNO,
-  [CreateWorkerID] LONG
+  [CreateWorkerID] LONG,
+  [RecordCreateDate] DATETIME,
+  [RecordCreateBy] TEXT(255),
+  [RecordEditDate] DATETIME,
+  [RecordEditBy] TEXT(255)
 );
 
 CREATE TABLE tblServCalendarToWorker (
@@ -2000,7 +2072,11 @@ CREATE TABLE tblServJobCard (
   [WorkerID] TEXT(255),
   [PriceTypeID] LONG,
   [FixedPrice] CURRENCY,
-  [HourlyPrice] CURRENCY
+  [HourlyPrice] CURRENCY,
+  [RecordCreateDate] DATETIME,
+  [RecordCreateBy] TEXT(255),
+  [RecordEditDate] DATETIME,
+  [RecordEditBy] TEXT(255)
 );
 
 CREATE TABLE tblServJobCardItem (
@@ -2143,7 +2219,8 @@ CREATE TABLE tblServOrder (
   [REngCheckOutMaxP2] TEXT(255),
   [CheckOutWorkerID] LONG,
   [ServPlaceID] LONG,
-  [TotalPrice] CURRENCY
+  [TotalPrice] CURRENCY,
+  [LockLevel] LONG
 );
 
 CREATE TABLE tblServOrderAccItemsHandover (
@@ -2169,7 +2246,11 @@ CREATE TABLE tblServOrderApprovingWorker (
 CREATE TABLE tblServOrderNote (
   [ServOrderNoteID] COUNTER PRIMARY KEY,
   [ServOrderID] LONG,
-  [Note] MEMO
+  [Note] MEMO,
+  [RecordCreateDate] DATETIME,
+  [RecordCreateBy] TEXT(255),
+  [RecordEditDate] DATETIME,
+  [RecordEditBy] TEXT(255)
 );
 
 CREATE TABLE tblServOrderPart (
@@ -2289,7 +2370,11 @@ CREATE TABLE tblServWorker (
   [WorkerAccountID] LONG,
   [FunctionName] TEXT(255),
   [CanCheck] YESNO,
-  [PWD] TEXT(255)
+  [PWD] TEXT(255),
+  [RecordCreateDate] DATETIME,
+  [RecordCreateBy] TEXT(255),
+  [RecordEditDate] DATETIME,
+  [RecordEditBy] TEXT(255)
 );
 
 CREATE TABLE tblServWorkerReportSum (
@@ -2323,7 +2408,11 @@ CREATE TABLE tblStatisticsBooks (
   [GroupBy] LONG,
   [AirplanesViewID] LONG,
   [PeopleViewID] LONG,
-  [IsBlockTime] YESNO
+  [IsBlockTime] YESNO,
+  [RecordCreateDate] DATETIME,
+  [RecordCreateBy] TEXT(255),
+  [RecordEditDate] DATETIME,
+  [RecordEditBy] TEXT(255)
 );
 
 CREATE TABLE tblStockConsumTax (
@@ -2339,7 +2428,11 @@ CREATE TABLE tblStockConsumTax (
   [SoldWithConsumTax] CURRENCY,
   [NoAerialWorkRecalc] CURRENCY,
   [ConsumTaxTariff] CURRENCY,
-  [ConsumTaxAmount] CURRENCY
+  [ConsumTaxAmount] CURRENCY,
+  [RecordCreateDate] DATETIME,
+  [RecordCreateBy] TEXT(255),
+  [RecordEditDate] DATETIME,
+  [RecordEditBy] TEXT(255)
 );
 
 CREATE TABLE tblStockConsumTaxAirplaneCoef (
@@ -2433,7 +2526,11 @@ CREATE TABLE tblStockConsumTaxMovement (
   [IsLoss] YESNO,
   [ServOrderID] LONG,
   [ServOrderNumber] TEXT(255),
-  [ServOrderExtNumber] TEXT(255)
+  [ServOrderExtNumber] TEXT(255),
+  [RecordCreateDate] DATETIME,
+  [RecordCreateBy] TEXT(255),
+  [RecordEditDate] DATETIME,
+  [RecordEditBy] TEXT(255)
 );
 
 CREATE TABLE tblStockMovement (
@@ -2496,7 +2593,11 @@ CREATE TABLE tblStockMovement (
   [ServOrderID] LONG,
   [ServOrderNumber] TEXT(255),
   [ServOrderExtNumber] TEXT(255),
-  [LockLevel] LONG
+  [LockLevel] LONG,
+  [RecordCreateDate] DATETIME,
+  [RecordCreateBy] TEXT(255),
+  [RecordEditDate] DATETIME,
+  [RecordEditBy] TEXT(255)
 );
 
 CREATE TABLE tblStockPlace (
@@ -2511,7 +2612,11 @@ CREATE TABLE tblStockPlace (
   [ConsumptionAccountID] LONG,
   [CreditAccountID] LONG,
   [DebitAccountID] LONG,
-  [IsForServ] YESNO
+  [IsForServ] YESNO,
+  [RecordCreateDate] DATETIME,
+  [RecordCreateBy] TEXT(255),
+  [RecordEditDate] DATETIME,
+  [RecordEditBy] TEXT(255)
 );
 
 CREATE TABLE tblStockPlaceActivity (
@@ -2556,7 +2661,11 @@ CREATE TABLE tblStockSupply (
   [AirplaneTypeID] LONG,
   [EngineTypeID] LONG,
   [PropellerTypeID] LONG,
-  [NomenclatureCode] TEXT(255)
+  [NomenclatureCode] TEXT(255),
+  [RecordCreateDate] DATETIME,
+  [RecordCreateBy] TEXT(255),
+  [RecordEditDate] DATETIME,
+  [RecordEditBy] TEXT(255)
 );
 
 CREATE TABLE tblStockSupplyActivity (
@@ -2676,7 +2785,11 @@ CREATE TABLE tblTatReminder (
   [Subject] TEXT(255),
   [Body] MEMO,
   [IsSent] YESNO,
-  [Note] MEMO
+  [Note] MEMO,
+  [RecordCreateDate] DATETIME,
+  [RecordCreateBy] TEXT(255),
+  [RecordEditDate] DATETIME,
+  [RecordEditBy] TEXT(255)
 );
 
 CREATE TABLE tblTechnicalLogBook (
@@ -2693,7 +2806,12 @@ CREATE TABLE tblTechnicalLogBook (
   [FooEditDate] DATETIME,
   [SyncDateToFoo] DATETIME,
   [SyncDateFromFoo] DATETIME,
-  [IsSynchronized] YESNO
+  [IsSynchronized] YESNO,
+  [LockLevel] LONG,
+  [RecordCreateDate] DATETIME,
+  [RecordCreateBy] TEXT(255),
+  [RecordEditDate] DATETIME,
+  [RecordEditBy] TEXT(255)
 );
 
 CREATE TABLE tblTechnicalLogBookCorrectiveAction (
@@ -2861,7 +2979,11 @@ CREATE TABLE tblTrainingFlightRecord (
   [SyncDateToFoo] DATETIME,
   [SyncDateFromFoo] DATETIME,
   [IsSynchronized] YESNO,
-  [FooEditDate] DATETIME
+  [FooEditDate] DATETIME,
+  [RecordCreateDate] DATETIME,
+  [RecordCreateBy] TEXT(255),
+  [RecordEditDate] DATETIME,
+  [RecordEditBy] TEXT(255)
 );
 
 CREATE TABLE tblTrainingFlightRecordDeleted (
@@ -2871,7 +2993,11 @@ CREATE TABLE tblTrainingFlightRecordDeleted (
 CREATE TABLE tblTrainingFlightSyllabus (
   [TrainingFlightSyllabusID] COUNTER PRIMARY KEY,
   [Name] TEXT(255),
-  [Note] MEMO
+  [Note] MEMO,
+  [RecordCreateDate] DATETIME,
+  [RecordCreateBy] TEXT(255),
+  [RecordEditDate] DATETIME,
+  [RecordEditBy] TEXT(255)
 );
 
 CREATE TABLE tblTrainingFlightSyllabusTask (
@@ -2943,7 +3069,11 @@ CREATE TABLE tblTrainingFolder (
   [Language_2] TEXT(255),
   [UseBlockTime] YESNO,
   [AllowStudentEdit] YESNO,
-  [PhotoImgName] TEXT(255)
+  [PhotoImgName] TEXT(255),
+  [RecordCreateDate] DATETIME,
+  [RecordCreateBy] TEXT(255),
+  [RecordEditDate] DATETIME,
+  [RecordEditBy] TEXT(255)
 );
 
 CREATE TABLE tblTrainingFolderFlightSyllabusTask (
@@ -3026,7 +3156,11 @@ CREATE TABLE tblTrainingOrg (
   [TrainingOrgID] COUNTER PRIMARY KEY,
   [Name] TEXT(255),
   [RegNumber] TEXT(255),
-  [Note] MEMO
+  [Note] MEMO,
+  [RecordCreateDate] DATETIME,
+  [RecordCreateBy] TEXT(255),
+  [RecordEditDate] DATETIME,
+  [RecordEditBy] TEXT(255)
 );
 
 CREATE TABLE tblTrainingOrgTrainingKind (
@@ -3063,7 +3197,11 @@ CREATE TABLE tblTrainingStaff (
   [FITime_5] LONG,
   [FlightTimeKind_6] TEXT(255),
   [FlightTime_6] LONG,
-  [FITime_6] LONG
+  [FITime_6] LONG,
+  [RecordCreateDate] DATETIME,
+  [RecordCreateBy] TEXT(255),
+  [RecordEditDate] DATETIME,
+  [RecordEditBy] TEXT(255)
 );
 
 CREATE TABLE tblTrainingStaffCheck (
@@ -3097,7 +3235,11 @@ CREATE TABLE tblTrainingTheorCourse (
   [Name] TEXT(255),
   [DateStart] DATETIME,
   [DateEnd] DATETIME,
-  [Note] MEMO
+  [Note] MEMO,
+  [RecordCreateDate] DATETIME,
+  [RecordCreateBy] TEXT(255),
+  [RecordEditDate] DATETIME,
+  [RecordEditBy] TEXT(255)
 );
 
 CREATE TABLE tblTrainingTheorLesson (
@@ -3148,7 +3290,11 @@ CREATE TABLE tblTrainingTheorLessonSubject (
 CREATE TABLE tblTrainingTheorSyllabus (
   [TrainingTheorSyllabusID] COUNTER PRIMARY KEY,
   [Name] TEXT(255),
-  [Note] MEMO
+  [Note] MEMO,
+  [RecordCreateDate] DATETIME,
+  [RecordCreateBy] TEXT(255),
+  [RecordEditDate] DATETIME,
+  [RecordEditBy] TEXT(255)
 );
 
 CREATE TABLE tblTrainingTheorSyllabusChapter (
@@ -3216,7 +3362,11 @@ CREATE TABLE tblWorkActivity (
   [HoursToPay] CURRENCY,
   [PointsCount] LONG,
   [PointsPerHour] LONG,
-  [Note] MEMO
+  [Note] MEMO,
+  [RecordCreateDate] DATETIME,
+  [RecordCreateBy] TEXT(255),
+  [RecordEditDate] DATETIME,
+  [RecordEditBy] TEXT(255)
 );
 
 CREATE TABLE tblWorkActivityParam (

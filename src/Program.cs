@@ -21,7 +21,7 @@ namespace FO
     /// Start of FO: opens the data folder, logs in by PIN and runs one typed command.
     /// mono FO.exe [--data DIR] [--pin PIN] [--year YYYY] COMMAND [ARGS...]
     /// </summary>
-    public static class Program
+    public static partial class Program
     {
         /// <summary>A command takes its arguments and returns what it prints.</summary>
         static readonly Dictionary<string, Func<string[], string>> Commands = new Dictionary<string, Func<string[], string>>(StringComparer.OrdinalIgnoreCase)
@@ -31,6 +31,20 @@ namespace FO
             { "save", a => SaveEntity(a[0], a[1]) },
             { "copy", a => Saved(CheckValid(LoadEntity(a[0], int.Parse(a[1])).CopyEntity())) },
             { "delete", a => DeleteEntity(a[0], int.Parse(a[1])) },
+            // START: settings, users, periods, lists, infrastructure
+
+            // ACC: accounts, airplanes, people
+
+            // MB: main books, flight orders
+
+            // SRV: service and POHODA
+
+            // STO: stores
+
+            // FIN: financial evidence, work activity, statistics, tools
+
+            // SCH: school, calendar, CAMO
+
         };
 
         public static int Main(string[] args)

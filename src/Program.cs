@@ -40,6 +40,19 @@ namespace FO
             // SRV: service and POHODA
 
             // STO: stores
+            { "stock-move", a => StockMove(a[0], a[1]) },
+            { "stock-move-delete", a => StockMoveDelete(int.Parse(a[0])) },
+            { "stock-place", a => StockPlaceSave(a[0]) },
+            { "stock-place-show", a => ToXml(LoadPlace(int.Parse(a[0]))) },
+            { "stock-place-delete", a => StockPlaceDelete(int.Parse(a[0])) },
+            { "stock-balances", a => StockBalances(int.Parse(a[0])) },
+            { "stock-consolidate", a => StockConsolidate(a) },
+            { "stock-activity", a => StockActivity(int.Parse(a[0]), DateTime.Parse(a[1], CultureInfo.InvariantCulture), DateTime.Parse(a[2], CultureInfo.InvariantCulture)) },
+            { "stock-tree", a => StockTree() },
+            { "stock-amount", a => StockAmount(a) },
+            { "consumtax-generate", a => ConsumTaxGenerate(a) },
+            { "consumtax-list", a => ConsumTaxList() },
+            { "report", a => Report(a) },
 
             // FIN: financial evidence, work activity, statistics, tools
 

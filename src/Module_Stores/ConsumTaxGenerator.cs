@@ -60,8 +60,14 @@ namespace FO.Module_Stores
             // they are.
             ds.BuildNew(prm.StockSupplyID, p, _tblBook);
 
+            // Only the flights booked to this supply go into its ledger.
+            ConsumTaxBookTable tblBook = (ConsumTaxBookTable)_tblBook.Clone();
+            foreach (ConsumTaxBookRow r in _tblBook.Rows)
+                if (r.StockSupplyID == prm.StockSupplyID)
+                    tblBook.ImportRow(r);
+
             EntityConsumTaxMoveRecords ds2 = new EntityConsumTaxMoveRecords();
-            ds2.FillRecords(ds.TableMovement, _tblBook);
+            ds2.FillRecords(ds.TableMovement, tblBook);
             ds2.Year = prm.Year;
             ds2.SupplyId = prm.StockSupplyID;
             ds2.InitialAmount = ds.TableConsumTax.colInitialState.GetValue<decimal>();

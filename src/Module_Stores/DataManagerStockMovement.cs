@@ -116,6 +116,7 @@ namespace FO.Module_Stores
                 {
                     tmpRow = stockSupplyDs.TableSerialNumber.FindSerialNumber(serialNumId);
                     if (tmpRow == null) return;
+                    ds.TableMovement.CopyToSerialNumberRow(tmpRow);
                 }
             }
             else if (serialNumId < 0)

@@ -198,13 +198,14 @@ namespace FO.Module_Stores
         }
 
         /// <summary>
-        /// Returns the id of the row matching all five key parts, or 0 when none matches.
+        /// Returns the id of the row matching all five key parts, or 0 when none matches. A null
+        /// serial number is compared as 0, as in RecomputeTotalAmount.
         /// ExecuteScalar gives null on no rows, and callers test for 0.
         /// </summary>
         private int GetSupplyAmountId(int supplyId, int snId, int placeId, string periodCode, bool isRecordOnly, DataContext ctx)
         {
             string sqlSel = "SELECT StockSupplyAmountID FROM tblStockSupplyAmount WHERE StockSupplyID=@SUPPLYID AND " +
-                "StockSupplySerialNumberID=@SNID AND StockPlaceID=@PLACEID AND PeriodCode=@PERIODCODE AND IsRecordOnly=@ISRECORDONLY";
+                "IIF(ISNULL(StockSupplySerialNumberID), 0, StockSupplySerialNumberID)=@SNID AND StockPlaceID=@PLACEID AND PeriodCode=@PERIODCODE AND IsRecordOnly=@ISRECORDONLY";
             int id = 0;
             DbCommand cmdSel = ctx.DB.GetSqlStringCommand(sqlSel);
             ctx.DB.AddInParameter(cmdSel, "@SUPPLYID", DbType.Int32, supplyId);

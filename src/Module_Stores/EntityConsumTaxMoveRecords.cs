@@ -234,10 +234,11 @@ namespace FO.Module_Stores
 			var initial = this.AsEnumerable().Sum(r => DataUtility.ConvertField<decimal>(r, col_05));
 			var days = this.AsEnumerable().Sum(r => DataUtility.ConvertField<decimal>(r, col_09));
 			var usage = this.AsEnumerable().Sum(r => DataUtility.ConvertField<decimal>(r, col_12));
-			var lost = this.AsEnumerable().Sum(r => DataUtility.ConvertField<decimal>(r, col_15));
-			// Receipts (col_05) minus everything issued in col_09, col_12 and col_15; col_17
-			// losses are not subtracted.
-			var balance = initial - (days + usage + lost);
+			var outOfWA = this.AsEnumerable().Sum(r => DataUtility.ConvertField<decimal>(r, col_15));
+			var lost = this.AsEnumerable().Sum(r => DataUtility.ConvertField<decimal>(r, col_17));
+			// Receipts (col_05) minus everything issued in col_09, col_12, col_15 and the losses in
+			// col_17.
+			var balance = initial - (days + usage + outOfWA + lost);
 			return balance;
 		}
 
@@ -311,7 +312,7 @@ namespace FO.Module_Stores
 				{
 					if (move.IsLoss)
 					{
-						// Losses go to col_17, which ComputeBalance does not subtract.
+						// Losses go to col_17.
 						type = col_17;
 					}
 					else

@@ -215,11 +215,11 @@ namespace FO.Module_Stores
 					movAmount = dmv.GetMovementAmount(movId);
 				}
 				DataManagerStockSupply dams = new DataManagerStockSupply();
-				// Availability is narrowed by place, supply, serial number and both tax flags, so
-				// stock held under other flags does not count toward this issue.
+				// Availability is narrowed by place, supply, serial number and tax flag to the one
+				// balance row that is not record-only, so other stock does not count toward this issue.
 				decimal availableAmount = dams.GetStockSupplyAmountInPlace(
 					colStockPlaceID.GetValue<int>(), colStockSupplyID.GetValue<int>(),
-					colStockSupplySerialNumberID.GetValue<int>(), colIsConsumTax.GetValue<bool>(), colIsRecordOnly.GetValue<bool>());
+					colStockSupplySerialNumberID.GetValue<int>(), colIsConsumTax.GetValue<bool>(), false);
 				// Adding back this movement's own stored amount stops an edit from counting its
 				// earlier issue against itself. Example: 10 units in place, this issue already
 				// saved as 4, so availableAmount is 6; raising the issue to 7 passes against 6 + 4

@@ -82,9 +82,9 @@ namespace FO.Module_Stores
 			if (!_placeDS.IsLoaded) return;
 
 			// The movements of every record place under the main place are loaded, not just those
-			// booked directly on it.
+			// booked directly on it; without any there is nothing to load (and no "IN ()" to send).
 			int[] arrayPlacesId = StockStructure.List.GetAllSubRecordPlaceIDs(mainPlaceID);
-			if (arrayPlacesId == null) return;
+			if (arrayPlacesId == null || arrayPlacesId.Length == 0) return;
 
 			StockPlaceActivityTable tblActivity = new StockPlaceActivityTable();
 			DataManagerStockMovement dmMovement = new DataManagerStockMovement();

@@ -199,16 +199,18 @@ namespace FO
             return sb.ToString().TrimEnd();
         }
 
-        /// <summary>STO-8: report ReportConsumTaxMoveRecords YEAR SUPPLY [FLIGHTTYPE...]: the yearly excise ledger of a supply, printed.</summary>
+        /// <summary>STO-8: report ReportConsumTaxMoveRecords YEAR SUPPLY FLIGHTSUPPLY [FLIGHTTYPE...]: the yearly excise ledger of a supply
+        /// (flights of the types booked to FLIGHTSUPPLY), printed.</summary>
         static string Report(string[] a)
         {
             if (a[0] != typeof(ReportConsumTaxMoveRecords).Name)
                 throw new ArgumentException("Reports: " + typeof(ReportConsumTaxMoveRecords).Name + ".");
             ConsumTaxParamMoveRecords prm = ConsumTaxParamMoveRecords.Default;
             prm.Year = int.Parse(a[1]);
-            prm.StockSupplyID = prm.StockSupplyIDForFlightComputation = int.Parse(a[2]);
+            prm.StockSupplyID = int.Parse(a[2]);
+            prm.StockSupplyIDForFlightComputation = int.Parse(a[3]);
             prm.NonAerialWorkFlightTypes.Clear();
-            prm.NonAerialWorkFlightTypes.AddRange(a.Skip(3));
+            prm.NonAerialWorkFlightTypes.AddRange(a.Skip(4));
             ReportConsumTaxMoveRecords report = StockReportUtility.GetConsumTaxMoveRecordsReport(new ConsumTaxGenerator().GenerateMoveRecords(prm));
             report.CreateDocument();
             return report.DisplayName + Environment.NewLine + string.Join(Environment.NewLine, report.PrintingSystem.Lines);

@@ -61,7 +61,7 @@ namespace FO.Module_Stores
             ds.BuildNew(prm.StockSupplyID, p, _tblBook);
 
             // Only the flights booked to this supply go into its ledger.
-            ConsumTaxBookTable tblBook = (ConsumTaxBookTable)_tblBook.Clone();
+            ConsumTaxBookTable tblBook = new ConsumTaxBookTable();
             foreach (ConsumTaxBookRow r in _tblBook.Rows)
                 if (r.StockSupplyID == prm.StockSupplyID)
                     tblBook.ImportRow(r);

@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Xml.Linq;
+using DevExpress.XtraReports.UI;
 using FO.Gen;
 using FO.Module_Stores;
 using FO.Module_Stores.Reports;
@@ -200,20 +201,16 @@ namespace FO
         }
 
         /// <summary>STO-8: report ReportConsumTaxMoveRecords YEAR SUPPLY FLIGHTSUPPLY [FLIGHTTYPE...]: the yearly excise ledger of a supply
-        /// (flights of the types booked to FLIGHTSUPPLY), printed.</summary>
-        static string Report(string[] a)
+        /// (flights of the types booked to FLIGHTSUPPLY).</summary>
+        static XtraReport ConsumTaxLedger(string[] a)
         {
-            if (a[0] != typeof(ReportConsumTaxMoveRecords).Name)
-                throw new ArgumentException("Reports: " + typeof(ReportConsumTaxMoveRecords).Name + ".");
             ConsumTaxParamMoveRecords prm = ConsumTaxParamMoveRecords.Default;
-            prm.Year = int.Parse(a[1]);
-            prm.StockSupplyID = int.Parse(a[2]);
-            prm.StockSupplyIDForFlightComputation = int.Parse(a[3]);
+            prm.Year = int.Parse(a[0]);
+            prm.StockSupplyID = int.Parse(a[1]);
+            prm.StockSupplyIDForFlightComputation = int.Parse(a[2]);
             prm.NonAerialWorkFlightTypes.Clear();
-            prm.NonAerialWorkFlightTypes.AddRange(a.Skip(4));
-            ReportConsumTaxMoveRecords report = StockReportUtility.GetConsumTaxMoveRecordsReport(new ConsumTaxGenerator().GenerateMoveRecords(prm));
-            report.CreateDocument();
-            return report.DisplayName + Environment.NewLine + string.Join(Environment.NewLine, report.PrintingSystem.Lines);
+            prm.NonAerialWorkFlightTypes.AddRange(a.Skip(3));
+            return StockReportUtility.GetConsumTaxMoveRecordsReport(new ConsumTaxGenerator().GenerateMoveRecords(prm));
         }
     }
 }

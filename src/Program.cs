@@ -9,6 +9,7 @@ using System.Resources;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Xml.Linq;
+using DevExpress.XtraReports.UI;
 using FO.Data;
 using FO.Data.DbStruct;
 using FO.Globalization;
@@ -31,6 +32,7 @@ namespace FO
             { "save", a => SaveEntity(a[0], a[1]) },
             { "copy", a => Saved(CheckValid(LoadEntity(a[0], int.Parse(a[1])).CopyEntity())) },
             { "delete", a => DeleteEntity(a[0], int.Parse(a[1])) },
+            { "report", a => Report(a[0], a.Skip(1).ToArray()) },
             // START: settings, users, periods, lists, infrastructure
 
             // ACC: accounts, airplanes, people
@@ -52,12 +54,17 @@ namespace FO
             { "stock-amount", a => StockAmount(a) },
             { "consumtax-generate", a => ConsumTaxGenerate(a) },
             { "consumtax-list", a => ConsumTaxList() },
-            { "report", a => Report(a) },
 
             // FIN: financial evidence, work activity, statistics, tools
 
             // SCH: school, calendar, CAMO
 
+        };
+
+        /// <summary>The reports of the report command: each makes its report from the arguments.</summary>
+        static readonly Dictionary<string, Func<string[], XtraReport>> Reports = new Dictionary<string, Func<string[], XtraReport>>
+        {
+            { "ReportConsumTaxMoveRecords", ConsumTaxLedger },
         };
 
         public static int Main(string[] args)
@@ -99,6 +106,17 @@ namespace FO
                 Console.Error.WriteLine(e.Message);
                 return 1;
             }
+        }
+
+        /// <summary>Makes the report, lays it out on the report stand-in and returns its printed lines.</summary>
+        static string Report(string name, string[] args)
+        {
+            Func<string[], XtraReport> make;
+            if (!Reports.TryGetValue(name, out make))
+                throw new ArgumentException("Reports: " + string.Join(", ", Reports.Keys) + ".");
+            XtraReport report = make(args);
+            report.CreateDocument();
+            return report.DisplayName + Environment.NewLine + string.Join(Environment.NewLine, report.PrintingSystem.Lines);
         }
 
         static EntityDataSet CreateEntity(string name)

@@ -36,6 +36,19 @@ namespace FO
             // ACC: accounts, airplanes, people
 
             // MB: main books, flight orders
+            { "book-tow", BookTow },
+            { "book-delete", BookDelete },
+            { "book-para", BookPara },
+            { "book-find", BookFind },
+            { "book-train", BookTrain },
+            { "para-jumps", ParaJumps },
+            { "order-code", OrderCode },
+            { "import", Import },
+            { "tlb-leg-copy", TlbLegCopy },
+            { "book-print", BookPrint },
+            { "leasing", Leasing },
+            { "tlb-flights", TlbFlights },
+            { "reprice", Reprice },
 
             // SRV: service and POHODA
 

@@ -520,11 +520,10 @@ namespace FO.Module_MainBooks {
         }
 
         /// <summary>
-        /// The check is limited to the given order ID, so it matches only that order's current
-        /// code.
+        /// The check looks at the other orders, so an order keeps its own code.
         /// </summary>
         public static bool SecurityCodeExists(DataContext ctx, int orderId, string code) {
-            int id = ctx.RunSqlGetScalar<int>("SELECT COUNT(*) FROM tblFlightOrder WHERE FlightOrderID=@ID AND SecurityCode=@COD",
+            int id = ctx.RunSqlGetScalar<int>("SELECT COUNT(*) FROM tblFlightOrder WHERE FlightOrderID<>@ID AND SecurityCode=@COD",
                                               CommandParam.Int("@ID", orderId), CommandParam.String("@COD", code));
             return id > 0;
         }

@@ -913,7 +913,7 @@ namespace FO.Module_MainBooks
 				}
 				percent = towPilotShareSum*mr.Percent/100;
 				percent = SettlementHelper.RoundSettlementPercent(percent);
-				AddSettlementPercent(mr.AccountID, percent);
+				InsertSettlementPercent(mr.AccountID, percent);
 				cumPercent += percent;
 			}
 			if (aCount > 0)
@@ -923,12 +923,33 @@ namespace FO.Module_MainBooks
 				// 26.66 and 26.66, and the last row gets 80 - 53.32 = 26.68.
 				percent = towPilotShareSum - cumPercent;
 				percent = SettlementHelper.RoundSettlementPercent(percent);
-				AddSettlementPercent(lasttRow.AccountID, percent);
+				InsertSettlementPercent(lasttRow.AccountID, percent);
 			}
 
 			// Added after the master shares, so the percentages total 100.
-			AddSettlementPercent(towPilotPayAccountID, towPilotCoef);
+			InsertSettlementPercent(towPilotPayAccountID, towPilotCoef);
 
+			return UpdateSettlementsByFlightPrice();
+		}
+
+		/// <summary>
+		/// Inserts a row with the given percent as it is (AddSettlementPercent would cut a lone
+		/// existing row down to the complement); a second row for the same account is refused.
+		/// </summary>
+		private string InsertSettlementPercent(int accountId, decimal percent)
+		{
+			if (_tableSettlements.ContainsSettlementFromAccount(accountId))
+			{
+				return "err_settlementFromAccountExists";
+			}
+			SettlementRow row = CreateSettlementRow();
+			row.AccountID = accountId;
+			row.Percent = percent;
+			row.Amount = 0;
+			InsertSettlementRow(row);
+			_settlementHelper.SetInvoiceNumberByAccount(accountId);
+			SetInvoicingComplete();
+			SetInvoiceNumberBySettlements();
 			return string.Empty;
 		}
 
@@ -940,7 +961,7 @@ namespace FO.Module_MainBooks
 			{
 				if (mr.RowState != DataRowState.Deleted)
 				{
-					message = AddSettlementPercent(mr.AccountID, mr.Percent);
+					message = InsertSettlementPercent(mr.AccountID, mr.Percent);
 					if (message != string.Empty)
 					{
 						break;
@@ -948,7 +969,7 @@ namespace FO.Module_MainBooks
 				}
 			}
 
-			return message;
+			return message == string.Empty ? UpdateSettlementsByFlightPrice() : message;
 		}
 
 		public EntityFlightOrder GetConnectedOrder()
@@ -969,7 +990,7 @@ namespace FO.Module_MainBooks
 			// Returns the first nonempty invoice number in row order, or null when there is none.
 			return _tableSettlements.AsEnumerable().
 				Cast<SettlementRow>().
-				Where(r => !string.IsNullOrEmpty(r.InvoiceNumber)).
+				Where(r => r.RowState != DataRowState.Deleted && !string.IsNullOrEmpty(r.InvoiceNumber)).
 				Select(r => r.InvoiceNumber).FirstOrDefault();
 		}
 
@@ -980,7 +1001,7 @@ namespace FO.Module_MainBooks
 			// subject flag on all of them.
 			bool isInvoiceSubject = !string.IsNullOrEmpty(billNumber);
 
-			_tableSettlements.AsEnumerable().Select(r => r as SettlementRow).ToList()
+			_tableSettlements.AsEnumerable().Where(r => r.RowState != DataRowState.Deleted).Select(r => r as SettlementRow).ToList()
 				.ForEach(r => { r.InvoiceNumber = billNumber; r.IsInvoiceSubject = isInvoiceSubject; });
 
 			_tableMainBook.colIsInvoiceSubject.Value = isInvoiceSubject;
@@ -1080,7 +1101,7 @@ namespace FO.Module_MainBooks
 			}
 			//cumPrice Rest for Pilot
 			string noteCum = "Pilots reward rest";
-			entries.AddAggregate(TableMainBook.colPilot2RewardAccountID.GetValue<int>(), TableMainBook.colPilotRewardRest.GetValue<decimal>(), false, noteCum);
+			entries.AddAggregate(TableMainBook.colPilotRewardRestAccountID.GetValue<int>(), TableMainBook.colPilotRewardRest.GetValue<decimal>(), false, noteCum);
 
 			//settlements
 			SettlementRow[] srArr;

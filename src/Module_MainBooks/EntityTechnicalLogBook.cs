@@ -124,7 +124,7 @@ namespace FO.Module_MainBooks
             this.TableLegs.Rows.Add(leg);
             TableLegs.CopyEntityRow(srcLeg, leg);
             // The copy starts with departure fuel equal to the source leg's arrival fuel.
-            leg[TableLegs.colFuelDeparture] = leg[TableLegs.colFuelArrival]; /*<- Velikost dotankování není na kmenovém listu osádek vůbec */
+            leg[TableLegs.colFuelDeparture] = srcLeg[TableLegs.colFuelArrival]; /*<- Velikost dotankování není na kmenovém listu osádek vůbec */
             return leg;
         }
 

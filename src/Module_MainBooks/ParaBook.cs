@@ -682,7 +682,7 @@ namespace FO.Module_MainBooks
 			// Deleted rows are skipped because their values cannot be read.
 			var settRows = settlementTable.AsEnumerable()
 				.Cast<SettlementRow>()
-				.Where(s => s.BookRecordID == this.ParaBookJumpID && s.RowState != DataRowState.Deleted);
+				.Where(s => s.RowState != DataRowState.Deleted && s.BookRecordID == this.ParaBookJumpID);
 			foreach(SettlementRow setRow in settRows) {
 				ret.AddAggregate(setRow.AccountID, setRow.Amount, true, "Para - settlements");
 			}

@@ -1,0 +1,230 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.Linq;
+using FO.Data;
+using FO.Gen;
+using FO.Module_MainBooks;
+using FO.Module_MainBooks.Reports;
+using FO.Module_School;
+
+namespace FO
+{
+    /// <summary>MB: commands of the main books (engine, glider, para), flight orders, imports and their prints.</summary>
+    public static partial class Program
+    {
+        /// <summary>The engine-book record under its own name, for show/save/copy/delete.</summary>
+        public class EngineBookRecord : EntityMainBookRecord
+        {
+            public EngineBookRecord() : base(MainBookType.EngineBook) { }
+        }
+
+        /// <summary>The glider-book record under its own name, for show/save/copy/delete.</summary>
+        public class GliderBookRecord : EntityMainBookRecord
+        {
+            public GliderBookRecord() : base(MainBookType.GliderBook) { }
+        }
+
+        static MainBookType Book(string book)
+        {
+            return book.StartsWith("g", StringComparison.OrdinalIgnoreCase) ? MainBookType.GliderBook : MainBookType.EngineBook;
+        }
+
+        static EntityMainBookRecord LoadBook(string book, string id)
+        {
+            EntityMainBookRecord ds = EntityMainBookRecord.CreateMainBookEntity(Book(book));
+            ds.LoadEntity(int.Parse(id));
+            if (!ds.IsLoaded)
+                throw new ArgumentException(string.Format("No {0} record {1}.", Book(book), id));
+            return ds;
+        }
+
+        static int[] Ids(string list)
+        {
+            return list.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToArray();
+        }
+
+        static DateTime Date(string s)
+        {
+            return DateTime.Parse(s, CultureInfo.InvariantCulture);
+        }
+
+        static string Settlements(EntityMainBookRecord ds)
+        {
+            return string.Join(Environment.NewLine, ds.TableSettlements.UndeletedRows().Cast<SettlementRow>()
+                .Select(r => string.Format(CultureInfo.InvariantCulture, "account {0}: {1}% {2}", r.AccountID, r.Percent, r.Amount)));
+        }
+
+        /// <summary>MB-2: the tow record of a towed flight in the other book, split by the tow pilot's share.</summary>
+        static string BookTow(string[] a)
+        {
+            EntityMainBookRecord towed = LoadBook(a[0], a[1]);
+            EntityMainBookRecord tow = EntityMainBookRecord.CreateMainBookEntity(towed.BookType == MainBookType.EngineBook ? MainBookType.GliderBook : MainBookType.EngineBook);
+            tow.NewEntity();
+            tow.TransferFromTowedDoc(towed, int.Parse(a[2]), int.Parse(a[3]), null, "tow");
+            tow.TableMainBook.colAirplanePayAccountID.Value = int.Parse(a[4]);
+            tow.TableMainBook.colATE.Value = int.Parse(a[5]);
+            tow.TableMainBook.colPrice.Value = decimal.Parse(a[6], CultureInfo.InvariantCulture);
+            string err = tow.InsertTowSettlements(towed.TableSettlements, int.Parse(a[2]), int.Parse(a[7]));
+            if (!string.IsNullOrEmpty(err))
+                throw new ApplicationException(Text(err));
+            CheckValid(tow).SaveEntity();
+            towed.UpdateTowDocNumber(tow.TableMainBook.colNumber.GetValue<string>());
+            return tow.TableMainBook.colNumber.GetValue<string>() + Environment.NewLine + Settlements(tow);
+        }
+
+        /// <summary>MB-2/MB-3: deletes a flight with (or keeping) its tow or para record.</summary>
+        static string BookDelete(string[] a)
+        {
+            EntityMainBookRecord ds = LoadBook(a[0], a[1]);
+            string how = a.Length > 2 ? a[2] : "";
+            if (how.EndsWith("tow"))
+                ds.DeleteEntityWithTow(how == "tow");
+            else if (how.EndsWith("para"))
+                ds.DeleteEntity(how == "para");
+            else
+                ds.DeleteEntity();
+            return "deleted";
+        }
+
+        /// <summary>MB-3: links a para record to a flight and recalculates it from the flight.</summary>
+        static string BookPara(string[] a)
+        {
+            EntityMainBookRecord ds = LoadBook(a[0], a[1]);
+            var para = new EntityParaBookRecord();
+            para.LoadEntity(int.Parse(a[2]));
+            if (!para.IsLoaded)
+                throw new ArgumentException("No para record " + a[2] + ".");
+            ds.TableMainBook.colParaDocument.Value = para.TableParaBook.colDocNumber.Value;
+            EntityParaBookRecord.UpdateFlightDocNumber(int.Parse(a[2]), ds.TableMainBook.colNumber.GetValue<string>());
+            string err = ds.RecalculateParaDocument();
+            if (!string.IsNullOrEmpty(err))
+                throw new ApplicationException(Text(err));
+            CheckValid(ds).SaveEntity();
+            return string.Format(CultureInfo.InvariantCulture, "{0} para {1} price {2}", ds.TableMainBook.colNumber.Value, ds.TableMainBook.colParaDocument.Value, ds.TableMainBook.colPrice.Value)
+                + Environment.NewLine + Settlements(ds);
+        }
+
+        /// <summary>MB-4: a flight by its number, or by its external number and organization.</summary>
+        static string BookFind(string[] a)
+        {
+            EntityMainBookRecord ds = a.Length > 1 ? EntityMainBookRecord.GetMainRecordByExternalDocNumber(a[0], int.Parse(a[1]))
+                                                   : EntityMainBookRecord.GetMainRecordByDocNumber(a[0]);
+            if (ds == null || !ds.IsLoaded)
+                throw new ArgumentException("No flight " + a[0] + ".");
+            return string.Format("{0} {1} {2}", ds.BookType, ds.TableMainBook.colRecordID.Value, ds.TableMainBook.colNumber.Value);
+        }
+
+        /// <summary>MB-5: saves a flight with a training record of the folder's task, prints the differences.</summary>
+        static string BookTrain(string[] a)
+        {
+            EntityMainBookRecord ds = LoadBook(a[0], a[1]);
+            var folder = new EntityTrainingFolder();
+            folder.LoadEntity(int.Parse(a[2]));
+            if (a.Length > 3)
+            {
+                ds.TableMainBook.colTrainingTaskID.Value = int.Parse(a[3]);
+                DataRow fr = DataManagerMainBookSave.CreateNewTrainingRecord(ds, folder);
+                ds.TableMainBook.colTrainingFlightRecordID.Value = fr[folder.TableFlightRecords.colTrainingFlightRecordID];
+                DataManagerMainBookSave.Save(CheckValid(ds) as EntityMainBookRecord, folder);
+            }
+            var diff = DataManagerMainBookSave.GetFlightTrainingAndBookDiff(ds, folder);
+            return "training record " + ds.TableMainBook.colTrainingFlightRecordID.Value + ", differences: "
+                + string.Join(", ", TrainingFlightRecordAndBookDiffInfo.GetDiffList(diff).Select(d => d.Key.ToString()));
+        }
+
+        /// <summary>MB-7: para jumps of a period for the invoice picker, or those of the given jump ids for the invoice.</summary>
+        static string ParaJumps(string[] a)
+        {
+            var tbl = new DataTable("ParaJumps");
+            var dm = new DataManagerParaBook();
+            if (a.Length > 2)
+                dm.LoadParaJumpsForTransferToInvoice(tbl, Date(a[0]), Date(a[1]), Ids(a[2]));
+            else
+                dm.LoadParaJumpsForInvoicePicker(tbl, Date(a[0]), Date(a[1]));
+            return ToXml(new DataSet("ParaJumps") { Tables = { tbl } });
+        }
+
+        /// <summary>MB-8: a new security code for a flight order, saved with it.</summary>
+        static string OrderCode(string[] a)
+        {
+            var order = (EntityFlightOrder)LoadEntity("EntityFlightOrder", int.Parse(a[0]));
+            order.TableOrder.colSecurityCode.Value = order.GenerateSecurityCode();
+            order.SaveEntity();
+            return order.TableOrder.colSecurityCode.GetValue<string>();
+        }
+
+        /// <summary>MB-10: imports flights from an OGN CSV file, the Smirak export or the flight trackers.</summary>
+        static string Import(string[] a)
+        {
+            IExternalFlightDataConnector connector;
+            object param = null;
+            switch (a[0])
+            {
+                case "ogn":
+                    connector = new OgnConnector();
+                    param = new OgnConnectorParam { CsvFilePath = a[1], ExternalSystemKey = connector.ExternalSystemKey };
+                    break;
+                case "smirak":
+                    connector = new SmirakConnector();
+                    param = new SmirakConnectorParam { DateFrom = Date(a[1]), DateTo = Date(a[2]) };
+                    break;
+                default:
+                    connector = new FlightTrackerConnector();
+                    break;
+            }
+            return ExternalFlightDataProcessor.GetExternalData(connector, a.Contains("all"), param) + " new flights";
+        }
+
+        /// <summary>MB-11: a copy of a TLB leg (the copy departs with the source leg's arrival fuel).</summary>
+        static string TlbLegCopy(string[] a)
+        {
+            var tlb = (EntityTechnicalLogBook)LoadEntity("EntityTechnicalLogBook", int.Parse(a[0]));
+            DataRow src = tlb.TableLegs.UndeletedRows().First(r => r[tlb.TableLegs.colTechnicalLogBookLegID].ToString() == a[1]);
+            tlb.AddLegCopy(src);
+            return Saved(CheckValid(tlb));
+        }
+
+        /// <summary>MB-12: the print list of a book's flights, optionally merging local flights.</summary>
+        static string BookPrint(string[] a)
+        {
+            var tbl = new TableMainBookReport(EntityMainBookRecord.BookParams[Book(a[0])]);
+            tbl.LoadData(Ids(a[1]), a.Length > 2 && a[2] == "cumulate");
+            return ToXml(new DataSet("Print") { Tables = { tbl } });
+        }
+
+        /// <summary>MB-13: leasing payments of flights, or of organizations in a period.</summary>
+        static string Leasing(string[] a)
+        {
+            var tbl = new TableLeasingPayment();
+            if (a[0] == "org")
+                tbl.FillForOrganization(Ids(a[1]), Date(a[2]), Date(a[3]));
+            else
+                tbl.Fill(Ids(a[1]), EntityMainBookRecord.BookParams[Book(a[0])]);
+            return ToXml(new DataSet("Leasing") { Tables = { tbl } });
+        }
+
+        /// <summary>MB-14: the flights of technical log books.</summary>
+        static string TlbFlights(string[] a)
+        {
+            var ds = new TlbFlightListDataSet();
+            ds.LoadFlights(Ids(a[0]));
+            return ToXml(ds);
+        }
+
+        /// <summary>MB-16: reprices tariffs of airplanes by a coefficient or to a value.</summary>
+        static string Reprice(string[] a)
+        {
+            decimal value = decimal.Parse(a[1], CultureInfo.InvariantCulture);
+            AirplaneRepricing r = a[0] == "coef" ? (AirplaneRepricing)new AirplaneRepricingByCoef { Coef = value }
+                : new AirplaneRepricingByValue { PerHour = value, PerStart = value };
+            r.SetPerHour = r.SetPerStart = true;
+            Ids(a[2]).ToList().ForEach(r.AirplaneIDs.Add);
+            a.Skip(3).ToList().ForEach(r.Tariffs.Add);
+            var done = new List<string>();
+            r.Reprice(reg => { done.Add(reg); return false; });
+            return "repriced " + string.Join(", ", done);
+        }
+    }
+}

@@ -169,12 +169,17 @@ namespace FO
                 case "smirak":
                     connector = new SmirakConnector();
                     param = new SmirakConnectorParam { DateFrom = Date(a[1]), DateTo = Date(a[2]) };
+                    if (a.Length > 3)
+                        Settings.CommonSettings.Instance.SmirakApiKey = a[3];
                     break;
                 default:
                     connector = new FlightTrackerConnector();
                     break;
             }
-            return ExternalFlightDataProcessor.GetExternalData(connector, a.Contains("all"), param) + " new flights";
+            int count = ExternalFlightDataProcessor.GetExternalData(connector, a.Contains("all"), param);
+            if (!string.IsNullOrEmpty(connector.Error))
+                throw new ApplicationException(connector.Error);
+            return count + " new flights";
         }
 
         /// <summary>MB-11: a copy of a TLB leg (the copy departs with the source leg's arrival fuel).</summary>

@@ -61,7 +61,7 @@ namespace FO.Module_MainBooks
 		{
 			this.RunInDataContextTransaction(ctx =>
 			                                 {
-			                                 	this.UpdateEntityTable(tbl, tbl.colExternalFlightDataID, ctx.Conn, ctx.Trans, false);
+			                                 	this.UpdateEntityTable(tbl, tbl.colExternalFlightDataID, ctx.Conn, ctx.Trans);
 			                                 });
 		}
 		

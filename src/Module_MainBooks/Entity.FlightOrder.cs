@@ -114,8 +114,7 @@ namespace FO.Module_MainBooks {
             int minCodeLen = 8;
             int maxCodeLen = 15;
             DataManagerFlightOrder dm = new DataManagerFlightOrder();
-            // The existence check covers only rows with this order's ID. For a new, unsaved order
-            // that is whatever ID the auto-increment column currently holds.
+            // The existence check covers the other orders, so the order's own code does not count.
             int orderId = TableOrder.colFlightOrderID.GetValue<int>();
             string code = RandomStringGenerator.Generate(minCodeLen, maxCodeLen);
             int safeCount = 0;

@@ -218,13 +218,37 @@ namespace FO
             return ToXml(ds);
         }
 
-        /// <summary>MB-16: reprices tariffs of airplanes by a coefficient or to a value.</summary>
+        /// <summary>MB-15: flight time of the engine book per airplane (bars) or per airplane and month (lines), as the chart prints it.</summary>
+        static string Chart(string[] a)
+        {
+            var from = CommandParam.DateTime("@FROM", Date(a[1]));
+            var to = CommandParam.DateTime("@TO", Date(a[2]));
+            FO.Print.FOReportBase report;
+            if (a[0] == "airplane")
+            {
+                var ds = new Module_Statistics.StatisticsDataSet();
+                new DataManagerMainBook().RunInDataContext(ctx => ctx.FillTable("SELECT A.Registration AS Category, SUM(B.ATE) AS [Value] FROM tblEngineBook B INNER JOIN tblAirplane A ON A.AirplaneID = B.AirplaneID"
+                    + " WHERE B.FlightDate >= @FROM AND B.FlightDate <= @TO GROUP BY A.Registration ORDER BY A.Registration", ds.TableStats, from, to));
+                report = new StatsTimeByAirplane { DataSource = ds };
+            }
+            else
+            {
+                var ds = new DataSet();
+                DataTable tbl = ds.Tables.Add("tblEngineBook");
+                new DataManagerMainBook().RunInDataContext(ctx => ctx.FillTable("SELECT AirplaneID, FlightDate, ATE FROM tblEngineBook WHERE FlightDate >= @FROM AND FlightDate <= @TO", tbl, from, to));
+                report = new StatsTimeByAirplaneByPeriod { ChartDataSource = ds };
+            }
+            report.CreateDocument();
+            return string.Join(Environment.NewLine, report.PrintingSystem.Lines);
+        }
+
+        /// <summary>MB-16: reprices the named tariffs of airplanes: hour and start price by a coefficient, or the hour price to a value.</summary>
         static string Reprice(string[] a)
         {
             decimal value = decimal.Parse(a[1], CultureInfo.InvariantCulture);
-            AirplaneRepricing r = a[0] == "coef" ? (AirplaneRepricing)new AirplaneRepricingByCoef { Coef = value }
-                : new AirplaneRepricingByValue { PerHour = value, PerStart = value };
-            r.SetPerHour = r.SetPerStart = true;
+            AirplaneRepricing r = a[0] == "coef" ? (AirplaneRepricing)new AirplaneRepricingByCoef { Coef = value, SetPerStart = true }
+                : new AirplaneRepricingByValue { PerHour = value };
+            r.SetPerHour = true;
             Ids(a[2]).ToList().ForEach(r.AirplaneIDs.Add);
             a.Skip(3).ToList().ForEach(r.Tariffs.Add);
             var done = new List<string>();

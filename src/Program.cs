@@ -44,10 +44,12 @@ namespace FO
             { "para-jumps", ParaJumps },
             { "order-code", OrderCode },
             { "import", Import },
+            { "tlb-number", a => Module_MainBooks.TechnicalLogBookDocNumLineManager.GetNextDocNumber(a[0], EconomicalPeriodManager.Current.Year) },
             { "tlb-leg-copy", TlbLegCopy },
             { "book-print", BookPrint },
             { "leasing", Leasing },
             { "tlb-flights", TlbFlights },
+            { "chart", Chart },
             { "reprice", Reprice },
 
             // SRV: service and POHODA

@@ -219,7 +219,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void ParaAccountingSkipsDeletedSettlementRows()
+        public void ParaAccountingPostsLiveSettlementRowsOnly()
         {
             using (var fo = Club())
             {

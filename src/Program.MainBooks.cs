@@ -191,6 +191,13 @@ namespace FO
             return Saved(CheckValid(tlb));
         }
 
+        /// <summary>MB-11: deletes a technical log book, with the flights of its legs when asked.</summary>
+        static string TlbDelete(string[] a)
+        {
+            ((EntityTechnicalLogBook)LoadEntity("EntityTechnicalLogBook", int.Parse(a[0]))).DeleteEntity(a.Length > 1 && a[1] == "flights");
+            return "deleted";
+        }
+
         /// <summary>MB-12: the print list of a book's flights, optionally merging local flights.</summary>
         static string BookPrint(string[] a)
         {

@@ -46,6 +46,7 @@ namespace FO
             { "import", Import },
             { "tlb-number", a => Module_MainBooks.TechnicalLogBookDocNumLineManager.GetNextDocNumber(a[0], EconomicalPeriodManager.Current.Year) },
             { "tlb-leg-copy", TlbLegCopy },
+            { "tlb-delete", TlbDelete },
             { "book-print", BookPrint },
             { "leasing", Leasing },
             { "tlb-flights", TlbFlights },

@@ -343,7 +343,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void TechnicalLogBookIsNumberedPerAirplaneAndACopiedLegStartsWithTheSourceFuel()
+        public void TechnicalLogBookIsNumberedPerAirplaneCopiesALegWithItsFuelAndTakesItsFlightsAlong()
         {
             using (var fo = Club())
             {
@@ -364,9 +364,9 @@ namespace FO.Tests
                 Assert.Contains("<ATE>30</ATE>", flights);
                 Assert.Contains("<TaskName>okruh</TaskName>", flights);
 
-                Assert.Equal(0, fo.Run("delete", "EntityTechnicalLogBook", "1").ExitCode);
+                Assert.Equal(0, fo.Run("tlb-delete", "1", "flights").ExitCode);
                 Assert.Equal(0L, fo.Sql(Period, "SELECT COUNT(*) FROM tblTechnicalLogBookDefect"));
-                Assert.Equal(1L, fo.Sql(Period, "SELECT COUNT(*) FROM tblEngineBook"));
+                Assert.Equal(0L, fo.Sql(Period, "SELECT COUNT(*) FROM tblEngineBook"));
             }
         }
 

@@ -38,6 +38,22 @@ namespace FO
             // ACC: accounts, airplanes, people
 
             // MB: main books, flight orders
+            { "book-tow", BookTow },
+            { "book-delete", BookDelete },
+            { "book-para", BookPara },
+            { "book-find", BookFind },
+            { "book-train", BookTrain },
+            { "para-jumps", ParaJumps },
+            { "order-code", OrderCode },
+            { "import", Import },
+            { "tlb-number", a => Module_MainBooks.TechnicalLogBookDocNumLineManager.GetNextDocNumber(a[0], EconomicalPeriodManager.Current.Year) },
+            { "tlb-leg-copy", TlbLegCopy },
+            { "tlb-delete", TlbDelete },
+            { "book-print", BookPrint },
+            { "leasing", Leasing },
+            { "tlb-flights", TlbFlights },
+            { "chart", Chart },
+            { "reprice", Reprice },
 
             // SRV: service and POHODA
 

@@ -114,8 +114,7 @@ namespace FO.Module_MainBooks {
             int minCodeLen = 8;
             int maxCodeLen = 15;
             DataManagerFlightOrder dm = new DataManagerFlightOrder();
-            // The existence check covers only rows with this order's ID. For a new, unsaved order
-            // that is whatever ID the auto-increment column currently holds.
+            // The existence check covers the other orders, so the order's own code does not count.
             int orderId = TableOrder.colFlightOrderID.GetValue<int>();
             string code = RandomStringGenerator.Generate(minCodeLen, maxCodeLen);
             int safeCount = 0;
@@ -520,11 +519,10 @@ namespace FO.Module_MainBooks {
         }
 
         /// <summary>
-        /// The check is limited to the given order ID, so it matches only that order's current
-        /// code.
+        /// The check looks at the other orders, so an order keeps its own code.
         /// </summary>
         public static bool SecurityCodeExists(DataContext ctx, int orderId, string code) {
-            int id = ctx.RunSqlGetScalar<int>("SELECT COUNT(*) FROM tblFlightOrder WHERE FlightOrderID=@ID AND SecurityCode=@COD",
+            int id = ctx.RunSqlGetScalar<int>("SELECT COUNT(*) FROM tblFlightOrder WHERE FlightOrderID<>@ID AND SecurityCode=@COD",
                                               CommandParam.Int("@ID", orderId), CommandParam.String("@COD", code));
             return id > 0;
         }

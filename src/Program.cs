@@ -5,6 +5,7 @@ using System.Data;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Resources;
 using System.Runtime.CompilerServices;
 using System.Threading;
@@ -42,6 +43,19 @@ namespace FO
             // STO: stores
 
             // FIN: financial evidence, work activity, statistics, tools
+            { "invoice", InvoiceFromActivity },
+            { "invoices", InvoiceList },
+            { "isdoc", a => { Module_FinancialEvidence.ISDOC.ExportInvoice((Module_FinancialEvidence.EntityInvoice)LoadEntity("EntityInvoice", int.Parse(a[0])), a[1]); return a[1]; } },
+            { "report", Report },
+            { "wa-results", WorkActivityResults },
+            { "wa-periods", a => WorkActivityPeriods() },
+            { "wa-close", a => Module_WorkActivity.WorkActivityPeriodManager.CloseLastPeriod() + Environment.NewLine + WorkActivityPeriods() },
+            { "wa-delete", a => { Module_WorkActivity.WorkActivityPeriodManager.DeletePeriod(int.Parse(a[0])); return WorkActivityPeriods(); } },
+            { "wa-param", WorkActivityParams },
+            { "wa-payout", WorkActivityPayout },
+            { "stat-interval", a => Interval(((Module_Statistics.EntityStatistics)LoadEntity("EntityStatisticsBooks", int.Parse(a[0]))).TableMain.GetDateInterval()) },
+            { "riskreport-attach", RiskReportAttach },
+            { "period-interval", a => { if (a.Length > 1) Module_Tools.EconomicalPeriodHelper.SaveDateInterval(DateTime.Parse(a[0], CultureInfo.InvariantCulture), DateTime.Parse(a[1], CultureInfo.InvariantCulture)); return Interval(Module_Tools.EconomicalPeriodHelper.GetDateInterval()); } },
 
             // SCH: school, calendar, CAMO
 
@@ -88,12 +102,19 @@ namespace FO
             }
         }
 
+        /// <summary>An entity by class name; ENTITY:KIND calls the entity's static factory with that kind.</summary>
         static EntityDataSet CreateEntity(string name)
         {
-            Type type = typeof(Program).Assembly.GetTypes().FirstOrDefault(t => t.Name == name && typeof(EntityDataSet).IsAssignableFrom(t) && !t.IsAbstract);
+            string[] parts = name.Split(':');
+            Type type = typeof(Program).Assembly.GetTypes().FirstOrDefault(t => t.Name == parts[0] && typeof(EntityDataSet).IsAssignableFrom(t) && !t.IsAbstract);
             if (type == null)
                 throw new ArgumentException("No entity " + name + ".");
-            return (EntityDataSet)Activator.CreateInstance(type);
+            if (parts.Length == 1)
+                return (EntityDataSet)Activator.CreateInstance(type);
+            MethodInfo factory = type.GetMethods(BindingFlags.Public | BindingFlags.Static).First(m => type.IsAssignableFrom(m.ReturnType) && m.GetParameters().Length == 1);
+            Type kind = factory.GetParameters()[0].ParameterType;
+            object arg = kind.IsEnum ? Enum.Parse(kind, parts[1]) : kind.GetField(parts[1])?.GetValue(null) ?? throw new ArgumentException("No kind " + parts[1] + ".");
+            return (EntityDataSet)factory.Invoke(null, new[] { arg });
         }
 
         static EntityDataSet LoadEntity(string name, int id)

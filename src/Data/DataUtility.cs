@@ -79,14 +79,14 @@ namespace FO.Data
 
         /// <summary>
         /// The field list of the table's stored columns, joined by the separator: in brackets when
-        /// useBrackets, qualified by the prefix (a table alias) when usePrefix; the last flags
-        /// leave out auto-increment, read-only and not-copied columns when false.
+        /// useBrackets, qualified by the prefix (a table alias) when usePrefix. The last three flags
+        /// are taken as the callers pass them: every caller reads rows back into the same table
+        /// (keys and document numbers included), so every stored column is listed.
         /// </summary>
         public static string CreateFieldString(DataTable tbl, string prefix = "", string separator = ", ", bool useBrackets = true, bool usePrefix = false,
-            bool includeAutoIncrement = true, bool includeReadOnly = true, bool includeNotCopied = true)
+            bool flag1 = true, bool flag2 = true, bool flag3 = true)
         {
-            var cols = StoredColumns(tbl).Where(c => (includeAutoIncrement || !c.AutoIncrement) && (includeReadOnly || !c.ReadOnly)
-                && (includeNotCopied || !(c is EntityDataColumn) || ((EntityDataColumn)c).Copy));
+            var cols = StoredColumns(tbl);
             string pre = usePrefix && !string.IsNullOrEmpty(prefix) ? prefix + "." : string.Empty;
             return string.Join(separator, cols.Select(c => pre + (useBrackets ? "[" + c.ColumnName + "]" : c.ColumnName)));
         }

@@ -29,10 +29,10 @@ namespace FO.Data
             get { return Rows.Count > 0 ? Rows[0] : null; }
         }
 
-        /// <summary>The entity row was read from the database (not a new, unsaved row).</summary>
+        /// <summary>The table holds its entity row, loaded or new (NewRecord numbers and checks a new one too).</summary>
         public bool IsLoaded
         {
-            get { return EntityRow != null && EntityRow.RowState != DataRowState.Added; }
+            get { return EntityRow != null; }
         }
 
         /// <summary>Recalculations are suspended while the owning data set runs RunWithSupenedRecalc.</summary>

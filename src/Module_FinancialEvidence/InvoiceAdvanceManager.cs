@@ -37,7 +37,7 @@ namespace FO.Module_FinancialEvidence
 		/// </summary>
 		private static void UpdateMoveAdvanceAmount(DataContext ctx, int settlementID, InvoiceSubjectInfo info)
 		{
-			var sumAdvAmount = GetSumAdvanceAmount(ctx, settlementID);
+			var sumAdvAmount = GetSumAdvanceAmount(ctx, settlementID, info.WAKey);
 			var sql = String.Format("UPDATE {0} SET AdvanceAmount=@AA WHERE {1}=@SID", info.DbItemTable, info.DbDocItemIdField);
 			ctx.RunSql(sql, CommandParam.Currency("@AA", sumAdvAmount), CommandParam.Int("@SID", settlementID));
 		}
@@ -47,10 +47,10 @@ namespace FO.Module_FinancialEvidence
 		/// SUM over no rows yields SQL NULL; the result depends on how RunSqlGetScalar converts
 		/// that to decimal.
 		/// </summary>
-		private static decimal GetSumAdvanceAmount(DataContext ctx, int settlementID)
+		private static decimal GetSumAdvanceAmount(DataContext ctx, int settlementID, string waKey)
 		{
-			const string SQL = "SELECT SUM(TotalPrice) FROM tblInvoiceToAdvance WHERE SettlementID=@SID";
-			return ctx.RunSqlGetScalar<decimal>(SQL, CommandParam.Int("@SID", settlementID));
+			const string SQL = "SELECT SUM(TotalPrice) FROM tblInvoiceToAdvance WHERE SettlementID=@SID AND WA=@WA";
+			return ctx.RunSqlGetScalar<decimal>(SQL, CommandParam.Int("@SID", settlementID), CommandParam.String("@WA", waKey));
 		}	
     }
 }

@@ -255,6 +255,7 @@ namespace FO.Module_FinancialEvidence
 			// RecordID holds the stock movement ID, and duplicate detection and price restore both
 			// match on it.
 			this.RecordID = move.StockMovementID;
+			this.WA = TableInvoiceToStockMove._info.WAKey;
 			this.DocDate = move.DocDate;
 			this.DocNumber = move.DocNumber;
 			this.StockSupplyID = move.StockSupplyID;
@@ -478,7 +479,7 @@ namespace FO.Module_FinancialEvidence
 
 			// Rows that already hold this move for this account are refused with a message naming
 			// the document and the account, instead of adding a second line.
-			if (ContainsMoveSettlement(moveId, accountId))
+			if (ContainsMoveSettlement(moveId, accountId, waKey))
 				return GetMoveSettErrDescription(accountId, docNumber);
 
 			InvoiceToAdvanceRow newRow = InsertNewRow();
@@ -489,11 +490,11 @@ namespace FO.Module_FinancialEvidence
 			return string.Empty;
 		}
 
-		public bool ContainsMoveSettlement(int moveId, int accountId)
+		public bool ContainsMoveSettlement(int moveId, int accountId, string waKey)
 		{
-			// A move counts as a duplicate only when both the move ID and the account match, so
+			// A move counts as a duplicate only when the move ID, its kind (WA) and the account match, so
 			// the same move may be taken over once per account.
-			int c = this.UndeletedRows().Cast<InvoiceToAdvanceRow>().Where(r => r.RecordID == moveId && r.AccountID == accountId).Count();
+			int c = this.UndeletedRows().Cast<InvoiceToAdvanceRow>().Where(r => r.RecordID == moveId && r.AccountID == accountId && r.WA == waKey).Count();
 			return (c > 0);
 		}
 
@@ -503,9 +504,8 @@ namespace FO.Module_FinancialEvidence
 			DataTable t = new DataTable();
 			List<string> errs = new List<string>();
 			string err = string.Empty;
-			// Only rows whose WA equals waKey are reloaded, yet the loop below walks all rows; a
-			// row of another kind still gets overwritten if its SettlementID matches a loaded
-			// move.
+			// Only rows whose WA equals waKey are reloaded; bank and cash settlements are numbered
+			// apart, so rows of another kind are left as they are.
 			IEnumerable<int> settIds = rows.Cast<InvoiceToAdvanceRow>().Where(r => r.WA == waKey).Select(r => r.SettlementID);
 
 			// Moves are looked up here by settlement IDs rather than move IDs, and the account
@@ -513,7 +513,7 @@ namespace FO.Module_FinancialEvidence
 			d.GetMovesForTransferToInvoice(t, moveKind, null, settIds, 0);
 
 			DataRow originalMove;
-			foreach (InvoiceToAdvanceRow row in rows)
+			foreach (InvoiceToAdvanceRow row in rows.Where(r => r.WA == waKey))
 			{
 				originalMove = t.AsEnumerable().Where(or => or.Field<int>("SettlementID") == row.SettlementID).FirstOrDefault();
 				if (originalMove != null)

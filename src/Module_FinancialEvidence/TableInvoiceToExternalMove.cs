@@ -144,9 +144,9 @@ namespace FO.Module_FinancialEvidence {
             int accountId = rowMove.Field<int>( "AccountID" );
             string docNumber = rowMove.Field<string>( "DocNumber" );
             // A move counts as already attached when a row that is not deleted has the same
-            // RecordID and AccountID. Duplicates are refused with a readable message rather than
+            // RecordID, WA and AccountID. Duplicates are refused with a readable message rather than
             // added twice.
-            if( ContainsMoveSettlement( moveId, accountId ) ) {
+            if( ContainsMoveSettlement( moveId, accountId, waKey ) ) {
                 return GetMoveSettErrDescription( accountId, docNumber );
             }
             // This runs after the duplicate check, so a move that is already attached always
@@ -165,10 +165,11 @@ namespace FO.Module_FinancialEvidence {
             return string.Empty;
         }
 
-        public bool ContainsMoveSettlement( int moveId, int accountId ) {
+        public bool ContainsMoveSettlement( int moveId, int accountId, string waKey ) {
             int count = this.AsEnumerable().Cast<InvoiceToExternalMoveRow>().Where( r =>
                 r.RowState != DataRowState.Deleted
                 && r.RecordID == moveId
+                && r.WA == waKey
                 && r.AccountID == accountId
                 ).Count();
             return count > 0;
@@ -176,8 +177,8 @@ namespace FO.Module_FinancialEvidence {
 
         /// <summary>
         /// Reloads the original amounts, VAT rate and other fields from the source moves, matched
-        /// by SettlementID. Only rows whose WA equals waKey are queried. Other rows in the list
-        /// find no match and are left unchanged. The returned array is always empty.
+        /// by SettlementID. Only rows whose WA equals waKey are queried and restored. Other rows in
+        /// the list are left unchanged. The returned array is always empty.
         /// </summary>
         public string[] RestoreOriginalPrices( IEnumerable<InvoiceToExternalMoveRow> rows, ExternalMoveKind moveKind, string waKey ) {
             DataManagerExternalMove dm = new DataManagerExternalMove();
@@ -190,7 +191,7 @@ namespace FO.Module_FinancialEvidence {
             // Here the lookup is by settlement IDs, with move IDs passed as null and account 0.
             // This is the reverse of the transfer path.
             dm.GetMovesForTransferToInvoice( data, moveKind, null, ids, 0 );
-            foreach( InvoiceToExternalMoveRow r in rows ) {
+            foreach( InvoiceToExternalMoveRow r in rows.Where( r => r.WA == waKey ) ) {
                 // If several source rows share a SettlementID, the first one wins. A row with no
                 // match keeps its current values.
                 DataRow dr = data.AsEnumerable().Where( or => or.Field<int>( "SettlementID" ) == r.SettlementID ).FirstOrDefault();
@@ -216,7 +217,7 @@ namespace FO.Module_FinancialEvidence {
                                    where r.WA == "internalMovements"
                                    select r.SettlementID;
             dm.GetMovesForTransferToInvoice( data, null, ids, 0 );
-            foreach( InvoiceToExternalMoveRow r in rows ) {
+            foreach( InvoiceToExternalMoveRow r in rows.Where( r => r.WA == "internalMovements" ) ) {
                 DataRow dr = data.AsEnumerable().Where( or => or.Field<int>( "SettlementID" ) == r.SettlementID ).FirstOrDefault();
                 if( dr != null ) {
                     r.CopyFromExternalMove( dr );

@@ -1,0 +1,119 @@
+using System;
+using System.Data;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using FO.Data;
+using FO.FileStore;
+using FO.Module_Accounts;
+using FO.Module_FinancialEvidence;
+using FO.Module_Statistics;
+using FO.Module_Tools;
+using FO.Module_WorkActivity;
+using FO.Print;
+
+namespace FO
+{
+    /// <summary>FIN: the commands of financial evidence, work activity, statistics and tools.</summary>
+    public static partial class Program
+    {
+        /// <summary>FIN-3: a new invoice of the account with the items of its activity FROM..TO not yet invoiced.</summary>
+        static string InvoiceFromActivity(string[] a)
+        {
+            var activity = new EntityAccountActivity { AccountId = int.Parse(a[0]), From = DateTime.Parse(a[1], CultureInfo.InvariantCulture), To = DateTime.Parse(a[2], CultureInfo.InvariantCulture), OnlyWithoutInvoicing = true };
+            activity.LoadActivity();
+            var invoice = new EntityInvoice();
+            invoice.NewEntity();
+            string[] errors = invoice.TransferFromAccountActivity(activity, true);
+            if (errors.Length > 0)
+                throw new ApplicationException(string.Join(Environment.NewLine, errors));
+            return Saved(CheckValid(invoice));
+        }
+
+        /// <summary>FIN-4: the invoices of an account (by tax date FROM..TO, if given) as XML.</summary>
+        static string InvoiceList(string[] a)
+        {
+            var table = new TableInvoice();
+            new DataManagerInvoicing().LoadInvoiceListForAccount(table, int.Parse(a[0]),
+                a.Length > 2 ? DateTime.Parse(a[1], CultureInfo.InvariantCulture) : DateTime.MinValue, a.Length > 2 ? DateTime.Parse(a[2], CultureInfo.InvariantCulture) : DateTime.MinValue);
+            var ds = new DataSet("Invoices");
+            ds.Tables.Add(table);
+            return ToXml(ds);
+        }
+
+        /// <summary>FIN-6: a report over a list of records (RecordTable), printed through CreateDocument.</summary>
+        static string Report(string[] a)
+        {
+            Type type = typeof(Program).Assembly.GetTypes().FirstOrDefault(t => t.Name == a[0] && typeof(FOReportBase).IsAssignableFrom(t))
+                ?? throw new ArgumentException("No report " + a[0] + ".");
+            var records = new RecordTable();
+            records.Fill(a.Skip(1).Select(int.Parse).ToArray());
+            var report = (FOReportBase)Activator.CreateInstance(type);
+            report.DataSource = records;
+            report.CreateDocument();
+            return string.Join(Environment.NewLine, report.PrintingSystem.Lines);
+        }
+
+        /// <summary>FIN-8: the work activity periods; the current one is marked with *.</summary>
+        static string WorkActivityPeriods()
+        {
+            return string.Join(Environment.NewLine, WorkActivityPeriodManager.LoadPeriodList().Select(p =>
+                string.Format("{0}{1} {2}/{3} {4} {5}", p.IsActive ? "*" : " ", p.PeriodID, p.SequenceNumber, p.Year, p.IsOpen ? "open" : "closed", p.InternalDocNumber)));
+        }
+
+        /// <summary>FIN-8: the default work activity parameters; NAME=VALUE arguments change and save them first.</summary>
+        static string WorkActivityParams(string[] a)
+        {
+            WorkActivityParam param = WorkActivityParam.Default;
+            foreach (string[] kv in a.Select(s => s.Split('=')))
+            {
+                var property = typeof(WorkActivityParam).GetProperty(kv[0]) ?? throw new ArgumentException("No parameter " + kv[0] + ".");
+                property.SetValue(param, Convert.ChangeType(kv[1], property.PropertyType, CultureInfo.InvariantCulture));
+            }
+            if (a.Length > 0)
+                WorkActivityParam.SaveDefault();
+            return string.Join(Environment.NewLine, typeof(WorkActivityParam).GetProperties().Where(p => p.CanWrite)
+                .Select(p => p.Name + "=" + Convert.ToString(p.GetValue(WorkActivityParam.Default), CultureInfo.InvariantCulture)));
+        }
+
+        /// <summary>FIN-7: computes the results of a period and prints them per account.</summary>
+        static string WorkActivityResults(string[] a)
+        {
+            int sequence = int.Parse(a[0]), year = int.Parse(a[1]);
+            WorkActivityResultManager.ComputeAllPeriodResults(sequence, year);
+            var table = new DataTable("tblWorkActivityPeriodResult");
+            new DataManager().RunInDataContext(ctx => ctx.FillTable("SELECT * FROM tblWorkActivityPeriodResult WHERE PeriodSequence=@SEQ AND [Year]=@YR ORDER BY AccountID", table,
+                CommandParam.Int("@SEQ", sequence), CommandParam.Int("@YR", year)));
+            var ds = new DataSet("Results");
+            ds.Tables.Add(table);
+            return ToXml(ds);
+        }
+
+        /// <summary>FIN-9: the payout document of a period (period SEQ YEAR), of the debts (debts YEAR), or its refresh (refresh SEQ YEAR).</summary>
+        static string WorkActivityPayout(string[] a)
+        {
+            if (a[0] == "refresh")
+            {
+                WorkActivityPeriod period = WorkActivityPeriodManager.GetPeriod(int.Parse(a[1]), int.Parse(a[2])) ?? throw new ArgumentException("No period " + a[1] + "/" + a[2] + ".");
+                WorkActivityPeriodManager.RefreshInternalMoveForPeriod(period);
+                return period.InternalDocNumber;
+            }
+            EntityInternalMove move = a[0] == "debts" ? WorkActivityPeriodManager.CreateInternalMoveForDebts(int.Parse(a[1]))
+                : WorkActivityPeriodManager.CreateInternalMoveForPeriod(int.Parse(a[1]), int.Parse(a[2]));
+            return Saved(CheckValid(move));
+        }
+
+        /// <summary>FIN-11: attaches a file to a risk report.</summary>
+        static string RiskReportAttach(string[] a)
+        {
+            var entity = (EntityRiskReport)LoadEntity("EntityRiskReport", int.Parse(a[0]));
+            entity.TableAttachments.InsertNewRow(Path.GetFileName(a[1]), a[1]);
+            return Saved(CheckValid(entity));
+        }
+
+        static string Interval(FO.Gen.DateInterval interval)
+        {
+            return string.Format(CultureInfo.InvariantCulture, "{0:yyyy-MM-dd} {1:yyyy-MM-dd}", interval.DateFrom, interval.DateTo);
+        }
+    }
+}

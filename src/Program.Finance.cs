@@ -61,19 +61,26 @@ namespace FO
                 string.Format("{0}{1} {2}/{3} {4} {5}", p.IsActive ? "*" : " ", p.PeriodID, p.SequenceNumber, p.Year, p.IsOpen ? "open" : "closed", p.InternalDocNumber)));
         }
 
-        /// <summary>FIN-8: the default work activity parameters; NAME=VALUE arguments change and save them first.</summary>
+        /// <summary>
+        /// FIN-8: the default work activity parameters, or with "current" first those of the current period;
+        /// NAME=VALUE arguments change and save them first.
+        /// </summary>
         static string WorkActivityParams(string[] a)
         {
-            WorkActivityParam param = WorkActivityParam.Default;
+            WorkActivityPeriod period = a.FirstOrDefault() == "current" ? WorkActivityPeriodManager.GetCurrentPeriod() : null;
+            WorkActivityParam param = period == null ? WorkActivityParam.Default : period.Param;
+            a = a.Skip(period == null ? 0 : 1).ToArray();
             foreach (string[] kv in a.Select(s => s.Split('=')))
             {
                 var property = typeof(WorkActivityParam).GetProperty(kv[0]) ?? throw new ArgumentException("No parameter " + kv[0] + ".");
                 property.SetValue(param, Convert.ChangeType(kv[1], property.PropertyType, CultureInfo.InvariantCulture));
             }
-            if (a.Length > 0)
+            if (a.Length > 0 && period != null)
+                period.Save();
+            else if (a.Length > 0)
                 WorkActivityParam.SaveDefault();
             return string.Join(Environment.NewLine, typeof(WorkActivityParam).GetProperties().Where(p => p.CanWrite)
-                .Select(p => p.Name + "=" + Convert.ToString(p.GetValue(WorkActivityParam.Default), CultureInfo.InvariantCulture)));
+                .Select(p => p.Name + "=" + Convert.ToString(p.GetValue(param), CultureInfo.InvariantCulture)));
         }
 
         /// <summary>FIN-7: computes the results of a period and prints them per account.</summary>
@@ -98,9 +105,15 @@ namespace FO
                 WorkActivityPeriodManager.RefreshInternalMoveForPeriod(period);
                 return period.InternalDocNumber;
             }
-            EntityInternalMove move = a[0] == "debts" ? WorkActivityPeriodManager.CreateInternalMoveForDebts(int.Parse(a[1]))
-                : WorkActivityPeriodManager.CreateInternalMoveForPeriod(int.Parse(a[1]), int.Parse(a[2]));
-            return Saved(CheckValid(move));
+            if (a[0] == "debts")
+                return Saved(CheckValid(WorkActivityPeriodManager.CreateInternalMoveForDebts(int.Parse(a[1]))));
+            WorkActivityPeriod payout = WorkActivityPeriodManager.GetPeriod(int.Parse(a[1]), int.Parse(a[2])) ?? throw new ArgumentException("No period " + a[1] + "/" + a[2] + ".");
+            EntityInternalMove move = WorkActivityPeriodManager.CreateInternalMoveForPeriod(payout.SequenceNumber, payout.Year);
+            string id = Saved(CheckValid(move));
+            // The period keeps the number of its payout document, which the refresh looks up.
+            payout.InternalDocNumber = move.TableInternalMove.colDocNumber.GetValue<string>();
+            payout.Save();
+            return id;
         }
 
         /// <summary>FIN-11: attaches a file to a risk report.</summary>
@@ -109,6 +122,17 @@ namespace FO
             var entity = (EntityRiskReport)LoadEntity("EntityRiskReport", int.Parse(a[0]));
             entity.TableAttachments.InsertNewRow(Path.GetFileName(a[1]), a[1]);
             return Saved(CheckValid(entity));
+        }
+
+        /// <summary>FIN-12: the user's date interval of the economic period; FROM TO set it in the user's profile first.</summary>
+        static string PeriodInterval(string[] a)
+        {
+            if (a.Length > 1)
+            {
+                EconomicalPeriodHelper.SaveDateInterval(DateTime.Parse(a[0], CultureInfo.InvariantCulture), DateTime.Parse(a[1], CultureInfo.InvariantCulture));
+                FO.Users.User.Current.SaveProfile();
+            }
+            return Interval(EconomicalPeriodHelper.GetDateInterval());
         }
 
         static string Interval(FO.Gen.DateInterval interval)

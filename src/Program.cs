@@ -49,13 +49,14 @@ namespace FO
             { "report", Report },
             { "wa-results", WorkActivityResults },
             { "wa-periods", a => WorkActivityPeriods() },
+            { "wa-current", a => { Module_WorkActivity.WorkActivityPeriodManager.SetCurrentPeriod(int.Parse(a[0]), int.Parse(a[1]), a.Length > 2 && a[2] == "open"); return WorkActivityPeriods(); } },
             { "wa-close", a => Module_WorkActivity.WorkActivityPeriodManager.CloseLastPeriod() + Environment.NewLine + WorkActivityPeriods() },
             { "wa-delete", a => { Module_WorkActivity.WorkActivityPeriodManager.DeletePeriod(int.Parse(a[0])); return WorkActivityPeriods(); } },
             { "wa-param", WorkActivityParams },
             { "wa-payout", WorkActivityPayout },
             { "stat-interval", a => Interval(((Module_Statistics.EntityStatistics)LoadEntity("EntityStatisticsBooks", int.Parse(a[0]))).TableMain.GetDateInterval()) },
             { "riskreport-attach", RiskReportAttach },
-            { "period-interval", a => { if (a.Length > 1) Module_Tools.EconomicalPeriodHelper.SaveDateInterval(DateTime.Parse(a[0], CultureInfo.InvariantCulture), DateTime.Parse(a[1], CultureInfo.InvariantCulture)); return Interval(Module_Tools.EconomicalPeriodHelper.GetDateInterval()); } },
+            { "period-interval", PeriodInterval },
 
             // SCH: school, calendar, CAMO
 

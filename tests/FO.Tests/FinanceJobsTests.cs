@@ -124,6 +124,27 @@ namespace FO.Tests
         }
 
         [Fact]
+        public void Fin3FlightSettlementOfTheAccountBecomesALineWithTheFlightsVat()
+        {
+            using (var fo = new FoRunner())
+            {
+                Accounts(fo);
+                fo.Sql(Period, "INSERT INTO tblEngineBook (RecordID, DocNumber, FlightDate, Registration, ATE, TakeoffCount, VATRate, Price, IsBlockPrice, IsBlockTime, IsInvoiceSubject) "
+                    + "VALUES (1, 'MK-1', '" + Year + "-06-01 00:00:00', 'OK-ABC', 60, 1, 21, 3630, 0, 0, 0)");
+                fo.Sql(Period, "INSERT INTO tblEngineBookToSettlement (SettlementID, MasterID, AccountID, Amount, [Percent], IsInvoiceSubject) VALUES (1, 1, 1, 2420, 66.6, 0), (2, 1, 2, 1210, 33.4, 0)");
+                Ok(fo.Run("invoice", "1", Year + "-01-01", Year + "-12-31"), "1");
+                string shown = fo.Run("show", "EntityInvoice", "1").Out;
+                Assert.Contains("<Registration>OK-ABC</Registration>", shown);
+                Assert.Contains("<VATamount>420</VATamount>", shown);
+                Assert.Contains("<SumWithoutVAT>2000</SumWithoutVAT>", shown);
+                Assert.Equal("FV-" + Year.Substring(2) + "00001", fo.Sql(Period, "SELECT InvoiceNumber FROM tblEngineBookToSettlement WHERE AccountID=1"));
+                Assert.Equal(false, fo.Sql(Period, "SELECT IsInvoiceSubject FROM tblEngineBook"));
+                Ok(fo.Run("invoice", "1", Year + "-01-01", Year + "-12-31"), "2");
+                Assert.Equal(1L, fo.Sql(Period, "SELECT COUNT(*) FROM tblInvoiceToFlight"));
+            }
+        }
+
+        [Fact]
         public void Fin3AdvancesOfBankAndCashKeepTheirOwnAdvanceAmount()
         {
             using (var fo = new FoRunner())

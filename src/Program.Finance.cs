@@ -96,7 +96,7 @@ namespace FO
             return ToXml(ds);
         }
 
-        /// <summary>FIN-9: the payout document of a period (period SEQ YEAR), of the debts (debts YEAR), or its refresh (refresh SEQ YEAR).</summary>
+        /// <summary>FIN-9: the payout document of a period (period SEQ YEAR), of the debts to an account (debts YEAR ACCOUNT), or its refresh (refresh SEQ YEAR).</summary>
         static string WorkActivityPayout(string[] a)
         {
             if (a[0] == "refresh")
@@ -106,7 +106,12 @@ namespace FO
                 return period.InternalDocNumber;
             }
             if (a[0] == "debts")
-                return Saved(CheckValid(WorkActivityPeriodManager.CreateInternalMoveForDebts(int.Parse(a[1]))));
+            {
+                // The debtors pay; the user names the account that receives the debts.
+                EntityInternalMove debts = WorkActivityPeriodManager.CreateInternalMoveForDebts(int.Parse(a[1]));
+                debts.ProxyRecipients.AddSettlementAmount(int.Parse(a[2]), debts.TableInternalMove.colAmount.GetValue<decimal>(), false);
+                return Saved(CheckValid(debts));
+            }
             WorkActivityPeriod payout = WorkActivityPeriodManager.GetPeriod(int.Parse(a[1]), int.Parse(a[2])) ?? throw new ArgumentException("No period " + a[1] + "/" + a[2] + ".");
             EntityInternalMove move = WorkActivityPeriodManager.CreateInternalMoveForPeriod(payout.SequenceNumber, payout.Year);
             string id = Saved(CheckValid(move));

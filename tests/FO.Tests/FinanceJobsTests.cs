@@ -303,6 +303,22 @@ namespace FO.Tests
         }
 
         [Fact]
+        public void Fin9DebtsOfMembersShortOfTheirDutyArePaidToTheNamedAccount()
+        {
+            using (var fo = new FoRunner())
+            {
+                Accounts(fo, true);
+                Ok(fo.Run("wa-param", "current", "UnifiedCalculation=true", "DebetHourValue=100"));
+                fo.Sql(Period, "INSERT INTO tblPeopleToWorkDuty (PeopleID, [Year], VoluntaryHours) VALUES (1, " + Year + ", 10)");
+                Ok(fo.Run("save", "EntityWorkActivity", fo.WriteFile("w.xml", Work(1, 6, 0))));
+                Assert.Equal(400m, Money(fo, Period, "SELECT WorkActivityAmountToDebt FROM tblPeopleToWorkDuty WHERE PeopleID=1"));
+                Ok(fo.Run("wa-payout", "debts", Year, "2"), "1");
+                Assert.Equal(-400m, Convert.ToDecimal(Balance(fo, 1)));
+                Assert.Equal(400m, Convert.ToDecimal(Balance(fo, 2)));
+            }
+        }
+
+        [Fact]
         public void Fin10StatisticsDefinitionsHaveUniqueNamesAndTheirOwnDateInterval()
         {
             using (var fo = new FoRunner())

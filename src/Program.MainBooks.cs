@@ -14,18 +14,6 @@ namespace FO
     /// <summary>MB: commands of the main books (engine, glider, para), flight orders, imports and their prints.</summary>
     public static partial class Program
     {
-        /// <summary>The engine-book record under its own name, for show/save/copy/delete.</summary>
-        public class EngineBookRecord : EntityMainBookRecord
-        {
-            public EngineBookRecord() : base(MainBookType.EngineBook) { }
-        }
-
-        /// <summary>The glider-book record under its own name, for show/save/copy/delete.</summary>
-        public class GliderBookRecord : EntityMainBookRecord
-        {
-            public GliderBookRecord() : base(MainBookType.GliderBook) { }
-        }
-
         static MainBookType Book(string book)
         {
             return book.StartsWith("g", StringComparison.OrdinalIgnoreCase) ? MainBookType.GliderBook : MainBookType.EngineBook;

@@ -5,6 +5,7 @@ using System.Data;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Resources;
 using System.Runtime.CompilerServices;
 using System.Threading;
@@ -72,6 +73,19 @@ namespace FO
             { "consumtax-list", a => ConsumTaxList() },
 
             // FIN: financial evidence, work activity, statistics, tools
+            { "invoice", InvoiceFromActivity },
+            { "invoices", InvoiceList },
+            { "isdoc", a => { Module_FinancialEvidence.ISDOC.ExportInvoice((Module_FinancialEvidence.EntityInvoice)LoadEntity("EntityInvoice", int.Parse(a[0])), a[1]); return a[1]; } },
+            { "wa-results", WorkActivityResults },
+            { "wa-periods", a => WorkActivityPeriods() },
+            { "wa-current", a => { Module_WorkActivity.WorkActivityPeriodManager.SetCurrentPeriod(int.Parse(a[0]), int.Parse(a[1]), a.Length > 2 && a[2] == "open"); return WorkActivityPeriods(); } },
+            { "wa-close", a => Module_WorkActivity.WorkActivityPeriodManager.CloseLastPeriod() + Environment.NewLine + WorkActivityPeriods() },
+            { "wa-delete", a => { Module_WorkActivity.WorkActivityPeriodManager.DeletePeriod(int.Parse(a[0])); return WorkActivityPeriods(); } },
+            { "wa-param", WorkActivityParams },
+            { "wa-payout", WorkActivityPayout },
+            { "stat-interval", a => Interval(((Module_Statistics.EntityStatistics)LoadEntity("EntityStatisticsBooks", int.Parse(a[0]))).TableMain.GetDateInterval()) },
+            { "riskreport-attach", RiskReportAttach },
+            { "period-interval", PeriodInterval },
 
             // SCH: school, calendar, CAMO
 
@@ -81,6 +95,7 @@ namespace FO
         static readonly Dictionary<string, Func<string[], XtraReport>> Reports = new Dictionary<string, Func<string[], XtraReport>>
         {
             { "ReportConsumTaxMoveRecords", ConsumTaxLedger },
+            { "ReportInvoiceList", InvoiceListReport },
         };
 
         public static int Main(string[] args)
@@ -135,12 +150,19 @@ namespace FO
             return report.DisplayName + Environment.NewLine + string.Join(Environment.NewLine, report.PrintingSystem.Lines);
         }
 
+        /// <summary>An entity by class name; ENTITY:KIND calls the entity's static factory with that kind.</summary>
         static EntityDataSet CreateEntity(string name)
         {
-            Type type = typeof(Program).Assembly.GetTypes().FirstOrDefault(t => t.Name == name && typeof(EntityDataSet).IsAssignableFrom(t) && !t.IsAbstract);
+            string[] parts = name.Split(':');
+            Type type = typeof(Program).Assembly.GetTypes().FirstOrDefault(t => t.Name == parts[0] && typeof(EntityDataSet).IsAssignableFrom(t) && !t.IsAbstract);
             if (type == null)
                 throw new ArgumentException("No entity " + name + ".");
-            return (EntityDataSet)Activator.CreateInstance(type);
+            if (parts.Length == 1)
+                return (EntityDataSet)Activator.CreateInstance(type);
+            MethodInfo factory = type.GetMethods(BindingFlags.Public | BindingFlags.Static).First(m => m.Name.StartsWith("Create") && type.IsAssignableFrom(m.ReturnType) && m.GetParameters().Length == 1 && !m.GetParameters()[0].ParameterType.IsPrimitive);
+            Type kind = factory.GetParameters()[0].ParameterType;
+            object arg = kind.IsEnum ? Enum.Parse(kind, parts[1]) : kind.GetField(parts[1])?.GetValue(null) ?? throw new ArgumentException("No kind " + parts[1] + ".");
+            return (EntityDataSet)factory.Invoke(null, new[] { arg });
         }
 
         static EntityDataSet LoadEntity(string name, int id)

@@ -37,7 +37,7 @@ namespace FO.Tests
                     "<{0}ToSettlement><SettlementID>{1}</SettlementID><MasterID>-1</MasterID><AccountID>{2}</AccountID><Percent>{3}</Percent><Amount>{4}</Amount></{0}ToSettlement>",
                     table, -1 - i, p.Account, p.Percent, p.Amount)))
                 + "</" + book + "BookRecord>";
-            return fo.Run("save", book + "BookRecord", fo.WriteFile("flight.xml", xml));
+            return fo.Run("save", "EntityMainBookRecord:" + book + "Book", fo.WriteFile("flight.xml", xml));
         }
 
         /// <summary>A para record of 20 minutes with jumps from 1000 m (account 2) and 3000 m (account 3) at 1200 an hour, each paid by its parachutist
@@ -79,11 +79,11 @@ namespace FO.Tests
                 Assert.Contains("tblEngineBook.Pilot1AccountID", noPilot.Err);
                 Assert.Contains("settlements less flight price", noPilot.Err);
 
-                var copy = fo.Run("copy", "EngineBookRecord", "1");
+                var copy = fo.Run("copy", "EntityMainBookRecord:EngineBook", "1");
                 Assert.Equal(1, copy.ExitCode);
                 Assert.Contains("tblEngineBook.ATE", copy.Err);
 
-                Assert.Equal(0, fo.Run("delete", "EngineBookRecord", "1").ExitCode);
+                Assert.Equal(0, fo.Run("delete", "EntityMainBookRecord:EngineBook", "1").ExitCode);
                 Assert.Equal(0L, fo.Sql(Period, "SELECT COUNT(*) FROM tblEngineBookToSettlement"));
                 Assert.Equal(0.0, fo.Sql(Period, "SELECT AmountActual FROM tblAccount WHERE AccountID=1"));
                 Assert.Equal(0.0, fo.Sql(Period, "SELECT AmountActual FROM tblAccount WHERE AccountID=2"));

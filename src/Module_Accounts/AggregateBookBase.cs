@@ -521,12 +521,12 @@ namespace FO.Module_Accounts
 
             if (_initStateTotalHobbs != null)
             {
-                _hobbsTotal = _initStateTotalHobbs.HobbsCount + _initStateTotalHobbs.TachCountCorrection;
+                _hobbsTotal = _initStateTotalHobbs.HobbsCount + _initStateTotalHobbs.HobbsCountCorrection;
             }
 
             if (_initStateOverhaulHobbs != null)
             {
-                _hobbsOverhaul = _initStateOverhaulHobbs.HobbsCount + _initStateOverhaulHobbs.TachCountCorrection;
+                _hobbsOverhaul = _initStateOverhaulHobbs.HobbsCount + _initStateOverhaulHobbs.HobbsCountCorrection;
             }
 
             int time;

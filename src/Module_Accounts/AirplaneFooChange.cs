@@ -63,7 +63,7 @@ namespace FO.Module_Accounts
             CurrentCycles = DataUtility.ConvertField<int?>(row, "FooCurrentCycles");
             CurrentEngineHours = DataUtility.ConvertField<decimal?>(row, "FooCurrentEngineHours");
             CurrentHobbs = DataUtility.ConvertField<decimal?>(row, "FooCurrentHobbs");
-            CurrentRin = DataUtility.ConvertField<decimal?>(row, "FooCurrentHobbs");
+            CurrentRin = DataUtility.ConvertField<decimal?>(row, "FooCurrentRin");
             CurrentPtc = DataUtility.ConvertField<decimal?>(row, "FooCurrentPtc");
 
             PrevFlightTime = DataUtility.ConvertField<int?>(row, "FooPrevFlightTime");
@@ -71,7 +71,7 @@ namespace FO.Module_Accounts
             PrevCycles = DataUtility.ConvertField<int?>(row, "FooPrevCycles");
             PrevEngineHours = DataUtility.ConvertField<decimal?>(row, "FooPrevEngineHours");
             PrevHobbs = DataUtility.ConvertField<decimal?>(row, "FooPrevHobbs");
-            PrevRin = DataUtility.ConvertField<decimal?>(row, "FooPrevHobbs");
+            PrevRin = DataUtility.ConvertField<decimal?>(row, "FooPrevRin");
             PrevPtc = DataUtility.ConvertField<decimal?>(row, "FooPrevPtc");
         }
 

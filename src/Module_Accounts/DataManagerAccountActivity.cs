@@ -313,12 +313,10 @@ namespace FO.Module_Accounts
             cmd.CommandText = sql;
             da.Fill(ds.TableFlyingActivities);
 
-            // The second pilot's share reuses descPilotIncome, so these rows carry the same
-            // description as the first pilot's.
             sql = string.Format(
                 baseSql,
                 "Pilot2PriceShare", //0
-                descPilotIncome, //1
+                descPilot2Income, //1
                 bookParam.DbTable, //2
                 "Pilot2RewardAccountID" //3
                 );

@@ -7,8 +7,8 @@ using FO.Module_MainBooks;
 namespace FO.Module_Accounts
 {
     /// <summary>
-    /// Erases personal data in place on loaded entities; nothing here saves them, so the caller
-    /// must persist the entity afterwards.
+    /// Erases personal data in place on loaded entities; the caller must persist a passed entity
+    /// afterwards (the overload by account id saves its own).
     /// </summary>
     public static class GdprHelper
     {
@@ -20,6 +20,7 @@ namespace FO.Module_Accounts
             var peDs = new PeopleEntity();
             peDs.LoadEntity( accountId );
             AnnonymizePeople( peDs );
+            peDs.SaveEntity();
         }
 
         //----------------------------------------------------------------------------------

@@ -210,7 +210,7 @@ namespace FO.Module_Accounts
             tmp.TableTariffs.CopyAllRows(this._tableTariffs, tmp.TablePeople.EntityRow);
             tmp.TableInstrCert.CopyAllRows(this._tableInstrCert, tmp.TablePeople.EntityRow);
 
-            this.TableAttachments.CopyInTo(tmp.TableAttachments);
+            tmp.TableAttachments.CopyInTo(this.TableAttachments);
             return tmp;
         }
 

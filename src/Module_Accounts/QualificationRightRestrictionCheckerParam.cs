@@ -192,6 +192,21 @@ namespace FO.Module_Accounts
         } 
 
         #endregion
+
+        #region Clone
+
+        public override object Clone()
+        {
+            var clone = new QualificationRRCheckerParamCompound
+            {
+                CheckerKey = this.CheckerKey,
+                Operator = this.Operator
+            };
+            Params.ForEach(p => clone.Params.Add((QualificationRRCheckerParam)p.Clone()));
+            return clone;
+        }
+
+        #endregion
     }
 
     /// <summary>

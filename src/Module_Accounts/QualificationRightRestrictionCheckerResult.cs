@@ -112,10 +112,10 @@ namespace FO.Module_Accounts
         #region Empty
 
         /// <summary>
-        /// Shared static instance. Its IsValid is true and its ValidTo is MinValue, so it renders
-        /// as "not valid". Callers that change it change it for everyone.
+        /// A new instance each time. Its IsValid is true and its ValidTo is MinValue, so it renders
+        /// as "not valid".
         /// </summary>
-        public static readonly QualificationRRCheckerResult Empty = new QualificationRRCheckerResult {IsValid = true};
+        public static QualificationRRCheckerResult Empty { get { return new QualificationRRCheckerResult {IsValid = true}; } }
  
         #endregion
 

@@ -34,6 +34,32 @@ namespace FO
             // START: settings, users, periods, lists, infrastructure
 
             // ACC: accounts, airplanes, people
+            { "org-by-ico", a => new FO.Module_Accounts.DataManagerOrganization().GetOrgAccountIDByICO(a[0]).ToString() },
+            { "account-new-index", a => AccountNewIndex(a[0]) },
+            { "account-statement", AccountStatement },
+            { "account-balance", AccountBalance },
+            { "account-interest", AccountInterest },
+            { "airplane-check", AirplaneCheck },
+            { "aggregate-execute", AggregateExecute },
+            { "aggregate-copy", AggregateCopy },
+            { "aggregate-book", AggregateBook },
+            { "airplane-logbook", a => AirplaneLogBook(a, false) },
+            { "airplane-tlb", a => AirplaneLogBook(a, true) },
+            { "pilot-check", a => string.Format("qualifications {0}, funds {1}", FO.Module_Accounts.AccountsHelper.CheckPilotQualifications(int.Parse(a[0]), Date(a[1])), a.Length > 2 ? FO.Module_Accounts.AccountsHelper.CheckAccountStateForFlight(int.Parse(a[0]), int.Parse(a[2]), int.Parse(a[3]), int.Parse(a[4]), Date(a[1])).ToString() : "-") },
+            { "airplane-prices", AirplanePrices },
+            { "fuel-charge", FuelCharge },
+            { "foo-changes", FooChanges },
+            { "qual-check", PersonQualifications },
+            { "qual-prolong", QualificationProlong },
+            { "pilot-logbook", PilotLogBook },
+            { "flight-summary", FlightSummary },
+            { "para-logbook", ParaLogBook },
+            { "gdpr", Gdpr },
+            { "work-duty", WorkDuty },
+            { "member-list", MemberList },
+            { "address-list", AddressList },
+            { "account-emails", AccountEmails },
+            { "camo-emails", CamoEmails },
 
             // MB: main books, flight orders
 
@@ -153,6 +179,7 @@ namespace FO
                 if (isNew)
                     table.Rows.Add(row);
             }
+            entity.GetType().GetMethod("SetImplicitValues", Type.EmptyTypes)?.Invoke(entity, null);
             return Saved(CheckValid(entity));
         }
 

@@ -148,8 +148,15 @@ namespace Stubs.JetSqlite
         public override object this[int ordinal] { get { return GetValue(ordinal); } }
         public override object this[string name] { get { return GetValue(GetOrdinal(name)); } }
 
-        public override string GetName(int ordinal) { return _inner.GetName(ordinal); }
-        public override int GetOrdinal(string name) { return _inner.GetOrdinal(name); }
+        // SQLite names a column of a nested join "Name:1" where Jet names it "Name".
+        public override string GetName(int ordinal) { return System.Text.RegularExpressions.Regex.Replace(_inner.GetName(ordinal), @":\d+$", ""); }
+        public override int GetOrdinal(string name)
+        {
+            for (int i = 0; i < FieldCount; i++)
+                if (string.Equals(GetName(i), name, StringComparison.OrdinalIgnoreCase))
+                    return i;
+            return _inner.GetOrdinal(name);
+        }
         public override string GetDataTypeName(int ordinal) { return _inner.GetDataTypeName(ordinal); }
         public override bool IsDBNull(int ordinal) { return _inner.IsDBNull(ordinal); }
         public override IEnumerator GetEnumerator() { return new DbEnumerator(this); }

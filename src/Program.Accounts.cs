@@ -1,0 +1,291 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using FO.Data;
+using FO.Module_Accounts;
+using FO.Module_Accounts.Reports;
+
+namespace FO
+{
+    /// <summary>Commands of the ACC jobs (Module_Accounts).</summary>
+    public static partial class Program
+    {
+        static DateTime Date(string s)
+        {
+            return DateTime.ParseExact(s, "yyyy-MM-dd", CultureInfo.InvariantCulture);
+        }
+
+        static int[] Ids(IEnumerable<string> args)
+        {
+            return args.Select(int.Parse).ToArray();
+        }
+
+        /// <summary>Undeleted rows of a table, one line each, with the named columns (all when none), tab-separated.</summary>
+        static string Rows(DataTable table, params string[] columns)
+        {
+            var cols = columns.Length == 0 ? table.Columns.Cast<DataColumn>().ToArray() : columns.Where(table.Columns.Contains).Select(c => table.Columns[c]).ToArray();
+            var sb = new StringBuilder(string.Join("\t", cols.Select(c => c.ColumnName)));
+            foreach (DataRow row in table.Rows)
+                if (row.RowState != DataRowState.Deleted)
+                    sb.AppendLine().Append(string.Join("\t", cols.Select(c => Convert.ToString(row[c], CultureInfo.InvariantCulture))));
+            return sb.ToString();
+        }
+
+        static string AccountNewIndex(string type)
+        {
+            var table = new TableAccount();
+            table.NewAccount(AccountTypes.GetAccountType(type));
+            return table.colIndx.GetValue<string>();
+        }
+
+        static string AccountStatement(string[] a)
+        {
+            var ds = new EntityAccountActivity { AccountId = int.Parse(a[0]), From = Date(a[1]), To = Date(a[2]), IncludeZeroItems = true };
+            ds.LoadActivity();
+            var sb = new StringBuilder();
+            sb.AppendFormat(CultureInfo.InvariantCulture, "{0} {1} initial {2} actual {3} income {4} issue {5}", ds.Index, ds.AccountName, ds.AmountInitial, ds.AmountActual, ds.TotalAmountIncome, ds.TotalAmountIssue).AppendLine();
+            foreach (DataTable t in ds.Tables)
+                if (t.Rows.Count > 0)
+                    sb.AppendLine(t.TableName).AppendLine(Rows(t, "Date", "DocNumber", "MoveType", "TotalPrice", "Description"));
+            if (a.Length > 3)
+                sb.AppendFormat(CultureInfo.InvariantCulture, "amount to {0}: {1}", a[3], ds.GetAmountToDate(Date(a[3])));
+            return sb.ToString().TrimEnd();
+        }
+
+        static string AccountBalance(string[] a)
+        {
+            var dm = new DataManagerAccount();
+            return string.Join(Environment.NewLine, Ids(a).Select(id => id + "\t" + dm.GetAccountAmount(id).ToString(CultureInfo.InvariantCulture)))
+                + Environment.NewLine + "all\t" + dm.GetAllAccountAmount().ToString(CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>account-interest FROM TO CREDITRATE DEBITRATE ACCOUNT...: computes, saves the run and its internal moves.</summary>
+        static string AccountInterest(string[] a)
+        {
+            var ds = new EntityAccountInterest();
+            ds.NewEntity();
+            var head = ds.TableInterest.EntityTypedRow;
+            head.DateFrom = Date(a[0]);
+            head.DateTo = Date(a[1]);
+            head.CreditYearRate = decimal.Parse(a[2], CultureInfo.InvariantCulture);
+            head.DebitYearRate = decimal.Parse(a[3], CultureInfo.InvariantCulture);
+            new DataManager().RunInDataContext(ctx => { foreach (int id in Ids(a.Skip(4))) ds.ComputeAccountInterests(id, ctx); });
+            foreach (bool credit in new[] { true, false })
+            {
+                var move = ds.CreateInternalMove(credit);
+                if (move.TableInternalMove.colAmount.GetValue<decimal>() == 0)
+                    continue;
+                CheckValid(move).SaveEntity();
+                if (credit)
+                    head.InternalDocNumberCredit = move.TableInternalMove.colDocNumber.GetValue<string>();
+                else
+                    head.InternalDocNumberDebit = move.TableInternalMove.colDocNumber.GetValue<string>();
+            }
+            CheckValid(ds).SaveEntity();
+            return Rows(ds.TableItems, "AccountID", "AccountName", "InterestCredit", "InterestDebit", "InterestTotal")
+                + Environment.NewLine + "moves\t" + head.InternalDocNumberCredit + "\t" + head.InternalDocNumberDebit;
+        }
+
+        static string AirplaneAggregates(EntityAirplane ds)
+        {
+            return Rows(ds.TableAggregates, "AirplaneToAggregateID", "AggregateName", "RestrictionDate", "RestrictionHours", "TotalHours", "IsExpired", "IsDone", "NextDateFirst");
+        }
+
+        /// <summary>airplane-check ACCOUNT [DATE]: limit check with next due dates, saved.</summary>
+        static string AirplaneCheck(string[] a)
+        {
+            var checker = new AggregateChecker(int.Parse(a[0]));
+            if (a.Length > 1)
+                checker.ReferenceDate = Date(a[1]);
+            if (!checker.RunCheck())
+                return "limits not watched";
+            var ds = new EntityAirplane();
+            ds.LoadEntity(int.Parse(a[0]));
+            return AirplaneAggregates(ds);
+        }
+
+        /// <summary>aggregate-execute ACCOUNT AGGREGATEID DATE: records performed maintenance.</summary>
+        static string AggregateExecute(string[] a)
+        {
+            var ds = new EntityAirplane();
+            ds.LoadEntity(int.Parse(a[0]));
+            var agg = ds.TableAggregates.UndeletedRows().Cast<AirplaneAggregateRow>().FirstOrDefault(r => r.AirplaneToAggregateID == int.Parse(a[1]));
+            if (agg == null)
+                throw new ArgumentException("No aggregate " + a[1] + ".");
+            ds.TableAggregates.ExecuteAggregate(Date(a[2]), agg, new AggregateTotals(ds, Date(a[2])), false);
+            CheckValid(ds).SaveEntity();
+            return AirplaneAggregates(ds);
+        }
+
+        static string AggregateCopy(string[] a)
+        {
+            var ds = new EntityAirplane();
+            ds.LoadEntity(int.Parse(a[0]));
+            ds.CopyAggregatesFromAirplane(int.Parse(a[1]));
+            CheckValid(ds).SaveEntity();
+            return AirplaneAggregates(ds);
+        }
+
+        /// <summary>aggregate-book airframe|engine|propeller|complete ACCOUNT.</summary>
+        static string AggregateBook(string[] a)
+        {
+            AggregateBookBase book;
+            switch (a[0].ToLowerInvariant())
+            {
+                case "airframe": book = new AirframeBook(); break;
+                case "engine": book = new AirplaneEngineBook(); break;
+                case "propeller": book = new AirplanePropellerBook(); break;
+                case "complete": book = new AirplaneCompleteBook(); break;
+                default: throw new ArgumentException("Book airframe, engine, propeller or complete.");
+            }
+            book.LoadBook(int.Parse(a[1]));
+            return Rows(book.Tables[0]);
+        }
+
+        static string AirplaneLogBook(string[] a, bool technical)
+        {
+            var book = technical ? new AirplaneTechnicalLogBook() : new AirplaneLogBook();
+            book.LoadLogBook(int.Parse(a[0]), a.Length > 1 && a[1] == "cumulate");
+            if (technical)
+                ((AirplaneTechnicalLogBook)book).LoadDefectData();
+            return book.Registration + Environment.NewLine + Rows(book.TableLogBook);
+        }
+
+        static string AirplanePrices(string[] a)
+        {
+            var list = new AirplanePriceList();
+            list.AirplaneIDs.AddRange(Ids(a));
+            list.LoadPriceList();
+            return Rows(list.PriceListTable);
+        }
+
+        static string FuelCharge(string[] a)
+        {
+            var ds = new EntityAirplane();
+            ds.LoadEntity(int.Parse(a[0]));
+            ds.SetFuelChargeToTariffs(decimal.Parse(a[1], CultureInfo.InvariantCulture));
+            CheckValid(ds).SaveEntity();
+            return Rows(ds.TableTariffs);
+        }
+
+        static string FooChanges(string[] a)
+        {
+            var dm = new DataManagerAccount();
+            dm.SetFooAccountsChanges();
+            new DataManagerAirplane().SetFooAirplanesChange();
+            var texts = new AccountFooChangeTexts();
+            var sb = new StringBuilder();
+            foreach (AccountFooChange change in dm.GetAllAccountsFooChange())
+            {
+                string name = dm.GetAccountName(change.AccountId);
+                if (texts.ComposeAccountChangeBody(new FooUserEmailSelection(), change, name, a.FirstOrDefault() ?? string.Empty, string.Empty, ref sb))
+                    sb.AppendLine();
+            }
+            return sb.ToString().TrimEnd();
+        }
+
+        static string PersonQualifications(string[] a)
+        {
+            var ds = new PeopleEntity();
+            ds.LoadEntity(int.Parse(a[0]));
+            DateTime date = Date(a[1]);
+            foreach (DataRow row in ds.TableQualifications.UndeletedRows())
+                ds.TableQualifications.ValidateQualification(row, int.Parse(a[0]), date, false);
+            return Rows(ds.TableQualifications, "QualificationTypeID", "ValidTo", "IsExpired", "IsWarning", "RRValidTo", "RRStatus");
+        }
+
+        static string QualificationProlong(string[] a)
+        {
+            var edit = new PeopleQualBulkEdit();
+            edit.LoadPeopleQual(int.Parse(a[0]));
+            var ids = Ids(a.Skip(2));
+            foreach (DataRow row in edit.TablePeopleQual.Rows)
+                row[edit.TablePeopleQual.colIsSel] = ids.Length == 0 || ids.Contains(DataUtility.ConvertField<int>(row, "AccountID"));
+            edit.SetValidTo(Date(a[1]));
+            edit.SaveValidTo();
+            edit.LoadPeopleQual(int.Parse(a[0]));
+            return Rows(edit.TablePeopleQual, "AccountID", "ValidTo");
+        }
+
+        static string PilotLogBook(string[] a)
+        {
+            var book = PilotLogBookBase.CreateLogBook((PilotLogBookType)Enum.Parse(typeof(PilotLogBookType), a[0], true));
+            if (book == null)
+                throw new ArgumentException("Log book airplane or glider.");
+            bool cumulative = a.Last() == "cumulative";
+            book.LoadLogBook(Ids(a.Skip(1).Where(s => s != "cumulative")), cumulative);
+            return Rows(book.TableLogBook) + Environment.NewLine + Rows(book.TableSummaryByKind);
+        }
+
+        static string FlightSummary(string[] a)
+        {
+            var ds = new FlightTimeSummaryDataSet();
+            ds.LoadSummary(Ids(a));
+            return Rows(ds.TableFlightTimeByKind) + Environment.NewLine + Rows(ds.TableFlightTimeByType);
+        }
+
+        static string ParaLogBook(string[] a)
+        {
+            var book = new ParaLogBook();
+            book.LoadLogBook(Ids(a));
+            return Rows(book.LogBookTable);
+        }
+
+        static string Gdpr(string[] a)
+        {
+            int id = int.Parse(a[1]);
+            if (a[0] == "person")
+                GdprHelper.AnnonymizePeople(id);
+            else
+            {
+                var ds = (EntityOrganization)LoadEntity("EntityOrganization", id);
+                GdprHelper.AnnonymizeOrg(ds);
+                ds.SaveEntity();
+            }
+            return "anonymized " + id;
+        }
+
+        static string WorkDuty(string[] a)
+        {
+            var ds = (PeopleEntity)LoadEntity("PeopleEntity", int.Parse(a[0]));
+            int peopleId = ds.TablePeople.colPeopleID.GetValue<int>();
+            int id = 0;
+            new DataManager().RunInDataContext(ctx => id = DataManagerPeople.GetWorkDutyID(peopleId, int.Parse(a[1]), ctx, true));
+            if (id == 0)
+                throw new ApplicationException("No member tariff, no work duty.");
+            ds.LoadEntity(int.Parse(a[0]));
+            return Rows(ds.TableWorkDuty, "Year", "VoluntaryHours", "VoluntaryHoursCompleted", "WorkActivityAmountToPay", "WorkActivityAmountToDebt");
+        }
+
+        static string MemberList(string[] a)
+        {
+            var ds = new ReportDatasetPeople();
+            new DataManagerPeople().LoadReportPeopleDataset(ds, int.Parse(a[0]), Ids(a.Skip(1)));
+            return Rows(ds.TablePeople);
+        }
+
+        static string AddressList(string[] a)
+        {
+            var tbl = new TablePeopleAddress();
+            new DataManagerPeople().LoadPrintPeopleAddressList(tbl, Ids(a));
+            return Rows(tbl);
+        }
+
+        static string AccountEmails(string[] a)
+        {
+            var dm = new DataManagerAccount();
+            return string.Join(Environment.NewLine, dm.GetAccountsEmails(Ids(a)))
+                + Environment.NewLine + string.Join(Environment.NewLine, dm.GetAccountEmailInfos(Ids(a)).Select(i => i.AccountId + "\t" + i.Email));
+        }
+
+        static string CamoEmails(string[] a)
+        {
+            var ds = new EntityAirplane();
+            ds.LoadEntity(int.Parse(a[0]));
+            return string.Join(Environment.NewLine, ds.GetEmailsForCamoReports());
+        }
+    }
+}

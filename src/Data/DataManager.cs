@@ -219,7 +219,7 @@ namespace FO.Data
                     case DataRowState.Added:
                         bool newKey = !insertKey;
                         ctx.RunSql(newKey ? builder.InsertSqlNoKey : builder.InsertSql,
-                            (newKey ? builder.UpdateColumns : builder.InsertColumns).Select(c => ColumnParam(c, row[c])).ToArray());
+                            (newKey ? builder.InsertColumnsNoKey : builder.InsertColumns).Select(c => ColumnParam(c, row[c])).ToArray());
                         if (newKey)
                         {
                             bool ro = keyCol.ReadOnly;

@@ -23,12 +23,14 @@ namespace FO.Data
             _tbl = tbl;
             _keyCol = keyCol;
             List<DataColumn> cols = DataUtility.StoredColumns(tbl).ToList();
-            UpdateColumns = cols.Where(c => c != keyCol).ToArray();
+            InsertColumnsNoKey = cols.Where(c => c != keyCol).ToArray();
+            // A read-only column (e.g. a balance kept by SQL updates) is written on insert only.
+            UpdateColumns = InsertColumnsNoKey.Where(c => !c.ReadOnly).ToArray();
             InsertColumns = cols.ToArray();
             string t = "[" + tbl.TableName + "]";
             string k = "[" + keyCol.ColumnName + "]=@" + keyCol.ColumnName;
             InsertSql = Insert(t, InsertColumns);
-            InsertSqlNoKey = Insert(t, UpdateColumns);
+            InsertSqlNoKey = Insert(t, InsertColumnsNoKey);
             UpdateSql = string.Format("UPDATE {0} SET {1} WHERE {2}", t,
                 string.Join(", ", UpdateColumns.Select(c => "[" + c.ColumnName + "]=@" + c.ColumnName)), k);
             DeleteSql = string.Format("DELETE FROM {0} WHERE {1}", t, k);
@@ -42,6 +44,8 @@ namespace FO.Data
         }
 
         public DataColumn[] InsertColumns { get; private set; }
+
+        public DataColumn[] InsertColumnsNoKey { get; private set; }
 
         public DataColumn[] UpdateColumns { get; private set; }
 
@@ -80,7 +84,7 @@ namespace FO.Data
         public void SetDataAdapter(ref DbDataAdapter adapter, DbConnection conn, DbTransaction trans)
         {
             SetDataAdapterSelect(ref adapter, conn, trans);
-            adapter.InsertCommand = AdapterCommand(InsertSqlNoKey, conn, trans, UpdateColumns, null);
+            adapter.InsertCommand = AdapterCommand(InsertSqlNoKey, conn, trans, InsertColumnsNoKey, null);
             adapter.UpdateCommand = AdapterCommand(UpdateSql, conn, trans, UpdateColumns, _keyCol);
             adapter.DeleteCommand = AdapterCommand(DeleteSql, conn, trans, new DataColumn[0], _keyCol);
         }

@@ -29,10 +29,10 @@ namespace FO.Data
             get { return Rows.Count > 0 ? Rows[0] : null; }
         }
 
-        /// <summary>The entity row was read from the database (not a new, unsaved row).</summary>
+        /// <summary>The entity row is in the database: read from it, or inserted and given its key (not a new, unsaved row).</summary>
         public bool IsLoaded
         {
-            get { return EntityRow != null && EntityRow.RowState != DataRowState.Added; }
+            get { return EntityRow != null && (EntityRow.RowState != DataRowState.Added || Columns.OfType<EntityDataColumnAutoIncrement>().Any(c => EntityRow[c] is int && (int)EntityRow[c] > 0)); }
         }
 
         /// <summary>Recalculations are suspended while the owning data set runs RunWithSupenedRecalc.</summary>

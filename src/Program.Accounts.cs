@@ -62,7 +62,10 @@ namespace FO
                 + Environment.NewLine + "all\t" + dm.GetAllAccountAmount().ToString(CultureInfo.InvariantCulture);
         }
 
-        /// <summary>account-interest FROM TO CREDITRATE DEBITRATE ACCOUNT...: computes, saves the run and its internal moves.</summary>
+        /// <summary>
+        /// account-interest FROM TO CREDITRATE DEBITRATE CLUBACCOUNT ACCOUNT...: computes, saves the run and its
+        /// internal moves; the club account is the counter side (payer of credit, recipient of debit interest).
+        /// </summary>
         static string AccountInterest(string[] a)
         {
             var ds = new EntityAccountInterest();
@@ -72,12 +75,14 @@ namespace FO
             head.DateTo = Date(a[1]);
             head.CreditYearRate = decimal.Parse(a[2], CultureInfo.InvariantCulture);
             head.DebitYearRate = decimal.Parse(a[3], CultureInfo.InvariantCulture);
-            new DataManager().RunInDataContext(ctx => { foreach (int id in Ids(a.Skip(4))) ds.ComputeAccountInterests(id, ctx); });
+            new DataManager().RunInDataContext(ctx => { foreach (int id in Ids(a.Skip(5))) ds.ComputeAccountInterests(id, ctx); });
             foreach (bool credit in new[] { true, false })
             {
                 var move = ds.CreateInternalMove(credit);
-                if (move.TableInternalMove.colAmount.GetValue<decimal>() == 0)
+                decimal total = move.TableInternalMove.colAmount.GetValue<decimal>();
+                if (total == 0)
                     continue;
+                (credit ? move.ProxyPayers : move.ProxyRecipients).AddSettlementAmount(int.Parse(a[4]), total, false);
                 CheckValid(move).SaveEntity();
                 if (credit)
                     head.InternalDocNumberCredit = move.TableInternalMove.colDocNumber.GetValue<string>();
@@ -85,6 +90,7 @@ namespace FO
                     head.InternalDocNumberDebit = move.TableInternalMove.colDocNumber.GetValue<string>();
             }
             CheckValid(ds).SaveEntity();
+            head = ds.TableInterest.EntityTypedRow;
             return Rows(ds.TableItems, "AccountID", "AccountName", "InterestCredit", "InterestDebit", "InterestTotal")
                 + Environment.NewLine + "moves\t" + head.InternalDocNumberCredit + "\t" + head.InternalDocNumberDebit;
         }

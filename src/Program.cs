@@ -126,7 +126,7 @@ namespace FO
         {
             EntityDataSet entity = CreateEntity(name);
             entity.LoadEntity(id);
-            if (entity.Tables[0].Rows.Count == 0)
+            if (MainTable(entity).Rows.Count == 0)
                 throw new ArgumentException(string.Format("No {0} {1}.", name, id));
             return entity;
         }
@@ -151,7 +151,7 @@ namespace FO
         {
             EntityDataSet entity = CreateEntity(name);
             XElement root = XDocument.Load(file).Root;
-            DataTable main = entity.Tables[0];
+            DataTable main = MainTable(entity);
             XElement mainKey = root.Element(main.TableName)?.Element(KeyColumn(main).ColumnName);
             int id = mainKey == null ? 0 : int.Parse(mainKey.Value);
             if (id > 0)
@@ -210,7 +210,13 @@ namespace FO
         static string Saved(EntityDataSet entity)
         {
             entity.SaveEntity();
-            return entity.Tables[0].Rows[0][KeyColumn(entity.Tables[0])].ToString();
+            return MainTable(entity).Rows[0][KeyColumn(MainTable(entity))].ToString();
+        }
+
+        /// <summary>The table whose key LoadEntity takes: an account entity loads by its account.</summary>
+        static DataTable MainTable(EntityDataSet entity)
+        {
+            return entity.Tables["tblAccount"] ?? entity.Tables[0];
         }
 
         static string DeleteEntity(string name, int id)

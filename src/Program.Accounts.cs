@@ -177,30 +177,41 @@ namespace FO
             return Rows(ds.TableTariffs);
         }
 
+        /// <summary>foo-changes [ORGNAME]: takes the online snapshots, prints the notice of each changed account and each changed airplane.</summary>
         static string FooChanges(string[] a)
         {
             var dm = new DataManagerAccount();
             dm.SetFooAccountsChanges();
-            new DataManagerAirplane().SetFooAirplanesChange();
+            var dma = new DataManagerAirplane();
+            dma.SetFooAirplanesChange();
             var texts = new AccountFooChangeTexts();
-            var sb = new StringBuilder();
+            var lines = new List<string>();
             foreach (AccountFooChange change in dm.GetAllAccountsFooChange())
             {
-                string name = dm.GetAccountName(change.AccountId);
-                if (texts.ComposeAccountChangeBody(new FooUserEmailSelection(), change, name, a.FirstOrDefault() ?? string.Empty, string.Empty, ref sb))
-                    sb.AppendLine();
+                var body = new StringBuilder();
+                if (texts.ComposeAccountChangeBody(new FooUserEmailSelection(), change, dm.GetAccountName(change.AccountId), a.FirstOrDefault() ?? string.Empty, string.Empty, ref body))
+                    lines.Add("account " + change.AccountId + Environment.NewLine + body.ToString().Trim());
             }
-            return sb.ToString().TrimEnd();
+            foreach (AirplaneFooChange change in dma.GetAllAirplanesFooChangeForCamoEmails().Where(c => c.IsChange))
+                lines.Add(string.Format(CultureInfo.InvariantCulture, "airplane {0} flight time {1} -> {2}, take-offs {3} -> {4}, RIN {5} -> {6}", change.Registration,
+                    change.PrevFlightTime, change.CurrentFlightTime, change.PrevTakeoffCount, change.CurrentTakeoffCount, change.PrevRin, change.CurrentRin));
+            return string.Join(Environment.NewLine, lines);
         }
 
+        /// <summary>qual-check ACCOUNT DATE: time and right-restriction check of the person's expertness and licence qualifications.</summary>
         static string PersonQualifications(string[] a)
         {
-            var ds = new PeopleEntity();
-            ds.LoadEntity(int.Parse(a[0]));
-            DateTime date = Date(a[1]);
-            foreach (DataRow row in ds.TableQualifications.UndeletedRows())
-                ds.TableQualifications.ValidateQualification(row, int.Parse(a[0]), date, false);
-            return Rows(ds.TableQualifications, "QualificationTypeID", "ValidTo", "IsExpired", "IsWarning", "RRValidTo", "RRStatus");
+            var ds = (PeopleEntity)LoadEntity("PeopleEntity", int.Parse(a[0]));
+            var sb = new StringBuilder("QualificationTypeID\tValidTo\tIsTimeExpired\tIsRightsExpired\tResult");
+            foreach (PeopleLicenceQualificationTable table in new[] { ds.TableExpertness, ds.TableQualifications })
+                foreach (DataRow row in table.UndeletedRows())
+                {
+                    table.ValidateQualification(row, int.Parse(a[0]), Date(a[1]));
+                    var result = QualificationRRCheckerResult.LoadFromXml(DataUtility.ConvertField<string>(row, table.colRightValidationResult));
+                    sb.AppendLine().Append(string.Join("\t", row[table.colQualificationTypeID], DataUtility.ConvertField<DateTime>(row, table.colValidTo).ToString("yyyy-MM-dd"),
+                        row[table.colIsTimeExpired], row[table.colIsRightsExpired], result == null ? "" : result.ToHtmlDetailed(false)));
+                }
+            return sb.ToString();
         }
 
         static string QualificationProlong(string[] a)
@@ -209,11 +220,11 @@ namespace FO
             edit.LoadPeopleQual(int.Parse(a[0]));
             var ids = Ids(a.Skip(2));
             foreach (DataRow row in edit.TablePeopleQual.Rows)
-                row[edit.TablePeopleQual.colIsSel] = ids.Length == 0 || ids.Contains(DataUtility.ConvertField<int>(row, "AccountID"));
+                row[edit.TablePeopleQual.colIsSel] = ids.Length == 0 || ids.Contains(DataUtility.ConvertField<int>(row, "PeopleID"));
             edit.SetValidTo(Date(a[1]));
             edit.SaveValidTo();
             edit.LoadPeopleQual(int.Parse(a[0]));
-            return Rows(edit.TablePeopleQual, "AccountID", "ValidTo");
+            return Rows(edit.TablePeopleQual, "PeopleID", "LicenseNumber", "ValidTo");
         }
 
         static string PilotLogBook(string[] a)

@@ -96,7 +96,7 @@ namespace FO.Data
             return string.Join(separator, values);
         }
 
-        /// <summary>Copies the values of the table's columns from one row to the other (expression columns skipped).</summary>
+        /// <summary>Copies the values of the table's columns from one row to the other (expression and read-only columns skipped).</summary>
         public static void CopyDataRow(this DataRow src, DataRow dst, DataTable tbl)
         {
             CopyDataRow(src, dst, tbl, false);
@@ -107,7 +107,7 @@ namespace FO.Data
         {
             foreach (DataColumn col in tbl.Columns)
             {
-                if (col.Expression.Length > 0 || !src.Table.Columns.Contains(col.ColumnName) || !dst.Table.Columns.Contains(col.ColumnName))
+                if (col.Expression.Length > 0 || col.ReadOnly || !src.Table.Columns.Contains(col.ColumnName) || !dst.Table.Columns.Contains(col.ColumnName))
                     continue;
                 EntityDataColumn ec = col as EntityDataColumn;
                 if (onlyCopyColumns && (ec == null || !ec.Copy))

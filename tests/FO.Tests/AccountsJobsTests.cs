@@ -1,0 +1,534 @@
+using System;
+using System.IO;
+using System.Linq;
+using FO.Module_Accounts;
+using Xunit;
+
+namespace FO.Tests
+{
+    /// <summary>ACC-1 to ACC-24 (Module_Accounts) through FO.exe, and the rules under them.</summary>
+    public class AccountsJobsTests
+    {
+        static readonly int Y = DateTime.Today.Year;
+        static readonly string Period = "FO_" + Y;
+
+        static string D(string monthDay) => Y + "-" + monthDay;
+
+        static string Ok(FoRunner fo, params string[] args)
+        {
+            var r = fo.Run(args);
+            Assert.True(r.ExitCode == 0, string.Join(" ", args) + ": " + r.Err);
+            return r.Out.Trim();
+        }
+
+        static string Save(FoRunner fo, string entity, string xml)
+        {
+            return Ok(fo, "save", entity, fo.WriteFile(Guid.NewGuid().ToString("N") + ".xml", "<" + entity + ">" + xml + "</" + entity + ">"));
+        }
+
+        /// <summary>Person Jan Novák (account 1), engine airplane OK-ABC (account 2, airplane 1) with tariff A.</summary>
+        static void Base(FoRunner fo)
+        {
+            Assert.Equal(0, fo.Run("start").ExitCode);
+            fo.Sql(Period, "INSERT INTO tblAirplaneKind(AirplaneKindID, AirplaneKindName, Book) VALUES (1, 'Motorové', 'M')");
+            fo.Sql(Period, "INSERT INTO tblAirplaneType(AirplaneTypeID, AirplaneTypeName, AirplaneKindID, ClassID, EngineCount) VALUES (1, 'Z-142', 1, 0, 1)");
+            fo.Sql(Period, "INSERT INTO tblTariff(Code, Name, UseFuelCharge) VALUES ('A', 'Aeroklub', 1)");
+            Assert.Equal("1", Person(fo, "Jan", "Novák", "jan@example.cz"));
+            Assert.Equal("2", Save(fo, "EntityAirplane", "<tblAccount><AccountID>-1</AccountID></tblAccount><tblAirplane><AirplaneID>-1</AirplaneID><RegistrationPrefix>OK</RegistrationPrefix>"
+                + "<RegistrationSufix>ABC</RegistrationSufix><AirplaneTypeID>1</AirplaneTypeID><FuelConsumption>30</FuelConsumption></tblAirplane>"
+                + "<tblAirplaneToTariff><AirplaneToTariffID>-1</AirplaneToTariffID><AirplaneID>-1</AirplaneID><TariffCode>A</TariffCode><PerHour>3000</PerHour></tblAirplaneToTariff>"));
+        }
+
+        static string Person(FoRunner fo, string first, string last, string email, string more = "")
+        {
+            return Save(fo, "PeopleEntity", "<tblAccount><AccountID>-1</AccountID></tblAccount><tblPeople><PeopleID>-1</PeopleID><FirstName>" + first
+                + "</FirstName><LastName>" + last + "</LastName><Email>" + email + "</Email>" + more + "</tblPeople>");
+        }
+
+        /// <summary>A flight of airplane 1 in the engine book (yes/no columns No, as Jet stores them, unless set).</summary>
+        static void Flight(FoRunner fo, string doc, string date, int pilot, int minutes, int takeoffs, string more = "", string values = "")
+        {
+            fo.Sql(Period, "INSERT INTO tblEngineBook(DocNumber, FlightDate, AirplaneID, Registration, Pilot1AccountID, Pilot1Name, ATD, ATA, ATE, TakeoffCount" + more
+                + ") VALUES ('" + doc + "', '" + date + " 00:00:00', 1, 'OK-ABC', " + pilot + ", 'Pilot', '" + date + " 10:00:00', '" + date + " 12:00:00', " + minutes + ", " + takeoffs + values + ")");
+            string flags = (string)fo.Sql(Period, "SELECT group_concat(name || '=IFNULL(' || name || ',0)') FROM pragma_table_info('tblEngineBook') WHERE type='YESNO'");
+            fo.Sql(Period, "UPDATE tblEngineBook SET " + flags);
+            fo.Sql(Period, "UPDATE tblEngineBook SET DocumentationHolder=1");
+        }
+
+        [Fact]
+        public void Acc01_AirplaneGoesThroughSaveShowCopyDeleteAndNeedsItsRegistration()
+        {
+            using (var fo = new FoRunner())
+            {
+                Base(fo);
+                string shown = Ok(fo, "show", "EntityAirplane", "2");
+                Assert.Contains("<Registration>OK-ABC</Registration>", shown);
+                Assert.Contains("<AccountName>Z-142</AccountName>", shown);
+                Assert.Contains("<TariffCode>A</TariffCode>", shown);
+                Assert.Equal("2", Save(fo, "EntityAirplane", "<tblAccount><AccountID>2</AccountID></tblAccount>"
+                    + "<tblAirplaneToAerodrome><AirplaneToAerodromeID>-1</AirplaneToAerodromeID><AirplaneID>1</AirplaneID><AerodromeID>7</AerodromeID></tblAirplaneToAerodrome>"));
+                Assert.Equal(1L, fo.Sql(Period, "SELECT COUNT(*) FROM tblAirplaneToAerodrome WHERE AirplaneID=1"));
+
+                var copy = fo.Run("copy", "EntityAirplane", "2");
+                Assert.Equal(1, copy.ExitCode);
+                Assert.Contains("tblAirplane.RegistrationSufix", copy.Err);
+                Assert.Equal("deleted", Ok(fo, "delete", "EntityAirplane", "2"));
+                Assert.Equal(0L, fo.Sql(Period, "SELECT COUNT(*) FROM tblAirplane"));
+                Assert.Equal(1, fo.Run("show", "EntityAirplane", "2").ExitCode);
+            }
+        }
+
+        [Fact]
+        public void Acc02_PersonIsSavedWithExpertnessNamedFromItsNamesAndNeedsALastName()
+        {
+            using (var fo = new FoRunner())
+            {
+                Base(fo);
+                Assert.Equal("1", Save(fo, "PeopleEntity", "<tblAccount><AccountID>1</AccountID></tblAccount><tblPeopleToExpertness><PeopleToExpertnessID>-1</PeopleToExpertnessID>"
+                    + "<PeopleID>1</PeopleID><QualificationTypeID>1</QualificationTypeID><ValidTo>" + D("12-31") + "</ValidTo></tblPeopleToExpertness>"));
+                string shown = Ok(fo, "show", "PeopleEntity", "1");
+                Assert.Contains("<AccountName>Novák Jan</AccountName>", shown);
+                Assert.Contains("<QualificationTypeID>1</QualificationTypeID>", shown);
+                string copy = Ok(fo, "copy", "PeopleEntity", "1");
+                Assert.Equal("Novák Jan", fo.Sql(Period, "SELECT AccountName FROM tblAccount WHERE AccountID=" + copy));
+
+                var bad = fo.Run("save", "PeopleEntity", fo.WriteFile("bad.xml", "<PeopleEntity><tblAccount><AccountID>-1</AccountID></tblAccount><tblPeople><PeopleID>-1</PeopleID><FirstName>Eva</FirstName></tblPeople></PeopleEntity>"));
+                Assert.Equal(1, bad.ExitCode);
+                Assert.Contains("tblPeople.LastName", bad.Err);
+            }
+        }
+
+        [Fact]
+        public void PersonCopyTakesTheAttachmentsOfTheOriginal()
+        {
+            using (var fo = new FoRunner())
+            {
+                Assert.Equal(0, fo.Run("start").ExitCode);
+                fo.OpenInProcess();
+                var person = new PeopleEntity();
+                person.NewEntity();
+                person.TableAttachments.InsertNewRow("licence.pdf", fo.WriteFile("licence.pdf", "pdf"));
+                var copy = (PeopleEntity)person.CopyEntity();
+                Assert.Single(copy.TableAttachments.Rows.Cast<System.Data.DataRow>());
+                Assert.Single(person.TableAttachments.Rows.Cast<System.Data.DataRow>());
+            }
+        }
+
+        [Fact]
+        public void Acc03_OrganizationIsFoundByItsIco()
+        {
+            using (var fo = new FoRunner())
+            {
+                Assert.Equal(0, fo.Run("start").ExitCode);
+                string id = Save(fo, "EntityOrganization", "<tblAccount><AccountID>-1</AccountID><AccountName>Servis</AccountName></tblAccount><tblOrganization><OrganizationID>-1</OrganizationID>"
+                    + "<OrganizationName>Letecký servis</OrganizationName><ICO>12345678</ICO></tblOrganization>");
+                Assert.Contains("<ICO>12345678</ICO>", Ok(fo, "show", "EntityOrganization", id));
+                Assert.Equal(id, Ok(fo, "org-by-ico", "12345678"));
+                Assert.Equal("0", Ok(fo, "org-by-ico", "87654321"));
+            }
+        }
+
+        [Fact]
+        public void Acc04_OtherAccountsTakeTheNextIndexOfTheirType()
+        {
+            using (var fo = new FoRunner())
+            {
+                Assert.Equal(0, fo.Run("start").ExitCode);
+                Assert.Equal("001", Ok(fo, "account-new-index", "O"));
+                string id = Save(fo, "EntityOther", "<tblAccount><AccountName>Pokladna</AccountName></tblAccount>");
+                Assert.Equal("001", fo.Sql(Period, "SELECT Indx FROM tblAccount WHERE AccountID=" + id));
+                Assert.Equal("002", Ok(fo, "account-new-index", "O"));
+                Assert.Equal("000001", Ok(fo, "account-new-index", "A"));
+            }
+        }
+
+        [Fact]
+        public void Acc05_StatementListsFlightIncomesWithTheSecondPilotsOwnTextAndRefusesADateOutOfPeriod()
+        {
+            using (var fo = new FoRunner())
+            {
+                Base(fo);
+                Flight(fo, "M1", D("03-01"), 1, 60, 1, ", PilotPriceShare, PilotRewardAccountID, Pilot2PriceShare, Pilot2RewardAccountID", ", 100, 1, 50, 1");
+                string text = Ok(fo, "account-statement", "1", D("01-01"), D("12-31"), D("03-02"));
+                string pilot = text.Split('\n').Single(l => l.StartsWith("03/01") && l.Contains("\t100\t"));
+                string pilot2 = text.Split('\n').Single(l => l.StartsWith("03/01") && l.Contains("\t50\t"));
+                Assert.NotEqual(pilot.Split('\t').Last(), pilot2.Split('\t').Last());
+                Assert.Contains("income 150", text);
+                Assert.EndsWith("amount to " + D("03-02") + ": 150", text);
+
+                var outside = fo.Run("account-statement", "1", D("01-01"), D("06-30"), D("07-01"));
+                Assert.Equal(1, outside.ExitCode);
+                Assert.Contains("Date is out of period!", outside.Err);
+            }
+        }
+
+        [Fact]
+        public void Acc06_InitialAmountIsPostedAndAChangedOneReplacesIt()
+        {
+            using (var fo = new FoRunner())
+            {
+                Assert.Equal(0, fo.Run("start").ExitCode);
+                string id = Save(fo, "EntityOther", "<tblAccount><AccountName>Banka</AccountName><AmountInitial>1000</AmountInitial></tblAccount>");
+                Assert.StartsWith(id + "\t1000", Ok(fo, "account-balance", id));
+                Save(fo, "EntityOther", "<tblAccount><AccountID>" + id + "</AccountID><AmountInitial>400</AmountInitial></tblAccount>");
+                Save(fo, "EntityOther", "<tblAccount><AccountName>Pokladna</AccountName><AmountInitial>-100</AmountInitial></tblAccount>");
+                Assert.Equal(id + "\t400\n" + (int.Parse(id) + 1) + "\t-100\nall\t300", Ok(fo, "account-balance", id, (int.Parse(id) + 1).ToString()).Replace("\r", ""));
+            }
+        }
+
+        [Fact]
+        public void Acc07_InterestIsComputedAboveTheLimitsAndPostedAsInternalMoves()
+        {
+            using (var fo = new FoRunner())
+            {
+                Assert.Equal(0, fo.Run("start").ExitCode);
+                string club = Save(fo, "EntityOther", "<tblAccount><AccountName>Klub</AccountName></tblAccount>");
+                string saver = Save(fo, "EntityOther", "<tblAccount><AccountName>Střádal</AccountName><AmountInitial>700</AmountInitial></tblAccount>");
+                string debtor = Save(fo, "EntityOther", "<tblAccount><AccountName>Dlužník</AccountName><AmountInitial>-500</AmountInitial></tblAccount>");
+                string text = Ok(fo, "account-interest", D("02-01"), D("02-28"), "24", "36.5", club, saver, debtor);
+                Assert.Contains(saver + "\tStřádal\t13\t0\t13", text);
+                Assert.Contains(debtor + "\tDlužník\t0\t-14\t-14", text);
+                Assert.Equal(2L, fo.Sql(Period, "SELECT COUNT(*) FROM tblInternalMove"));
+                Assert.Contains(club + "\t1", Ok(fo, "account-balance", club, saver, debtor));
+                Assert.Contains(saver + "\t713", Ok(fo, "account-balance", saver));
+                Assert.Contains(debtor + "\t-514", Ok(fo, "account-balance", debtor));
+            }
+        }
+
+        static void Aggregates(FoRunner fo)
+        {
+            Save(fo, "EntityAirplane", "<tblAccount><AccountID>2</AccountID></tblAccount>"
+                + "<tblAirplaneToAggregate><AirplaneToAggregateID>-1</AirplaneToAggregateID><AirplaneID>1</AirplaneID><AggregateName>Motor</AggregateName><RestrictionDate>" + D("04-01") + "</RestrictionDate><DaysBefore>10</DaysBefore><DaysBI>365</DaysBI></tblAirplaneToAggregate>"
+                + "<tblAirplaneToAggregate><AirplaneToAggregateID>-2</AirplaneToAggregateID><AirplaneID>1</AirplaneID><AggregateName>Vrtule</AggregateName><RestrictionDate>" + D("09-01") + "</RestrictionDate><DaysBefore>10</DaysBefore></tblAirplaneToAggregate>");
+        }
+
+        [Fact]
+        public void Acc08_LimitCheckMarksTheAggregateDueWithinItsWarningDays()
+        {
+            using (var fo = new FoRunner())
+            {
+                Base(fo);
+                Aggregates(fo);
+                string[] rows = Ok(fo, "airplane-check", "2", D("03-25")).Split('\n');
+                Assert.Contains("\tMotor\t", rows[1]);
+                Assert.Equal("True", rows[1].Split('\t')[5]);
+                Assert.Equal("False", rows[2].Split('\t')[5]);
+                Assert.Equal(1L, fo.Sql(Period, "SELECT COUNT(*) FROM tblAirplaneToAggregate WHERE IsExpired=1"));
+            }
+        }
+
+        [Fact]
+        public void Acc09_PerformedMaintenanceStartsTheNextIntervalAndAggregatesCopyToAnotherAirplane()
+        {
+            using (var fo = new FoRunner())
+            {
+                Base(fo);
+                Aggregates(fo);
+                string text = Ok(fo, "aggregate-execute", "2", "1", D("03-26"));
+                Assert.DoesNotContain("\t1\tMotor", text);
+                Assert.Equal(D("04-01"), fo.Sql(Period, "SELECT substr(RestrictionDatePrev, 1, 10) FROM tblAirplaneToAggregate WHERE AggregateName='Motor'"));
+                Assert.Equal(new DateTime(Y, 3, 26).AddDays(364).ToString("yyyy-MM-dd"), fo.Sql(Period, "SELECT substr(RestrictionDate, 1, 10) FROM tblAirplaneToAggregate WHERE AggregateName='Motor'"));
+                Assert.Equal(1L, fo.Sql(Period, "SELECT COUNT(*) FROM tblAirplaneToAggregate WHERE AggregateName='Motor'"));
+                Assert.Equal("No aggregate 99.", fo.Run("aggregate-execute", "2", "99", D("03-26")).Err.Trim());
+
+                string other = Save(fo, "EntityAirplane", "<tblAccount><AccountID>-1</AccountID></tblAccount><tblAirplane><AirplaneID>-1</AirplaneID><RegistrationPrefix>OK</RegistrationPrefix><RegistrationSufix>XYZ</RegistrationSufix><AirplaneTypeID>1</AirplaneTypeID></tblAirplane>");
+                Ok(fo, "aggregate-copy", other, "2");
+                Assert.Equal(2L, fo.Sql(Period, "SELECT COUNT(*) FROM tblAirplaneToAggregate WHERE AirplaneID=2"));
+            }
+        }
+
+        [Fact]
+        public void Acc10_AggregateBooksRunHobbsTotalsFromTheHobbsCorrection()
+        {
+            using (var fo = new FoRunner())
+            {
+                Base(fo);
+                Flight(fo, "M1", D("03-01"), 1, 60, 1, ", Hobbs", ", 1");
+                Flight(fo, "M2", D("03-05"), 1, 90, 2, ", Hobbs", ", 1.5");
+                Save(fo, "EntityAirplane", "<tblAccount><AccountID>2</AccountID></tblAccount><tblAirplaneInitialState><AirplaneInitialStateID>-1</AirplaneInitialStateID><AirplaneID>1</AirplaneID>"
+                    + "<InitialStateName>Motor</InitialStateName><AirplaneInitialStateTypeID>3</AirplaneInitialStateTypeID><AirplaneInitialStateKindID>5</AirplaneInitialStateKindID><StartDate>" + D("01-01")
+                    + "</StartDate><HobbsCount>100</HobbsCount><HobbsCountCorrection>5</HobbsCountCorrection><TachCountCorrection>50</TachCountCorrection></tblAirplaneInitialState>");
+                foreach (string book in new[] { "engine", "propeller", "complete", "airframe" })
+                {
+                    string[] lines = Ok(fo, "aggregate-book", book, "2").Split('\n');
+                    int hobbs = Array.IndexOf(lines[0].Trim().Split('\t'), "TotalHOBBS");
+                    Assert.Equal(4, lines.Length);
+                    if (book == "engine")
+                        Assert.Equal(new[] { "105", "106", "107.5" }, lines.Skip(1).Select(l => l.Split('\t')[hobbs]));
+                }
+                Assert.Equal(1, fo.Run("aggregate-book", "wing", "2").ExitCode);
+            }
+        }
+
+        [Fact]
+        public void Acc11_LogBookRunsTotalsOverTheFlights()
+        {
+            using (var fo = new FoRunner())
+            {
+                Base(fo);
+                Flight(fo, "M1", D("03-01"), 1, 60, 1);
+                Flight(fo, "M2", D("03-05"), 1, 90, 2);
+                foreach (string mode in new[] { "plain", "cumulate" })
+                {
+                    string[] lines = Ok(fo, "airplane-logbook", "2", mode).Split('\n');
+                    Assert.Equal("OK-ABC", lines[0].Trim());
+                    string[] head = lines[1].Split('\t');
+                    Assert.Equal("2", lines[3].Split('\t')[Array.IndexOf(head, "TotalHours")]);
+                    Assert.Equal("30", lines[3].Split('\t')[Array.IndexOf(head, "TotalMinutes")]);
+                    Assert.Equal("3", lines[3].Split('\t')[Array.IndexOf(head, "TotalTOs")]);
+                }
+            }
+        }
+
+        [Fact]
+        public void Acc12_TechnicalLogBookListsTheFlightsWithTheirDefects()
+        {
+            using (var fo = new FoRunner())
+            {
+                Base(fo);
+                Flight(fo, "M1", D("03-01"), 1, 60, 1);
+                fo.Sql(Period, "INSERT INTO tblTechnicalLogBookLeg(TechnicalLogBookID, OrderNumber, BookNumber) VALUES (5, 1, 'M1')");
+                fo.Sql(Period, "INSERT INTO tblTechnicalLogBookDefect(TechnicalLogBookID, LegNumber, RestrictionName) VALUES (5, 1, 'Prasklé sklo')");
+                string text = Ok(fo, "airplane-tlb", "2");
+                Assert.Contains("Prasklé sklo", text);
+                Assert.Equal(3, text.Split('\n').Length);
+            }
+        }
+
+        [Fact]
+        public void Acc13_PreFlightCheckRefusesAnExpiredLicenceQualificationAndTooLowABalance()
+        {
+            using (var fo = new FoRunner())
+            {
+                Base(fo);
+                Save(fo, "PeopleEntity", "<tblAccount><AccountID>1</AccountID><AmountInitial>4000</AmountInitial><PayForFlights>1</PayForFlights></tblAccount><tblPeople><PeopleID>1</PeopleID><TariffCode>A</TariffCode></tblPeople>");
+                Assert.Equal("qualifications True, funds True", Ok(fo, "pilot-check", "1", D("03-01"), "1", "60", "1"));
+                Assert.Equal("qualifications True, funds False", Ok(fo, "pilot-check", "1", D("03-01"), "1", "120", "1"));
+                fo.Sql(Period, "INSERT INTO tblPeopleToLicenceType(PeopleToLicenceTypeID, PeopleID, LicenceTypeID) VALUES (1, 1, 1)");
+                fo.Sql(Period, "INSERT INTO tblPeopleLicenceToQualification(PeopleToLicenceTypeID, QualificationTypeID, ValidTo, IsTimeRestricted, IsWarning) VALUES (1, 1, '" + D("02-01") + " 00:00:00', 1, 1)");
+                Assert.StartsWith("qualifications False", Ok(fo, "pilot-check", "1", D("03-01")));
+                Assert.StartsWith("qualifications True", Ok(fo, "pilot-check", "2", D("03-01")));
+            }
+        }
+
+        [Fact]
+        public void Acc14_PriceListAndFuelChargeOnlyOnTariffsThatUseIt()
+        {
+            using (var fo = new FoRunner())
+            {
+                Base(fo);
+                fo.Sql(Period, "INSERT INTO tblTariff(Code, Name, UseFuelCharge) VALUES ('B', 'Cizí', 0)");
+                fo.Sql(Period, "INSERT INTO tblAirplaneToTariff(AirplaneID, TariffCode, PerHour) VALUES (1, 'B', 4000)");
+                string prices = Ok(fo, "airplane-prices", "1");
+                Assert.Contains("3000", prices.Split('\n').Single(l => l.StartsWith("A\t")));
+                Assert.Contains("4000", prices.Split('\n').Single(l => l.StartsWith("B\t")));
+                Ok(fo, "fuel-charge", "2", "40");
+                Assert.Equal(1200.0, fo.Sql(Period, "SELECT FuelChargePerHour FROM tblAirplaneToTariff WHERE TariffCode='A'"));
+                Assert.Equal(0.0, fo.Sql(Period, "SELECT FuelChargePerHour FROM tblAirplaneToTariff WHERE TariffCode='B'"));
+                fo.Sql(Period, "INSERT INTO tblAirplaneToTariff(AirplaneID, TariffCode) VALUES (1, 'X')");
+                Assert.Contains("Tarrif not found", fo.Run("fuel-charge", "2", "40").Err);
+            }
+        }
+
+        [Fact]
+        public void Acc15_OnlineChangesTellTheNewBalanceAndTheAirplanesRinFromItsOwnColumns()
+        {
+            using (var fo = new FoRunner())
+            {
+                Base(fo);
+                string camo = Save(fo, "EntityOrganization", "<tblAccount><AccountID>-1</AccountID></tblAccount><tblOrganization><OrganizationID>-1</OrganizationID><OrganizationName>CAMO</OrganizationName><ProvideCamoData>true</ProvideCamoData></tblOrganization>");
+                fo.Sql(Period, "UPDATE tblAirplane SET CamoOrgID=" + camo);
+                Flight(fo, "M1", D("03-01"), 1, 60, 1, ", Hobbs, Rin", ", 1, 0.5");
+                Ok(fo, "foo-changes");
+                fo.Sql(Period, "UPDATE tblAccount SET AmountActual=150 WHERE AccountID=1");
+                Flight(fo, "M2", D("03-05"), 1, 90, 2, ", Hobbs, Rin", ", 1.5, 0.25");
+                string text = Ok(fo, "foo-changes");
+                Assert.Contains("account 1", text);
+                Assert.Contains("150,00", text);
+                Assert.Contains("airplane OK-ABC flight time 60 -> 150, take-offs 1 -> 3, RIN 0.5 -> 0.75", text);
+                Assert.Equal("", Ok(fo, "foo-changes"));
+            }
+        }
+
+        const string LandingsRule = "<QualificationRRCheckerParam xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xsi:type=\"QualificationRRCheckerParamFlightFlags\">"
+            + "<CheckerKey>flightFlagsChecker</CheckerKey><OperatorKey>OR</OperatorKey><DaysCount>90</DaysCount><MinLandingsCount>3</MinLandingsCount><UseLandingsCount>true</UseLandingsCount></QualificationRRCheckerParam>";
+
+        [Fact]
+        public void Acc16_QualificationNeedsItsLandingsInTheWindowAndItsDate()
+        {
+            using (var fo = new FoRunner())
+            {
+                Base(fo);
+                fo.Sql(Period, "INSERT INTO tblQualificationType(QualificationTypeID, Name, IsTimeRestricted, IsRightRestricted, RightRestrictionDefinition) VALUES (1, 'SEP', 1, 1, '" + LandingsRule + "')");
+                Flight(fo, "M1", D("03-01"), 1, 60, 1);
+                Flight(fo, "M2", D("03-05"), 1, 90, 2);
+                Save(fo, "PeopleEntity", "<tblAccount><AccountID>1</AccountID></tblAccount><tblPeopleToExpertness><PeopleToExpertnessID>-1</PeopleToExpertnessID><PeopleID>1</PeopleID>"
+                    + "<QualificationTypeID>1</QualificationTypeID><ValidTo>" + D("12-31") + "</ValidTo></tblPeopleToExpertness>");
+                Assert.Contains("\tFalse\tFalse\t<html>Podmínka je platná do", Ok(fo, "qual-check", "1", D("04-01")));
+                Assert.Contains("\tFalse\tTrue\tChybí přistání: <b>3</b>.", Ok(fo, "qual-check", "1", D("07-15")));
+                Assert.Contains("\tTrue\tTrue\t", Ok(fo, "qual-check", "1", D("12-31")));
+            }
+        }
+
+        [Fact]
+        public void CompoundRuleKeepsItsSubRulesWhenClonedAndLeavesTheSharedEmptyResultAlone()
+        {
+            var compound = new QualificationRRCheckerParamCompound { Operator = QualificationRRLogicOperator.And };
+            compound.Params.Add(new QualificationRRCheckerParamFlightFlags { DaysCount = 90, UseLandingsCount = true, MinLandingsCount = 3 });
+            compound.Params.Add(new QualificationRRCheckerParam { CheckerKey = "unknown", Operator = QualificationRRLogicOperator.And });
+            var clone = Assert.IsType<QualificationRRCheckerParamCompound>(compound.Clone());
+            Assert.Equal(2, clone.Params.Count);
+            Assert.Equal(90, Assert.IsType<QualificationRRCheckerParamFlightFlags>(clone.Params[0]).DaysCount);
+            Assert.NotSame(compound.Params[0], clone.Params[0]);
+            Assert.Equal("AND", clone.OperatorKey);
+
+            var empty = QualificationRightRestrictionChecker.GetChecker(compound.Params[1]).Check(1, DateTime.Today, null);
+            empty.Operator = QualificationRRLogicOperator.And;
+            Assert.NotSame(empty, QualificationRRCheckerResult.Empty);
+            Assert.Equal("OR", QualificationRRCheckerResult.Empty.Operator.SQLOperator);
+            Assert.True(QualificationRRCheckerResult.Empty.IsValid);
+        }
+
+        [Fact]
+        public void QualificationTextsTakeWhatTheirCallersPass()
+        {
+            var missing = new QualificationRRCheckerResultLandingsCount { IsValid = false, MissingLandingsCount = 2, MissingFlightTime = 90 };
+            string text = missing.ToHtmlDetailed(false);
+            Assert.Contains("Chybí přistání: <b>2</b>.", text);
+            Assert.Contains("Chybí doba letu: <b>", text);
+            Assert.Equal("Podmínka je platná.", new QualificationRRCheckerResultLandingsCount { IsValid = true }.ToHtmlDetailed(false));
+            Assert.StartsWith("Za posledních <b>90</b> dní:", new QualificationRRCheckerParamFlightFlags { DaysCount = 90 }.ToHtmlString());
+        }
+
+        [Fact]
+        public void Acc17_BulkProlongMovesOnlyTheChosenPeople()
+        {
+            using (var fo = new FoRunner())
+            {
+                Base(fo);
+                Person(fo, "Eva", "Malá", "eva@example.cz");
+                fo.Sql(Period, "INSERT INTO tblPeopleToExpertness(PeopleID, QualificationTypeID, ValidTo) VALUES (1, 4, '" + D("05-01") + " 00:00:00')");
+                fo.Sql(Period, "INSERT INTO tblPeopleToExpertness(PeopleID, QualificationTypeID, ValidTo) VALUES (2, 4, '" + D("05-01") + " 00:00:00')");
+                fo.Sql(Period, "INSERT INTO tblPeopleToExpertness(PeopleID, QualificationTypeID, ValidTo) VALUES (2, 5, '" + D("05-01") + " 00:00:00')");
+                Ok(fo, "qual-prolong", "4", (Y + 1) + "-05-01", "2");
+                Assert.Equal(D("05-01"), fo.Sql(Period, "SELECT substr(ValidTo, 1, 10) FROM tblPeopleToExpertness WHERE PeopleID=1"));
+                Assert.Equal((Y + 1) + "-05-01", fo.Sql(Period, "SELECT substr(ValidTo, 1, 10) FROM tblPeopleToExpertness WHERE PeopleID=2 AND QualificationTypeID=4"));
+                Assert.Equal(D("05-01"), fo.Sql(Period, "SELECT substr(ValidTo, 1, 10) FROM tblPeopleToExpertness WHERE QualificationTypeID=5"));
+            }
+        }
+
+        [Fact]
+        public void Acc18_PilotLogBookListsThePilotsFlightsWithTheirSummary()
+        {
+            using (var fo = new FoRunner())
+            {
+                Base(fo);
+                Person(fo, "Eva", "Malá", "eva@example.cz");
+                Flight(fo, "M1", D("03-01"), 1, 60, 1);
+                Flight(fo, "M2", D("03-05"), 3, 90, 2);
+                string[] lines = Ok(fo, "pilot-logbook", "airplane", "1").Split('\n');
+                Assert.Equal(4, lines.Length);
+                Assert.Contains("\tM1\t", lines[1]);
+                string[] head = lines[2].Split('\t');
+                Assert.Equal("60", lines[3].Split('\t')[Array.IndexOf(head, "SumHours")]);
+                Assert.Equal(2, Ok(fo, "pilot-logbook", "glider", "1").Split('\n').Length);
+                Assert.Equal(1, fo.Run("pilot-logbook", "unknown", "1").ExitCode);
+            }
+        }
+
+        [Fact]
+        public void Acc19_FlightTimeSummarySumsByKindAndType()
+        {
+            using (var fo = new FoRunner())
+            {
+                Base(fo);
+                Flight(fo, "M1", D("03-01"), 1, 60, 1);
+                Flight(fo, "M2", D("03-05"), 1, 90, 2);
+                string[] lines = Ok(fo, "flight-summary", "1").Split('\n');
+                string[] head = lines[0].Split('\t');
+                Assert.Equal("150", lines[1].Split('\t')[Array.IndexOf(head, "SumHours")]);
+                Assert.Equal("3", lines[1].Split('\t')[Array.IndexOf(head, "SumTOs")]);
+                Assert.Equal("150", lines[3].Split('\t')[Array.IndexOf(lines[2].Split('\t'), "TotalTime")]);
+            }
+        }
+
+        [Fact]
+        public void Acc20_ParaLogBookOfAPersonWithoutJumpsIsEmpty()
+        {
+            using (var fo = new FoRunner())
+            {
+                Base(fo);
+                string[] lines = Ok(fo, "para-logbook", "1").Split('\n');
+                Assert.Single(lines);
+                Assert.Contains("DropHeight", lines[0]);
+            }
+        }
+
+        [Fact]
+        public void Acc21_GdprErasesAPersonAndAnOrganizationAndSavesThem()
+        {
+            using (var fo = new FoRunner())
+            {
+                Base(fo);
+                Flight(fo, "M1", D("03-01"), 1, 60, 1);
+                string org = Save(fo, "EntityOrganization", "<tblAccount><AccountID>-1</AccountID></tblAccount><tblOrganization><OrganizationID>-1</OrganizationID><OrganizationName>Servis</OrganizationName><ICO>123</ICO></tblOrganization>");
+                Ok(fo, "gdpr", "person", "1");
+                Ok(fo, "gdpr", "org", org);
+                Assert.Equal("XXXX", fo.Sql(Period, "SELECT LastName FROM tblPeople WHERE AccountID=1"));
+                Assert.Equal(DBNull.Value, fo.Sql(Period, "SELECT Email FROM tblPeople WHERE AccountID=1"));
+                Assert.Equal("XXXX", fo.Sql(Period, "SELECT OrganizationName FROM tblOrganization"));
+                Assert.Equal(DBNull.Value, fo.Sql(Period, "SELECT ICO FROM tblOrganization"));
+                Assert.Equal("XXXX", fo.Sql(Period, "SELECT Pilot1Name FROM tblEngineBook"));
+            }
+        }
+
+        [Fact]
+        public void Acc22_WorkDutyYearIsCreatedOnceFromTheMemberTariff()
+        {
+            using (var fo = new FoRunner())
+            {
+                Base(fo);
+                Assert.Equal(1, fo.Run("work-duty", "1", Y.ToString()).ExitCode);
+                fo.Sql(Period, "INSERT INTO tblMemberTariff(Code, Name, VoluntaryDutyAnnual) VALUES ('M', 'Člen', 10)");
+                fo.Sql(Period, "UPDATE tblPeople SET MemberTariffCode='M'");
+                Assert.StartsWith(Y + "\t10\t0", Ok(fo, "work-duty", "1", Y.ToString()).Split('\n')[1]);
+                Ok(fo, "work-duty", "1", Y.ToString());
+                Assert.Equal(1L, fo.Sql(Period, "SELECT COUNT(*) FROM tblPeopleToWorkDuty"));
+            }
+        }
+
+        [Fact]
+        public void Acc23_MemberAndAddressListsHoldTheChosenPeople()
+        {
+            using (var fo = new FoRunner())
+            {
+                Base(fo);
+                string eva = Person(fo, "Eva", "Malá", "eva@example.cz", "<City>Brno</City>");
+                Person(fo, "Petr", "Velký", "petr@example.cz");
+                string members = Ok(fo, "member-list", Y.ToString(), "1", eva);
+                Assert.Equal(3, members.Split('\n').Length);
+                Assert.Contains("\tMalá\t", members);
+                string addresses = Ok(fo, "address-list", eva);
+                Assert.Contains(eva + "\tEva\tMalá\t\tBrno", addresses);
+                Assert.DoesNotContain("Velký", addresses);
+            }
+        }
+
+        [Fact]
+        public void Acc24_EmailListsOfAccountsAndOfTheAirplanesOrganizations()
+        {
+            using (var fo = new FoRunner())
+            {
+                Base(fo);
+                string eva = Person(fo, "Eva", "Malá", "eva@example.cz");
+                string org = Save(fo, "EntityOrganization", "<tblAccount><AccountID>-1</AccountID></tblAccount><tblOrganization><OrganizationID>-1</OrganizationID><OrganizationName>Servis</OrganizationName><Email>servis@example.cz</Email></tblOrganization>");
+                string emails = Ok(fo, "account-emails", "1", eva);
+                Assert.Contains("jan@example.cz", emails);
+                Assert.Contains(eva + "\teva@example.cz", emails);
+                Assert.Equal("", Ok(fo, "camo-emails", "2"));
+                fo.Sql(Period, "UPDATE tblAirplane SET ServiceOrgID=" + org + ", SendLimitReportToServiceOrg=1");
+                Assert.Equal("servis@example.cz", Ok(fo, "camo-emails", "2"));
+            }
+        }
+    }
+}

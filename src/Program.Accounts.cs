@@ -97,7 +97,7 @@ namespace FO
 
         static string AirplaneAggregates(EntityAirplane ds)
         {
-            return Rows(ds.TableAggregates, "AirplaneToAggregateID", "AggregateName", "RestrictionDate", "RestrictionHours", "TotalHours", "IsExpired", "IsDone", "NextDateFirst");
+            return Rows(ds.TableAggregates, "AirplaneToAggregateID", "AggregateName", "RestrictionDate", "RestrictionHours", "TotalHours", "IsExpired", "IsDone", "NextDateFirst", "HobbsTotal", "RinTotal", "PtcTotal");
         }
 
         /// <summary>airplane-check ACCOUNT [DATE]: limit check with next due dates, saved.</summary>

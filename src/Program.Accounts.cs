@@ -113,7 +113,7 @@ namespace FO
             return AirplaneAggregates(ds);
         }
 
-        /// <summary>aggregate-execute ACCOUNT AGGREGATEID DATE: records performed maintenance.</summary>
+        /// <summary>aggregate-execute ACCOUNT AGGREGATEID DATE [keep]: records performed maintenance (keep: the done row stays, with its totals).</summary>
         static string AggregateExecute(string[] a)
         {
             var ds = new EntityAirplane();
@@ -121,7 +121,7 @@ namespace FO
             var agg = ds.TableAggregates.UndeletedRows().Cast<AirplaneAggregateRow>().FirstOrDefault(r => r.AirplaneToAggregateID == int.Parse(a[1]));
             if (agg == null)
                 throw new ArgumentException("No aggregate " + a[1] + ".");
-            ds.TableAggregates.ExecuteAggregate(Date(a[2]), agg, new AggregateTotals(ds, Date(a[2])), false);
+            ds.TableAggregates.ExecuteAggregate(Date(a[2]), agg, new AggregateTotals(ds, Date(a[2])), a.Length > 3 && a[3] == "keep");
             CheckValid(ds).SaveEntity();
             return AirplaneAggregates(ds);
         }

@@ -311,9 +311,7 @@ namespace FO.Module_Accounts
 			{
 				if ((AggregateBookRowKind)r[tbl.colKind] == AggregateBookRowKind.Normal)
 				{
-					// RIN and PTC are read as int and then widened to decimal, so any fraction
-					// stored in the field is cut off.
-					decimal value = DataUtility.ConvertField<int>(r, tbl.colRIN);
+					decimal value = DataUtility.ConvertField<decimal>(r, tbl.colRIN);
 					// chceme pocitat pouze od daneho data pocatecniho stavu
 					// predchozi pocatecni stavy jsolu pred tim.
 					if (CheckInitStateDateRestriction(initState, r, tbl))
@@ -343,7 +341,7 @@ namespace FO.Module_Accounts
 			{
 				if ((AggregateBookRowKind)r[tbl.colKind] == AggregateBookRowKind.Normal)
 				{
-					decimal value = DataUtility.ConvertField<int>(r, tbl.colPTC);
+					decimal value = DataUtility.ConvertField<decimal>(r, tbl.colPTC);
 					// chceme pocitat pouze od daneho data pocatecniho stavu
 					// predchozi pocatecni stavy jsolu pred tim.
 					if (CheckInitStateDateRestriction(initState, r, tbl))

@@ -41,8 +41,22 @@ namespace FO.Module_Accounts
 		}
 
 		/// <summary>
-		/// Tach and Hobbs use the same total and overhaul states as flight hours.
+		/// Cycles, Tach and Hobbs use the same total and overhaul states as flight hours.
 		/// </summary>
+		protected override int InitStateIdCyclesTotal
+		{
+			get
+			{
+				return _initStateTotalID;
+			}
+		}
+		protected override int InitStateIdCyclesOverhaul
+		{
+			get
+			{
+				return _initStateOverhaulID;
+			}
+		}
 		protected override int InitStateIdTachTotal
 		{
 			get

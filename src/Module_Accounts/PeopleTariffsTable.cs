@@ -83,10 +83,10 @@ namespace FO.Module_Accounts {
 		}
 
 		/// <summary>
-		/// Returns the first undeleted tariff code for the airplane that either has no limit
-		/// (DateLimit at MinValue) or is still valid on dt. Rows are scanned in table order, so
-		/// with several matches the earlier row wins, not the nearest limit. Returns null when none
-		/// match.
+		/// Returns the undeleted tariff code for the airplane that either has no limit
+		/// (DateLimit at MinValue) or is still valid on dt. With several matches the row with the
+		/// earliest limit wins (no limit first), the row PeopleEntity.GetAccountIdToPayFlights takes
+		/// the payer from. Returns null when none match.
 		/// </summary>
 		public string GetTariffCodeForAirplane(int airplaneId, System.DateTime dt) {
 			var q = from r in AsEnumerable()
@@ -94,6 +94,7 @@ namespace FO.Module_Accounts {
 				      && r.Field<int>(colAirplaneID) == airplaneId
 				      && (r.ConvertField<System.DateTime>(colDateLimit) == System.DateTime.MinValue ||
 				          r.ConvertField<System.DateTime>(colDateLimit) >= dt)
+				orderby r.ConvertField<System.DateTime>(colDateLimit)
 				select r.Field<string>(colTariffCode);
 			return q.FirstOrDefault();
 		}

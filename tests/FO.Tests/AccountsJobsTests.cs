@@ -229,11 +229,19 @@ namespace FO.Tests
                 Assert.Equal(D("04-01"), fo.Sql(Period, "SELECT substr(RestrictionDatePrev, 1, 10) FROM tblAirplaneToAggregate WHERE AggregateName='Motor'"));
                 Assert.Equal(new DateTime(Y, 3, 26).AddDays(364).ToString("yyyy-MM-dd"), fo.Sql(Period, "SELECT substr(RestrictionDate, 1, 10) FROM tblAirplaneToAggregate WHERE AggregateName='Motor'"));
                 Assert.Equal(1L, fo.Sql(Period, "SELECT COUNT(*) FROM tblAirplaneToAggregate WHERE AggregateName='Motor'"));
+                Flight(fo, "M1", D("03-01"), 1, 60, 1, ", Rin", ", 0.5");
+                Flight(fo, "M2", D("03-05"), 1, 90, 2, ", Rin", ", 0.25");
+                fo.Sql(Period, "INSERT INTO tblAirplaneInitialState(AirplaneID, InitialStateName, AirplaneInitialStateTypeID, AirplaneInitialStateKindID, StartDate, RinCount, RinCountCorrection, [Order]) "
+                    + "VALUES (1, 'RIN', 3, 6, '" + D("01-01") + " 00:00:00', 10, 0, 1)");
+                fo.Sql(Period, "UPDATE tblAirplaneToAggregate SET RinInitialStateID=(SELECT MAX(AirplaneInitialStateID) FROM tblAirplaneInitialState) WHERE AggregateName='Vrtule'");
+                string kept = Ok(fo, "aggregate-execute", "2", "2", D("03-26"), "keep").Split('\n').Single(l => l.StartsWith("2\tVrtule"));
+                Assert.Equal("True", kept.Split('\t')[6]);
+                Assert.Equal("10.75", kept.Split('\t')[9]);
                 Assert.Equal("No aggregate 99.", fo.Run("aggregate-execute", "2", "99", D("03-26")).Err.Trim());
 
                 string other = Save(fo, "EntityAirplane", "<tblAccount><AccountID>-1</AccountID></tblAccount><tblAirplane><AirplaneID>-1</AirplaneID><RegistrationPrefix>OK</RegistrationPrefix><RegistrationSufix>XYZ</RegistrationSufix><AirplaneTypeID>1</AirplaneTypeID></tblAirplane>");
                 Ok(fo, "aggregate-copy", other, "2");
-                Assert.Equal(2L, fo.Sql(Period, "SELECT COUNT(*) FROM tblAirplaneToAggregate WHERE AirplaneID=2"));
+                Assert.Equal(2L, fo.Sql(Period, "SELECT COUNT(*) FROM tblAirplaneToAggregate WHERE AirplaneID=2 AND IsDone=0"));
             }
         }
 
@@ -243,8 +251,10 @@ namespace FO.Tests
             using (var fo = new FoRunner())
             {
                 Base(fo);
-                Flight(fo, "M1", D("03-01"), 1, 60, 1, ", Hobbs", ", 1");
-                Flight(fo, "M2", D("03-05"), 1, 90, 2, ", Hobbs", ", 1.5");
+                Flight(fo, "M1", D("03-01"), 1, 60, 1, ", Hobbs, Cycles", ", 1, 1");
+                Flight(fo, "M2", D("03-05"), 1, 90, 2, ", Hobbs, Cycles", ", 1.5, 1");
+                fo.Sql(Period, "INSERT INTO tblAirplaneInitialState(AirplaneID, InitialStateName, AirplaneInitialStateTypeID, AirplaneInitialStateKindID, StartDate, CyclesCount, CyclesCountCorrection, [Order]) "
+                    + "VALUES (1, 'Vrtule', 5, 3, '" + D("01-01") + " 00:00:00', 10, 0, 1)");
                 Save(fo, "EntityAirplane", "<tblAccount><AccountID>2</AccountID></tblAccount><tblAirplaneInitialState><AirplaneInitialStateID>-1</AirplaneInitialStateID><AirplaneID>1</AirplaneID>"
                     + "<InitialStateName>Motor</InitialStateName><AirplaneInitialStateTypeID>3</AirplaneInitialStateTypeID><AirplaneInitialStateKindID>5</AirplaneInitialStateKindID><StartDate>" + D("01-01")
                     + "</StartDate><HobbsCount>100</HobbsCount><HobbsCountCorrection>5</HobbsCountCorrection><TachCountCorrection>50</TachCountCorrection></tblAirplaneInitialState>");
@@ -255,6 +265,8 @@ namespace FO.Tests
                     Assert.Equal(4, lines.Length);
                     if (book == "engine")
                         Assert.Equal(new[] { "105", "106", "107.5" }, lines.Skip(1).Select(l => l.Split('\t')[hobbs]));
+                    if (book == "propeller")
+                        Assert.Equal(new[] { "10", "11", "12" }, lines.Skip(1).Select(l => l.Split('\t')[Array.IndexOf(lines[0].Trim().Split('\t'), "TotalCycles")]));
                 }
                 Assert.Equal(1, fo.Run("aggregate-book", "wing", "2").ExitCode);
             }
@@ -304,6 +316,11 @@ namespace FO.Tests
                 Save(fo, "PeopleEntity", "<tblAccount><AccountID>1</AccountID><AmountInitial>4000</AmountInitial><PayForFlights>1</PayForFlights></tblAccount><tblPeople><PeopleID>1</PeopleID><TariffCode>A</TariffCode></tblPeople>");
                 Assert.Equal("qualifications True, funds True", Ok(fo, "pilot-check", "1", D("03-01"), "1", "60", "1"));
                 Assert.Equal("qualifications True, funds False", Ok(fo, "pilot-check", "1", D("03-01"), "1", "120", "1"));
+                string sponsor = Save(fo, "EntityOther", "<tblAccount><AccountName>Sponzor</AccountName><AmountInitial>1000</AmountInitial></tblAccount>");
+                fo.Sql(Period, "INSERT INTO tblAirplaneToTariff(AirplaneID, TariffCode, PerHour) VALUES (1, 'B', 0)");
+                fo.Sql(Period, "INSERT INTO tblPeopleToTariff(PeopleID, AirplaneID, TariffCode, PaymentAccountID, DateLimit) VALUES (1, 1, 'A', 1, '" + D("12-31") + " 00:00:00')");
+                fo.Sql(Period, "INSERT INTO tblPeopleToTariff(PeopleID, AirplaneID, TariffCode, PaymentAccountID) VALUES (1, 1, 'B', " + sponsor + ")");
+                Assert.Equal("qualifications True, funds True", Ok(fo, "pilot-check", "1", D("03-01"), "1", "120", "1"));
                 fo.Sql(Period, "INSERT INTO tblPeopleToLicenceType(PeopleToLicenceTypeID, PeopleID, LicenceTypeID) VALUES (1, 1, 1)");
                 fo.Sql(Period, "INSERT INTO tblPeopleLicenceToQualification(PeopleToLicenceTypeID, QualificationTypeID, ValidTo, IsTimeRestricted, IsWarning) VALUES (1, 1, '" + D("02-01") + " 00:00:00', 1, 1)");
                 Assert.StartsWith("qualifications False", Ok(fo, "pilot-check", "1", D("03-01")));

@@ -470,14 +470,20 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Acc20_ParaLogBookOfAPersonWithoutJumpsIsEmpty()
+        public void Acc20_ParaLogBookNumbersTheJumpsAndSumsTheFreeFall()
         {
             using (var fo = new FoRunner())
             {
                 Base(fo);
+                Assert.Single(Ok(fo, "para-logbook", "1").Split('\n'));
+                fo.Sql(Period, "INSERT INTO tblParaBook(RecordID, DocNumber, FlightDate, AirplaneID, ATD) VALUES (1, 'P1', '" + D("04-01") + " 00:00:00', 1, '" + D("04-01") + " 10:00:00')");
+                fo.Sql(Period, "INSERT INTO tblParaBook(RecordID, DocNumber, FlightDate, AirplaneID, ATD) VALUES (2, 'P2', '" + D("04-02") + " 00:00:00', 1, '" + D("04-02") + " 10:00:00')");
+                fo.Sql(Period, "INSERT INTO tblParaBookJump(ParaBookRecordID, ParachutistAccountID, DropHeight, FreeFallSeconds) VALUES (1, 1, 1200, 10)");
+                fo.Sql(Period, "INSERT INTO tblParaBookJump(ParaBookRecordID, ParachutistAccountID, DropHeight, FreeFallSeconds) VALUES (2, 1, 4000, 50)");
                 string[] lines = Ok(fo, "para-logbook", "1").Split('\n');
-                Assert.Single(lines);
-                Assert.Contains("DropHeight", lines[0]);
+                string[] head = lines[0].Split('\t');
+                Assert.Equal(new[] { "1", "2" }, lines.Skip(1).Select(l => l.Split('\t')[Array.IndexOf(head, "OrderNumber")]));
+                Assert.Equal("60", lines[2].Split('\t')[Array.IndexOf(head, "FreeFallSecondsSum")].Trim());
             }
         }
 

@@ -53,6 +53,7 @@ namespace FO
             { "qual-prolong", QualificationProlong },
             { "pilot-logbook", PilotLogBook },
             { "flight-summary", FlightSummary },
+            { "flight-time-post", FlightTimePost },
             { "para-logbook", ParaLogBook },
             { "gdpr", Gdpr },
             { "work-duty", WorkDuty },

@@ -454,7 +454,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Acc19_FlightTimeSummarySumsByKindAndType()
+        public void Acc19_FlightTimeSummarySumsByKindAndTypeAndStoredTotalsFollowPostedFlights()
         {
             using (var fo = new FoRunner())
             {
@@ -466,6 +466,11 @@ namespace FO.Tests
                 Assert.Equal("150", lines[1].Split('\t')[Array.IndexOf(head, "SumHours")]);
                 Assert.Equal("3", lines[1].Split('\t')[Array.IndexOf(head, "SumTOs")]);
                 Assert.Equal("150", lines[3].Split('\t')[Array.IndexOf(lines[2].Split('\t'), "TotalTime")]);
+
+                Ok(fo, "flight-time-post", "M1");
+                Assert.EndsWith("\t150\t3", Ok(fo, "flight-time-post", "M2"));
+                Assert.EndsWith("\t90\t2", Ok(fo, "flight-time-post", "M1", "discard"));
+                Assert.Equal("No flight M9.", fo.Run("flight-time-post", "M9").Err.Trim());
             }
         }
 

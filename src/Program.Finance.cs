@@ -22,7 +22,7 @@ namespace FO
         /// <summary>FIN-3: a new invoice of the account with the items of its activity FROM..TO not yet invoiced.</summary>
         static string InvoiceFromActivity(string[] a)
         {
-            var activity = new EntityAccountActivity { AccountId = int.Parse(a[0]), From = DateTime.Parse(a[1], CultureInfo.InvariantCulture), To = DateTime.Parse(a[2], CultureInfo.InvariantCulture), OnlyWithoutInvoicing = true };
+            var activity = new EntityAccountActivity { AccountId = int.Parse(a[0]), From = Date(a[1]), To = Date(a[2]), OnlyWithoutInvoicing = true };
             activity.LoadActivity();
             var invoice = new EntityInvoice();
             invoice.NewEntity();
@@ -37,7 +37,7 @@ namespace FO
         {
             var table = new TableInvoice();
             new DataManagerInvoicing().LoadInvoiceListForAccount(table, int.Parse(a[0]),
-                a.Length > 2 ? DateTime.Parse(a[1], CultureInfo.InvariantCulture) : DateTime.MinValue, a.Length > 2 ? DateTime.Parse(a[2], CultureInfo.InvariantCulture) : DateTime.MinValue);
+                a.Length > 2 ? Date(a[1]) : DateTime.MinValue, a.Length > 2 ? Date(a[2]) : DateTime.MinValue);
             var ds = new DataSet("Invoices");
             ds.Tables.Add(table);
             return ToXml(ds);
@@ -131,7 +131,7 @@ namespace FO
         {
             if (a.Length > 1)
             {
-                EconomicalPeriodHelper.SaveDateInterval(DateTime.Parse(a[0], CultureInfo.InvariantCulture), DateTime.Parse(a[1], CultureInfo.InvariantCulture));
+                EconomicalPeriodHelper.SaveDateInterval(Date(a[0]), Date(a[1]));
                 FO.Users.User.Current.SaveProfile();
             }
             return Interval(EconomicalPeriodHelper.GetDateInterval());

@@ -33,11 +33,6 @@ namespace FO
             return list.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToArray();
         }
 
-        static DateTime Date(string s)
-        {
-            return DateTime.Parse(s, CultureInfo.InvariantCulture);
-        }
-
         static string Settlements(EntityMainBookRecord ds)
         {
             return string.Join(Environment.NewLine, ds.TableSettlements.UndeletedRows().Cast<SettlementRow>()

@@ -175,8 +175,8 @@ namespace FO
         static string ConsumTaxGenerate(string[] a)
         {
             ConsumTaxParam prm = ConsumTaxParam.Default;
-            prm.DateFrom = DateTime.Parse(a[0], CultureInfo.InvariantCulture);
-            prm.DateTo = DateTime.Parse(a[1], CultureInfo.InvariantCulture);
+            prm.DateFrom = Date(a[0]);
+            prm.DateTo = Date(a[1]);
             prm.ComputationType = (ConsumTaxComputationType)Enum.Parse(typeof(ConsumTaxComputationType), a[2]);
             prm.StockSupplyIDs.Clear();
             prm.StockSupplyIDs.AddRange(a[3].Split(',').Select(int.Parse));

@@ -37,6 +37,33 @@ namespace FO
             // START: settings, users, periods, lists, infrastructure
 
             // ACC: accounts, airplanes, people
+            { "org-by-ico", a => new FO.Module_Accounts.DataManagerOrganization().GetOrgAccountIDByICO(a[0]).ToString() },
+            { "account-new-index", a => AccountNewIndex(a[0]) },
+            { "account-statement", AccountStatement },
+            { "account-balance", AccountBalance },
+            { "account-interest", AccountInterest },
+            { "airplane-check", AirplaneCheck },
+            { "aggregate-execute", AggregateExecute },
+            { "aggregate-copy", AggregateCopy },
+            { "aggregate-book", AggregateBook },
+            { "airplane-logbook", a => AirplaneLogBook(a, false) },
+            { "airplane-tlb", a => AirplaneLogBook(a, true) },
+            { "pilot-check", a => string.Format("qualifications {0}, funds {1}", FO.Module_Accounts.AccountsHelper.CheckPilotQualifications(int.Parse(a[0]), Date(a[1])), a.Length > 2 ? FO.Module_Accounts.AccountsHelper.CheckAccountStateForFlight(int.Parse(a[0]), int.Parse(a[2]), int.Parse(a[3]), int.Parse(a[4]), Date(a[1])).ToString() : "-") },
+            { "airplane-prices", AirplanePrices },
+            { "fuel-charge", FuelCharge },
+            { "foo-changes", FooChanges },
+            { "qual-check", PersonQualifications },
+            { "qual-prolong", QualificationProlong },
+            { "pilot-logbook", PilotLogBook },
+            { "flight-summary", FlightSummary },
+            { "flight-time-post", FlightTimePost },
+            { "para-logbook", ParaLogBook },
+            { "gdpr", Gdpr },
+            { "work-duty", WorkDuty },
+            { "member-list", MemberList },
+            { "address-list", AddressList },
+            { "account-emails", AccountEmails },
+            { "camo-emails", CamoEmails },
 
             // MB: main books, flight orders
             { "book-tow", BookTow },
@@ -66,7 +93,7 @@ namespace FO
             { "stock-place-delete", a => StockPlaceDelete(int.Parse(a[0])) },
             { "stock-balances", a => StockBalances(int.Parse(a[0])) },
             { "stock-consolidate", a => StockConsolidate(a) },
-            { "stock-activity", a => StockActivity(int.Parse(a[0]), DateTime.Parse(a[1], CultureInfo.InvariantCulture), DateTime.Parse(a[2], CultureInfo.InvariantCulture)) },
+            { "stock-activity", a => StockActivity(int.Parse(a[0]), Date(a[1]), Date(a[2])) },
             { "stock-tree", a => StockTree() },
             { "stock-amount", a => StockAmount(a) },
             { "consumtax-generate", a => ConsumTaxGenerate(a) },
@@ -151,6 +178,12 @@ namespace FO
         }
 
         /// <summary>An entity by class name; ENTITY:KIND calls the entity's static factory with that kind.</summary>
+        /// <summary>A date argument, e.g. 2026-05-01.</summary>
+        static DateTime Date(string s)
+        {
+            return DateTime.Parse(s, CultureInfo.InvariantCulture);
+        }
+
         static EntityDataSet CreateEntity(string name)
         {
             string[] parts = name.Split(':');
@@ -169,7 +202,7 @@ namespace FO
         {
             EntityDataSet entity = CreateEntity(name);
             entity.LoadEntity(id);
-            if (entity.Tables[0].Rows.Count == 0)
+            if (MainTable(entity).Rows.Count == 0)
                 throw new ArgumentException(string.Format("No {0} {1}.", name, id));
             return entity;
         }
@@ -194,7 +227,7 @@ namespace FO
         {
             EntityDataSet entity = CreateEntity(name);
             XElement root = XDocument.Load(file).Root;
-            DataTable main = entity.Tables[0];
+            DataTable main = MainTable(entity);
             XElement mainKey = root.Element(main.TableName)?.Element(KeyColumn(main).ColumnName);
             int id = mainKey == null ? 0 : int.Parse(mainKey.Value);
             if (id > 0)
@@ -222,6 +255,7 @@ namespace FO
                 if (isNew)
                     table.Rows.Add(row);
             }
+            entity.GetType().GetMethod("SetImplicitValues", Type.EmptyTypes)?.Invoke(entity, null);
             return Saved(CheckValid(entity));
         }
 
@@ -252,7 +286,13 @@ namespace FO
         static string Saved(EntityDataSet entity)
         {
             entity.SaveEntity();
-            return entity.Tables[0].Rows[0][KeyColumn(entity.Tables[0])].ToString();
+            return MainTable(entity).Rows[0][KeyColumn(MainTable(entity))].ToString();
+        }
+
+        /// <summary>The table whose key LoadEntity takes: an account entity loads by its account.</summary>
+        static DataTable MainTable(EntityDataSet entity)
+        {
+            return entity.Tables["tblAccount"] ?? entity.Tables[0];
         }
 
         static string DeleteEntity(string name, int id)

@@ -44,6 +44,22 @@ namespace FO
             // FIN: financial evidence, work activity, statistics, tools
 
             // SCH: school, calendar, CAMO
+            { "syllabus-chapter", a => SyllabusChapter(int.Parse(a[0]), int.Parse(a[1]), a[2], a.Length > 3 ? int.Parse(a[3]) : 0) },
+            { "staff-expiring", a => StaffExpiring(int.Parse(a[0]), int.Parse(a[1])) },
+            { "folder-fill", a => FolderSyllabi(int.Parse(a[0]), false) },
+            { "folder-sync", a => FolderSyllabi(int.Parse(a[0]), true) },
+            { "folder-flight", a => FolderFlight(int.Parse(a[0]), a[1], Date(a[2]), a.Length > 3 ? int.Parse(a[3]) : (int?)null) },
+            { "school-sync", a => SchoolSync(a) },
+            { "theor-sum", a => TheorSum(int.Parse(a[0])) },
+            { "theor-lessons", a => string.Join(Environment.NewLine, Module_School.TheorLessonsSimpleInfo.GetLessonInfo(a.Select(int.Parse).ToArray()).Select(l => l.LessonID + " " + l.ToString())) },
+            { "laa-training", a => LaaTraining(int.Parse(a[0])) },
+            { "calendar", a => CalendarList(Date(a[0]), Date(a[1])) },
+            { "calendar-move", a => CalendarMove(int.Parse(a[0]), Date(a[1]), Date(a[2])) },
+            { "reserve", a => Reserve(int.Parse(a[0]), int.Parse(a[1]), Date(a[2]), Date(a[3]), a.Length > 4 ? int.Parse(a[4]) : 0) },
+            { "calendar-sync", a => CalendarSync(a) },
+            { "calendar-report", a => CalendarReport(a[0], a[1]) },
+            { "camo-fill", a => CamoFill(int.Parse(a[0]), int.Parse(a[1])) },
+            { "tat-reminders", a => TatReminders(int.Parse(a[0]), a.Skip(1).Select(int.Parse)) },
 
         };
 

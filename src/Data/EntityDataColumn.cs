@@ -16,6 +16,12 @@ namespace FO.Data
             Copy = true;
         }
 
+        /// <summary>For DataTable.Clone (GetChanges, Copy), which makes each column anew by its type.</summary>
+        public EntityDataColumn()
+            : this(null, typeof(string))
+        {
+        }
+
         public bool Copy { get; set; }
 
         public bool IsComputed { get; set; }
@@ -67,6 +73,11 @@ namespace FO.Data
             AutoIncrementSeed = -1;
             AutoIncrementStep = -1;
             Copy = false;
+        }
+
+        public EntityDataColumnAutoIncrement()
+            : this(null)
+        {
         }
     }
 }

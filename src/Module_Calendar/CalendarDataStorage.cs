@@ -117,6 +117,7 @@ namespace FO.Module_Calendar {
 
             if(apt == null) {
                 e.Cancel = true;
+                return;
             }
 
             if(apt.GetLabelId() == (int)CalendarLabelTypes.Order) {
@@ -186,7 +187,7 @@ namespace FO.Module_Calendar {
                 return _grouping.OnlyUsedResources;
             }
             set {
-                _grouping.OnlyUsedResources = value;
+                _grouping = new CalendarGrouping { GroupType = _grouping.GroupType, ResourceKindFilter = _grouping.ResourceKindFilter, OnlyUsedResources = value };
                 _schedulerStorage.RefreshData();
             }
         }

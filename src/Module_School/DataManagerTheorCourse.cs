@@ -17,7 +17,7 @@ namespace FO.Module_School
                 ctx.LoadEntityTable(ds.TableLessons, ds.TableLessons.colCourseID, id);
                 ctx.LoadChildTable(ds.TableLessons, ds.TableLessons.colTrainingTheorLessonID, ds.TableSubjects, ds.TableSubjects.colLessonID);
                 ctx.LoadChildTable(ds.TableSubjects, ds.TableSubjects.colTrainingTheorLessonSubjectID, ds.TableChapters, ds.TableChapters.colLessonSubjectID);
-                ctx.LoadChildTable(ds.TableChapters, ds.TableChapters.colTrainingTheorLessonChapterID, ds.TableSubChapters, ds.TableSubChapters.colSubChapterID);
+                ctx.LoadChildTable(ds.TableChapters, ds.TableChapters.colTrainingTheorLessonChapterID, ds.TableSubChapters, ds.TableSubChapters.colLessonChapterID);
 
                 ctx.LoadChildTable(ds.TableSubjects, ds.TableSubjects.colTrainingTheorLessonSubjectID, ds.TableFolders, ds.TableFolders.colLessonSubjectID);
             });
@@ -52,7 +52,7 @@ namespace FO.Module_School
         
         /// <summary>
         /// Parent tables are written before their children so new child rows can reference saved
-        /// parent keys; the sub-chapter table is loaded but not written here.
+        /// parent keys.
         /// </summary>
         private void UpdateTheorCourse(DataContext ctx, EntityTheorCourse ds)
 		{
@@ -60,6 +60,7 @@ namespace FO.Module_School
             this.UpdateEntityTable(ds.TableLessons, ds.TableLessons.colTrainingTheorLessonID, ctx.Conn, ctx.Trans);
             this.UpdateEntityTable(ds.TableSubjects, ds.TableSubjects.colTrainingTheorLessonSubjectID, ctx.Conn, ctx.Trans);
             this.UpdateEntityTable(ds.TableChapters, ds.TableChapters.colTrainingTheorLessonChapterID, ctx.Conn, ctx.Trans);
+            this.UpdateEntityTable(ds.TableSubChapters, ds.TableSubChapters.colTrainingTheorLessonSubChapterID, ctx.Conn, ctx.Trans);
             this.UpdateEntityTable(ds.TableFolders, ds.TableFolders.colTrainingTheorLessonFolderID, ctx.Conn, ctx.Trans);
 		}
 

@@ -127,8 +127,7 @@ namespace FO.Module_School
 
         public override void SaveEntity()
         {
-            // Audit columns are stamped only on chapter rows before the save.
-            TableChapters.SetAuditColumns(User.Current.UserName);
+            TableCourse.SetAuditColumns(User.Current.UserName);
             _dm.SaveCourse(this);
             // Reloads after saving so the ids and values written by the data manager replace the
             // temporary ones in memory.

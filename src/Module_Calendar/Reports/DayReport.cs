@@ -69,7 +69,7 @@ namespace FO.Module_Calendar.Reports {
             this.dayViewTimeCells1.SizeF = new System.Drawing.SizeF(668.8331F, 764.4619F);
             this.dayViewTimeCells1.View = this.reportDayView1;
             tId.End = System.TimeSpan.Parse("23:00:00");
-            tId.Start = System.TimeSpan.Parse("00:06:00");
+            tId.Start = System.TimeSpan.Parse("06:00:00");
             this.dayViewTimeCells1.VisibleTime = tId;
             this.dayViewTimeCells1.InitAppointmentDisplayText += new AppointmentDisplayTextEventHandler(this.dayViewTimeCells1_InitAppointmentDisplayText);
             // 

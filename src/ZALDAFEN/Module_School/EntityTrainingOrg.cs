@@ -180,9 +180,7 @@ namespace FO.Module_School
 
         public string GetTrainingKindName(int trainingKindId)
         {
-            // Unlike FindTrainingKind, this searches all rows, so it can return the name of a
-            // deleted kind, or null if the ID is absent.
-            var n = (from row in this.AsEnumerable()
+            var n = (from row in this.UndeletedRows()
             where (row.Field<int>(colTrainingKindID) == trainingKindId)
             select DataUtility.ConvertField<string>(row, colName)).FirstOrDefault();
 

@@ -32,9 +32,10 @@ namespace FO.Data
             return ConvertField<T>(row, row.Table.Columns[colName]);
         }
 
+        /// <summary>The column is taken by name, so a column of the source table reads a row of its changes (GetChanges).</summary>
         public static T ConvertField<T>(this DataRow row, DataColumn col, DataRowVersion version)
         {
-            return ConvertValue<T>(row[col, version]);
+            return ConvertValue<T>(row[col.ColumnName, version]);
         }
 
         public static T ConvertField<T>(this DataRow row, string colName, DataRowVersion version)

@@ -452,9 +452,9 @@ namespace FO.Module_School
         {
             IEnumerable<TaskHours> tasks = tbl.GetTaskHours();
             var tasksIds = tasks.Select(t => t.TaskID);
-            // Only the completed-hours column is reset to zero for lessons that have no records.
-            // Practice and exam hours are left as they were on those rows.
-            TableTheorTasks.UndeletedRows().Where(r => !tasksIds.Contains(r.Field<int>(TableTheorTasks.colOrigTheorSyllabusTaskID))).ToList().ForEach(r => r[TableTheorTasks.colCompletedHours] = 0);
+            // Lessons that have no records are reset to zero hours.
+            TableTheorTasks.UndeletedRows().Where(r => !tasksIds.Contains(r.Field<int>(TableTheorTasks.colOrigTheorSyllabusTaskID)))
+                .ToList().ForEach(r => { r[TableTheorTasks.colCompletedHours] = 0; r[TableTheorTasks.colCompletedHoursPractice] = 0; r[TableTheorTasks.colCompletedHoursExam] = 0m; });
             tasks.ToList().ForEach(t => TableTheorTasks.SetCompletedHours(t.TaskID, t.Hours, t.HoursPractice, t.HoursExam));
             IEnumerable<int> chapters = tbl.GetCompletedChapters();
             // Chapters that are absent from the completed list are cleared first, and the listed

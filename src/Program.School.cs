@@ -183,14 +183,16 @@ namespace FO
             var apt = stg.Storage.AppointmentItems.FirstOrDefault(a => Equals(a.Id, calendarId));
             if (apt == null)
                 throw new ArgumentException("No calendar entry " + calendarId + ".");
+            apt.BeginUpdate();
             apt.Start = start;
             apt.End = end;
+            apt.EndUpdate();
             var row = new DataManagerCalendar().GetCalendarRow(calendarId);
             return string.Format(CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm}-{1:HH:mm}", row.StartDate, row.EndDate);
         }
 
         /// <summary>SCH-10: a new airplane reservation, checked for limits, account, qualifications and conflicts, then saved.</summary>
-        static string Reserve(int airplaneId, int pilotId, DateTime start, DateTime end, int pilot2Id)
+        static string Reserve(int airplaneId, int pilotId, int activityId, DateTime start, DateTime end, int pilot2Id)
         {
             var ds = new EntityCalendarEvent();
             ds.NewAirplaneReservation();
@@ -198,6 +200,7 @@ namespace FO
             row.AirplaneID = airplaneId;
             row.PilotAccountID = pilotId;
             row.Pilot2AccountID = pilot2Id;
+            row.ActivityID = activityId;
             row.StartDate = start;
             row.EndDate = end;
             row.ETE = (int)(end - start).TotalMinutes;

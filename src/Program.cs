@@ -55,7 +55,7 @@ namespace FO
             { "laa-training", a => LaaTraining(int.Parse(a[0])) },
             { "calendar", a => CalendarList(Date(a[0]), Date(a[1])) },
             { "calendar-move", a => CalendarMove(int.Parse(a[0]), Date(a[1]), Date(a[2])) },
-            { "reserve", a => Reserve(int.Parse(a[0]), int.Parse(a[1]), Date(a[2]), Date(a[3]), a.Length > 4 ? int.Parse(a[4]) : 0) },
+            { "reserve", a => Reserve(int.Parse(a[0]), int.Parse(a[1]), int.Parse(a[2]), Date(a[3]), Date(a[4]), a.Length > 5 ? int.Parse(a[5]) : 0) },
             { "calendar-sync", a => CalendarSync(a) },
             { "calendar-report", a => CalendarReport(a[0], a[1]) },
             { "camo-fill", a => CamoFill(int.Parse(a[0]), int.Parse(a[1])) },

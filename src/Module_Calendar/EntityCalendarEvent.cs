@@ -338,7 +338,7 @@ namespace FO.Module_Calendar
 
 
         /// <summary>
-        /// Builds ResourceIDs XML from the airplane's account, the pilot account and every linked
+        /// Builds ResourceIDs XML from the airplane's account, the pilot accounts and every linked
         /// account that is not deleted; an empty list stores null.
         /// </summary>
         public void FillXmlFields()
@@ -358,6 +358,10 @@ namespace FO.Module_Calendar
             if (this.TableCalendar.EntityTypedRow.PilotAccountID != 0)
             {
                 accountIds.Add(this.TableCalendar.EntityTypedRow.PilotAccountID);
+            }
+            if (this.TableCalendar.EntityTypedRow.Pilot2AccountID != 0)
+            {
+                accountIds.Add(this.TableCalendar.EntityTypedRow.Pilot2AccountID);
             }
 
             //v2.0.0.440

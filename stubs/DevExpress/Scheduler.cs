@@ -159,8 +159,38 @@ namespace DevExpress.XtraScheduler
         {
             if (string.IsNullOrEmpty(member) || !_row.Row.Table.Columns.Contains(member)) return;
             if (Equals(Read(member), value)) return;
+            if (_before != null)
+            {
+                if (!_before.ContainsKey(member)) _before[member] = Read(member);
+                _row.Row[member] = value ?? DBNull.Value;
+                return;
+            }
             if (!Storage.OnAppointmentChanging(this)) return;
             _row.Row[member] = value ?? DBNull.Value;
+            Storage.OnAppointmentsChanged(this);
+        }
+
+        Dictionary<string, object> _before;
+        int _updateLevel;
+
+        /// <summary>Changes up to EndUpdate (e.g. a drag's start and end) make one change: one AppointmentChanging, one AppointmentsChanged.</summary>
+        public void BeginUpdate()
+        {
+            if (_updateLevel++ == 0) _before = new Dictionary<string, object>();
+        }
+
+        /// <summary>Raises the events for the changes since BeginUpdate; a cancelled change puts the old values back.</summary>
+        public void EndUpdate()
+        {
+            if (_updateLevel == 0 || --_updateLevel > 0) return;
+            var before = _before;
+            _before = null;
+            if (before.Count == 0) return;
+            if (!Storage.OnAppointmentChanging(this))
+            {
+                foreach (var kv in before) _row.Row[kv.Key] = kv.Value ?? DBNull.Value;
+                return;
+            }
             Storage.OnAppointmentsChanged(this);
         }
 

@@ -230,30 +230,34 @@ namespace FO
             return "to send: " + string.Join(",", dm.GetEventsToSynchronization()) + Environment.NewLine + "to delete: " + string.Join(",", dm.GetIdsToDelete());
         }
 
-        /// <summary>SCH-12: prints a calendar report: day or week (of DATE) or the weight and balance of a reservation.</summary>
+        /// <summary>
+        /// SCH-12: prints a calendar report: day or week (of DATE) or the weight and balance of a reservation.
+        /// The scheduler reports' stand-in keeps settings only: their visible time and the reservations
+        /// in it are printed with the text the reports' display-text handler gives them.
+        /// </summary>
         static string CalendarReport(string kind, string arg)
         {
             XtraReport report;
             var lines = new List<string>();
             if (kind == "wb")
-            {
-                var ds = (EntityCalendarEvent)LoadEntity("EntityCalendarEvent", int.Parse(arg));
-                report = new ReportWB { DataSource = ds.TableCalendar };
-            }
+                report = new ReportWB { DataSource = ((EntityCalendarEvent)LoadEntity("EntityCalendarEvent", int.Parse(arg))).TableCalendar };
             else
             {
                 report = kind == "day" ? (XtraReport)new DayReport() : kind == "week" ? new WeekReport() : null;
                 if (report == null)
                     throw new ArgumentException("Report day, week or wb.");
                 DateTime from = Date(arg).Date, to = from.AddDays(kind == "day" ? 1 : 7);
-                lines.Add(report.DisplayName);
+                lines.Add(kind + " " + from.ToString("yyyy-MM-dd") + " " + report.DisplayName);
                 foreach (var cells in report.Bands.Cast<Band>().SelectMany(b => b.Controls.OfType<DayViewTimeCells>()).Where(c => c.VisibleTime != null))
                 {
                     lines.Add(string.Format("{0:hh\\:mm}-{1:hh\\:mm}", cells.VisibleTime.Start, cells.VisibleTime.End));
                     from = from.Add(cells.VisibleTime.Start);
                     to = to.AddDays(-1).Add(cells.VisibleTime.End);
                 }
-                lines.Add(CalendarList(from, to));
+                var stg = CalendarDataStorage.Instance;
+                stg.LoadStorage(null);
+                lines.AddRange(stg.Storage.GetAppointments(from, to, false).OrderBy(a => a.Start).Select(a => string.Format(CultureInfo.InvariantCulture,
+                    "{0:yyyy-MM-dd HH:mm}-{1:HH:mm} {2}", a.Start, a.End, CalendarHelper.GetReservationDisplayText(a, a.Subject))));
             }
             report.CreateDocument();
             lines.AddRange(report.PrintingSystem.Lines);

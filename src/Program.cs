@@ -60,6 +60,7 @@ namespace FO
             { "calendar-report", a => CalendarReport(a[0], a[1]) },
             { "camo-fill", a => CamoFill(int.Parse(a[0]), int.Parse(a[1])) },
             { "tat-reminders", a => TatReminders(int.Parse(a[0]), a.Skip(1).Select(int.Parse)) },
+            { "tat-sent", a => { var ds = (Module_Camo.EntityTatReminder)LoadEntity("EntityTatReminder", int.Parse(a[0])); ds.SetIsSend(true, true); return Saved(ds); } },
 
         };
 

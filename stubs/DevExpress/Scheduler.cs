@@ -2,7 +2,8 @@
 // registry here serves. No scheduler control is rebuilt and recurrences are not expanded: the storage
 // makes one appointment per row of Appointments.DataSource and one resource per row of
 // Resources.DataSource through the mappings FO sets, reads and writes the rows through them (so
-// changes come back to the rows), keeps dependencies, and raises the events FO handles
+// changes come back to the rows; an appointment's BeginUpdate/EndUpdate makes one change of several),
+// keeps dependencies, and raises the events FO handles
 // (FetchAppointments, AppointmentChanging, AppointmentsChanged, FilterResource, collection loaded,
 // dependencies inserted).
 using System;

@@ -264,16 +264,23 @@ namespace FO
             return string.Join(Environment.NewLine, lines);
         }
 
-        /// <summary>SCH-13: fills a maintenance requirement from an airplane and its (expired, so selected) aggregates.</summary>
+        /// <summary>
+        /// SCH-13: fills a maintenance requirement from an airplane and the aggregates report of all
+        /// airplanes (its expired rows selected, as the report does).
+        /// </summary>
         static string CamoFill(int requirementId, int airplaneId)
         {
             var ds = (EntityMaintenanceRequirement)LoadEntity("EntityMaintenanceRequirement", requirementId);
             ds.LoadAirplane(airplaneId);
-            var airplane = new EntityAirplane();
-            airplane.LoadByAirplaneId(airplaneId, AirplaneLoadingComplexity.All);
             var report = new TableAggregatesReport();
-            foreach (DataRow r in airplane.TableAggregates.UndeletedRows())
-                report.Rows.Add(r.ItemArray.Take(airplane.TableAggregates.Columns.Count).Concat(Enumerable.Repeat<object>(DBNull.Value, report.Columns.Count - airplane.TableAggregates.Columns.Count)).ToArray());
+            var airplanes = Module_Lists.GlobalLists.AirplaneLookupList.TableAirplanes;
+            foreach (int id in airplanes.AsEnumerable().Select(r => r.Field<int>(airplanes.colAirplaneID)))
+            {
+                var airplane = new EntityAirplane();
+                airplane.LoadByAirplaneId(id, AirplaneLoadingComplexity.All);
+                foreach (DataRow r in airplane.TableAggregates.UndeletedRows())
+                    report.Rows.Add(r.ItemArray.Concat(Enumerable.Repeat<object>(DBNull.Value, report.Columns.Count - r.ItemArray.Length)).ToArray());
+            }
             ds.ImportAggregates(report, airplaneId);
             ds.ImportFutureItems(report);
             Saved(CheckValid(ds));

@@ -334,7 +334,7 @@ namespace FO.Module_Camo
         }
 
         /// <summary>
-        /// Copies each selected, undeleted report row into a new child row of parentRow.
+        /// Copies each selected, undeleted report row of parentRow's aircraft into a new child row of parentRow.
         /// OrderNumber restarts at 1 on every call, so a second import under the same parent
         /// repeats 1, 2, 3 after the existing rows instead of continuing. Rows are added before
         /// their fields are set, so each row is already in the table while filled.
@@ -345,7 +345,7 @@ namespace FO.Module_Camo
             // Field<bool> throws on DBNull, so every undeleted report row must have IsSelected set
             // to true or false. Deleted rows are skipped because reading a deleted row's current
             // values throws.
-            foreach (var r in tbl.UndeletedRows().Where(r => r.Field<bool>(tbl.colIsSelected)))
+            foreach (var r in tbl.UndeletedRows().Where(r => r.Field<bool>(tbl.colIsSelected) && r.Field<int>(tbl.colAirplaneID) == parentRow.Field<int>("AirplaneID")))
             {
                 var newRow = NewChildRow(parentRow);
                 this.Rows.Add(newRow);

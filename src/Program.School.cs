@@ -19,11 +19,6 @@ namespace FO
     /// <summary>SCH: commands of the school, calendar and CAMO jobs.</summary>
     public static partial class Program
     {
-        static DateTime Date(string s)
-        {
-            return DateTime.Parse(s, CultureInfo.InvariantCulture);
-        }
-
         static List<SyncMap> SyncMaps(IEnumerable<string> pairs)
         {
             return pairs.Select(p => p.Split('=')).Select(p => new SyncMap { InternalId = int.Parse(p[0]), FooId = int.Parse(p[1]) }).ToList();

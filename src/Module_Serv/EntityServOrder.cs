@@ -515,14 +515,12 @@ namespace FO.Module_Serv
         }
 
         /// <summary>
-        /// The record's work item reference is reassigned before the job-card checks. A false
-        /// result therefore still leaves the row pointing at the new work item, but the totals of
-        /// both work items are not recomputed.
+        /// A work item with a job card on either side refuses the move (false) and leaves the
+        /// record where it was; otherwise the record moves and both work items are recomputed.
         /// </summary>
         public bool ChangeWorkRecordWorkItem(DataRow rowWorkRecord, int newWorkItemId)
         {
             int curWorkItemId = rowWorkRecord.ConvertField<int>(TableWorkRecords.colServOrderWorkItemID);
-            rowWorkRecord[TableWorkRecords.colServOrderWorkItemID] = newWorkItemId;
 
             if (TableWorkItems.HasWorkItemJobCard(curWorkItemId))
             {
@@ -534,6 +532,7 @@ namespace FO.Module_Serv
                 return false;
             }
 
+            rowWorkRecord[TableWorkRecords.colServOrderWorkItemID] = newWorkItemId;
             UpdateWorkItemAfterWorkChanged(curWorkItemId);
             UpdateWorkItemAfterWorkChanged(newWorkItemId);
 

@@ -27,6 +27,7 @@ namespace FO.Module_Serv
     private SchedulerStorage _schedulerStorage = new SchedulerStorage();
     private TableServCalendar _tblCalendar = new TableServCalendar();
     private TableServCalendarWorkers _tblWorkers = new TableServCalendarWorkers();
+    private TableServCalendarWorkers _tblEventWorkers = new TableServCalendarWorkers();
     private TableServCalendarWorkers _tblRespWorkers = new TableServCalendarWorkers();
     private TableServCalendarDependencies _tblDependencies = new TableServCalendarDependencies();
     private DateInterval _lastFetchInterval;
@@ -97,10 +98,11 @@ namespace FO.Module_Serv
         // even if loading throws.
         this.Storage.BeginUpdate();
 
-        // The dependency table is not cleared here; BuildOrderDependencies clears it only when
+        // The dependencies are not cleared here; BuildOrderDependencies clears them only when
         // service orders are loaded.
         _tblCalendar.Clear();
         _tblWorkers.Clear();
+        _tblEventWorkers.Clear();
         _tblRespWorkers.Clear();
 
         if (flt == null)
@@ -121,7 +123,7 @@ namespace FO.Module_Serv
           }
           if (flt.Events)
           {
-            DataManagerServCalendar.LoadEvents(ctx, _tblCalendar, _tblWorkers, timeRange: interval);
+            DataManagerServCalendar.LoadEvents(ctx, _tblCalendar, _tblEventWorkers, timeRange: interval);
           }
           if (flt.Aggregates)
           {
@@ -140,6 +142,7 @@ namespace FO.Module_Serv
     private void BuildOrderDependencies()
     {
       _tblDependencies.Clear();
+      _schedulerStorage.AppointmentDependencies.Items.Clear();
 
       // Label 2 marks a service order appointment, the same value GetWorkers and GetRespWorkers
       // test.
@@ -217,9 +220,11 @@ namespace FO.Module_Serv
           break;
       }
 
-      var wids = (from row in this._tblWorkers.AsEnumerable()
-                  where row.Field<int>(this._tblWorkers.colMasterID) == masterID
-                  select row.Field<int>(this._tblWorkers.colWorkerID)).ToList();
+      // Event workers are kept apart from plan-item workers, whose IDs may be the same numbers.
+      TableServCalendarWorkers tblWorkers = label == 0 ? _tblEventWorkers : _tblWorkers;
+      var wids = (from row in tblWorkers.AsEnumerable()
+                  where row.Field<int>(tblWorkers.colMasterID) == masterID
+                  select row.Field<int>(tblWorkers.colWorkerID)).ToList();
 
       if (includingCheckOutPerson)
       {

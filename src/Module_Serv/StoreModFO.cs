@@ -40,8 +40,9 @@ namespace FO.Module_Serv
             var ret = new List<StockPartInfo>();
 
             // The query can return several rows per supply, and these are merged into one part:
-            // the amount is summed over all rows and every other field is taken from the first
-            // row. For example, rows with 2 and 3 give an amount of 5.
+            // the amount is summed over the supply's amount rows (one per place and serial number;
+            // the query repeats each per service tariff) and every other field is taken from the
+            // first row. For example, rows with 2 and 3 give an amount of 5.
             var parts = dt.AsEnumerable().GroupBy(r => r.ConvertField<int>("StockSupplyID")).Select(k => new { Id = k.Key, g = k });
             foreach (var part in parts)
             {
@@ -51,7 +52,8 @@ namespace FO.Module_Serv
                     ID = part.Id,
                     IDS = part.Id.ToString(),
                     Name = part.g.FirstOrDefault().ConvertField<string>("Name"),
-                    Amount = part.g.Sum(p => p.ConvertField<decimal>("AmountWithConsumTax")),
+                    Amount = part.g.GroupBy(p => new { Place = p.ConvertField<int>("StockPlaceID"), SN = p.ConvertField<string>("SerialNumber") })
+                        .Sum(a => a.First().ConvertField<decimal>("AmountWithConsumTax")),
                     PlaceName = part.g.FirstOrDefault().ConvertField<string>("PlaceName"),
                     StockSnType = part.g.FirstOrDefault().ConvertField<bool>("IsSerialNumber") ? StockSnType.SerialNumber : StockSnType.None,
                     StockType = StockType.Karta,

@@ -59,9 +59,9 @@ namespace FO.Module_Serv
         /// </summary>
         public DateTime GetMaxDate()
         {
-            // Throws InvalidOperationException when there are no undeleted rows; an empty EndDate
-            // counts as the converted default value.
-            return UndeletedRows().Max(r => DataUtility.ConvertField<DateTime>(r, colEndDate));
+            // DateTime.MinValue when there are no undeleted rows; an empty EndDate counts as the
+            // converted default value.
+            return UndeletedRows().Select(r => DataUtility.ConvertField<DateTime>(r, colEndDate)).DefaultIfEmpty().Max();
         }
 
         /// <summary>

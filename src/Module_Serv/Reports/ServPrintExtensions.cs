@@ -50,8 +50,8 @@ namespace FO.Module_Serv.Reports
 		
 		public static void GetAccessoryItemName(this GetValueEventArgs e)
 		{
-			int accessoryItemID = e.GetRowValue<int>("ServAccessoriesItemsID");
-			e.Value = GlobalLists.ServAccessoriesItems.TableList.GetName(accessoryItemID);
+			// The accessory rows keep the item's name, taken from the list when the row was added.
+			e.Value = e.GetRowValue<string>("Name");
 		}
 
 		public static void GetAggregateActivityName(this GetValueEventArgs e)

@@ -38,6 +38,21 @@ namespace FO
             // MB: main books, flight orders
 
             // SRV: service and POHODA
+            { "servorder", ServOrderCommand },
+            { "servwork", ServWorkCommand },
+            { "servjobcard", ServJobCardCommand },
+            { "servpart", ServPartCommand },
+            { "servissue", ServIssueCommand },
+            { "servtopohoda", ServToPohodaCommand },
+            { "pohodacontracts", PohodaContractsCommand },
+            { "servexternal", ServExternalCommand },
+            { "servstore", ServStoreCommand },
+            { "servengcheck", ServEngCheckCommand },
+            { "servavghours", a => string.Join(Environment.NewLine, new Module_Serv.DataManagerServOrder().GetMaintenanceTaskAvgHours().Select(h => string.Format(CultureInfo.InvariantCulture, "task {0}: {1:0.##} h", h.MaintenanceTaskId, h.AvgHours))) },
+            { "servpin", a => new Module_Serv.DataManagerServWorker().GeneratePin(int.Parse(a[0]), a.Length > 1 ? int.Parse(a[1]) : 4) },
+            { "servhours", ServHoursCommand },
+            { "servcalendar", ServCalendarCommand },
+            { "report", ReportCommand },
 
             // STO: stores
 

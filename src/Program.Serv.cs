@@ -46,8 +46,9 @@ namespace FO
                 return order.TableNotes.Rows.Count + " notes";
             }
             DataRow plan = order.AddPlanItem();
+            string text = string.Format(CultureInfo.InvariantCulture, "plan item {0:yyyy-MM-dd HH:mm} - {1:yyyy-MM-dd HH:mm}", plan[order.TablePlanItems.colStartDate], plan[order.TablePlanItems.colEndDate]);
             order.SaveEntity();
-            return string.Format(CultureInfo.InvariantCulture, "plan item {0:yyyy-MM-dd HH:mm} - {1:yyyy-MM-dd HH:mm}", plan[order.TablePlanItems.colStartDate], plan[order.TablePlanItems.colEndDate]);
+            return text;
         }
 
         /// <summary>SRV-2: servwork ORDER WORKITEM WORKER FROM TO [complete] [checked] [na] [item=JOBCARDITEM...] [note=TEXT] | servwork ORDER move RECORD WORKITEM [ORDER2] | servwork ORDER delete RECORD.</summary>
@@ -130,7 +131,10 @@ namespace FO
             if (a[1] == "workitems")
                 number = order.CreateExternalWorkItemIssueSlip(order.TableWorkItems.UndeletedRows());
             else if (a[1] == "documents")
+            {
+                order.LoadExternalDocuments();
                 number = order.CreateExternalDocumentsIssueSlip(order.TableExternalDocs.UndeletedRows());
+            }
             else
             {
                 number = order.CreatePartItemsIssueSlip(order.TableParts.UndeletedRows().ToList());
@@ -217,7 +221,9 @@ namespace FO
             else
                 report.LoadReport(int.Parse(a[0]), ServDate(a[1]), ServDate(a[2]));
             var d = report.TableDetail;
-            return string.Join(Environment.NewLine, report.TableSum.AsEnumerable().Where(r => r.ConvertField<decimal>(report.TableSum.colHours) != 0).Select(r => string.Format(CultureInfo.InvariantCulture, "{0:yyyy-MM-dd}: {1:0.##} h", r[report.TableSum.colDate], r[report.TableSum.colHours]))
+            var days = report.TableSum.Rows.Count > 0 ? report.TableSum.AsEnumerable().Select(r => r.ConvertField<DateTime>(report.TableSum.colDate))
+                : d.AsEnumerable().Select(r => r.ConvertField<DateTime>(d.colTimeTo).Date).Distinct();
+            return string.Join(Environment.NewLine, days.Where(day => d.GetHoursForDate(day) != 0).Select(day => string.Format(CultureInfo.InvariantCulture, "{0:yyyy-MM-dd}: {1:0.##} h", day, d.GetHoursForDate(day)))
                 .Concat(d.AsEnumerable().Select(r => string.Format(CultureInfo.InvariantCulture, "  {0:yyyy-MM-dd HH:mm}-{1:HH:mm} {2:0.##} h {3} {4} / {5}", r[d.colTimeFrom], r[d.colTimeTo], r[d.colHours], r[d.colRegistration], r[d.colServOrderName], r[d.colWorkItemName]))));
         }
 

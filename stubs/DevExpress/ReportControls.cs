@@ -219,9 +219,12 @@ namespace DevExpress.XtraReports.UI
     {
     }
 
-    public class XRTable : XRControl
+    public class XRTable : XRControl, ISupportInitialize
     {
         readonly XRTableRowCollection _rows = new XRTableRowCollection();
+
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
 
         public XRTableRowCollection Rows { get { return _rows; } }
         public string EvenStyleName { get; set; }

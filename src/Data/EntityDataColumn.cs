@@ -5,7 +5,7 @@ namespace FO.Data
 {
     /// <summary>
     /// A column of an entity table. Value, GetValue and Error act on the table's entity row (its
-    /// first row). Copy=false keeps the column out of entity copies; IsComputed columns are
+    /// first row; with none, GetValue gives the default). Copy=false keeps the column out of entity copies; IsComputed columns are
     /// computed in memory and not read from or written to the database.
     /// </summary>
     public class EntityDataColumn : DataColumn
@@ -37,7 +37,7 @@ namespace FO.Data
 
         public T GetValue<T>()
         {
-            return DataUtility.ConvertField<T>(Row, this);
+            return Row == null ? default(T) : DataUtility.ConvertField<T>(Row, this);
         }
 
         public void SetValue<T>(T value)

@@ -45,7 +45,7 @@ namespace FO.Tests
         }
 
         /// <summary>POHODA's databases from stubs/Pohoda/pohoda-sample.sql and a PH.config pointing at them and the mServer stand-in.</summary>
-        static void Pohoda(FoRunner fo)
+        static void Pohoda(FoRunner fo, int port = 8765)
         {
             string root = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(FoRunner.ExePath), "..", "..", "..", ".."));
             string sql = File.ReadAllText(Path.Combine(root, "stubs", "Pohoda", "pohoda-sample.sql"));
@@ -59,7 +59,7 @@ namespace FO.Tests
                     cmd.CommandText = sql;
                     cmd.ExecuteNonQuery();
                 }
-            fo.WriteFile(Path.Combine("DB", "PH.config"), "<PhSettings><SqlServer>" + dir + "</SqlServer><MServerUrl>http://127.0.0.1:8765/pohoda</MServerUrl>"
+            fo.WriteFile(Path.Combine("DB", "PH.config"), "<PhSettings><SqlServer>" + dir + "</SqlServer><MServerUrl>http://127.0.0.1:" + port + "/pohoda</MServerUrl>"
                 + "<MServerUser>fo</MServerUser><MServerPassword>fo</MServerPassword><Ico>12345678</Ico><YearCurrent>" + DateTime.Today.Year + "</YearCurrent><MultiYears>false</MultiYears></PhSettings>");
         }
 
@@ -72,7 +72,7 @@ namespace FO.Tests
 
         static Stubs.Http.HttpStandIn MServer()
         {
-            var server = new Stubs.Http.HttpStandIn(null, 8765);
+            var server = new Stubs.Http.HttpStandIn();
             server.Start();
             return server;
         }
@@ -93,6 +93,7 @@ namespace FO.Tests
                 Assert.Equal(0L, fo.Sql(Period, "SELECT COUNT(*) FROM tblServOrderWorkItem WHERE ServOrderID=2"));
                 Assert.Equal("deleted", fo.Run("delete", "EntityServOrder", "2").Out.Trim());
                 Assert.Equal(1L, fo.Sql(Period, "SELECT COUNT(*) FROM tblServOrder"));
+                Assert.Contains("No EntityServOrder 2.", fo.Run("show", "EntityServOrder", "2").Err);
             }
         }
 
@@ -160,9 +161,9 @@ namespace FO.Tests
         public void OrderGoesToPohodaAsContractAndItsRowsAsIssueSlips()
         {
             using (var fo = Shop())
-            using (MServer())
+            using (var server = MServer())
             {
-                Pohoda(fo);
+                Pohoda(fo, server.Port);
                 Assert.Equal(0, fo.Run("servpart", "1", "1", "Těsnění", "2", "35.5").ExitCode);
                 External(fo, true);
                 Assert.Contains("part 2: Olej W100 2 l x 320 = 640, slip VY0001", fo.Run("servpart", "1", "1", "Olej W100", "2", "320", "l", "1", "1").Out);

@@ -64,9 +64,9 @@ namespace FO
                     order.DeleteWorkRecord(row);
                 else if (!order.ChangeWorkRecordWorkItem(row, int.Parse(a[3]), a.Length > 4 ? int.Parse(a[4]) : int.Parse(a[0])))
                     throw new ApplicationException("The work record cannot move: a job card is linked.");
-                if (a[1] == "delete" || a.Length < 5)
-                    order.SaveEntity();
-                return ServWorkItems(order.TableServOrder.Rows.Count > 0 ? order : ServOrder(a[0]));
+                if (a.Length < 5 || a[4] == a[0])
+                    order.SaveEntity(); // a move to another order saves both orders itself
+                return ServWorkItems(order);
             }
             DateTime from = ServDate(a[3]), to = ServDate(a[4]);
             var wr = new ServOrderWorkRecord

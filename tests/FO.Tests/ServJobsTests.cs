@@ -114,7 +114,13 @@ namespace FO.Tests
                 Assert.Equal(1L, fo.Sql(Period, "SELECT ServOrderWorkItemID FROM tblServOrderWorkRecord WHERE ServOrderWorkRecordID=1"));
 
                 Assert.Contains("No work item 9", fo.Run("servwork", "1", "9", "1", "2026-03-02T07:00", "2026-03-02T08:00").Err);
-                Assert.Contains("records 2=2.5h", fo.Run("servwork", "1", "delete", "1").Out);
+                Assert.Contains("work item 1 Výměna oleje: hours 2.5, price 1000, executed by , inspected by 2, records 2=2.5h", fo.Run("servwork", "1", "delete", "1").Out);
+
+                fo.Run("save", "EntityServOrder", fo.WriteFile("o2.xml", "<EntityServOrder><tblServOrder><Subject>Podvozek</Subject></tblServOrder>"
+                    + "<tblServOrderWorkItem><ServOrderWorkItemID>-1</ServOrderWorkItemID><ServOrderID>-1</ServOrderID><Name>Kola</Name></tblServOrderWorkItem></EntityServOrder>"));
+                Assert.Contains("work item 1 Výměna oleje: hours 0, price 0", fo.Run("servwork", "1", "move", "2", "3", "2").Out);
+                Assert.Equal(2.5m, Convert.ToDecimal(fo.Sql(Period, "SELECT TotalHours FROM tblServOrderWorkItem WHERE ServOrderWorkItemID=3")));
+                Assert.Equal(3L, fo.Sql(Period, "SELECT ServOrderWorkItemID FROM tblServOrderWorkRecord"));
             }
         }
 

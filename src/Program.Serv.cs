@@ -34,10 +34,18 @@ namespace FO
                         .Select(w => w[order.TableWorkRecords.colServOrderWorkRecordID] + "=" + w.ConvertField<decimal>(order.TableWorkRecords.colHours).ToString("0.##", CultureInfo.InvariantCulture) + "h"))))));
         }
 
-        /// <summary>SRV-1: servorder ID plan|note TEXT: adds a plan item (AddPlanItem, saved) or a note (SaveOnlyNotes).</summary>
+        /// <summary>SRV-1: servorder ID plan | note TEXT | image WORKITEM FILE [NOTE]: adds a plan item (AddPlanItem, saved), a note (SaveOnlyNotes) or a work item's image (SaveOnlyWorkItemImages).</summary>
         static string ServOrderCommand(string[] a)
         {
             EntityServOrder order = ServOrder(a[0]);
+            if (a[1] == "image")
+            {
+                order.LoadEntityForWork(int.Parse(a[0]));
+                if (order.AddWorkItemImage(int.Parse(a[2]), ServLogin.GetUserOrWorkerName(), a.Length > 4 ? a[4] : null, new System.Drawing.Bitmap(a[3])) == null)
+                    throw new ArgumentException("No work item " + a[2] + " on order " + a[0] + ".");
+                order.SaveOnlyWorkItemImages();
+                return string.Join(Environment.NewLine, order.TableWorkItemImages.AsEnumerable().Select(r => "image " + r[order.TableWorkItemImages.colImgName] + ": " + r[order.TableWorkItemImages.colNote]));
+            }
             if (a[1] == "note")
             {
                 order.LoadNotes(int.Parse(a[0]));

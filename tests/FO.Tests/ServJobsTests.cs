@@ -89,6 +89,11 @@ namespace FO.Tests
                 Assert.Equal("plan item 2026-03-05 06:00 - 2026-03-05 20:00", fo.Run("servorder", "1", "plan").Out.Trim());
                 Assert.Equal("1 notes", fo.Run("servorder", "1", "note", "Díly objednány").Out.Trim());
                 Assert.Equal("2 notes", fo.Run("servorder", "1", "note", "Zákazník volal").Out.Trim());
+                string png = fo.WriteFile("brzdy.png", "");
+                File.WriteAllBytes(png, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAQAAAADCAIAAAA7ljmRAAAAEElEQVR4nGP4z8AARww4OQD1MQv1NXv7ggAAAABJRU5ErkJggg=="));
+                string image = fo.Run("servorder", "1", "image", "2", png, "destičky").Out.Trim();
+                Assert.EndsWith(": destičky", image);
+                Assert.True(File.Exists(Path.Combine(fo.DataFolder, "DB", "Images", image.Substring(6, 36) + ".png")));
                 Assert.Equal("2", fo.Run("copy", "EntityServOrder", "1").Out.Trim());
                 Assert.Equal(0L, fo.Sql(Period, "SELECT COUNT(*) FROM tblServOrderWorkItem WHERE ServOrderID=2"));
                 Assert.Equal("deleted", fo.Run("delete", "EntityServOrder", "2").Out.Trim());

@@ -215,11 +215,11 @@ namespace FO.Tests
             using (var fo = Shop())
             {
                 Pohoda(fo);
-                fo.OpenInProcess();
-                var pohoda = POHODA.Store.GetStores().Select(s => s.IDS + " " + s.Description);
-                Assert.Equal(new[] { "DIL Dílna", "LET Letiště" }, pohoda);
-                Assert.Equal(new[] { "Olej W100 12", "Svíčka REM38 4" }, POHODA.Store.GetStockParts(1, null).Select(p => p.Name + " " + p.Amount));
-                Assert.Equal(new[] { "S-001", "S-002" }, POHODA.Store.GetStockPartSNs(2).Select(s => s.SN));
+                External(fo, true);
+                Assert.Equal("store 1 DIL: Dílna" + Environment.NewLine + "store 2 LET: Letiště", fo.Run("servstore").Out.Trim());
+                Assert.Equal("part 1 Olej W100 in Dílna: 12 l at 320, None" + Environment.NewLine + "part 2 Svíčka REM38 in Dílna: 4 ks at 450, SerialNumber", fo.Run("servstore", "1").Out.Trim());
+                Assert.Equal(3, fo.Run("servstore", "0").Out.Trim().Split('\n').Length);
+                Assert.Equal("sn 1 S-001: 1" + Environment.NewLine + "sn 2 S-002: 1", fo.Run("servstore", "sn", "2").Out.Trim());
             }
         }
 

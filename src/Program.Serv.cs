@@ -22,16 +22,23 @@ namespace FO
             return (EntityServOrder)LoadEntity("EntityServOrder", int.Parse(id));
         }
 
+        /// <summary>The order's state and price, then per work item its hours, price, executor, inspector and work records.</summary>
         static string ServWorkItems(EntityServOrder order)
         {
-            var t = order.TableWorkItems;
-            return string.Join(Environment.NewLine, new[] { string.Format(CultureInfo.InvariantCulture, "order {0} {1}: state {2}, price {3:0.##}",
-                    order.TableServOrder.colServOrderID.GetValue<int>(), order.TableServOrder.colDocNumber.GetValue<string>(),
-                    (ServOrderState)order.TableServOrder.colServOrderState.GetValue<int>(), order.TableServOrder.colTotalPrice.GetValue<decimal>()) }
-                .Concat(t.UndeletedRows().Select(r => string.Format(CultureInfo.InvariantCulture, "work item {0} {1}: hours {2:0.##}, price {3:0.##}, executed by {4}, inspected by {5}, records {6}",
-                    r[t.colServOrderWorkItemID], r[t.colName], r[t.colTotalHours], r[t.colTotalPrice], r[t.colExecutedByID], r[t.colInspectedByID],
-                    string.Join(" ", order.TableWorkRecords.UndeletedRows().Where(w => w.ConvertField<int>(order.TableWorkRecords.colServOrderWorkItemID) == r.ConvertField<int>(t.colServOrderWorkItemID))
-                        .Select(w => w[order.TableWorkRecords.colServOrderWorkRecordID] + "=" + w.ConvertField<decimal>(order.TableWorkRecords.colHours).ToString("0.##", CultureInfo.InvariantCulture) + "h"))))));
+            var wi = order.TableWorkItems;
+            var wr = order.TableWorkRecords;
+            var lines = new List<string> { string.Format(CultureInfo.InvariantCulture, "order {0} {1}: state {2}, price {3:0.##}",
+                order.TableServOrder.colServOrderID.GetValue<int>(), order.TableServOrder.colDocNumber.GetValue<string>(),
+                (ServOrderState)order.TableServOrder.colServOrderState.GetValue<int>(), order.TableServOrder.colTotalPrice.GetValue<decimal>()) };
+            foreach (DataRow r in wi.UndeletedRows())
+            {
+                int id = r.ConvertField<int>(wi.colServOrderWorkItemID);
+                var records = wr.UndeletedRows().Where(w => w.ConvertField<int>(wr.colServOrderWorkItemID) == id)
+                    .Select(w => string.Format(CultureInfo.InvariantCulture, "{0}={1:0.##}h", w[wr.colServOrderWorkRecordID], w[wr.colHours]));
+                lines.Add(string.Format(CultureInfo.InvariantCulture, "work item {0} {1}: hours {2:0.##}, price {3:0.##}, executed by {4}, inspected by {5}, records {6}",
+                    id, r[wi.colName], r[wi.colTotalHours], r[wi.colTotalPrice], r[wi.colExecutedByID], r[wi.colInspectedByID], string.Join(" ", records)));
+            }
+            return string.Join(Environment.NewLine, lines);
         }
 
         /// <summary>SRV-1: servorder ID plan | note TEXT | image WORKITEM FILE [NOTE]: adds a plan item (AddPlanItem, saved), a note (SaveOnlyNotes) or a work item's image (SaveOnlyWorkItemImages).</summary>

@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Linq;
 using FO.Data;
 using FO.Module_Serv;
+using FO.Module_Serv.Reports;
 using FO.POHODA;
 
 namespace FO
@@ -269,16 +270,10 @@ namespace FO
                 .Concat(storage.Storage.AppointmentDependencies.Items.Select(d => string.Format("dependency {0} -> {1}", d.ParentId, d.DependentId))));
         }
 
-        /// <summary>SRV-17: report REPORTCLASS ID: prints a report of an order through the report stand-in.</summary>
-        static string ReportCommand(string[] a)
+        /// <summary>SRV-17: report ReportServOrderTakeover ORDER: the takeover protocol of an order.</summary>
+        static DevExpress.XtraReports.UI.XtraReport TakeoverReport(string[] a)
         {
-            Type type = typeof(Program).Assembly.GetTypes().FirstOrDefault(t => t.Name == a[0] && typeof(DevExpress.XtraReports.UI.XtraReport).IsAssignableFrom(t));
-            if (type == null)
-                throw new ArgumentException("No report " + a[0] + ".");
-            var report = (DevExpress.XtraReports.UI.XtraReport)Activator.CreateInstance(type);
-            report.DataSource = ServOrder(a[1]);
-            report.CreateDocument();
-            return string.Join(Environment.NewLine, report.PrintingSystem.Lines);
+            return new ReportServOrderTakeover { DataSource = ServOrder(a[0]) };
         }
     }
 }

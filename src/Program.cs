@@ -98,7 +98,6 @@ namespace FO
             { "servpin", a => new Module_Serv.DataManagerServWorker().GeneratePin(int.Parse(a[0]), a.Length > 1 ? int.Parse(a[1]) : 4) },
             { "servhours", ServHoursCommand },
             { "servcalendar", ServCalendarCommand },
-            { "report", ReportCommand },
 
             // STO: stores
             { "stock-move", a => StockMove(a[0], a[1]) },
@@ -155,6 +154,7 @@ namespace FO
         {
             { "ReportConsumTaxMoveRecords", ConsumTaxLedger },
             { "ReportInvoiceList", InvoiceListReport },
+            { "ReportServOrderTakeover", TakeoverReport },
         };
 
         public static int Main(string[] args)

@@ -314,7 +314,7 @@ namespace FO.Tests
                 Assert.Equal(0, run.ExitCode);
                 Assert.Contains("Poznávací značka | OK-ABC", run.Out);
                 Assert.Contains("Palubní deník | 1", run.Out);
-                Assert.Contains("No report Foo", fo.Run("report", "Foo", "1").Err);
+                Assert.Contains("Reports: ", fo.Run("report", "Foo", "1").Err);
             }
         }
 

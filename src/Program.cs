@@ -32,6 +32,12 @@ namespace FO
             { "copy", a => Saved(CheckValid(LoadEntity(a[0], int.Parse(a[1])).CopyEntity())) },
             { "delete", a => DeleteEntity(a[0], int.Parse(a[1])) },
             // START: settings, users, periods, lists, infrastructure
+            { "settings", SettingsCommand },
+            { "user", UserCommand },
+            { "worker", WorkerCommand },
+            { "period", PeriodCommand },
+            { "list", ListCommand },
+            { "lookup", LookupCommand },
 
             // ACC: accounts, airplanes, people
 

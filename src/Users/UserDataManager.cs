@@ -325,7 +325,7 @@ namespace FO.Users
 
             UserProfile profile = null;
             if (String.IsNullOrEmpty(strProfile))
-                profile = UserProfile.DefaultProfile;
+                profile = new UserProfile();
             else
                 profile = UserProfile.LoadFromXml(strProfile);
 

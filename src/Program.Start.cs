@@ -1,0 +1,212 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using FO.Data;
+using FO.Module_Lists;
+using FO.Security;
+using FO.Settings;
+using FO.Users;
+
+namespace FO
+{
+    /// <summary>Commands of the START jobs: settings, users, periods, lists, infrastructure.</summary>
+    public static partial class Program
+    {
+        static object ParseInvariant(string value, Type type)
+        {
+            if (type.IsEnum)
+                return Enum.Parse(type, value, true);
+            if (type == typeof(DateTime))
+                return DateTime.Parse(value, CultureInfo.InvariantCulture);
+            return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+        }
+
+        static string Format(object value)
+        {
+            return Convert.ToString(value, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>START-2: settings [NAME VALUE]... sets the named CommonSettings, saves and reloads; prints all simple settings.</summary>
+        static string SettingsCommand(string[] a)
+        {
+            var props = typeof(CommonSettings).GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                .Where(p => p.CanRead && p.GetIndexParameters().Length == 0 && (p.PropertyType.IsPrimitive || p.PropertyType.IsEnum || p.PropertyType == typeof(string) || p.PropertyType == typeof(decimal) || p.PropertyType == typeof(DateTime)))
+                .OrderBy(p => p.Name).ToList();
+            if (a.Length > 0)
+            {
+                for (int i = 0; i + 1 < a.Length; i += 2)
+                {
+                    PropertyInfo p = props.FirstOrDefault(x => x.CanWrite && x.Name.Equals(a[i], StringComparison.OrdinalIgnoreCase));
+                    if (p == null)
+                        throw new ArgumentException("No setting " + a[i] + ".");
+                    p.SetValue(CommonSettings.Instance, ParseInvariant(a[i + 1], p.PropertyType));
+                }
+                CommonSettings.Instance.Save();
+                CommonSettings.Reload();
+            }
+            return string.Join(Environment.NewLine, props.Select(p => p.Name + "=" + Format(p.GetValue(CommonSettings.Instance))));
+        }
+
+        /// <summary>START-3: user list | save NAME PIN [ID] [OBJECTID=LEVEL...] | show ID | copy ID NAME PIN | delete ID | profile ID [LCID] | accounts ACCOUNTID.</summary>
+        static string UserCommand(string[] a)
+        {
+            var dm = new UserDataManager();
+            var user = new User();
+            switch (a[0].ToLowerInvariant())
+            {
+                case "list":
+                    return string.Join(Environment.NewLine, dm.GetAllLoginInfos().Select(l => string.Format("login {0}: user {1}, account {2}", l.LoginId, l.UserId, l.AccountId)));
+                case "save":
+                case "copy":
+                    if (a[0].ToLowerInvariant() == "copy")
+                    {
+                        user.UserId = int.Parse(a[1]);
+                        user.Load();
+                        user = user.Copy();
+                        a = new[] { "save", a[2], a[3] };
+                    }
+                    else if (a.Length > 3 && !a[3].Contains("="))
+                    {
+                        user.UserId = int.Parse(a[3]);
+                        user.Load();
+                    }
+                    if (string.IsNullOrWhiteSpace(a[1]) || string.IsNullOrWhiteSpace(a[2]))
+                        throw new ApplicationException("User name and PIN are required.");
+                    string hash = PwdHash.GetHash(a[2]);
+                    if (!dm.CheckPwdUniqueForUser(hash, user.UserId))
+                        throw new ApplicationException("The PIN is used by another login.");
+                    user.UserName = a[1];
+                    foreach (string[] perm in a.Skip(3).Where(s => s.Contains("=")).Select(s => s.Split('=')))
+                    {
+                        PermissionObject obj = PermissionObject.GetObjectByID(int.Parse(perm[0]));
+                        if (obj == null)
+                            throw new ArgumentException("No permission object " + perm[0] + ".");
+                        user.Permissions.RemoveAll(p => p.PermissionObject.ObjectID == obj.ObjectID);
+                        user.Permissions.Add(new Permission(obj, (PermissionLevel)Enum.Parse(typeof(PermissionLevel), perm[1], true)));
+                    }
+                    int id = user.Save();
+                    dm.SaveUserLogin(id, hash);
+                    return id.ToString();
+                case "show":
+                    user.UserId = int.Parse(a[1]);
+                    user.Load();
+                    return string.Format("{0} profile {1} root {2} note {3}", user.UserName, user.ProfileName, user.IsRoot, user.Note) + Environment.NewLine
+                        + string.Join(Environment.NewLine, user.Permissions.Where(p => p.PermissionLevel != PermissionLevel.None)
+                            .Select(p => string.Format("{0} {1}: {2}", p.PermissionObject.ObjectID, p.PermissionObject.Description, p.PermissionLevel)));
+                case "delete":
+                    user.UserId = int.Parse(a[1]);
+                    user.Load();
+                    dm.DeleteUser(user);
+                    return "deleted";
+                case "profile":
+                    user.UserId = int.Parse(a[1]);
+                    user.Load();
+                    if (a.Length > 2)
+                    {
+                        user.Profile.LanguageUILCID = int.Parse(a[2]);
+                        user.SaveProfile();
+                        user.LoadProfile();
+                    }
+                    return string.Format("profile {0}: language {1}; current user's profile {2}", user.ProfileName, user.Profile.LanguageUILCID, User.Current.ProfileName);
+                case "accounts":
+                    user.AccountId = int.Parse(a[1]);
+                    user.LoadRelatedAccounts();
+                    return string.Join(" ", user.AllAccounts);
+            }
+            throw new ArgumentException("user list|save|show|copy|delete|profile|accounts");
+        }
+
+        /// <summary>START-4: worker PIN: logs the service worker in, prints who, logs out.</summary>
+        static string WorkerCommand(string[] a)
+        {
+            if (!WorkerLogin.Login(a[0]))
+                throw new ApplicationException("No service worker has this PIN.");
+            WorkerInfo w = WorkerLogin.CurrentWorker;
+            string text = string.Format("worker {0}, account {1} {2}, function {3}, can check {4}", w.WorkerID, w.AccountID, w.AccountName, w.FunctionName, w.CanCheck);
+            WorkerLogin.Logout();
+            return text + Environment.NewLine + "logged out: " + (WorkerLogin.CurrentWorker == null);
+        }
+
+        /// <summary>START-5: period [YEAR [current]]: creates the year's database when missing; prints the years.</summary>
+        static string PeriodCommand(string[] a)
+        {
+            if (a.Length > 0)
+            {
+                int year = int.Parse(a[0]);
+                if (year < 1900 || year > 2100)
+                    throw new ArgumentException("Year out of range: " + year);
+                bool existed = EconomicalPeriodManager.YearExists(year);
+                EconomicalPeriodManager.CreateNewEconomicalPeriod(year, a.Length > 1);
+                if (existed)
+                    Console.Error.WriteLine("Period " + year + " exists already.");
+            }
+            return "current " + EconomicalPeriodManager.Current.Year + ", years " + string.Join(" ", EconomicalPeriodManager.Years);
+        }
+
+        /// <summary>START-6: list NAME [FILE.xml]: prints a GlobalLists list; with a file, its rows go into the list and Update saves them.</summary>
+        static string ListCommand(string[] a)
+        {
+            PropertyInfo prop = typeof(GlobalLists).GetProperty(a[0], BindingFlags.Public | BindingFlags.Static | BindingFlags.IgnoreCase);
+            if (prop == null)
+                throw new ArgumentException("No list " + a[0] + ". Lists: " + string.Join(", ", typeof(GlobalLists).GetProperties(BindingFlags.Public | BindingFlags.Static).Where(p => p.Name.EndsWith("List")).Select(p => p.Name)));
+            object manager = prop.GetValue(null);
+            var table = (DataTable)manager.GetType().GetProperty("TableList").GetValue(manager);
+            if (a.Length > 1)
+            {
+                DataColumn key = table.Columns[0];
+                foreach (var element in System.Xml.Linq.XDocument.Load(a[1]).Root.Elements())
+                {
+                    object keyValue = ParseValue(key, element.Element(key.ColumnName));
+                    DataRow row = table.Rows.Cast<DataRow>().FirstOrDefault(r => r.RowState != DataRowState.Deleted && r[key].Equals(keyValue));
+                    if (row != null && element.Attribute("delete") != null)
+                    {
+                        row.Delete();
+                        continue;
+                    }
+                    bool isNew = row == null;
+                    if (isNew)
+                        row = table.NewRow();
+                    foreach (var field in element.Elements())
+                    {
+                        DataColumn col = table.Columns[field.Name.LocalName];
+                        if (col != null && !col.ReadOnly && col.Expression == "" && !(col == key && (keyValue is DBNull || keyValue is int && (int)keyValue <= 0)))
+                            row[col] = ParseValue(col, field);
+                    }
+                    if (isNew)
+                        table.Rows.Add(row);
+                }
+                manager.GetType().GetMethod("Update").Invoke(manager, null);
+                table = (DataTable)manager.GetType().GetProperty("TableList").GetValue(manager);
+            }
+            var sw = new System.IO.StringWriter();
+            table.WriteXml(sw);
+            return sw.ToString();
+        }
+
+        /// <summary>START-6: lookup airplane REG [DATE] | tariff CODE | account ID | accounts TYPEID...</summary>
+        static string LookupCommand(string[] a)
+        {
+            switch (a[0].ToLowerInvariant())
+            {
+                case "airplane":
+                    var planes = GlobalLists.AirplaneLookupList.TableAirplanes;
+                    return (a.Length > 2 ? planes.GetAirplaneIdByRegistration(a[1], DateTime.Parse(a[2], CultureInfo.InvariantCulture)) : planes.GetAirplaneIdByRegistration(a[1])).ToString();
+                case "tariff":
+                    DataRow tariff = GlobalLists.TariffList.TableList.GetTariff(a[1]);
+                    if (tariff == null)
+                        throw new ApplicationException("No tariff " + a[1] + ".");
+                    return string.Join(" | ", tariff.Table.Columns.Cast<DataColumn>().Select(c => c.ColumnName + "=" + Format(tariff[c])));
+                case "account":
+                    return GlobalLists.AccountLookupList.TableList.GetAccountName(int.Parse(a[1]));
+                case "accounts":
+                    var types = a.Skip(1).Select(Module_Accounts.AccountTypes.GetAccountType).ToArray();
+                    return string.Join(Environment.NewLine, GlobalLists.AccountLookupList.GetAccountsByTypes(types).Cast<DataRowView>().Select(r => r["AccountID"] + " " + r["AccountName"]));
+            }
+            throw new ArgumentException("lookup airplane|tariff|account|accounts");
+        }
+    }
+}

@@ -208,5 +208,74 @@ namespace FO
             }
             throw new ArgumentException("lookup airplane|tariff|account|accounts");
         }
+        /// <summary>START-8: task-prices fixed ID... | coef COEF fixed|hourly|both | set PRICE fixed|hourly|both | fc; saves the list and prints it with average hours.</summary>
+        static string TaskPricesCommand(string[] a)
+        {
+            MaintenanceTaskListManager list = GlobalLists.MaintenanceTaskList;
+            MaintenanceTaskListTable t = list.TableList;
+            var rows = t.UndeletedRows().ToList();
+            bool fix = a.Length > 2 && a[2] != "hourly", hourly = a.Length > 2 && a[2] != "fixed";
+            switch (a[0].ToLowerInvariant())
+            {
+                case "fixed": t.RecalculateFixedPrice(a.Skip(1).Select(int.Parse).ToArray()); break;
+                case "coef": t.RecalculateWithCoef(rows, decimal.Parse(a[1], CultureInfo.InvariantCulture), fix, hourly); break;
+                case "set": t.SetPriceValues(rows, decimal.Parse(a[1], CultureInfo.InvariantCulture), fix, hourly); break;
+                case "fc": t.RecalculateAllFc(); break;
+                case "show": break;
+                default: throw new ArgumentException("task-prices fixed|coef|set|fc|show");
+            }
+            list.Update();
+            list.LoadAvgHours();
+            return string.Join(Environment.NewLine, list.TableList.UndeletedRows().Select(r => string.Format(CultureInfo.InvariantCulture,
+                "{0} {1}: price {2}, hourly {3}, hours {4}, FC {5}/{6}, avg hours {7}", r[t.colMaintenanceTaskID], r[t.colNameAndAssignment], r[t.colPrice], r[t.colHourlyPrice], r[t.colRequiredHours], r[t.colPriceFC], r[t.colHourlyPriceFC], r[t.colAvgHours])));
+        }
+
+        /// <summary>START-9: usage account|airplane|tariff|membertariff|parapricelist|paratask|parachutetype|activity ID: the documents that use it.</summary>
+        static string UsageCommand(string[] a)
+        {
+            IEnumerable<string> used;
+            switch (a[0].ToLowerInvariant())
+            {
+                case "account": used = new Module_Accounts.AccountUsingChecker().AccountUsing(int.Parse(a[1])); break;
+                case "airplane": used = new Module_Accounts.AccountUsingChecker().AirplaneUsing(int.Parse(a[1])); break;
+                case "tariff": used = new Gen.TariffUsingChecker().FlightTariffUsing(a[1]); break;
+                case "membertariff": used = new Gen.TariffUsingChecker().MemberTariffUsing(a[1]); break;
+                case "parapricelist": used = new Gen.TariffUsingChecker().ParaPriceListUsing(a[1]); break;
+                case "paratask": used = new Gen.ParaUsingChecker().GetDocNumbersWithParaTask(int.Parse(a[1])); break;
+                case "parachutetype": used = new Gen.ParaUsingChecker().GetDocNumbersWithParchuteType(int.Parse(a[1])); break;
+                case "activity":
+                    var checker = new AggregateActivityUsing();
+                    used = checker.IsActivityUsed(int.Parse(a[1])) ? checker.GetRegistrations(int.Parse(a[1])) : null;
+                    break;
+                default: throw new ArgumentException("usage account|airplane|tariff|membertariff|parapricelist|paratask|parachutetype|activity ID");
+            }
+            return used == null || !used.Any() ? "not used" : string.Join(Environment.NewLine, used.Select(u => u.StartsWith("ws_") ? Text(u) : u));
+        }
+
+        /// <summary>START-10: docnum SERIES [YEAR | exists NUMBER]: next free number of a DocNumberLineManagers series, or whether a number exists.</summary>
+        static string DocNumCommand(string[] a)
+        {
+            FieldInfo field = typeof(Gen.DocNumberLineManagers).GetField(a[0], BindingFlags.Public | BindingFlags.Static | BindingFlags.IgnoreCase);
+            PropertyInfo prop = typeof(Gen.DocNumberLineManagers).GetProperty(a[0], BindingFlags.Public | BindingFlags.Static | BindingFlags.IgnoreCase);
+            var line = (Gen.DocNumberLineManager)(field != null ? field.GetValue(null) : prop != null ? prop.GetValue(null) : null);
+            if (line == null)
+                throw new ArgumentException("No series " + a[0] + ".");
+            if (a.Length > 2 && a[1] == "exists")
+                return line.DocNumberExists(a[2]) ? "exists" : "free";
+            return line.GetNextDocNumber(a.Length > 1 ? int.Parse(a[1]) : EconomicalPeriodManager.Current.Year);
+        }
+
+        /// <summary>START-11: lock DATE | lock cancel | lock level LEVEL TABLE KEYCOLUMN ID...</summary>
+        static string LockCommand(string[] a)
+        {
+            if (a.Length > 0 && a[0] == "level")
+                new Gen.LockingManager().SetLockLevel(int.Parse(a[1]), a[2], a[3], a.Skip(4).Select(int.Parse).ToArray());
+            else if (a.Length > 0 && a[0] == "cancel")
+                Gen.LockingManager.CancelLockToDate();
+            else if (a.Length > 0)
+                Gen.LockingManager.LockToDate(DateTime.Parse(a[0], CultureInfo.InvariantCulture));
+            return Gen.LockingManager.LockDate == DateTime.MinValue ? "not locked"
+                : string.Format("locked to {0:yyyy-MM-dd} by {1}", Gen.LockingManager.LockDate, Gen.LockingManager.LockedBy);
+        }
     }
 }

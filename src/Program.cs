@@ -38,6 +38,10 @@ namespace FO
             { "period", PeriodCommand },
             { "list", ListCommand },
             { "lookup", LookupCommand },
+            { "task-prices", TaskPricesCommand },
+            { "usage", UsageCommand },
+            { "docnum", DocNumCommand },
+            { "lock", LockCommand },
 
             // ACC: accounts, airplanes, people
 

@@ -277,5 +277,97 @@ namespace FO
             return Gen.LockingManager.LockDate == DateTime.MinValue ? "not locked"
                 : string.Format("locked to {0:yyyy-MM-dd} by {1}", Gen.LockingManager.LockDate, Gen.LockingManager.LockedBy);
         }
+        /// <summary>START-12: backup [ZIP] writes the backup (default: suggested name in the backup folder) and lists its entries; restore ZIP.</summary>
+        static string BackupCommand(string[] a)
+        {
+            string zip = a.Length > 0 ? a[0] : Desktop.Backup.BackupManager.SuggestBackupFileName();
+            Desktop.Backup.BackupManager.CreateInstance().BackupAll(zip);
+            using (var z = Ionic.Zip.ZipFile.Read(zip))
+                return zip + Environment.NewLine + string.Join(Environment.NewLine, z.Entries.Where(e => !e.IsDirectory).Select(e => e.FileName).OrderBy(n => n));
+        }
+
+        static string RestoreCommand(string[] a)
+        {
+            if (!System.IO.File.Exists(a[0]))
+                throw new ArgumentException("No file " + a[0] + ".");
+            Desktop.Backup.BackupManager.CreateInstance().RestoreAll(a[0]);
+            string db = DataConfiguration.Instance.DBFolder;
+            return "restored" + Environment.NewLine + string.Join(Environment.NewLine, System.IO.Directory.GetFiles(db, "*", System.IO.SearchOption.AllDirectories)
+                .Select(f => f.Substring(db.Length + 1).Replace('\\', '/')).OrderBy(n => n));
+        }
+
+        /// <summary>START-13: attach ENTITY ID [add FILE... | delete ATTACHMENTID...]: the entity's attachments; attach sync [done]: files and deletions waiting for the sync.</summary>
+        static string AttachCommand(string[] a)
+        {
+            var dm = new FileStore.DataManagerFileAttachment();
+            if (a[0] == "sync")
+            {
+                FileStore.TableFileAttachment toSync = dm.LoadFilesToSync(FileStore.FileStoreHelper.GetSynchronizedWorkAreaKeys());
+                string[] deleted = dm.GetUniqueIdsToSyncDelete().ToArray();
+                if (a.Length > 1 && a[1] == "done")
+                {
+                    dm.SetFilesSynchronized(toSync.Rows.Cast<FileStore.FileAttachmentRow>().Select(r => r.UniqueID).ToList());
+                    dm.EraseIdsToSyncDelete();
+                }
+                return "to send: " + string.Join(" ", toSync.Rows.Cast<FileStore.FileAttachmentRow>().Select(r => r.FileName)) + Environment.NewLine + "to delete: " + string.Join(" ", deleted);
+            }
+            EntityDataSet entity = LoadEntity(a[0], int.Parse(a[1]));
+            var table = entity.Tables.OfType<FileStore.TableFileAttachment>().FirstOrDefault();
+            if (table == null)
+                throw new ArgumentException(a[0] + " has no attachments.");
+            if (a.Length > 2)
+            {
+                foreach (string item in a.Skip(3))
+                {
+                    if (a[2] == "delete")
+                        table.DeleteAttachment(int.Parse(item));
+                    else if (!System.IO.File.Exists(item))
+                        throw new ArgumentException("No file " + item + ".");
+                    else if (FileStore.FileStoreHelper.IsFileDangerous(item))
+                        throw new ApplicationException("Dangerous file type: " + item);
+                    else
+                        table.InsertNewRow(System.IO.Path.GetFileName(item), System.IO.Path.GetFullPath(item));
+                }
+                entity.SaveEntity();
+                entity.LoadEntity(int.Parse(a[1]));
+                table = entity.Tables.OfType<FileStore.TableFileAttachment>().First();
+            }
+            return string.Join(Environment.NewLine, table.Rows.Cast<FileStore.FileAttachmentRow>().Select(r => string.Format("{0} {1} {2} bytes, store {3}/{4}, synchronized {5}",
+                r.FileAttachmentID, r.FileName, r.FileSize, r.WorkAreaKey, r.UniqueID, r.IsSynchronized)));
+        }
+
+        /// <summary>START-14: image save FILE | load NAME... | copy NAME | delete NAME | erase | list.</summary>
+        static string ImageCommand(string[] a)
+        {
+            switch (a[0].ToLowerInvariant())
+            {
+                case "save":
+                    string name = Utility.ImageStoreManager.GetNewImageName();
+                    using (var img = System.Drawing.Image.FromFile(a[1]))
+                        Utility.ImageStoreManager.SaveImage(img, name);
+                    return name;
+                case "load":
+                    var cache = new Utility.ImageStoreCache();
+                    return string.Join(Environment.NewLine, a.Skip(1).Concat(a.Skip(1)).Select(n =>
+                    {
+                        System.Drawing.Image img = cache.GetImage(n);
+                        var ms = new System.IO.MemoryStream();
+                        img.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+                        return string.Format("{0}: {1}x{2}, {3}", n, img.Width, img.Height, ((System.Drawing.Bitmap)img).GetPixel(0, 0).Name);
+                    }));
+                case "copy":
+                    return Utility.ImageStoreManager.CopyImage(a[1]);
+                case "delete":
+                    Utility.ImageStoreManager.DeleteImage(a[1]);
+                    return "deleted";
+                case "erase":
+                    Utility.ImageStoreManager.EraseImageStore();
+                    return "erased";
+                case "list":
+                    return System.IO.Directory.Exists(Utility.ImageStoreManager.BasePath)
+                        ? string.Join(Environment.NewLine, System.IO.Directory.GetFiles(Utility.ImageStoreManager.BasePath).Select(System.IO.Path.GetFileName).OrderBy(n => n)) : "";
+            }
+            throw new ArgumentException("image save|load|copy|delete|erase|list");
+        }
     }
 }

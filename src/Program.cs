@@ -42,6 +42,10 @@ namespace FO
             { "usage", UsageCommand },
             { "docnum", DocNumCommand },
             { "lock", LockCommand },
+            { "backup", BackupCommand },
+            { "restore", RestoreCommand },
+            { "attach", AttachCommand },
+            { "image", ImageCommand },
 
             // ACC: accounts, airplanes, people
 

@@ -80,12 +80,14 @@ namespace FO.Data
         /// <summary>
         /// The field list of the table's stored columns, joined by the separator: in brackets when
         /// useBrackets, qualified by the prefix (a table alias) when usePrefix; the last flags
-        /// leave out auto-increment, read-only and not-copied columns when false.
+        /// leave out auto-increment, read-only and not-copied columns when false. An entity's key
+        /// (EntityDataColumnAutoIncrement) stays in: the callers that pass false load rows they
+        /// then update and delete by it.
         /// </summary>
         public static string CreateFieldString(DataTable tbl, string prefix = "", string separator = ", ", bool useBrackets = true, bool usePrefix = false,
             bool includeAutoIncrement = true, bool includeReadOnly = true, bool includeNotCopied = true)
         {
-            var cols = StoredColumns(tbl).Where(c => (includeAutoIncrement || !c.AutoIncrement) && (includeReadOnly || !c.ReadOnly)
+            var cols = StoredColumns(tbl).Where(c => (includeAutoIncrement || !c.AutoIncrement || c is EntityDataColumnAutoIncrement) && (includeReadOnly || !c.ReadOnly)
                 && (includeNotCopied || !(c is EntityDataColumn) || ((EntityDataColumn)c).Copy));
             string pre = usePrefix && !string.IsNullOrEmpty(prefix) ? prefix + "." : string.Empty;
             return string.Join(separator, cols.Select(c => pre + (useBrackets ? "[" + c.ColumnName + "]" : c.ColumnName)));

@@ -134,6 +134,7 @@ namespace Stubs.JetSqlite
         static readonly Regex AlterTableAdd = new Regex(@"^(\s*ALTER\s+TABLE\s+\S+\s+ADD\s+(?:COLUMN\s+)?\S+\s+)" + AffinityTypes, RegexOptions.IgnoreCase);
         static readonly Regex CounterColumn = new Regex(@"^\s*(\S+)\s+(?:COUNTER|AUTOINCREMENT)\b(?:\s*\(\s*\d+\s*,\s*\d+\s*\))?(.*)$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         static readonly Regex AffinityColumn = new Regex(@"^(\s*\S+\s+)" + AffinityTypes, RegexOptions.IgnoreCase);
+        static readonly Regex YesNoColumn = new Regex(@"^((?:\s*ALTER\s+TABLE\s+\S+\s+ADD\s+(?:COLUMN\s+)?)?\s*\S+\s+(?:YESNO|BIT)\b)(?!.*\b(?:NULL|DEFAULT)\b)", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         static readonly Regex PrimaryKey = new Regex(@"(CONSTRAINT\s+\S+\s+)?PRIMARY\s+KEY", RegexOptions.IgnoreCase);
         static readonly Regex TablePrimaryKey = new Regex(@"^\s*(?:CONSTRAINT\s+\S+\s+)?PRIMARY\s+KEY\s*\(\s*\[?(\w+)\]?\s*\)\s*$", RegexOptions.IgnoreCase);
 
@@ -142,11 +143,12 @@ namespace Stubs.JetSqlite
         /// clauses dropped). MEMO gets SQLite's TEXT affinity ("MEMO TEXT"), so that its text stays text;
         /// CURRENCY, MONEY, DECIMAL, NUMERIC and SINGLE get REAL ("CURRENCY REAL", size dropped), so that
         /// whole amounts are not stored as integers and sums stay real. The reader goes by the first word.
+        /// A YESNO/BIT column holds no Null in Jet (a Null is stored as No): "NOT NULL ON CONFLICT REPLACE DEFAULT 0".
         /// </summary>
         static string TranslateDdl(string sql)
         {
             if (!CreateTable.IsMatch(sql))
-                return AlterTableAdd.Replace(sql, Affinity);
+                return YesNoColumn.Replace(AlterTableAdd.Replace(sql, Affinity), YesNo);
 
             int open = sql.IndexOf('('), close = sql.LastIndexOf(')');
             var items = new List<string>();
@@ -173,10 +175,15 @@ namespace Stubs.JetSqlite
                     items[k] = " " + m.Groups[1].Value + " INTEGER PRIMARY KEY AUTOINCREMENT" + PrimaryKey.Replace(m.Groups[2].Value, "");
                 }
                 else
-                    items[k] = AffinityColumn.Replace(items[k], Affinity);
+                    items[k] = YesNoColumn.Replace(AffinityColumn.Replace(items[k], Affinity), YesNo);
             }
             items.RemoveAll(it => counter != null && TablePrimaryKey.Match(it).Groups[1].Value.Equals(counter, StringComparison.OrdinalIgnoreCase));
             return sql.Substring(0, open + 1) + string.Join(",", items) + sql.Substring(close);
+        }
+
+        static string YesNo(Match m)
+        {
+            return m.Groups[1].Value + " NOT NULL ON CONFLICT REPLACE DEFAULT 0";
         }
 
         static string Affinity(Match m)

@@ -245,7 +245,7 @@ namespace FO.Desktop.Backup
 
         private void RestoreFileStore(ZipFile zip)
         {
-            string selectFilter = string.Format("{0}/{1}/*/*.*", "DB", "FileStore");
+            string selectFilter = string.Format("{0}/{1}/*", "DB", "FileStore");
             string extractPath = FOD.DataConfiguration.Instance.DBFolder;
 
             // Erase current storage first
@@ -264,8 +264,6 @@ namespace FO.Desktop.Backup
             var selection = zip.SelectEntries(selectFilter);
             foreach (ZipEntry en in selection)
             {
-                // The filter matches only files one folder below FileStore, not files directly in
-                // it.
                 en.Extract(extractPath, ExtractExistingFileAction.OverwriteSilently);
             }
         }
@@ -282,7 +280,7 @@ namespace FO.Desktop.Backup
 
         private void RestoreImages(ZipFile zip)
         {
-            string selectFilter = string.Format("{0}/{1}/*/*.*", "DB", "Images");
+            string selectFilter = string.Format("{0}/{1}/*", "DB", "Images");
             string extractPath = FOD.DataConfiguration.Instance.DBFolder;
 
             // Erase current storage first

@@ -369,5 +369,148 @@ namespace FO
             }
             throw new ArgumentException("image save|load|copy|delete|erase|list");
         }
+        /// <summary>START-15: online test | online token [YEAR VERSION]: asks the FO online service (FooServiceUrl).</summary>
+        static string OnlineCommand(string[] a)
+        {
+            var communicator = new Online.ServiceCommunicator();
+            Online.ServiceResponse response;
+            if (a[0] == "test")
+                response = communicator.TestCommunication();
+            else if (a[0] == "token")
+                response = a.Length > 2 ? communicator.GetSecurityTokenx(int.Parse(a[1]), a[2]) : communicator.GetSecurityToken();
+            else
+                throw new ArgumentException("online test|token");
+            string text = string.Format("status {0}: {1}", response.StatusInfo.Status, Online.ServiceStatusInfo.GetStatusInfo(response.StatusInfo.Status).Description);
+            if (response.Errors.Count > 0)
+                throw new ApplicationException(text + Environment.NewLine + string.Join(Environment.NewLine, response.Errors));
+            var security = response as Online.SecurityResponse;
+            return security == null ? text : text + Environment.NewLine + "token " + security.SecurityToken;
+        }
+
+        /// <summary>START-16: messages [sync]: the web messages and those changed for the service; with sync, marks them sent.</summary>
+        static string MessagesCommand(string[] a)
+        {
+            var dm = new Online.DataManagerFooMessage();
+            var list = dm.GetMessageList();
+            string changed = string.Join(", ", dm.GetChangedMessages().Select(m => m.Id + " " + m.Subject));
+            if (a.Length > 0 && a[0] == "sync")
+                dm.SetMessagesFooSynchronized();
+            return string.Join(Environment.NewLine, list.Rows.Cast<DataRow>().Select(r => string.Format("{0} {1:yyyy-MM-dd} {2}, public {3}, changed {4}",
+                r[list.colFooMessageID], r[list.colMessageDate], r[list.colSubject], r[list.colIsPublic], r[list.colIsChangeForFoo])))
+                + Environment.NewLine + "changed for the service: " + changed;
+        }
+
+        /// <summary>START-17: licence order [Full|Upgrade] [MODULE...] | data VERSION HWID YEAR... | response STATUS [ERROR...] | version FILE.xml</summary>
+        static string LicenceCommand(string[] a)
+        {
+            switch (a[0].ToLowerInvariant())
+            {
+                case "order":
+                    return new Licence.LicenceOrderBody(a.Length > 1 ? (Licence.LicenceOrderType)Enum.Parse(typeof(Licence.LicenceOrderType), a[1], true) : Licence.LicenceOrderType.Full, a.Skip(2).ToArray()).Text;
+                case "data":
+                    var data = new Licence.LicenceServiceInnerData { AppVersion = a[1], HwId = a[2], RequiredYears = a.Skip(3).Select(int.Parse).ToArray(),
+                        ComputerName = Environment.MachineName, OSUserName = Environment.UserName, OSVersion = Environment.OSVersion.ToString() };
+                    string crypted = data.ToCryptedString();
+                    var back = Licence.LicenceServiceInnerData.FromCryptedString(crypted);
+                    return data.ToXml() + Environment.NewLine + crypted + Environment.NewLine
+                        + string.Format("decrypted: {0} {1} years {2}", back.AppVersion, back.HwId, string.Join(" ", back.RequiredYears));
+                case "response":
+                    var response = new Licence.LicenceServiceResponse { StatusInfo = Licence.LicenceServiceStatusInfo.GetStatusInfo((Licence.LicenceServiceStatus)Enum.Parse(typeof(Licence.LicenceServiceStatus), a[1], true)) };
+                    foreach (string error in a.Skip(2))
+                        response.AddError(error);
+                    string xml = response.ToXml();
+                    var read = Licence.LicenceServiceResponse.FromXml<Licence.LicenceServiceResponse>(xml);
+                    return xml + Environment.NewLine + string.Format("read back: {0}: {1}; errors {2}", read.StatusInfo.Status, read.GetFullDescription(), string.Join(", ", read.Errors));
+                case "version":
+                    var version = Licence.CurrentVersionResponse.FromXml(System.IO.File.ReadAllText(a[1]));
+                    if (version == null)
+                        throw new ApplicationException("Not a version reply.");
+                    return string.Format("version {0}, licence year {1}, {2}: {3}", version.Version, version.LicenceYear, version.DownloadUrl, version.Description);
+            }
+            throw new ArgumentException("licence order|data|response|version");
+        }
+
+        /// <summary>START-18: interchange lessor|service FILE AIRPLANEID... [--all]: exports the airplanes' flights.</summary>
+        static string InterchangeCommand(string[] a)
+        {
+            var exporter = new Interchange.InterchangeExporter();
+            var type = a[0] == "lessor" ? Interchange.InterchangeExportType.ForLessor : Interchange.InterchangeExportType.ForService;
+            exporter.Export(a.Skip(2).Where(x => x != "--all").Select(int.Parse).ToArray(), a[1], type, () => false, CommonSettings.Instance.OrganizationID, a.Contains("--all"));
+            return "exported: " + string.Join(", ", exporter.ExportedRegistrations);
+        }
+
+        /// <summary>START-19: layout save REPORTCLASS NAME [DISPLAYNAME] [primary] | list REPORTCLASS | load ID | primary ID | delete ID</summary>
+        static string LayoutCommand(string[] a)
+        {
+            var dm = new Print.DataManagerUserReport();
+            Func<string, Print.FOReportBase> report = name =>
+            {
+                Type type = typeof(Program).Assembly.GetTypes().FirstOrDefault(t => (t.Name == name || t.FullName == name) && typeof(Print.FOReportBase).IsAssignableFrom(t));
+                if (type == null)
+                    throw new ArgumentException("No report " + name + ".");
+                return (Print.FOReportBase)Activator.CreateInstance(type);
+            };
+            Print.UserReport saved = a[0] == "save" || a[0] == "list" ? null : dm.LoadUserReport(int.Parse(a[1]));
+            if (saved == null && a[0] != "save" && a[0] != "list")
+                throw new ArgumentException("No layout " + a[1] + ".");
+            switch (a[0].ToLowerInvariant())
+            {
+                case "save":
+                    Print.FOReportBase r = report(a[1]);
+                    if (a.Length > 3 && a[3] != "primary")
+                        r.DisplayName = a[3];
+                    saved = new Print.UserReport(r) { ReportName = a[2], IsPrimary = a.Contains("primary") };
+                    if (string.IsNullOrWhiteSpace(saved.ReportName))
+                        throw new ApplicationException("A layout needs a name.");
+                    saved.SetReportLayout(r);
+                    saved.Save();
+                    return saved.ReportId.ToString();
+                case "list":
+                    return string.Join(Environment.NewLine, dm.LoadReportList(report(a[1]).Identification).Select(u => string.Format("{0} {1}{2}", u.ReportId, u.ReportName, u.IsPrimary ? " (primary)" : "")));
+                case "load":
+                    Print.FOReportBase loaded = report(saved.ParentName);
+                    saved.RestoreReportLayout(loaded);
+                    return string.Format("{0} {1}: display name {2}", saved.ReportId, saved.ReportName, loaded.DisplayName);
+                case "primary":
+                    saved.IsPrimary = true;
+                    saved.SetAsPrimary();
+                    saved.Save();
+                    return "primary";
+                case "delete":
+                    saved.Delete();
+                    return "deleted";
+            }
+            throw new ArgumentException("layout save|list|load|primary|delete");
+        }
+
+        /// <summary>START-20: aircraft list | add NAME [FROMNAME] | xml NAME | delete ID: the weight-and-balance library.</summary>
+        static string AircraftCommand(string[] a)
+        {
+            var list = FlightBalance.Utility.AircraftLibrary.AircraftList;
+            Func<string, FlightBalance.Utility.Aircraft> find = name => list.FirstOrDefault(x => x.Name == name) ?? throw new ArgumentException("No aircraft " + name + ".");
+            switch (a[0].ToLowerInvariant())
+            {
+                case "list":
+                    break;
+                case "add":
+                    if (string.IsNullOrWhiteSpace(a[1]))
+                        throw new ApplicationException("An aircraft needs a name.");
+                    FlightBalance.Utility.Aircraft acft = a.Length > 2 ? find(a[2]).Clone() : FlightBalance.Utility.AircraftLibrary.DefaultAircaft;
+                    acft.Name = a[1];
+                    acft.IsBuiltIn = false;
+                    FlightBalance.Utility.AircraftLibrary.AddAircraft(acft);
+                    break;
+                case "xml":
+                    return find(a[1]).GetXml();
+                case "delete":
+                    FlightBalance.Utility.Aircraft gone = list.FirstOrDefault(x => x.InternalID == int.Parse(a[1])) ?? throw new ArgumentException("No aircraft " + a[1] + ".");
+                    FlightBalance.Utility.AircraftLibrary.DeleteDircraft(gone);
+                    break;
+                default:
+                    throw new ArgumentException("aircraft list|add|xml|delete");
+            }
+            return string.Join(Environment.NewLine, FlightBalance.Utility.AircraftLibrary.AircraftList.Select(x => string.Format(CultureInfo.InvariantCulture,
+                "{0} {1}{2}: max {3}, {4} stations", x.InternalID, x.Name, x.IsBuiltIn ? " (built in)" : "", x.MaxWeight, x.Stations.Count)));
+        }
     }
 }

@@ -46,6 +46,12 @@ namespace FO
             { "restore", RestoreCommand },
             { "attach", AttachCommand },
             { "image", ImageCommand },
+            { "online", OnlineCommand },
+            { "messages", MessagesCommand },
+            { "licence", LicenceCommand },
+            { "interchange", InterchangeCommand },
+            { "layout", LayoutCommand },
+            { "aircraft", AircraftCommand },
 
             // ACC: accounts, airplanes, people
 

@@ -61,7 +61,7 @@ namespace FO.Online
       newEnt.NewEntity();
 
       newEnt.TableMessage.CopyFromEntityTable(TableMessage);
-      TableAttachments.CopyInTo(newEnt.TableAttachments);
+      newEnt.TableAttachments.CopyInTo(TableAttachments);
 
       return newEnt;
     }

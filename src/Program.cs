@@ -48,6 +48,7 @@ namespace FO
             { "image", ImageCommand },
             { "online", OnlineCommand },
             { "messages", MessagesCommand },
+            { "commlog-purge", a => { new Online.DataManagerCommunicationLog().QuickDeleteDate(DateTime.Parse(a[0], CultureInfo.InvariantCulture)); return "purged"; } },
             { "licence", LicenceCommand },
             { "interchange", InterchangeCommand },
             { "layout", LayoutCommand },

@@ -245,7 +245,7 @@ namespace FO
                 case "parachutetype": used = new Gen.ParaUsingChecker().GetDocNumbersWithParchuteType(int.Parse(a[1])); break;
                 case "activity":
                     var checker = new AggregateActivityUsing();
-                    used = checker.IsActivityUsed(int.Parse(a[1])) ? checker.GetRegistrations(int.Parse(a[1])) : null;
+                    used = checker.IsActivityUsed(int.Parse(a[1])) ? checker.GetRegistrations(int.Parse(a[1])).DefaultIfEmpty("used") : null;
                     break;
                 default: throw new ArgumentException("usage account|airplane|tariff|membertariff|parapricelist|paratask|parachutetype|activity ID");
             }

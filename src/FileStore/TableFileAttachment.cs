@@ -157,7 +157,6 @@ namespace FO.FileStore
     /// Delete files from file store dor all correspinding rows
     /// </summary>
     private void RemoveDeletedFilesFromFileStore(DataContext ctx) {
-      // The deleted list is not cleared after this, so a second save repeats the deletions.
       foreach (DeletedItem di in _deletedUniqueIds) {
         FileStoreManager.Instance.DeleteFileFromStore(di.UniqueId, di.WorkAreaKey);
         if (di.IsSynchronized) {
@@ -165,6 +164,7 @@ namespace FO.FileStore
           DataManagerFileAttachment.SaveItemToDeleteOnFoo(ctx, di.UniqueId);
         }
       }
+      _deletedUniqueIds.Clear();
     }
 
     private List<DeletedItem> _deletedUniqueIds = new List<DeletedItem>();

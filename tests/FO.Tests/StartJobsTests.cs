@@ -12,6 +12,7 @@ namespace FO.Tests
     public class StartJobsTests
     {
         static readonly string Period = "FO_" + DateTime.Today.Year;
+        static readonly string Y = DateTime.Today.Year.ToString();
 
         static string Ok(FoRunner fo, params string[] args)
         {
@@ -44,7 +45,7 @@ namespace FO.Tests
 
         static string Message(FoRunner fo, string subject, bool isPublic = true)
         {
-            return Ok(fo, "save", "EntityFooMessage", fo.WriteFile("msg.xml", "<EntityFooMessage><tblFooMessage><MessageDate>2026-05-01</MessageDate><Subject>" + subject
+            return Ok(fo, "save", "EntityFooMessage", fo.WriteFile("msg.xml", "<EntityFooMessage><tblFooMessage><MessageDate>" + Y + "-05-01</MessageDate><Subject>" + subject
                 + "</Subject><IsPublic>" + isPublic.ToString().ToLower() + "</IsPublic></tblFooMessage></EntityFooMessage>"));
         }
 
@@ -97,6 +98,11 @@ namespace FO.Tests
                 Assert.Equal("deleted", Ok(fo, "user", "delete", "3"));
                 Assert.Equal(1, fo.Run("--pin", "8888", "start").ExitCode);
                 Assert.Equal(0L, fo.Sql("FO_Support", "SELECT COUNT(*) FROM tblUser WHERE UserID=3"));
+
+                fo.Sql(Period, "INSERT INTO tblAccountsRelated (MasterAccountID, AccountID) VALUES (1, 5)");
+                fo.Sql(Period, "INSERT INTO tblAccountsRelated (MasterAccountID, AccountID) VALUES (1, 7)");
+                Assert.Equal("5 7 1", Ok(fo, "user", "accounts", "1"));
+                Assert.Equal("0", Ok(fo, "user", "accounts", "0"));
             }
         }
 
@@ -257,8 +263,8 @@ namespace FO.Tests
             using (var fo = new FoRunner())
             {
                 Assert.Equal("not locked", Ok(fo, "lock"));
-                Assert.Equal("locked to 2026-03-31 by Admin", Ok(fo, "lock", "2026-03-31"));
-                Assert.Equal("locked to 2026-03-31 by Admin", Ok(fo, "lock"));
+                Assert.Equal("locked to " + Y + "-03-31 by Admin", Ok(fo, "lock", Y + "-03-31"));
+                Assert.Equal("locked to " + Y + "-03-31 by Admin", Ok(fo, "lock"));
                 fo.Sql(Period, "INSERT INTO tblGliderBook (RecordID, DocNumber) VALUES (1, 'A')");
                 fo.Sql(Period, "INSERT INTO tblGliderBook (RecordID, DocNumber) VALUES (2, 'B')");
                 fo.Sql(Period, "INSERT INTO tblGliderBook (RecordID, DocNumber) VALUES (3, 'C')");
@@ -266,6 +272,28 @@ namespace FO.Tests
                 Assert.Equal(2L, fo.Sql(Period, "SELECT SUM(LockLevel) FROM tblGliderBook"));
                 Assert.Equal("not locked", Ok(fo, "lock", "cancel"));
                 Fails(fo, "lock", "31.13.2026");
+            }
+        }
+
+        [Fact]
+        public void Start11_LockedDatesAndRecordsRefuseEditsWithoutTheirPermission()
+        {
+            using (var fo = new FoRunner())
+            {
+                Ok(fo, "user", "save", "Pilot", "5555", "1=Edit");
+                Ok(fo, "lock", Y + "-03-31");
+                string move = "<EntityInternalMove><tblInternalMove><DocNumber>IF-1</DocNumber><DocDate>{0}</DocDate><Subject>Vlek</Subject></tblInternalMove></EntityInternalMove>";
+                string locked = fo.WriteFile("m1.xml", string.Format(move, Y + "-03-31"));
+                Assert.Contains("validation date lock", Fails(fo, "--pin", "5555", "save", "EntityInternalMove", locked));
+                Assert.Equal("1", Ok(fo, "save", "EntityInternalMove", locked));
+                Assert.Equal("2", Ok(fo, "--pin", "5555", "save", "EntityInternalMove", fo.WriteFile("m2.xml", string.Format(move, Y + "-04-01"))));
+
+                Ok(fo, "lock", "level", "1", "tblInternalMove", "InternalMoveID", "2");
+                string edit = fo.WriteFile("m3.xml", "<EntityInternalMove><tblInternalMove><InternalMoveID>2</InternalMoveID><Subject>Změna</Subject></tblInternalMove></EntityInternalMove>");
+                Assert.Contains("validation record lock", Fails(fo, "--pin", "5555", "save", "EntityInternalMove", edit));
+                Ok(fo, "user", "save", "Pilot", "5555", "2", "1=Edit", "400=Edit");
+                Ok(fo, "--pin", "5555", "save", "EntityInternalMove", edit);
+                Assert.Equal("Změna", fo.Sql(Period, "SELECT Subject FROM tblInternalMove WHERE InternalMoveID=2"));
             }
         }
 
@@ -382,14 +410,14 @@ namespace FO.Tests
                 Assert.Contains("plan.pdf 4 bytes", Ok(fo, "attach", "EntityFooMessage", copy));
                 Assert.EndsWith("changed for the service: 1 Brigáda, 3 Brigáda", Ok(fo, "messages", "sync"));
                 Assert.EndsWith("changed for the service:", Ok(fo, "messages"));
-                Assert.Contains("2 2026-05-01 Interní, public False, changed False", Ok(fo, "messages"));
+                Assert.Contains("2 " + Y + "-05-01 Interní, public False, changed False", Ok(fo, "messages"));
 
                 string log = "<EntityCommunicationLog><tblFooCommLog><LogDate>{0}</LogDate><LogState>1</LogState></tblFooCommLog>"
                     + "<tblFooCommLogError><LogErrorID>-1</LogErrorID><LogID>-1</LogID><Message>timeout</Message></tblFooCommLogError></EntityCommunicationLog>";
-                Ok(fo, "save", "EntityCommunicationLog", fo.WriteFile("l1.xml", string.Format(log, "2026-01-05")));
-                Ok(fo, "save", "EntityCommunicationLog", fo.WriteFile("l2.xml", string.Format(log, "2026-06-05")));
+                Ok(fo, "save", "EntityCommunicationLog", fo.WriteFile("l1.xml", string.Format(log, Y + "-01-05")));
+                Ok(fo, "save", "EntityCommunicationLog", fo.WriteFile("l2.xml", string.Format(log, Y + "-06-05")));
                 Assert.Contains("<Message>timeout</Message>", Ok(fo, "show", "EntityCommunicationLog", "1"));
-                Ok(fo, "commlog-purge", "2026-03-01");
+                Ok(fo, "commlog-purge", Y + "-03-01");
                 Fails(fo, "show", "EntityCommunicationLog", "1");
                 Assert.Equal(1L, fo.Sql(Period, "SELECT COUNT(*) FROM tblFooCommLogError"));
                 Assert.Equal("deleted", Ok(fo, "delete", "EntityCommunicationLog", "2"));

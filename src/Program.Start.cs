@@ -1,0 +1,516 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using FO.Data;
+using FO.Module_Lists;
+using FO.Security;
+using FO.Settings;
+using FO.Users;
+
+namespace FO
+{
+    /// <summary>Commands of the START jobs: settings, users, periods, lists, infrastructure.</summary>
+    public static partial class Program
+    {
+        static object ParseInvariant(string value, Type type)
+        {
+            if (type.IsEnum)
+                return Enum.Parse(type, value, true);
+            if (type == typeof(DateTime))
+                return DateTime.Parse(value, CultureInfo.InvariantCulture);
+            return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+        }
+
+        static string Format(object value)
+        {
+            return Convert.ToString(value, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>START-2: settings [NAME VALUE]... sets the named CommonSettings, saves and reloads; prints all simple settings.</summary>
+        static string SettingsCommand(string[] a)
+        {
+            var props = typeof(CommonSettings).GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                .Where(p => p.CanRead && p.GetIndexParameters().Length == 0 && (p.PropertyType.IsPrimitive || p.PropertyType.IsEnum || p.PropertyType == typeof(string) || p.PropertyType == typeof(decimal) || p.PropertyType == typeof(DateTime)))
+                .OrderBy(p => p.Name).ToList();
+            if (a.Length > 0)
+            {
+                for (int i = 0; i + 1 < a.Length; i += 2)
+                {
+                    PropertyInfo p = props.FirstOrDefault(x => x.CanWrite && x.Name.Equals(a[i], StringComparison.OrdinalIgnoreCase));
+                    if (p == null)
+                        throw new ArgumentException("No setting " + a[i] + ".");
+                    p.SetValue(CommonSettings.Instance, ParseInvariant(a[i + 1], p.PropertyType));
+                }
+                CommonSettings.Instance.Save();
+                CommonSettings.Reload();
+            }
+            return string.Join(Environment.NewLine, props.Select(p => p.Name + "=" + Format(p.GetValue(CommonSettings.Instance))));
+        }
+
+        /// <summary>START-3: user list | save NAME PIN [ID] [OBJECTID=LEVEL...] | show ID | copy ID NAME PIN | delete ID | profile ID [LCID] | accounts ACCOUNTID.</summary>
+        static string UserCommand(string[] a)
+        {
+            var dm = new UserDataManager();
+            var user = new User();
+            switch (a[0].ToLowerInvariant())
+            {
+                case "list":
+                    return string.Join(Environment.NewLine, dm.GetAllLoginInfos().Select(l => string.Format("login {0}: user {1}, account {2}", l.LoginId, l.UserId, l.AccountId)));
+                case "save":
+                case "copy":
+                    if (a[0].ToLowerInvariant() == "copy")
+                    {
+                        user.UserId = int.Parse(a[1]);
+                        user.Load();
+                        user = user.Copy();
+                        a = new[] { "save", a[2], a[3] };
+                    }
+                    else if (a.Length > 3 && !a[3].Contains("="))
+                    {
+                        user.UserId = int.Parse(a[3]);
+                        user.Load();
+                    }
+                    if (string.IsNullOrWhiteSpace(a[1]) || string.IsNullOrWhiteSpace(a[2]))
+                        throw new ApplicationException("User name and PIN are required.");
+                    string hash = PwdHash.GetHash(a[2]);
+                    if (!dm.CheckPwdUniqueForUser(hash, user.UserId))
+                        throw new ApplicationException("The PIN is used by another login.");
+                    user.UserName = a[1];
+                    foreach (string[] perm in a.Skip(3).Where(s => s.Contains("=")).Select(s => s.Split('=')))
+                    {
+                        PermissionObject obj = PermissionObject.GetObjectByID(int.Parse(perm[0]));
+                        if (obj == null)
+                            throw new ArgumentException("No permission object " + perm[0] + ".");
+                        user.Permissions.RemoveAll(p => p.PermissionObject.ObjectID == obj.ObjectID);
+                        user.Permissions.Add(new Permission(obj, (PermissionLevel)Enum.Parse(typeof(PermissionLevel), perm[1], true)));
+                    }
+                    int id = user.Save();
+                    dm.SaveUserLogin(id, hash);
+                    return id.ToString();
+                case "show":
+                    user.UserId = int.Parse(a[1]);
+                    user.Load();
+                    return string.Format("{0} profile {1} root {2} note {3}", user.UserName, user.ProfileName, user.IsRoot, user.Note) + Environment.NewLine
+                        + string.Join(Environment.NewLine, user.Permissions.Where(p => p.PermissionLevel != PermissionLevel.None)
+                            .Select(p => string.Format("{0} {1}: {2}", p.PermissionObject.ObjectID, p.PermissionObject.Description, p.PermissionLevel)));
+                case "delete":
+                    user.UserId = int.Parse(a[1]);
+                    user.Load();
+                    dm.DeleteUser(user);
+                    return "deleted";
+                case "profile":
+                    user.UserId = int.Parse(a[1]);
+                    user.Load();
+                    if (a.Length > 2)
+                    {
+                        user.Profile.LanguageUILCID = int.Parse(a[2]);
+                        user.SaveProfile();
+                        user.LoadProfile();
+                    }
+                    return string.Format("profile {0}: language {1}; current user's profile {2}", user.ProfileName, user.Profile.LanguageUILCID, User.Current.ProfileName);
+                case "accounts":
+                    user.AccountId = int.Parse(a[1]);
+                    user.LoadRelatedAccounts();
+                    return string.Join(" ", user.AllAccounts);
+            }
+            throw new ArgumentException("user list|save|show|copy|delete|profile|accounts");
+        }
+
+        /// <summary>START-4: worker PIN: logs the service worker in, prints who, logs out.</summary>
+        static string WorkerCommand(string[] a)
+        {
+            if (!WorkerLogin.Login(a[0]))
+                throw new ApplicationException("No service worker has this PIN.");
+            WorkerInfo w = WorkerLogin.CurrentWorker;
+            string text = string.Format("worker {0}, account {1} {2}, function {3}, can check {4}", w.WorkerID, w.AccountID, w.AccountName, w.FunctionName, w.CanCheck);
+            WorkerLogin.Logout();
+            return text + Environment.NewLine + "logged out: " + (WorkerLogin.CurrentWorker == null);
+        }
+
+        /// <summary>START-5: period [YEAR [current]]: creates the year's database when missing; prints the years.</summary>
+        static string PeriodCommand(string[] a)
+        {
+            if (a.Length > 0)
+            {
+                int year = int.Parse(a[0]);
+                if (year < 1900 || year > 2100)
+                    throw new ArgumentException("Year out of range: " + year);
+                bool existed = EconomicalPeriodManager.YearExists(year);
+                EconomicalPeriodManager.CreateNewEconomicalPeriod(year, a.Length > 1);
+                if (existed)
+                    Console.Error.WriteLine("Period " + year + " exists already.");
+            }
+            return "current " + EconomicalPeriodManager.Current.Year + ", years " + string.Join(" ", EconomicalPeriodManager.Years);
+        }
+
+        /// <summary>START-6: list NAME [FILE.xml]: prints a GlobalLists list; with a file, its rows go into the list and Update saves them.</summary>
+        static string ListCommand(string[] a)
+        {
+            PropertyInfo prop = typeof(GlobalLists).GetProperty(a[0], BindingFlags.Public | BindingFlags.Static | BindingFlags.IgnoreCase);
+            if (prop == null)
+                throw new ArgumentException("No list " + a[0] + ". Lists: " + string.Join(", ", typeof(GlobalLists).GetProperties(BindingFlags.Public | BindingFlags.Static).Where(p => p.Name.EndsWith("List")).Select(p => p.Name)));
+            object manager = prop.GetValue(null);
+            var table = (DataTable)manager.GetType().GetProperty("TableList").GetValue(manager);
+            if (a.Length > 1)
+            {
+                DataColumn key = table.Columns[0];
+                foreach (var element in System.Xml.Linq.XDocument.Load(a[1]).Root.Elements())
+                {
+                    object keyValue = ParseValue(key, element.Element(key.ColumnName));
+                    DataRow row = table.Rows.Cast<DataRow>().FirstOrDefault(r => r.RowState != DataRowState.Deleted && r[key].Equals(keyValue));
+                    if (row != null && element.Attribute("delete") != null)
+                    {
+                        row.Delete();
+                        continue;
+                    }
+                    bool isNew = row == null;
+                    if (isNew)
+                        row = table.NewRow();
+                    foreach (var field in element.Elements())
+                    {
+                        DataColumn col = table.Columns[field.Name.LocalName];
+                        if (col != null && !col.ReadOnly && col.Expression == "" && !(col == key && (keyValue is DBNull || keyValue is int && (int)keyValue <= 0)))
+                            row[col] = ParseValue(col, field);
+                    }
+                    if (isNew)
+                        table.Rows.Add(row);
+                }
+                manager.GetType().GetMethod("Update").Invoke(manager, null);
+                table = (DataTable)manager.GetType().GetProperty("TableList").GetValue(manager);
+            }
+            var sw = new System.IO.StringWriter();
+            table.WriteXml(sw);
+            return sw.ToString();
+        }
+
+        /// <summary>START-6: lookup airplane REG [DATE] | tariff CODE | account ID | accounts TYPEID...</summary>
+        static string LookupCommand(string[] a)
+        {
+            switch (a[0].ToLowerInvariant())
+            {
+                case "airplane":
+                    var planes = GlobalLists.AirplaneLookupList.TableAirplanes;
+                    return (a.Length > 2 ? planes.GetAirplaneIdByRegistration(a[1], DateTime.Parse(a[2], CultureInfo.InvariantCulture)) : planes.GetAirplaneIdByRegistration(a[1])).ToString();
+                case "tariff":
+                    DataRow tariff = GlobalLists.TariffList.TableList.GetTariff(a[1]);
+                    if (tariff == null)
+                        throw new ApplicationException("No tariff " + a[1] + ".");
+                    return string.Join(" | ", tariff.Table.Columns.Cast<DataColumn>().Select(c => c.ColumnName + "=" + Format(tariff[c])));
+                case "account":
+                    return GlobalLists.AccountLookupList.TableList.GetAccountName(int.Parse(a[1]));
+                case "accounts":
+                    var types = a.Skip(1).Select(Module_Accounts.AccountTypes.GetAccountType).ToArray();
+                    return string.Join(Environment.NewLine, GlobalLists.AccountLookupList.GetAccountsByTypes(types).Cast<DataRowView>().Select(r => r["AccountID"] + " " + r["AccountName"]));
+            }
+            throw new ArgumentException("lookup airplane|tariff|account|accounts");
+        }
+        /// <summary>START-8: task-prices fixed ID... | coef COEF fixed|hourly|both | set PRICE fixed|hourly|both | fc; saves the list and prints it with average hours.</summary>
+        static string TaskPricesCommand(string[] a)
+        {
+            MaintenanceTaskListManager list = GlobalLists.MaintenanceTaskList;
+            MaintenanceTaskListTable t = list.TableList;
+            var rows = t.UndeletedRows().ToList();
+            bool fix = a.Length > 2 && a[2] != "hourly", hourly = a.Length > 2 && a[2] != "fixed";
+            switch (a[0].ToLowerInvariant())
+            {
+                case "fixed": t.RecalculateFixedPrice(a.Skip(1).Select(int.Parse).ToArray()); break;
+                case "coef": t.RecalculateWithCoef(rows, decimal.Parse(a[1], CultureInfo.InvariantCulture), fix, hourly); break;
+                case "set": t.SetPriceValues(rows, decimal.Parse(a[1], CultureInfo.InvariantCulture), fix, hourly); break;
+                case "fc": t.RecalculateAllFc(); break;
+                case "show": break;
+                default: throw new ArgumentException("task-prices fixed|coef|set|fc|show");
+            }
+            list.Update();
+            list.LoadAvgHours();
+            return string.Join(Environment.NewLine, list.TableList.UndeletedRows().Select(r => string.Format(CultureInfo.InvariantCulture,
+                "{0} {1}: price {2}, hourly {3}, hours {4}, FC {5}/{6}, avg hours {7}", r[t.colMaintenanceTaskID], r[t.colNameAndAssignment], r[t.colPrice], r[t.colHourlyPrice], r[t.colRequiredHours], r[t.colPriceFC], r[t.colHourlyPriceFC], r[t.colAvgHours])));
+        }
+
+        /// <summary>START-9: usage account|airplane|tariff|membertariff|parapricelist|paratask|parachutetype|activity ID: the documents that use it.</summary>
+        static string UsageCommand(string[] a)
+        {
+            IEnumerable<string> used;
+            switch (a[0].ToLowerInvariant())
+            {
+                case "account": used = new Module_Accounts.AccountUsingChecker().AccountUsing(int.Parse(a[1])); break;
+                case "airplane": used = new Module_Accounts.AccountUsingChecker().AirplaneUsing(int.Parse(a[1])); break;
+                case "tariff": used = new Gen.TariffUsingChecker().FlightTariffUsing(a[1]); break;
+                case "membertariff": used = new Gen.TariffUsingChecker().MemberTariffUsing(a[1]); break;
+                case "parapricelist": used = new Gen.TariffUsingChecker().ParaPriceListUsing(a[1]); break;
+                case "paratask": used = new Gen.ParaUsingChecker().GetDocNumbersWithParaTask(int.Parse(a[1])); break;
+                case "parachutetype": used = new Gen.ParaUsingChecker().GetDocNumbersWithParchuteType(int.Parse(a[1])); break;
+                case "activity":
+                    var checker = new AggregateActivityUsing();
+                    used = checker.IsActivityUsed(int.Parse(a[1])) ? checker.GetRegistrations(int.Parse(a[1])).DefaultIfEmpty("used") : null;
+                    break;
+                default: throw new ArgumentException("usage account|airplane|tariff|membertariff|parapricelist|paratask|parachutetype|activity ID");
+            }
+            return used == null || !used.Any() ? "not used" : string.Join(Environment.NewLine, used.Select(u => u.StartsWith("ws_") ? Text(u) : u));
+        }
+
+        /// <summary>START-10: docnum SERIES [YEAR | exists NUMBER]: next free number of a DocNumberLineManagers series, or whether a number exists.</summary>
+        static string DocNumCommand(string[] a)
+        {
+            FieldInfo field = typeof(Gen.DocNumberLineManagers).GetField(a[0], BindingFlags.Public | BindingFlags.Static | BindingFlags.IgnoreCase);
+            PropertyInfo prop = typeof(Gen.DocNumberLineManagers).GetProperty(a[0], BindingFlags.Public | BindingFlags.Static | BindingFlags.IgnoreCase);
+            var line = (Gen.DocNumberLineManager)(field != null ? field.GetValue(null) : prop != null ? prop.GetValue(null) : null);
+            if (line == null)
+                throw new ArgumentException("No series " + a[0] + ".");
+            if (a.Length > 2 && a[1] == "exists")
+                return line.DocNumberExists(a[2]) ? "exists" : "free";
+            return line.GetNextDocNumber(a.Length > 1 ? int.Parse(a[1]) : EconomicalPeriodManager.Current.Year);
+        }
+
+        /// <summary>START-11: lock DATE | lock cancel | lock level LEVEL TABLE KEYCOLUMN ID...</summary>
+        static string LockCommand(string[] a)
+        {
+            if (a.Length > 0 && a[0] == "level")
+                new Gen.LockingManager().SetLockLevel(int.Parse(a[1]), a[2], a[3], a.Skip(4).Select(int.Parse).ToArray());
+            else if (a.Length > 0 && a[0] == "cancel")
+                Gen.LockingManager.CancelLockToDate();
+            else if (a.Length > 0)
+                Gen.LockingManager.LockToDate(DateTime.Parse(a[0], CultureInfo.InvariantCulture));
+            return Gen.LockingManager.LockDate == DateTime.MinValue ? "not locked"
+                : string.Format("locked to {0:yyyy-MM-dd} by {1}", Gen.LockingManager.LockDate, Gen.LockingManager.LockedBy);
+        }
+        /// <summary>START-12: backup [ZIP] writes the backup (default: suggested name in the backup folder) and lists its entries; restore ZIP.</summary>
+        static string BackupCommand(string[] a)
+        {
+            string zip = a.Length > 0 ? a[0] : Desktop.Backup.BackupManager.SuggestBackupFileName();
+            Desktop.Backup.BackupManager.CreateInstance().BackupAll(zip);
+            using (var z = Ionic.Zip.ZipFile.Read(zip))
+                return zip + Environment.NewLine + string.Join(Environment.NewLine, z.Entries.Where(e => !e.IsDirectory).Select(e => e.FileName).OrderBy(n => n));
+        }
+
+        static string RestoreCommand(string[] a)
+        {
+            if (!System.IO.File.Exists(a[0]))
+                throw new ArgumentException("No file " + a[0] + ".");
+            Desktop.Backup.BackupManager.CreateInstance().RestoreAll(a[0]);
+            string db = DataConfiguration.Instance.DBFolder;
+            return "restored" + Environment.NewLine + string.Join(Environment.NewLine, System.IO.Directory.GetFiles(db, "*", System.IO.SearchOption.AllDirectories)
+                .Select(f => f.Substring(db.Length + 1).Replace('\\', '/')).OrderBy(n => n));
+        }
+
+        /// <summary>START-13: attach ENTITY ID [add FILE... | delete ATTACHMENTID...]: the entity's attachments; attach sync [done]: files and deletions waiting for the sync.</summary>
+        static string AttachCommand(string[] a)
+        {
+            var dm = new FileStore.DataManagerFileAttachment();
+            if (a[0] == "sync")
+            {
+                FileStore.TableFileAttachment toSync = dm.LoadFilesToSync(FileStore.FileStoreHelper.GetSynchronizedWorkAreaKeys());
+                string[] deleted = dm.GetUniqueIdsToSyncDelete().ToArray();
+                if (a.Length > 1 && a[1] == "done")
+                {
+                    dm.SetFilesSynchronized(toSync.Rows.Cast<FileStore.FileAttachmentRow>().Select(r => r.UniqueID).ToList());
+                    dm.EraseIdsToSyncDelete();
+                }
+                return "to send: " + string.Join(" ", toSync.Rows.Cast<FileStore.FileAttachmentRow>().Select(r => r.FileName)) + Environment.NewLine + "to delete: " + string.Join(" ", deleted);
+            }
+            EntityDataSet entity = LoadEntity(a[0], int.Parse(a[1]));
+            var table = entity.Tables.OfType<FileStore.TableFileAttachment>().FirstOrDefault();
+            if (table == null)
+                throw new ArgumentException(a[0] + " has no attachments.");
+            if (a.Length > 2)
+            {
+                foreach (string item in a.Skip(3))
+                {
+                    if (a[2] == "delete")
+                        table.DeleteAttachment(int.Parse(item));
+                    else if (!System.IO.File.Exists(item))
+                        throw new ArgumentException("No file " + item + ".");
+                    else if (FileStore.FileStoreHelper.IsFileDangerous(item))
+                        throw new ApplicationException("Dangerous file type: " + item);
+                    else
+                        table.InsertNewRow(System.IO.Path.GetFileName(item), System.IO.Path.GetFullPath(item));
+                }
+                entity.SaveEntity();
+                entity.LoadEntity(int.Parse(a[1]));
+                table = entity.Tables.OfType<FileStore.TableFileAttachment>().First();
+            }
+            return string.Join(Environment.NewLine, table.Rows.Cast<FileStore.FileAttachmentRow>().Select(r => string.Format("{0} {1} {2} bytes, store {3}/{4}, synchronized {5}",
+                r.FileAttachmentID, r.FileName, r.FileSize, r.WorkAreaKey, r.UniqueID, r.IsSynchronized)));
+        }
+
+        /// <summary>START-14: image save FILE | load NAME... | copy NAME | delete NAME | erase | list.</summary>
+        static string ImageCommand(string[] a)
+        {
+            switch (a[0].ToLowerInvariant())
+            {
+                case "save":
+                    string name = Utility.ImageStoreManager.GetNewImageName();
+                    using (var img = System.Drawing.Image.FromFile(a[1]))
+                        Utility.ImageStoreManager.SaveImage(img, name);
+                    return name;
+                case "load":
+                    var cache = new Utility.ImageStoreCache();
+                    return string.Join(Environment.NewLine, a.Skip(1).Concat(a.Skip(1)).Select(n =>
+                    {
+                        System.Drawing.Image img = cache.GetImage(n);
+                        var ms = new System.IO.MemoryStream();
+                        img.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+                        return string.Format("{0}: {1}x{2}, {3}", n, img.Width, img.Height, ((System.Drawing.Bitmap)img).GetPixel(0, 0).Name);
+                    }));
+                case "copy":
+                    return Utility.ImageStoreManager.CopyImage(a[1]);
+                case "delete":
+                    Utility.ImageStoreManager.DeleteImage(a[1]);
+                    return "deleted";
+                case "erase":
+                    Utility.ImageStoreManager.EraseImageStore();
+                    return "erased";
+                case "list":
+                    return System.IO.Directory.Exists(Utility.ImageStoreManager.BasePath)
+                        ? string.Join(Environment.NewLine, System.IO.Directory.GetFiles(Utility.ImageStoreManager.BasePath).Select(System.IO.Path.GetFileName).OrderBy(n => n)) : "";
+            }
+            throw new ArgumentException("image save|load|copy|delete|erase|list");
+        }
+        /// <summary>START-15: online test | online token [YEAR VERSION]: asks the FO online service (FooServiceUrl).</summary>
+        static string OnlineCommand(string[] a)
+        {
+            var communicator = new Online.ServiceCommunicator();
+            Online.ServiceResponse response;
+            if (a[0] == "test")
+                response = communicator.TestCommunication();
+            else if (a[0] == "token")
+                response = a.Length > 2 ? communicator.GetSecurityTokenx(int.Parse(a[1]), a[2]) : communicator.GetSecurityToken();
+            else
+                throw new ArgumentException("online test|token");
+            string text = string.Format("status {0}: {1}", response.StatusInfo.Status, Online.ServiceStatusInfo.GetStatusInfo(response.StatusInfo.Status).Description);
+            if (response.Errors.Count > 0)
+                throw new ApplicationException(text + Environment.NewLine + string.Join(Environment.NewLine, response.Errors));
+            var security = response as Online.SecurityResponse;
+            return security == null ? text : text + Environment.NewLine + "token " + security.SecurityToken;
+        }
+
+        /// <summary>START-16: messages [sync]: the web messages and those changed for the service; with sync, marks them sent.</summary>
+        static string MessagesCommand(string[] a)
+        {
+            var dm = new Online.DataManagerFooMessage();
+            var list = dm.GetMessageList();
+            string changed = string.Join(", ", dm.GetChangedMessages().Select(m => m.Id + " " + m.Subject));
+            if (a.Length > 0 && a[0] == "sync")
+                dm.SetMessagesFooSynchronized();
+            return string.Join(Environment.NewLine, list.Rows.Cast<DataRow>().Select(r => string.Format("{0} {1:yyyy-MM-dd} {2}, public {3}, changed {4}",
+                r[list.colFooMessageID], r[list.colMessageDate], r[list.colSubject], r[list.colIsPublic], r[list.colIsChangeForFoo])))
+                + Environment.NewLine + "changed for the service: " + changed;
+        }
+
+        /// <summary>START-17: licence order [Full|Upgrade] [MODULE...] | data VERSION HWID YEAR... | response STATUS [ERROR...] | version FILE.xml</summary>
+        static string LicenceCommand(string[] a)
+        {
+            switch (a[0].ToLowerInvariant())
+            {
+                case "order":
+                    return new Licence.LicenceOrderBody(a.Length > 1 ? (Licence.LicenceOrderType)Enum.Parse(typeof(Licence.LicenceOrderType), a[1], true) : Licence.LicenceOrderType.Full, a.Skip(2).ToArray()).Text;
+                case "data":
+                    var data = new Licence.LicenceServiceInnerData { AppVersion = a[1], HwId = a[2], RequiredYears = a.Skip(3).Select(int.Parse).ToArray(),
+                        ComputerName = Environment.MachineName, OSUserName = Environment.UserName, OSVersion = Environment.OSVersion.ToString() };
+                    string crypted = data.ToCryptedString();
+                    var back = Licence.LicenceServiceInnerData.FromCryptedString(crypted);
+                    return data.ToXml() + Environment.NewLine + crypted + Environment.NewLine
+                        + string.Format("decrypted: {0} {1} years {2}", back.AppVersion, back.HwId, string.Join(" ", back.RequiredYears));
+                case "response":
+                    var response = new Licence.LicenceServiceResponse { StatusInfo = Licence.LicenceServiceStatusInfo.GetStatusInfo((Licence.LicenceServiceStatus)Enum.Parse(typeof(Licence.LicenceServiceStatus), a[1], true)) };
+                    foreach (string error in a.Skip(2))
+                        response.AddError(error);
+                    string xml = response.ToXml();
+                    var read = Licence.LicenceServiceResponse.FromXml<Licence.LicenceServiceResponse>(xml);
+                    return xml + Environment.NewLine + string.Format("read back: {0}: {1}; errors {2}", read.StatusInfo.Status, read.GetFullDescription(), string.Join(", ", read.Errors));
+                case "version":
+                    var version = Licence.CurrentVersionResponse.FromXml(System.IO.File.ReadAllText(a[1]));
+                    if (version == null)
+                        throw new ApplicationException("Not a version reply.");
+                    return string.Format("version {0}, licence year {1}, {2}: {3}", version.Version, version.LicenceYear, version.DownloadUrl, version.Description);
+            }
+            throw new ArgumentException("licence order|data|response|version");
+        }
+
+        /// <summary>START-18: interchange lessor|service FILE AIRPLANEID... [--all]: exports the airplanes' flights.</summary>
+        static string InterchangeCommand(string[] a)
+        {
+            var exporter = new Interchange.InterchangeExporter();
+            var type = a[0] == "lessor" ? Interchange.InterchangeExportType.ForLessor : Interchange.InterchangeExportType.ForService;
+            exporter.Export(a.Skip(2).Where(x => x != "--all").Select(int.Parse).ToArray(), a[1], type, () => false, CommonSettings.Instance.OrganizationID, a.Contains("--all"));
+            return "exported: " + string.Join(", ", exporter.ExportedRegistrations);
+        }
+
+        /// <summary>START-19: layout save REPORTCLASS NAME [DISPLAYNAME] [primary] | list REPORTCLASS | load ID | primary ID | delete ID</summary>
+        static string LayoutCommand(string[] a)
+        {
+            var dm = new Print.DataManagerUserReport();
+            Func<string, Print.FOReportBase> report = name =>
+            {
+                Type type = typeof(Program).Assembly.GetTypes().FirstOrDefault(t => (t.Name == name || t.FullName == name) && typeof(Print.FOReportBase).IsAssignableFrom(t));
+                if (type == null)
+                    throw new ArgumentException("No report " + name + ".");
+                return (Print.FOReportBase)Activator.CreateInstance(type);
+            };
+            Print.UserReport saved = a[0] == "save" || a[0] == "list" ? null : dm.LoadUserReport(int.Parse(a[1]));
+            if (saved == null && a[0] != "save" && a[0] != "list")
+                throw new ArgumentException("No layout " + a[1] + ".");
+            switch (a[0].ToLowerInvariant())
+            {
+                case "save":
+                    Print.FOReportBase r = report(a[1]);
+                    if (a.Length > 3 && a[3] != "primary")
+                        r.DisplayName = a[3];
+                    saved = new Print.UserReport(r) { ReportName = a[2], IsPrimary = a.Contains("primary") };
+                    if (string.IsNullOrWhiteSpace(saved.ReportName))
+                        throw new ApplicationException("A layout needs a name.");
+                    saved.SetReportLayout(r);
+                    saved.Save();
+                    return saved.ReportId.ToString();
+                case "list":
+                    return string.Join(Environment.NewLine, dm.LoadReportList(report(a[1]).Identification).Select(u => string.Format("{0} {1}{2}", u.ReportId, u.ReportName, u.IsPrimary ? " (primary)" : "")));
+                case "load":
+                    Print.FOReportBase loaded = report(saved.ParentName);
+                    saved.RestoreReportLayout(loaded);
+                    return string.Format("{0} {1}: display name {2}", saved.ReportId, saved.ReportName, loaded.DisplayName);
+                case "primary":
+                    saved.IsPrimary = true;
+                    saved.SetAsPrimary();
+                    saved.Save();
+                    return "primary";
+                case "delete":
+                    saved.Delete();
+                    return "deleted";
+            }
+            throw new ArgumentException("layout save|list|load|primary|delete");
+        }
+
+        /// <summary>START-20: aircraft list | add NAME [FROMNAME] | xml NAME | delete ID: the weight-and-balance library.</summary>
+        static string AircraftCommand(string[] a)
+        {
+            var list = FlightBalance.Utility.AircraftLibrary.AircraftList;
+            Func<string, FlightBalance.Utility.Aircraft> find = name => list.FirstOrDefault(x => x.Name == name) ?? throw new ArgumentException("No aircraft " + name + ".");
+            switch (a[0].ToLowerInvariant())
+            {
+                case "list":
+                    break;
+                case "add":
+                    if (string.IsNullOrWhiteSpace(a[1]))
+                        throw new ApplicationException("An aircraft needs a name.");
+                    FlightBalance.Utility.Aircraft acft = a.Length > 2 ? find(a[2]).Clone() : FlightBalance.Utility.AircraftLibrary.DefaultAircaft;
+                    acft.Name = a[1];
+                    acft.IsBuiltIn = false;
+                    FlightBalance.Utility.AircraftLibrary.AddAircraft(acft);
+                    break;
+                case "xml":
+                    return find(a[1]).GetXml();
+                case "delete":
+                    FlightBalance.Utility.Aircraft gone = list.FirstOrDefault(x => x.InternalID == int.Parse(a[1])) ?? throw new ArgumentException("No aircraft " + a[1] + ".");
+                    FlightBalance.Utility.AircraftLibrary.DeleteDircraft(gone);
+                    break;
+                default:
+                    throw new ArgumentException("aircraft list|add|xml|delete");
+            }
+            return string.Join(Environment.NewLine, FlightBalance.Utility.AircraftLibrary.AircraftList.Select(x => string.Format(CultureInfo.InvariantCulture,
+                "{0} {1}{2}: max {3}, {4} stations", x.InternalID, x.Name, x.IsBuiltIn ? " (built in)" : "", x.MaxWeight, x.Stations.Count)));
+        }
+    }
+}

@@ -364,7 +364,7 @@ namespace FO
             string key = error.Substring(at).Trim();
             string text = typeof(Program).Assembly.GetManifestResourceNames().Where(n => n.EndsWith(".Resources.resources"))
                 .Select(n => new ResourceManager(n.Substring(0, n.Length - ".resources".Length), typeof(Program).Assembly).GetString(key))
-                .FirstOrDefault(s => s != null);
+                .FirstOrDefault(s => s != null && s != key);
             return error.Substring(0, at) + (at > 0 ? " " : "") + (text ?? key);
         }
     }

@@ -14,16 +14,9 @@ namespace FO.Tests
 
         static string D(string monthDay) => Y + "-" + monthDay;
 
-        static string Ok(FoRunner fo, params string[] args)
-        {
-            var r = fo.Run(args);
-            Assert.True(r.ExitCode == 0, string.Join(" ", args) + ": " + r.Err);
-            return r.Out.Trim();
-        }
-
         static string Save(FoRunner fo, string entity, string xml)
         {
-            return Ok(fo, "save", entity, fo.WriteFile(Guid.NewGuid().ToString("N") + ".xml", "<" + entity + ">" + xml + "</" + entity + ">"));
+            return fo.Ok("save", entity, fo.WriteFile(Guid.NewGuid().ToString("N") + ".xml", "<" + entity + ">" + xml + "</" + entity + ">"));
         }
 
         /// <summary>Person Jan Novák (account 1), engine airplane OK-ABC (account 2, airplane 1) with tariff A.</summary>
@@ -61,7 +54,7 @@ namespace FO.Tests
             using (var fo = new FoRunner())
             {
                 Base(fo);
-                string shown = Ok(fo, "show", "EntityAirplane", "2");
+                string shown = fo.Ok("show", "EntityAirplane", "2");
                 Assert.Contains("<Registration>OK-ABC</Registration>", shown);
                 Assert.Contains("<AccountName>Z-142</AccountName>", shown);
                 Assert.Contains("<TariffCode>A</TariffCode>", shown);
@@ -72,7 +65,7 @@ namespace FO.Tests
                 var copy = fo.Run("copy", "EntityAirplane", "2");
                 Assert.Equal(1, copy.ExitCode);
                 Assert.Contains("tblAirplane.RegistrationSufix", copy.Err);
-                Assert.Equal("deleted", Ok(fo, "delete", "EntityAirplane", "2"));
+                Assert.Equal("deleted", fo.Ok("delete", "EntityAirplane", "2"));
                 Assert.Equal(0L, fo.Sql(Period, "SELECT COUNT(*) FROM tblAirplane"));
                 Assert.Equal(1, fo.Run("show", "EntityAirplane", "2").ExitCode);
             }
@@ -86,10 +79,10 @@ namespace FO.Tests
                 Base(fo);
                 Assert.Equal("1", Save(fo, "PeopleEntity", "<tblAccount><AccountID>1</AccountID></tblAccount><tblPeopleToExpertness><PeopleToExpertnessID>-1</PeopleToExpertnessID>"
                     + "<PeopleID>1</PeopleID><QualificationTypeID>1</QualificationTypeID><ValidTo>" + D("12-31") + "</ValidTo></tblPeopleToExpertness>"));
-                string shown = Ok(fo, "show", "PeopleEntity", "1");
+                string shown = fo.Ok("show", "PeopleEntity", "1");
                 Assert.Contains("<AccountName>Novák Jan</AccountName>", shown);
                 Assert.Contains("<QualificationTypeID>1</QualificationTypeID>", shown);
-                string copy = Ok(fo, "copy", "PeopleEntity", "1");
+                string copy = fo.Ok("copy", "PeopleEntity", "1");
                 Assert.Equal("Novák Jan", fo.Sql(Period, "SELECT AccountName FROM tblAccount WHERE AccountID=" + copy));
 
                 var bad = fo.Run("save", "PeopleEntity", fo.WriteFile("bad.xml", "<PeopleEntity><tblAccount><AccountID>-1</AccountID></tblAccount><tblPeople><PeopleID>-1</PeopleID><FirstName>Eva</FirstName></tblPeople></PeopleEntity>"));
@@ -122,9 +115,9 @@ namespace FO.Tests
                 Assert.Equal(0, fo.Run("start").ExitCode);
                 string id = Save(fo, "EntityOrganization", "<tblAccount><AccountID>-1</AccountID><AccountName>Servis</AccountName></tblAccount><tblOrganization><OrganizationID>-1</OrganizationID>"
                     + "<OrganizationName>Letecký servis</OrganizationName><ICO>12345678</ICO></tblOrganization>");
-                Assert.Contains("<ICO>12345678</ICO>", Ok(fo, "show", "EntityOrganization", id));
-                Assert.Equal(id, Ok(fo, "org-by-ico", "12345678"));
-                Assert.Equal("0", Ok(fo, "org-by-ico", "87654321"));
+                Assert.Contains("<ICO>12345678</ICO>", fo.Ok("show", "EntityOrganization", id));
+                Assert.Equal(id, fo.Ok("org-by-ico", "12345678"));
+                Assert.Equal("0", fo.Ok("org-by-ico", "87654321"));
             }
         }
 
@@ -134,11 +127,11 @@ namespace FO.Tests
             using (var fo = new FoRunner())
             {
                 Assert.Equal(0, fo.Run("start").ExitCode);
-                Assert.Equal("001", Ok(fo, "account-new-index", "O"));
+                Assert.Equal("001", fo.Ok("account-new-index", "O"));
                 string id = Save(fo, "EntityOther", "<tblAccount><AccountName>Pokladna</AccountName></tblAccount>");
                 Assert.Equal("001", fo.Sql(Period, "SELECT Indx FROM tblAccount WHERE AccountID=" + id));
-                Assert.Equal("002", Ok(fo, "account-new-index", "O"));
-                Assert.Equal("000001", Ok(fo, "account-new-index", "A"));
+                Assert.Equal("002", fo.Ok("account-new-index", "O"));
+                Assert.Equal("000001", fo.Ok("account-new-index", "A"));
             }
         }
 
@@ -149,7 +142,7 @@ namespace FO.Tests
             {
                 Base(fo);
                 Flight(fo, "M1", D("03-01"), 1, 60, 1, ", PilotPriceShare, PilotRewardAccountID, Pilot2PriceShare, Pilot2RewardAccountID", ", 100, 1, 50, 1");
-                string text = Ok(fo, "account-statement", "1", D("01-01"), D("12-31"), D("03-02"));
+                string text = fo.Ok("account-statement", "1", D("01-01"), D("12-31"), D("03-02"));
                 string pilot = text.Split('\n').Single(l => l.StartsWith("03/01") && l.Contains("\t100\t"));
                 string pilot2 = text.Split('\n').Single(l => l.StartsWith("03/01") && l.Contains("\t50\t"));
                 Assert.NotEqual(pilot.Split('\t').Last(), pilot2.Split('\t').Last());
@@ -169,10 +162,10 @@ namespace FO.Tests
             {
                 Assert.Equal(0, fo.Run("start").ExitCode);
                 string id = Save(fo, "EntityOther", "<tblAccount><AccountName>Banka</AccountName><AmountInitial>1000</AmountInitial></tblAccount>");
-                Assert.StartsWith(id + "\t1000", Ok(fo, "account-balance", id));
+                Assert.StartsWith(id + "\t1000", fo.Ok("account-balance", id));
                 Save(fo, "EntityOther", "<tblAccount><AccountID>" + id + "</AccountID><AmountInitial>400</AmountInitial></tblAccount>");
                 Save(fo, "EntityOther", "<tblAccount><AccountName>Pokladna</AccountName><AmountInitial>-100</AmountInitial></tblAccount>");
-                Assert.Equal(id + "\t400\n" + (int.Parse(id) + 1) + "\t-100\nall\t300", Ok(fo, "account-balance", id, (int.Parse(id) + 1).ToString()).Replace("\r", ""));
+                Assert.Equal(id + "\t400\n" + (int.Parse(id) + 1) + "\t-100\nall\t300", fo.Ok("account-balance", id, (int.Parse(id) + 1).ToString()).Replace("\r", ""));
             }
         }
 
@@ -185,13 +178,13 @@ namespace FO.Tests
                 string club = Save(fo, "EntityOther", "<tblAccount><AccountName>Klub</AccountName></tblAccount>");
                 string saver = Save(fo, "EntityOther", "<tblAccount><AccountName>Střádal</AccountName><AmountInitial>700</AmountInitial></tblAccount>");
                 string debtor = Save(fo, "EntityOther", "<tblAccount><AccountName>Dlužník</AccountName><AmountInitial>-500</AmountInitial></tblAccount>");
-                string text = Ok(fo, "account-interest", D("02-01"), D("02-28"), "24", "36.5", club, saver, debtor);
+                string text = fo.Ok("account-interest", D("02-01"), D("02-28"), "24", "36.5", club, saver, debtor);
                 Assert.Contains(saver + "\tStřádal\t13\t0\t13", text);
                 Assert.Contains(debtor + "\tDlužník\t0\t-14\t-14", text);
                 Assert.Equal(2L, fo.Sql(Period, "SELECT COUNT(*) FROM tblInternalMove"));
-                Assert.Contains(club + "\t1", Ok(fo, "account-balance", club, saver, debtor));
-                Assert.Contains(saver + "\t713", Ok(fo, "account-balance", saver));
-                Assert.Contains(debtor + "\t-514", Ok(fo, "account-balance", debtor));
+                Assert.Contains(club + "\t1", fo.Ok("account-balance", club, saver, debtor));
+                Assert.Contains(saver + "\t713", fo.Ok("account-balance", saver));
+                Assert.Contains(debtor + "\t-514", fo.Ok("account-balance", debtor));
             }
         }
 
@@ -209,7 +202,7 @@ namespace FO.Tests
             {
                 Base(fo);
                 Aggregates(fo);
-                string[] rows = Ok(fo, "airplane-check", "2", D("03-25")).Split('\n');
+                string[] rows = fo.Ok("airplane-check", "2", D("03-25")).Split('\n');
                 Assert.Contains("\tMotor\t", rows[1]);
                 Assert.Equal("True", rows[1].Split('\t')[5]);
                 Assert.Equal("False", rows[2].Split('\t')[5]);
@@ -224,7 +217,7 @@ namespace FO.Tests
             {
                 Base(fo);
                 Aggregates(fo);
-                string text = Ok(fo, "aggregate-execute", "2", "1", D("03-26"));
+                string text = fo.Ok("aggregate-execute", "2", "1", D("03-26"));
                 Assert.DoesNotContain("\t1\tMotor", text);
                 Assert.Equal(D("04-01"), fo.Sql(Period, "SELECT substr(RestrictionDatePrev, 1, 10) FROM tblAirplaneToAggregate WHERE AggregateName='Motor'"));
                 Assert.Equal(new DateTime(Y, 3, 26).AddDays(364).ToString("yyyy-MM-dd"), fo.Sql(Period, "SELECT substr(RestrictionDate, 1, 10) FROM tblAirplaneToAggregate WHERE AggregateName='Motor'"));
@@ -234,13 +227,13 @@ namespace FO.Tests
                 fo.Sql(Period, "INSERT INTO tblAirplaneInitialState(AirplaneID, InitialStateName, AirplaneInitialStateTypeID, AirplaneInitialStateKindID, StartDate, RinCount, RinCountCorrection, [Order]) "
                     + "VALUES (1, 'RIN', 3, 6, '" + D("01-01") + " 00:00:00', 10, 0, 1)");
                 fo.Sql(Period, "UPDATE tblAirplaneToAggregate SET RinInitialStateID=(SELECT MAX(AirplaneInitialStateID) FROM tblAirplaneInitialState) WHERE AggregateName='Vrtule'");
-                string kept = Ok(fo, "aggregate-execute", "2", "2", D("03-26"), "keep").Split('\n').Single(l => l.StartsWith("2\tVrtule"));
+                string kept = fo.Ok("aggregate-execute", "2", "2", D("03-26"), "keep").Split('\n').Single(l => l.StartsWith("2\tVrtule"));
                 Assert.Equal("True", kept.Split('\t')[6]);
                 Assert.Equal("10.75", kept.Split('\t')[9]);
                 Assert.Equal("No aggregate 99.", fo.Run("aggregate-execute", "2", "99", D("03-26")).Err.Trim());
 
                 string other = Save(fo, "EntityAirplane", "<tblAccount><AccountID>-1</AccountID></tblAccount><tblAirplane><AirplaneID>-1</AirplaneID><RegistrationPrefix>OK</RegistrationPrefix><RegistrationSufix>XYZ</RegistrationSufix><AirplaneTypeID>1</AirplaneTypeID></tblAirplane>");
-                Ok(fo, "aggregate-copy", other, "2");
+                fo.Ok("aggregate-copy", other, "2");
                 Assert.Equal(2L, fo.Sql(Period, "SELECT COUNT(*) FROM tblAirplaneToAggregate WHERE AirplaneID=2 AND IsDone=0"));
             }
         }
@@ -260,7 +253,7 @@ namespace FO.Tests
                     + "</StartDate><HobbsCount>100</HobbsCount><HobbsCountCorrection>5</HobbsCountCorrection><TachCountCorrection>50</TachCountCorrection></tblAirplaneInitialState>");
                 foreach (string book in new[] { "engine", "propeller", "complete", "airframe" })
                 {
-                    string[] lines = Ok(fo, "aggregate-book", book, "2").Split('\n');
+                    string[] lines = fo.Ok("aggregate-book", book, "2").Split('\n');
                     int hobbs = Array.IndexOf(lines[0].Trim().Split('\t'), "TotalHOBBS");
                     Assert.Equal(4, lines.Length);
                     if (book == "engine")
@@ -282,7 +275,7 @@ namespace FO.Tests
                 Flight(fo, "M2", D("03-05"), 1, 90, 2);
                 foreach (string mode in new[] { "plain", "cumulate" })
                 {
-                    string[] lines = Ok(fo, "airplane-logbook", "2", mode).Split('\n');
+                    string[] lines = fo.Ok("airplane-logbook", "2", mode).Split('\n');
                     Assert.Equal("OK-ABC", lines[0].Trim());
                     string[] head = lines[1].Split('\t');
                     Assert.Equal("2", lines[3].Split('\t')[Array.IndexOf(head, "TotalHours")]);
@@ -301,7 +294,7 @@ namespace FO.Tests
                 Flight(fo, "M1", D("03-01"), 1, 60, 1);
                 fo.Sql(Period, "INSERT INTO tblTechnicalLogBookLeg(TechnicalLogBookID, OrderNumber, BookNumber) VALUES (5, 1, 'M1')");
                 fo.Sql(Period, "INSERT INTO tblTechnicalLogBookDefect(TechnicalLogBookID, LegNumber, RestrictionName) VALUES (5, 1, 'Prasklé sklo')");
-                string text = Ok(fo, "airplane-tlb", "2");
+                string text = fo.Ok("airplane-tlb", "2");
                 Assert.Contains("Prasklé sklo", text);
                 Assert.Equal(3, text.Split('\n').Length);
             }
@@ -314,17 +307,17 @@ namespace FO.Tests
             {
                 Base(fo);
                 Save(fo, "PeopleEntity", "<tblAccount><AccountID>1</AccountID><AmountInitial>4000</AmountInitial><PayForFlights>1</PayForFlights></tblAccount><tblPeople><PeopleID>1</PeopleID><TariffCode>A</TariffCode></tblPeople>");
-                Assert.Equal("qualifications True, funds True", Ok(fo, "pilot-check", "1", D("03-01"), "1", "60", "1"));
-                Assert.Equal("qualifications True, funds False", Ok(fo, "pilot-check", "1", D("03-01"), "1", "120", "1"));
+                Assert.Equal("qualifications True, funds True", fo.Ok("pilot-check", "1", D("03-01"), "1", "60", "1"));
+                Assert.Equal("qualifications True, funds False", fo.Ok("pilot-check", "1", D("03-01"), "1", "120", "1"));
                 string sponsor = Save(fo, "EntityOther", "<tblAccount><AccountName>Sponzor</AccountName><AmountInitial>1000</AmountInitial></tblAccount>");
                 fo.Sql(Period, "INSERT INTO tblAirplaneToTariff(AirplaneID, TariffCode, PerHour) VALUES (1, 'B', 0)");
                 fo.Sql(Period, "INSERT INTO tblPeopleToTariff(PeopleID, AirplaneID, TariffCode, PaymentAccountID, DateLimit) VALUES (1, 1, 'A', 1, '" + D("12-31") + " 00:00:00')");
                 fo.Sql(Period, "INSERT INTO tblPeopleToTariff(PeopleID, AirplaneID, TariffCode, PaymentAccountID) VALUES (1, 1, 'B', " + sponsor + ")");
-                Assert.Equal("qualifications True, funds True", Ok(fo, "pilot-check", "1", D("03-01"), "1", "120", "1"));
+                Assert.Equal("qualifications True, funds True", fo.Ok("pilot-check", "1", D("03-01"), "1", "120", "1"));
                 fo.Sql(Period, "INSERT INTO tblPeopleToLicenceType(PeopleToLicenceTypeID, PeopleID, LicenceTypeID) VALUES (1, 1, 1)");
                 fo.Sql(Period, "INSERT INTO tblPeopleLicenceToQualification(PeopleToLicenceTypeID, QualificationTypeID, ValidTo, IsTimeRestricted, IsWarning) VALUES (1, 1, '" + D("02-01") + " 00:00:00', 1, 1)");
-                Assert.StartsWith("qualifications False", Ok(fo, "pilot-check", "1", D("03-01")));
-                Assert.StartsWith("qualifications True", Ok(fo, "pilot-check", "2", D("03-01")));
+                Assert.StartsWith("qualifications False", fo.Ok("pilot-check", "1", D("03-01")));
+                Assert.StartsWith("qualifications True", fo.Ok("pilot-check", "2", D("03-01")));
             }
         }
 
@@ -336,10 +329,10 @@ namespace FO.Tests
                 Base(fo);
                 fo.Sql(Period, "INSERT INTO tblTariff(Code, Name, UseFuelCharge) VALUES ('B', 'Cizí', 0)");
                 fo.Sql(Period, "INSERT INTO tblAirplaneToTariff(AirplaneID, TariffCode, PerHour) VALUES (1, 'B', 4000)");
-                string prices = Ok(fo, "airplane-prices", "1");
+                string prices = fo.Ok("airplane-prices", "1");
                 Assert.Contains("3000", prices.Split('\n').Single(l => l.StartsWith("A\t")));
                 Assert.Contains("4000", prices.Split('\n').Single(l => l.StartsWith("B\t")));
-                Ok(fo, "fuel-charge", "2", "40");
+                fo.Ok("fuel-charge", "2", "40");
                 Assert.Equal(1200.0, fo.Sql(Period, "SELECT FuelChargePerHour FROM tblAirplaneToTariff WHERE TariffCode='A'"));
                 Assert.Equal(0.0, fo.Sql(Period, "SELECT FuelChargePerHour FROM tblAirplaneToTariff WHERE TariffCode='B'"));
                 fo.Sql(Period, "INSERT INTO tblAirplaneToTariff(AirplaneID, TariffCode) VALUES (1, 'X')");
@@ -356,14 +349,14 @@ namespace FO.Tests
                 string camo = Save(fo, "EntityOrganization", "<tblAccount><AccountID>-1</AccountID></tblAccount><tblOrganization><OrganizationID>-1</OrganizationID><OrganizationName>CAMO</OrganizationName><ProvideCamoData>true</ProvideCamoData></tblOrganization>");
                 fo.Sql(Period, "UPDATE tblAirplane SET CamoOrgID=" + camo);
                 Flight(fo, "M1", D("03-01"), 1, 60, 1, ", Hobbs, Rin", ", 1, 0.5");
-                Ok(fo, "foo-changes");
+                fo.Ok("foo-changes");
                 fo.Sql(Period, "UPDATE tblAccount SET AmountActual=150 WHERE AccountID=1");
                 Flight(fo, "M2", D("03-05"), 1, 90, 2, ", Hobbs, Rin", ", 1.5, 0.25");
-                string text = Ok(fo, "foo-changes");
+                string text = fo.Ok("foo-changes");
                 Assert.Contains("account 1", text);
                 Assert.Contains("150,00", text);
                 Assert.Contains("airplane OK-ABC flight time 60 -> 150, take-offs 1 -> 3, RIN 0.5 -> 0.75", text);
-                Assert.Equal("", Ok(fo, "foo-changes"));
+                Assert.Equal("", fo.Ok("foo-changes"));
             }
         }
 
@@ -381,9 +374,9 @@ namespace FO.Tests
                 Flight(fo, "M2", D("03-05"), 1, 90, 2);
                 Save(fo, "PeopleEntity", "<tblAccount><AccountID>1</AccountID></tblAccount><tblPeopleToExpertness><PeopleToExpertnessID>-1</PeopleToExpertnessID><PeopleID>1</PeopleID>"
                     + "<QualificationTypeID>1</QualificationTypeID><ValidTo>" + D("12-31") + "</ValidTo></tblPeopleToExpertness>");
-                Assert.Contains("\tFalse\tFalse\t<html>Podmínka je platná do", Ok(fo, "qual-check", "1", D("04-01")));
-                Assert.Contains("\tFalse\tTrue\tChybí přistání: <b>3</b>.", Ok(fo, "qual-check", "1", D("07-15")));
-                Assert.Contains("\tTrue\tTrue\t", Ok(fo, "qual-check", "1", D("12-31")));
+                Assert.Contains("\tFalse\tFalse\t<html>Podmínka je platná do", fo.Ok("qual-check", "1", D("04-01")));
+                Assert.Contains("\tFalse\tTrue\tChybí přistání: <b>3</b>.", fo.Ok("qual-check", "1", D("07-15")));
+                Assert.Contains("\tTrue\tTrue\t", fo.Ok("qual-check", "1", D("12-31")));
             }
         }
 
@@ -427,7 +420,7 @@ namespace FO.Tests
                 fo.Sql(Period, "INSERT INTO tblPeopleToExpertness(PeopleID, QualificationTypeID, ValidTo) VALUES (1, 4, '" + D("05-01") + " 00:00:00')");
                 fo.Sql(Period, "INSERT INTO tblPeopleToExpertness(PeopleID, QualificationTypeID, ValidTo) VALUES (2, 4, '" + D("05-01") + " 00:00:00')");
                 fo.Sql(Period, "INSERT INTO tblPeopleToExpertness(PeopleID, QualificationTypeID, ValidTo) VALUES (2, 5, '" + D("05-01") + " 00:00:00')");
-                Ok(fo, "qual-prolong", "4", (Y + 1) + "-05-01", "2");
+                fo.Ok("qual-prolong", "4", (Y + 1) + "-05-01", "2");
                 Assert.Equal(D("05-01"), fo.Sql(Period, "SELECT substr(ValidTo, 1, 10) FROM tblPeopleToExpertness WHERE PeopleID=1"));
                 Assert.Equal((Y + 1) + "-05-01", fo.Sql(Period, "SELECT substr(ValidTo, 1, 10) FROM tblPeopleToExpertness WHERE PeopleID=2 AND QualificationTypeID=4"));
                 Assert.Equal(D("05-01"), fo.Sql(Period, "SELECT substr(ValidTo, 1, 10) FROM tblPeopleToExpertness WHERE QualificationTypeID=5"));
@@ -443,12 +436,12 @@ namespace FO.Tests
                 Person(fo, "Eva", "Malá", "eva@example.cz");
                 Flight(fo, "M1", D("03-01"), 1, 60, 1);
                 Flight(fo, "M2", D("03-05"), 3, 90, 2);
-                string[] lines = Ok(fo, "pilot-logbook", "airplane", "1").Split('\n');
+                string[] lines = fo.Ok("pilot-logbook", "airplane", "1").Split('\n');
                 Assert.Equal(4, lines.Length);
                 Assert.Contains("\tM1\t", lines[1]);
                 string[] head = lines[2].Split('\t');
                 Assert.Equal("60", lines[3].Split('\t')[Array.IndexOf(head, "SumHours")]);
-                Assert.Equal(2, Ok(fo, "pilot-logbook", "glider", "1").Split('\n').Length);
+                Assert.Equal(2, fo.Ok("pilot-logbook", "glider", "1").Split('\n').Length);
                 Assert.Equal(1, fo.Run("pilot-logbook", "unknown", "1").ExitCode);
             }
         }
@@ -461,15 +454,15 @@ namespace FO.Tests
                 Base(fo);
                 Flight(fo, "M1", D("03-01"), 1, 60, 1);
                 Flight(fo, "M2", D("03-05"), 1, 90, 2);
-                string[] lines = Ok(fo, "flight-summary", "1").Split('\n');
+                string[] lines = fo.Ok("flight-summary", "1").Split('\n');
                 string[] head = lines[0].Split('\t');
                 Assert.Equal("150", lines[1].Split('\t')[Array.IndexOf(head, "SumHours")]);
                 Assert.Equal("3", lines[1].Split('\t')[Array.IndexOf(head, "SumTOs")]);
                 Assert.Equal("150", lines[3].Split('\t')[Array.IndexOf(lines[2].Split('\t'), "TotalTime")]);
 
-                Ok(fo, "flight-time-post", "M1");
-                Assert.EndsWith("\t150\t3", Ok(fo, "flight-time-post", "M2"));
-                Assert.EndsWith("\t90\t2", Ok(fo, "flight-time-post", "M1", "discard"));
+                fo.Ok("flight-time-post", "M1");
+                Assert.EndsWith("\t150\t3", fo.Ok("flight-time-post", "M2"));
+                Assert.EndsWith("\t90\t2", fo.Ok("flight-time-post", "M1", "discard"));
                 Assert.Equal("No flight M9.", fo.Run("flight-time-post", "M9").Err.Trim());
             }
         }
@@ -480,12 +473,12 @@ namespace FO.Tests
             using (var fo = new FoRunner())
             {
                 Base(fo);
-                Assert.Single(Ok(fo, "para-logbook", "1").Split('\n'));
+                Assert.Single(fo.Ok("para-logbook", "1").Split('\n'));
                 fo.Sql(Period, "INSERT INTO tblParaBook(RecordID, DocNumber, FlightDate, AirplaneID, ATD) VALUES (1, 'P1', '" + D("04-01") + " 00:00:00', 1, '" + D("04-01") + " 10:00:00')");
                 fo.Sql(Period, "INSERT INTO tblParaBook(RecordID, DocNumber, FlightDate, AirplaneID, ATD) VALUES (2, 'P2', '" + D("04-02") + " 00:00:00', 1, '" + D("04-02") + " 10:00:00')");
                 fo.Sql(Period, "INSERT INTO tblParaBookJump(ParaBookRecordID, ParachutistAccountID, DropHeight, FreeFallSeconds) VALUES (1, 1, 1200, 10)");
                 fo.Sql(Period, "INSERT INTO tblParaBookJump(ParaBookRecordID, ParachutistAccountID, DropHeight, FreeFallSeconds) VALUES (2, 1, 4000, 50)");
-                string[] lines = Ok(fo, "para-logbook", "1").Split('\n');
+                string[] lines = fo.Ok("para-logbook", "1").Split('\n');
                 string[] head = lines[0].Split('\t');
                 Assert.Equal(new[] { "1", "2" }, lines.Skip(1).Select(l => l.Split('\t')[Array.IndexOf(head, "OrderNumber")]));
                 Assert.Equal("60", lines[2].Split('\t')[Array.IndexOf(head, "FreeFallSecondsSum")].Trim());
@@ -500,8 +493,8 @@ namespace FO.Tests
                 Base(fo);
                 Flight(fo, "M1", D("03-01"), 1, 60, 1);
                 string org = Save(fo, "EntityOrganization", "<tblAccount><AccountID>-1</AccountID></tblAccount><tblOrganization><OrganizationID>-1</OrganizationID><OrganizationName>Servis</OrganizationName><ICO>123</ICO></tblOrganization>");
-                Ok(fo, "gdpr", "person", "1");
-                Ok(fo, "gdpr", "org", org);
+                fo.Ok("gdpr", "person", "1");
+                fo.Ok("gdpr", "org", org);
                 Assert.Equal("XXXX", fo.Sql(Period, "SELECT LastName FROM tblPeople WHERE AccountID=1"));
                 Assert.Equal(DBNull.Value, fo.Sql(Period, "SELECT Email FROM tblPeople WHERE AccountID=1"));
                 Assert.Equal("XXXX", fo.Sql(Period, "SELECT OrganizationName FROM tblOrganization"));
@@ -519,8 +512,8 @@ namespace FO.Tests
                 Assert.Equal(1, fo.Run("work-duty", "1", Y.ToString()).ExitCode);
                 fo.Sql(Period, "INSERT INTO tblMemberTariff(Code, Name, VoluntaryDutyAnnual) VALUES ('M', 'Člen', 10)");
                 fo.Sql(Period, "UPDATE tblPeople SET MemberTariffCode='M'");
-                Assert.StartsWith(Y + "\t10\t0", Ok(fo, "work-duty", "1", Y.ToString()).Split('\n')[1]);
-                Ok(fo, "work-duty", "1", Y.ToString());
+                Assert.StartsWith(Y + "\t10\t0", fo.Ok("work-duty", "1", Y.ToString()).Split('\n')[1]);
+                fo.Ok("work-duty", "1", Y.ToString());
                 Assert.Equal(1L, fo.Sql(Period, "SELECT COUNT(*) FROM tblPeopleToWorkDuty"));
             }
         }
@@ -533,10 +526,10 @@ namespace FO.Tests
                 Base(fo);
                 string eva = Person(fo, "Eva", "Malá", "eva@example.cz", "<City>Brno</City>");
                 Person(fo, "Petr", "Velký", "petr@example.cz");
-                string members = Ok(fo, "member-list", Y.ToString(), "1", eva);
+                string members = fo.Ok("member-list", Y.ToString(), "1", eva);
                 Assert.Equal(3, members.Split('\n').Length);
                 Assert.Contains("\tMalá\t", members);
-                string addresses = Ok(fo, "address-list", eva);
+                string addresses = fo.Ok("address-list", eva);
                 Assert.Contains(eva + "\tEva\tMalá\t\tBrno", addresses);
                 Assert.DoesNotContain("Velký", addresses);
             }
@@ -550,12 +543,12 @@ namespace FO.Tests
                 Base(fo);
                 string eva = Person(fo, "Eva", "Malá", "eva@example.cz");
                 string org = Save(fo, "EntityOrganization", "<tblAccount><AccountID>-1</AccountID></tblAccount><tblOrganization><OrganizationID>-1</OrganizationID><OrganizationName>Servis</OrganizationName><Email>servis@example.cz</Email></tblOrganization>");
-                string emails = Ok(fo, "account-emails", "1", eva);
+                string emails = fo.Ok("account-emails", "1", eva);
                 Assert.Contains("jan@example.cz", emails);
                 Assert.Contains(eva + "\teva@example.cz", emails);
-                Assert.Equal("", Ok(fo, "camo-emails", "2"));
+                Assert.Equal("", fo.Ok("camo-emails", "2"));
                 fo.Sql(Period, "UPDATE tblAirplane SET ServiceOrgID=" + org + ", SendLimitReportToServiceOrg=1");
-                Assert.Equal("servis@example.cz", Ok(fo, "camo-emails", "2"));
+                Assert.Equal("servis@example.cz", fo.Ok("camo-emails", "2"));
             }
         }
     }

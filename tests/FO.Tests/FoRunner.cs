@@ -43,6 +43,22 @@ namespace FO.Tests
             }
         }
 
+        /// <summary>Runs FO.exe, asserts it succeeded and returns its trimmed output.</summary>
+        public string Ok(params string[] args)
+        {
+            var r = Run(args);
+            Xunit.Assert.True(r.ExitCode == 0, string.Join(" ", args) + ": " + r.Err);
+            return r.Out.Trim();
+        }
+
+        /// <summary>Runs FO.exe, asserts it was refused (exit code 1) and returns its trimmed error output.</summary>
+        public string Fails(params string[] args)
+        {
+            var r = Run(args);
+            Xunit.Assert.True(r.ExitCode == 1, string.Join(" ", args) + ": " + r.Out + r.Err);
+            return r.Err.Trim();
+        }
+
         public string WriteFile(string name, string text)
         {
             Directory.CreateDirectory(DataFolder);

@@ -14,29 +14,15 @@ namespace FO.Tests
     {
         static readonly string Period = "FO_" + DateTime.Today.Year;
 
-        static string Ok(FoRunner fo, params string[] args)
-        {
-            var r = fo.Run(args);
-            Assert.True(r.ExitCode == 0, string.Join(" ", args) + ": " + r.Err);
-            return r.Out.Trim();
-        }
-
         static string Save(FoRunner fo, string entity, string xml)
         {
-            return Ok(fo, "save", entity, fo.WriteFile(entity + ".xml", xml));
-        }
-
-        static string Fails(FoRunner fo, params string[] args)
-        {
-            var r = fo.Run(args);
-            Assert.Equal(1, r.ExitCode);
-            return r.Err;
+            return fo.Ok("save", entity, fo.WriteFile(entity + ".xml", xml));
         }
 
         /// <summary>Airplanes 1 OK-ABC (account 1), 2 OK-XYZ (account 2); people accounts 3 Novák, 4 Dvořák; calendar activity 1.</summary>
         static void Basics(FoRunner fo)
         {
-            Ok(fo, "start");
+            fo.Ok("start");
             fo.Sql(Period, "INSERT INTO tblAirplaneKind(AirplaneKindName,Book) VALUES('Motorové','M')");
             fo.Sql(Period, "INSERT INTO tblAirplaneType(AirplaneTypeName,AirplaneKindID,EngineCount) VALUES('Z-142',1,1)");
             fo.Sql(Period, "INSERT INTO tblCalendarActivity(Name,IsDesc) VALUES('Vyhlídkový let',0)");
@@ -76,7 +62,7 @@ namespace FO.Tests
                 + Course("Course", 1, "Refresher", 20) + Course("Course", 2, "CRM", 200) + Course("Check", 1, "Prof check", -10) + "</EntityTrainingStaff>");
             Save(fo, "EntityTrainingFolder", "<EntityTrainingFolder><tblTrainingFolder><TrainingOrgID>1</TrainingOrgID><StudentAccountID>3</StudentAccountID><TrainingKindID>1</TrainingKindID>"
                 + "<FlightSyllabusID>1</FlightSyllabusID><TheorSyllabusID>1</TheorSyllabusID><StaffID_1>1</StaffID_1><DateStart>2026-12-01</DateStart></tblTrainingFolder></EntityTrainingFolder>");
-            Ok(fo, "folder-fill", "1");
+            fo.Ok("folder-fill", "1");
         }
 
         static string Course(string kind, int id, string name, int validInDays)
@@ -104,13 +90,13 @@ namespace FO.Tests
             using (var fo = new FoRunner())
             {
                 Assert.Equal("1", Save(fo, "EntityTrainingOrg", OrgXml));
-                Assert.Contains("<Name>LAPL</Name>", Ok(fo, "show", "EntityTrainingOrg", "1"));
-                Assert.Equal("2", Ok(fo, "copy", "EntityTrainingOrg", "1"));
+                Assert.Contains("<Name>LAPL</Name>", fo.Ok("show", "EntityTrainingOrg", "1"));
+                Assert.Equal("2", fo.Ok("copy", "EntityTrainingOrg", "1"));
                 Assert.Equal(4L, fo.Sql(Period, "SELECT COUNT(*) FROM tblTrainingOrgTrainingKind"));
                 Assert.Equal(DBNull.Value, fo.Sql(Period, "SELECT RegNumber FROM tblTrainingOrg WHERE TrainingOrgID=2"));
-                Assert.Equal("deleted", Ok(fo, "delete", "EntityTrainingOrg", "2"));
+                Assert.Equal("deleted", fo.Ok("delete", "EntityTrainingOrg", "2"));
                 Assert.Equal(2L, fo.Sql(Period, "SELECT COUNT(*) FROM tblTrainingOrgTrainingKind"));
-                Assert.Contains("tblTrainingOrg.Name", Fails(fo, "save", "EntityTrainingOrg", fo.WriteFile("o.xml", "<EntityTrainingOrg><tblTrainingOrg><Name></Name></tblTrainingOrg></EntityTrainingOrg>")));
+                Assert.Contains("tblTrainingOrg.Name", fo.Fails("save", "EntityTrainingOrg", fo.WriteFile("o.xml", "<EntityTrainingOrg><tblTrainingOrg><Name></Name></tblTrainingOrg></EntityTrainingOrg>")));
             }
         }
 
@@ -138,14 +124,14 @@ namespace FO.Tests
             using (var fo = new FoRunner())
             {
                 School(fo);
-                Assert.Equal("2", Ok(fo, "copy", "EntityTheorSyllabus", "1"));
+                Assert.Equal("2", fo.Ok("copy", "EntityTheorSyllabus", "1"));
                 Assert.Equal(2L, fo.Sql(Period, "SELECT COUNT(*) FROM tblTrainingTheorSyllabusSubChapter"));
-                Assert.Equal("2", Ok(fo, "copy", "EntityFlightSyllabus", "1"));
+                Assert.Equal("2", fo.Ok("copy", "EntityFlightSyllabus", "1"));
                 Assert.Equal(4L, fo.Sql(Period, "SELECT COUNT(*) FROM tblTrainingFlightSyllabusTask"));
-                Assert.Equal("1 Mapy", Ok(fo, "syllabus-chapter", "1", "2", "Mapy", "3"));
-                Assert.Equal("1 Mapy" + Environment.NewLine + "2 Kompas", Ok(fo, "syllabus-chapter", "1", "2", "Kompas"));
+                Assert.Equal("1 Mapy", fo.Ok("syllabus-chapter", "1", "2", "Mapy", "3"));
+                Assert.Equal("1 Mapy" + Environment.NewLine + "2 Kompas", fo.Ok("syllabus-chapter", "1", "2", "Kompas"));
                 Assert.Equal(1L, fo.Sql(Period, "SELECT COUNT(*) FROM tblTrainingTheorSyllabusChapter WHERE TrainingTheorSyllabusTaskID=1"));
-                Assert.Contains("No task 9", Fails(fo, "syllabus-chapter", "1", "9", "X"));
+                Assert.Contains("No task 9", fo.Fails("syllabus-chapter", "1", "9", "X"));
             }
         }
 
@@ -155,12 +141,12 @@ namespace FO.Tests
             using (var fo = new FoRunner())
             {
                 School(fo);
-                string expiring = Ok(fo, "staff-expiring", "1", "30");
+                string expiring = fo.Ok("staff-expiring", "1", "30");
                 Assert.Contains("course Refresher", expiring);
                 Assert.Contains("check Prof check", expiring);
                 Assert.DoesNotContain("CRM", expiring);
-                Assert.Equal("check Prof check " + DateTime.Today.AddDays(-10).ToString("yyyy-MM-dd"), Ok(fo, "staff-expiring", "1", "0"));
-                Assert.Equal("2", Ok(fo, "copy", "EntityTrainingStaff", "1"));
+                Assert.Equal("check Prof check " + DateTime.Today.AddDays(-10).ToString("yyyy-MM-dd"), fo.Ok("staff-expiring", "1", "0"));
+                Assert.Equal("2", fo.Ok("copy", "EntityTrainingStaff", "1"));
                 Assert.Equal(0L, fo.Sql(Period, "SELECT COUNT(*) FROM tblTrainingStaffCourse WHERE TrainingStaffID=2"));
             }
         }
@@ -171,18 +157,18 @@ namespace FO.Tests
             using (var fo = new FoRunner())
             {
                 School(fo);
-                Assert.Contains("flight 1 Okruhy: 40/60 min", Ok(fo, "folder-flight", "1", "1", "2026-12-02", "40"));
-                string second = Ok(fo, "folder-flight", "1", "1", "2026-12-03");
+                Assert.Contains("flight 1 Okruhy: 40/60 min", fo.Ok("folder-flight", "1", "1", "2026-12-02", "40"));
+                string second = fo.Ok("folder-flight", "1", "1", "2026-12-03");
                 Assert.Contains("flight 1 Okruhy: 60/60 min, 1.00 done", second);
                 Assert.Contains("flight 2 Samostatný: 0/30 min, 0.00", second);
                 Assert.Contains("chapter Atmosféra", second);
                 Assert.Equal(20L, fo.Sql(Period, "SELECT FlightTimeDual FROM tblTrainingFlightRecord WHERE TrainingFlightRecordID=2"));
                 Assert.Equal(1L, fo.Sql(Period, "SELECT COUNT(*) FROM tblTrainingFolderTheorSyllabusSubChapter"));
-                Assert.Contains("No lesson 7", Fails(fo, "folder-flight", "1", "7", "2026-12-04"));
-                Assert.Contains("tblTrainingFolder.StudentAccountID", Fails(fo, "save", "EntityTrainingFolder", fo.WriteFile("f.xml", "<EntityTrainingFolder><tblTrainingFolder><TrainingOrgID>1</TrainingOrgID><TrainingKindID>1</TrainingKindID></tblTrainingFolder></EntityTrainingFolder>")));
+                Assert.Contains("No lesson 7", fo.Fails("folder-flight", "1", "7", "2026-12-04"));
+                Assert.Contains("tblTrainingFolder.StudentAccountID", fo.Fails("save", "EntityTrainingFolder", fo.WriteFile("f.xml", "<EntityTrainingFolder><tblTrainingFolder><TrainingOrgID>1</TrainingOrgID><TrainingKindID>1</TrainingKindID></tblTrainingFolder></EntityTrainingFolder>")));
 
-                Assert.Contains("theory Navigace", Ok(fo, "folder-sync", "1"));
-                Assert.Equal("2", Ok(fo, "copy", "EntityTrainingFolder", "1"));
+                Assert.Contains("theory Navigace", fo.Ok("folder-sync", "1"));
+                Assert.Equal("2", fo.Ok("copy", "EntityTrainingFolder", "1"));
                 Assert.Equal(2L, fo.Sql(Period, "SELECT COUNT(*) FROM tblTrainingFolderTheorSyllabusSubChapter"));
             }
         }
@@ -193,10 +179,10 @@ namespace FO.Tests
             using (var fo = new FoRunner())
             {
                 School(fo);
-                Ok(fo, "folder-flight", "1", "1", "2026-12-02", "40");
-                Ok(fo, "folder-flight", "1", "2", "2026-12-03");
+                fo.Ok("folder-flight", "1", "1", "2026-12-02", "40");
+                fo.Ok("folder-flight", "1", "2", "2026-12-03");
                 fo.Sql(Period, "UPDATE tblTrainingFlightRecord SET FooID=101, MainBookDocNumber='X1' WHERE TrainingFlightRecordID=1");
-                Assert.Contains("flight 1 Okruhy: 0/60 min", Ok(fo, "folder-fill", "1"));
+                Assert.Contains("flight 1 Okruhy: 0/60 min", fo.Ok("folder-fill", "1"));
                 Assert.Equal(0L, fo.Sql(Period, "SELECT COUNT(*) FROM tblTrainingFlightRecord"));
                 Assert.Equal(101L, fo.Sql(Period, "SELECT TrainingFlightRecordID FROM tblTrainingFlightRecordDeleted"));
                 Assert.Equal(1L, fo.Sql(Period, "SELECT COUNT(*) FROM tblTrainingFlightRecordDeleted"));
@@ -209,13 +195,13 @@ namespace FO.Tests
             using (var fo = new FoRunner())
             {
                 School(fo);
-                Ok(fo, "folder-flight", "1", "1", "2026-12-02", "40");
-                Assert.Contains("<FlightTimeDual>40</FlightTimeDual>", Ok(fo, "show", "EntityTrainingFlightRecordList", "1"));
+                fo.Ok("folder-flight", "1", "1", "2026-12-02", "40");
+                Assert.Contains("<FlightTimeDual>40</FlightTimeDual>", fo.Ok("show", "EntityTrainingFlightRecordList", "1"));
                 Save(fo, "EntityTrainingFlightRecordList", "<EntityTrainingFlightRecordList><tblTrainingFlightRecord><TrainingFlightRecordID>1</TrainingFlightRecordID><Eval>OK</Eval><FlightTimeDual>45</FlightTimeDual></tblTrainingFlightRecord></EntityTrainingFlightRecordList>");
                 Assert.Equal("OK", fo.Sql(Period, "SELECT Eval FROM tblTrainingFlightRecord WHERE TrainingFlightRecordID=1"));
                 Assert.Equal(45L, fo.Sql(Period, "SELECT FlightTimeDual FROM tblTrainingFlightRecord"));
-                Fails(fo, "copy", "EntityTrainingFlightRecordList", "1");
-                Ok(fo, "delete", "EntityTrainingFlightRecordList", "1");
+                fo.Fails("copy", "EntityTrainingFlightRecordList", "1");
+                fo.Ok("delete", "EntityTrainingFlightRecordList", "1");
                 Assert.Equal(0L, fo.Sql(Period, "SELECT COUNT(*) FROM tblTrainingFlightRecord"));
             }
         }
@@ -226,14 +212,14 @@ namespace FO.Tests
             using (var fo = new FoRunner())
             {
                 School(fo);
-                Ok(fo, "folder-flight", "1", "1", "2026-12-02", "40");
-                Ok(fo, "folder-flight", "1", "2", "2026-12-03");
+                fo.Ok("folder-flight", "1", "1", "2026-12-02", "40");
+                fo.Ok("folder-flight", "1", "2", "2026-12-03");
                 fo.Sql(Period, "INSERT INTO tblTrainingFlightRecordDeleted(TrainingFlightRecordID) VALUES(77)");
-                string before = Ok(fo, "school-sync");
+                string before = fo.Ok("school-sync");
                 Assert.Contains("open folders: 1", before);
                 Assert.Contains("records without FooID: 1,2", before);
                 Assert.Contains("record 2 task 2 folder 1", before);
-                Assert.Contains("records without FooID: 2", Ok(fo, "school-sync", "1=101", "2=0"));
+                Assert.Contains("records without FooID: 2", fo.Ok("school-sync", "1=101", "2=0"));
                 Assert.Equal(101L, fo.Sql(Period, "SELECT FooID FROM tblTrainingFlightRecord WHERE TrainingFlightRecordID=1"));
                 Assert.Equal(2L, fo.Sql(Period, "SELECT COUNT(*) FROM tblTrainingFlightRecord WHERE IsSynchronized=1"));
                 Assert.Equal(0L, fo.Sql(Period, "SELECT COUNT(*) FROM tblTrainingFlightRecordDeleted"));
@@ -247,23 +233,23 @@ namespace FO.Tests
             {
                 School(fo);
                 Assert.Equal("1", Save(fo, "EntityTheorCourse", TheorCourseXml(FolderLink)));
-                string shown = Ok(fo, "show", "EntityTheorCourse", "1");
+                string shown = fo.Ok("show", "EntityTheorCourse", "1");
                 Assert.Contains("<SubChapterName>Vlhkost</SubChapterName>", shown);
                 Assert.Equal(2L, fo.Sql(Period, "SELECT COUNT(*) FROM tblTrainingTheorLessonSubChapter WHERE LessonChapterID=1"));
                 Assert.Equal("Admin", fo.Sql(Period, "SELECT RecordCreateBy FROM tblTrainingTheorCourse"));
-                Assert.Contains("theory Meteorologie: 2/1/0 h", Ok(fo, "folder-sync", "1"));
-                Assert.Contains("chapter Atmosféra done", Ok(fo, "folder-sync", "1"));
+                Assert.Contains("theory Meteorologie: 2/1/0 h", fo.Ok("folder-sync", "1"));
+                Assert.Contains("chapter Atmosféra done", fo.Ok("folder-sync", "1"));
 
-                string sum = Ok(fo, "theor-sum", "1");
+                string sum = fo.Ok("theor-sum", "1");
                 Assert.Contains("2026-12-05", sum);
                 Assert.Contains("Dvořák Jan", sum);
                 Assert.EndsWith("sum 2/1/0 h", sum);
-                Assert.StartsWith("1 05.12.2026 - Meteo 1, Dvořák Jan (Novák Jan", Ok(fo, "theor-lessons", "1"));
+                Assert.StartsWith("1 05.12.2026 - Meteo 1, Dvořák Jan (Novák Jan", fo.Ok("theor-lessons", "1"));
 
-                Assert.Equal("2", Ok(fo, "copy", "EntityTheorCourse", "1"));
-                Ok(fo, "delete", "EntityTheorCourse", "2");
-                Ok(fo, "delete", "EntityTheorCourse", "1");
-                Assert.Contains("theory Meteorologie: 0/0/0 h", Ok(fo, "folder-sync", "1"));
+                Assert.Equal("2", fo.Ok("copy", "EntityTheorCourse", "1"));
+                fo.Ok("delete", "EntityTheorCourse", "2");
+                fo.Ok("delete", "EntityTheorCourse", "1");
+                Assert.Contains("theory Meteorologie: 0/0/0 h", fo.Ok("folder-sync", "1"));
             }
         }
 
@@ -273,10 +259,10 @@ namespace FO.Tests
             using (var fo = new FoRunner())
             {
                 School(fo);
-                Ok(fo, "folder-flight", "1", "1", "2026-12-02", "40");
-                Ok(fo, "folder-flight", "1", "1", "2026-12-03");
+                fo.Ok("folder-flight", "1", "1", "2026-12-02", "40");
+                fo.Ok("folder-flight", "1", "1", "2026-12-03");
                 Save(fo, "EntityTheorCourse", TheorCourseXml(FolderLink));
-                string laa = Ok(fo, "laa-training", "1");
+                string laa = fo.Ok("laa-training", "1");
                 Assert.StartsWith("student Jan Novák, instructors Dvořák Jan, , theory check", laa);
                 Assert.Contains("1. Okruhy 60 min 5 landings", laa);
                 Assert.Contains("2026-12-03  20 min 0 landings, total 60 min 5 landings", laa);
@@ -292,14 +278,14 @@ namespace FO.Tests
             using (var fo = new FoRunner())
             {
                 Basics(fo);
-                Ok(fo, "reserve", "1", "3", "1", "2026-12-20T09:00", "2026-12-20T10:00");
-                Ok(fo, "reserve", "1", "4", "1", "2026-12-21T09:00", "2026-12-21T10:00");
+                fo.Ok("reserve", "1", "3", "1", "2026-12-20T09:00", "2026-12-20T10:00");
+                fo.Ok("reserve", "1", "4", "1", "2026-12-21T09:00", "2026-12-21T10:00");
                 Assert.Equal("1 2026-12-20 09:00-10:00 label 2 Rezervace [1,3]" + Environment.NewLine + "2 2026-12-21 09:00-10:00 label 2 Rezervace [1,4]",
-                    Ok(fo, "calendar", "2026-12-19", "2026-12-22"));
-                Assert.Equal("2026-12-21 09:00-10:00", Ok(fo, "calendar-move", "2", "2026-12-20T09:30", "2026-12-20T10:30"));
-                Assert.Equal("2026-12-21 14:00-15:00", Ok(fo, "calendar-move", "2", "2026-12-21T14:00", "2026-12-21T15:00"));
+                    fo.Ok("calendar", "2026-12-19", "2026-12-22"));
+                Assert.Equal("2026-12-21 09:00-10:00", fo.Ok("calendar-move", "2", "2026-12-20T09:30", "2026-12-20T10:30"));
+                Assert.Equal("2026-12-21 14:00-15:00", fo.Ok("calendar-move", "2", "2026-12-21T14:00", "2026-12-21T15:00"));
                 Assert.Equal(new DateTime(2026, 12, 21, 15, 0, 0), fo.Sql(Period, "SELECT EndDate FROM tblCalendar WHERE CalendarID=2"));
-                Assert.Contains("No calendar entry 9", Fails(fo, "calendar-move", "9", "2026-12-21T14:00", "2026-12-21T15:00"));
+                Assert.Contains("No calendar entry 9", fo.Fails("calendar-move", "9", "2026-12-21T14:00", "2026-12-21T15:00"));
             }
         }
 
@@ -308,7 +294,7 @@ namespace FO.Tests
         {
             using (var fo = new FoRunner())
             {
-                Ok(fo, "start");
+                fo.Ok("start");
                 fo.OpenInProcess();
                 var stg = CalendarDataStorage.Instance;
                 var e = new PersistentObjectCancelEventArgs(null);
@@ -329,15 +315,15 @@ namespace FO.Tests
             using (var fo = new FoRunner())
             {
                 Basics(fo);
-                Assert.Equal("1", Ok(fo, "reserve", "1", "3", "1", "2026-12-20T09:00", "2026-12-20T10:00", "4"));
+                Assert.Equal("1", fo.Ok("reserve", "1", "3", "1", "2026-12-20T09:00", "2026-12-20T10:00", "4"));
                 Assert.Equal("<ResourceIds><ResourceId Type=\"System.Int32\" Value=\"1\" /><ResourceId Type=\"System.Int32\" Value=\"3\" /><ResourceId Type=\"System.Int32\" Value=\"4\" /></ResourceIds>",
                     ((string)fo.Sql(Period, "SELECT ResourceIDs FROM tblCalendar WHERE CalendarID=1")).Replace("\r", "").Replace("\n", "").Replace("  ", ""));
-                Assert.Equal("2 airplane conflict, pilot conflict", Ok(fo, "reserve", "1", "4", "1", "2026-12-20T09:30", "2026-12-20T11:00"));
-                Assert.Equal("3 pilot conflict", Ok(fo, "reserve", "2", "4", "1", "2026-12-20T09:45", "2026-12-20T10:30"));
-                Assert.Equal("4", Ok(fo, "reserve", "2", "4", "1", "2026-12-21T09:45", "2026-12-21T10:30"));
-                Assert.Contains("tblCalendar.ActivityID", Fails(fo, "reserve", "2", "3", "0", "2026-12-22T09:00", "2026-12-22T10:00"));
-                Assert.Contains("<Subject>Rezervace</Subject>", Ok(fo, "show", "EntityCalendarEvent", "4"));
-                Ok(fo, "delete", "EntityCalendarEvent", "4");
+                Assert.Equal("2 airplane conflict, pilot conflict", fo.Ok("reserve", "1", "4", "1", "2026-12-20T09:30", "2026-12-20T11:00"));
+                Assert.Equal("3 pilot conflict", fo.Ok("reserve", "2", "4", "1", "2026-12-20T09:45", "2026-12-20T10:30"));
+                Assert.Equal("4", fo.Ok("reserve", "2", "4", "1", "2026-12-21T09:45", "2026-12-21T10:30"));
+                Assert.Contains("tblCalendar.ActivityID", fo.Fails("reserve", "2", "3", "0", "2026-12-22T09:00", "2026-12-22T10:00"));
+                Assert.Contains("<Subject>Rezervace</Subject>", fo.Ok("show", "EntityCalendarEvent", "4"));
+                fo.Ok("delete", "EntityCalendarEvent", "4");
                 Assert.Equal(3L, fo.Sql(Period, "SELECT COUNT(*) FROM tblCalendar"));
             }
         }
@@ -348,14 +334,14 @@ namespace FO.Tests
             using (var fo = new FoRunner())
             {
                 Basics(fo);
-                Ok(fo, "reserve", "1", "3", "1", "2026-12-20T09:00", "2026-12-20T10:00");
-                Ok(fo, "reserve", "2", "4", "1", "2026-12-21T09:00", "2026-12-21T10:00");
-                Assert.Equal("to send: 1,2" + Environment.NewLine + "to delete:", Ok(fo, "calendar-sync"));
-                Assert.StartsWith("to send: 2", Ok(fo, "calendar-sync", "1=501"));
+                fo.Ok("reserve", "1", "3", "1", "2026-12-20T09:00", "2026-12-20T10:00");
+                fo.Ok("reserve", "2", "4", "1", "2026-12-21T09:00", "2026-12-21T10:00");
+                Assert.Equal("to send: 1,2" + Environment.NewLine + "to delete:", fo.Ok("calendar-sync"));
+                Assert.StartsWith("to send: 2", fo.Ok("calendar-sync", "1=501"));
                 Assert.Equal(501L, fo.Sql(Period, "SELECT FooID FROM tblCalendar WHERE CalendarID=1"));
-                Ok(fo, "delete", "EntityCalendarEvent", "1");
-                Assert.EndsWith("to delete: 501", Ok(fo, "calendar-sync"));
-                Assert.EndsWith("to delete:", Ok(fo, "calendar-sync", "2=502"));
+                fo.Ok("delete", "EntityCalendarEvent", "1");
+                Assert.EndsWith("to delete: 501", fo.Ok("calendar-sync"));
+                Assert.EndsWith("to delete:", fo.Ok("calendar-sync", "2=502"));
             }
         }
 
@@ -365,21 +351,21 @@ namespace FO.Tests
             using (var fo = new FoRunner())
             {
                 Basics(fo);
-                Ok(fo, "reserve", "1", "3", "1", "2026-12-20T05:00", "2026-12-20T05:45");
-                Ok(fo, "reserve", "1", "3", "1", "2026-12-20T06:30", "2026-12-20T07:30");
-                Ok(fo, "reserve", "2", "4", "1", "2026-12-22T10:00", "2026-12-22T11:00");
-                string day = Ok(fo, "calendar-report", "day", "2026-12-20");
+                fo.Ok("reserve", "1", "3", "1", "2026-12-20T05:00", "2026-12-20T05:45");
+                fo.Ok("reserve", "1", "3", "1", "2026-12-20T06:30", "2026-12-20T07:30");
+                fo.Ok("reserve", "2", "4", "1", "2026-12-22T10:00", "2026-12-22T11:00");
+                string day = fo.Ok("calendar-report", "day", "2026-12-20");
                 Assert.Equal(new[] { "day 2026-12-20 Kalednář - denní", "06:00-23:00", "2026-12-20 06:30-07:30 <b>OK-ABC</b> <u>Vyhlídkový let</u> [Rezervace]" },
                     day.Split(new[] { Environment.NewLine }, StringSplitOptions.None));
-                string week = Ok(fo, "calendar-report", "week", "2026-12-20");
+                string week = fo.Ok("calendar-report", "week", "2026-12-20");
                 Assert.Contains("2026-12-20 05:00-05:45 <b>OK-ABC</b>", week);
                 Assert.Contains("2026-12-22 10:00-11:00 <b>OK-XYZ</b>", week);
 
                 fo.Sql(Period, "UPDATE tblCalendar SET BalanceDef='" + FlightBalance.Utility.AircraftLibrary.DefaultAircaft.GetXml().Replace("'", "''") + "' WHERE CalendarID=3");
-                string wb = Ok(fo, "calendar-report", "wb", "3");
+                string wb = fo.Ok("calendar-report", "wb", "3");
                 Assert.Contains("serieEnvelope: ", wb);
                 Assert.NotEqual("serieEnvelope: ", wb.Split(new[] { Environment.NewLine }, StringSplitOptions.None).First(l => l.StartsWith("serieEnvelope")));
-                Assert.Contains("Report day, week or wb", Fails(fo, "calendar-report", "month", "2026-12-20"));
+                Assert.Contains("Report day, week or wb", fo.Fails("calendar-report", "month", "2026-12-20"));
             }
         }
 
@@ -394,10 +380,10 @@ namespace FO.Tests
                 fo.Sql(Period, "INSERT INTO tblAirplaneToAggregate(AirplaneID,RestrictionName,RestrictionDate,IsExpired,IsDone) VALUES(2,'Jiné letadlo','2026-10-01',1,0)");
                 Assert.Equal("1", Save(fo, "EntityMaintenanceRequirement", "<EntityMaintenanceRequirement><tblMaintenanceRequirement><AirplaneID>1</AirplaneID><DateIssue>2026-12-10</DateIssue></tblMaintenanceRequirement></EntityMaintenanceRequirement>"));
                 Assert.Equal("CAMO-" + (DateTime.Today.Year % 100) + "00001 OK-ABC , airframe 0 min 0 TOs, last " + Environment.NewLine + "item 1 Roční prohlídka" + Environment.NewLine + "future 1 Roční prohlídka",
-                    Ok(fo, "camo-fill", "1", "1"));
-                Assert.Equal("2", Ok(fo, "copy", "EntityMaintenanceRequirement", "1"));
+                    fo.Ok("camo-fill", "1", "1"));
+                Assert.Equal("2", fo.Ok("copy", "EntityMaintenanceRequirement", "1"));
                 Assert.Equal(2L, fo.Sql(Period, "SELECT COUNT(*) FROM tblMaintenanceRequirementItem"));
-                Assert.Contains("tblMaintenanceRequirement.AirplaneID", Fails(fo, "save", "EntityMaintenanceRequirement", fo.WriteFile("m.xml", "<EntityMaintenanceRequirement><tblMaintenanceRequirement><DateIssue>2026-12-10</DateIssue></tblMaintenanceRequirement></EntityMaintenanceRequirement>")));
+                Assert.Contains("tblMaintenanceRequirement.AirplaneID", fo.Fails("save", "EntityMaintenanceRequirement", fo.WriteFile("m.xml", "<EntityMaintenanceRequirement><tblMaintenanceRequirement><DateIssue>2026-12-10</DateIssue></tblMaintenanceRequirement></EntityMaintenanceRequirement>")));
             }
         }
 
@@ -407,16 +393,16 @@ namespace FO.Tests
             using (var fo = new FoRunner())
             {
                 Basics(fo);
-                string first = Ok(fo, "tat-reminders", "30", "1", "2");
+                string first = fo.Ok("tat-reminders", "30", "1", "2");
                 Assert.StartsWith("1 CAM-REM-" + (DateTime.Today.Year % 100) + "00001 airplane 1", first);
                 Assert.Contains("TAT reminder OK-XYZ", first);
-                Assert.Equal("1", Ok(fo, "tat-sent", "1"));
+                Assert.Equal("1", fo.Ok("tat-sent", "1"));
                 Assert.Equal(true, fo.Sql(Period, "SELECT IsSent FROM tblTatReminder WHERE TatReminderID=1"));
-                Assert.StartsWith("3 CAM-REM-" + (DateTime.Today.Year % 100) + "00003 airplane 2", Ok(fo, "tat-reminders", "30", "1", "2"));
+                Assert.StartsWith("3 CAM-REM-" + (DateTime.Today.Year % 100) + "00003 airplane 2", fo.Ok("tat-reminders", "30", "1", "2"));
                 fo.Sql(Period, "UPDATE tblAirplane SET TatRemindSentTime='" + DateTime.Today.AddDays(-31).ToString("yyyy-MM-dd") + "' WHERE AirplaneID=1");
-                Assert.Contains("airplane 1", Ok(fo, "tat-reminders", "30", "1"));
+                Assert.Contains("airplane 1", fo.Ok("tat-reminders", "30", "1"));
                 fo.Sql(Period, "UPDATE tblAirplane SET TatRemindSentTime='" + DateTime.Today.AddDays(-30).ToString("yyyy-MM-dd") + "' WHERE AirplaneID=1");
-                Assert.Equal("none", Ok(fo, "tat-reminders", "30", "1"));
+                Assert.Equal("none", fo.Ok("tat-reminders", "30", "1"));
             }
         }
     }

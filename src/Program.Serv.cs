@@ -13,11 +13,6 @@ namespace FO
     /// <summary>Commands of the SRV jobs: service orders, mechanics, service calendar and POHODA.</summary>
     public static partial class Program
     {
-        static DateTime ServDate(string s)
-        {
-            return DateTime.Parse(s, CultureInfo.InvariantCulture);
-        }
-
         static EntityServOrder ServOrder(string id)
         {
             return (EntityServOrder)LoadEntity("EntityServOrder", int.Parse(id));
@@ -84,7 +79,7 @@ namespace FO
                     order.SaveEntity(); // a move to another order saves both orders itself
                 return ServWorkItems(order);
             }
-            DateTime from = ServDate(a[3]), to = ServDate(a[4]);
+            DateTime from = Date(a[3]), to = Date(a[4]);
             var wr = new ServOrderWorkRecord
             {
                 OrderID = int.Parse(a[0]), WorkItemID = int.Parse(a[1]), WorkerID = int.Parse(a[2]), TimeFrom = from, TimeTo = to,
@@ -235,7 +230,7 @@ namespace FO
             if (a[1].Length == 4 && a[2].Length <= 2)
                 report.LoadMonthReport(int.Parse(a[0]), int.Parse(a[1]), int.Parse(a[2]));
             else
-                report.LoadReport(int.Parse(a[0]), ServDate(a[1]), ServDate(a[2]));
+                report.LoadReport(int.Parse(a[0]), Date(a[1]), Date(a[2]));
             var d = report.TableDetail;
             var days = report.TableSum.Rows.Count > 0 ? report.TableSum.AsEnumerable().Select(r => r.ConvertField<DateTime>(report.TableSum.colDate))
                 : d.AsEnumerable().Select(r => r.ConvertField<DateTime>(d.colTimeTo).Date).Distinct();
@@ -251,7 +246,7 @@ namespace FO
             {
                 bool drag = a[0] == "drag", plan = a[1] == "plan";
                 int id = int.Parse(a[2]), p = plan ? 4 : 3;
-                DateTime from = ServDate(a[p]), to = ServDate(a[p + 1]);
+                DateTime from = Date(a[p]), to = Date(a[p + 1]);
                 int resource = drag ? int.Parse(a[p + 2]) : 0;
                 if (a[1] == "order" && drag) dm.DragServOrder(id, from, to, resource, "DatePlannedStart", "DatePlannedFinish");
                 else if (a[1] == "order") dm.ResizeServOrder(id, from, to, "DatePlannedStart", "DatePlannedFinish");
@@ -264,7 +259,7 @@ namespace FO
             var storage = ServCalendarDataStorage.Instance;
             if (a.Length > 2)
                 storage.GetFilterProc = () => new Data.Filtering.ServCalendarFilter { ServOrders = a.Contains("orders"), Events = a.Contains("events"), Aggregates = a.Contains("aggregates") };
-            return string.Join(Environment.NewLine, storage.Storage.GetAppointments(ServDate(a[0]), ServDate(a[1])).OrderBy(p => p.Start).Select(p => string.Format(CultureInfo.InvariantCulture,
+            return string.Join(Environment.NewLine, storage.Storage.GetAppointments(Date(a[0]), Date(a[1])).OrderBy(p => p.Start).Select(p => string.Format(CultureInfo.InvariantCulture,
                 "{0:yyyy-MM-dd HH:mm} - {1:yyyy-MM-dd HH:mm} label {2}: {3}; workers {4}; responsible {5}", p.Start, p.End, p.LabelKey, p.Subject,
                 string.Join(", ", storage.GetWorkerNames(p)), storage.GetRespWorkers(p)))
                 .Concat(storage.Storage.AppointmentDependencies.Items.Select(d => string.Format("dependency {0} -> {1}", d.ParentId, d.DependentId))));

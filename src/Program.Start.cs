@@ -16,15 +16,6 @@ namespace FO
     /// <summary>Commands of the START jobs: settings, users, periods, lists, infrastructure.</summary>
     public static partial class Program
     {
-        static object ParseInvariant(string value, Type type)
-        {
-            if (type.IsEnum)
-                return Enum.Parse(type, value, true);
-            if (type == typeof(DateTime))
-                return DateTime.Parse(value, CultureInfo.InvariantCulture);
-            return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
-        }
-
         static string Format(object value)
         {
             return Convert.ToString(value, CultureInfo.InvariantCulture);
@@ -43,7 +34,7 @@ namespace FO
                     PropertyInfo p = props.FirstOrDefault(x => x.CanWrite && x.Name.Equals(a[i], StringComparison.OrdinalIgnoreCase));
                     if (p == null)
                         throw new ArgumentException("No setting " + a[i] + ".");
-                    p.SetValue(CommonSettings.Instance, ParseInvariant(a[i + 1], p.PropertyType));
+                    p.SetValue(CommonSettings.Instance, ParseValue(a[i + 1], p.PropertyType));
                 }
                 CommonSettings.Instance.Save();
                 CommonSettings.Reload();

@@ -314,13 +314,19 @@ namespace FO
 
         static object ParseValue(DataColumn col, XElement field)
         {
-            if (field == null)
-                return DBNull.Value;
-            if (col.DataType == typeof(byte[]))
-                return Convert.FromBase64String(field.Value);
-            if (col.DataType == typeof(Guid))
-                return Guid.Parse(field.Value);
-            return Convert.ChangeType(field.Value, col.DataType, CultureInfo.InvariantCulture);
+            return field == null ? DBNull.Value : ParseValue(field.Value, col.DataType);
+        }
+
+        /// <summary>A value of the type from invariant text (enums by name).</summary>
+        static object ParseValue(string value, Type type)
+        {
+            if (type.IsEnum)
+                return Enum.Parse(type, value, true);
+            if (type == typeof(byte[]))
+                return Convert.FromBase64String(value);
+            if (type == typeof(Guid))
+                return Guid.Parse(value);
+            return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
         }
 
         /// <summary>Runs the entity's Validate; its column and business errors end the command.</summary>

@@ -239,28 +239,6 @@ namespace FO
             return Rows(ds.TableFlightTimeByKind) + Environment.NewLine + Rows(ds.TableFlightTimeByType);
         }
 
-        /// <summary>flight-time-post DOCNUMBER [discard]: adds (or takes back) a flight in its pilots' stored flight-time totals.</summary>
-        static string FlightTimePost(string[] a)
-        {
-            int recordId;
-            var book = FO.Module_MainBooks.EntityMainBookRecord.GetBookByDocNumber(a[0], out recordId);
-            if (book == null)
-                throw new ArgumentException("No flight " + a[0] + ".");
-            var ds = FO.Module_MainBooks.EntityMainBookRecord.CreateMainBookEntity(book.BookType);
-            ds.LoadEntity(recordId);
-            var mng = new PilotFlightTimeManager();
-            var tbl = new AccountFlightTimeByKindTable();
-            mng.RunInDataContextTransaction(ctx =>
-            {
-                if (a.Length > 1 && a[1] == "discard")
-                    mng.DiscardFlightTime(ds, ctx);
-                else
-                    mng.IncrementFlightTime(ds, ctx);
-                mng.GetFlightTimeByKind(tbl, ds.TableMainBook.colPilot1AccountID.GetValue<int>(), ctx);
-            });
-            return Rows(tbl, "AccountID", "Period", "Year", "AirplaneKindID", "SumHours", "SumTOs");
-        }
-
         static string ParaLogBook(string[] a)
         {
             var book = new ParaLogBook();

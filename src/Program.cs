@@ -77,7 +77,6 @@ namespace FO
             { "qual-prolong", QualificationProlong },
             { "pilot-logbook", PilotLogBook },
             { "flight-summary", FlightSummary },
-            { "flight-time-post", FlightTimePost },
             { "para-logbook", ParaLogBook },
             { "gdpr", Gdpr },
             { "work-duty", WorkDuty },

@@ -39,20 +39,25 @@ namespace FO.Module_MainBooks
         }
 
         /// <summary>
-        /// The accounting of the stored version is discarded first (a new record, ID ≤ 0, has
-        /// none), then the edits are written and the accounting of the new data applied. A record
-        /// linked to a flight order writes its flight facts into the order.
+        /// The accounting and the pilots' stored flight times of the stored version are discarded
+        /// first (a new record, ID ≤ 0, has none), then the edits are written and the accounting
+        /// and flight times of the new data applied. A record linked to a flight order writes its
+        /// flight facts into the order.
         /// </summary>
         public void SaveMainBookRecord(DataContext ctx, EntityMainBookRecord ds)
         {
             var manager = new AccountingManager();
+            var flightTimes = new PilotFlightTimeManager();
             int recordId = ds.TableMainBook.colRecordID.GetValue<int>();
             if (recordId > 0)
             {
-                manager.Discard(GetMainBookRecord(ctx, recordId, ds.BookType), ctx);
+                EntityMainBookRecord stored = GetMainBookRecord(ctx, recordId, ds.BookType);
+                manager.Discard(stored, ctx);
+                flightTimes.DiscardFlightTime(stored, ctx);
             }
             UpdateEntity(ds, ctx);
             manager.Apply(ds, ctx);
+            flightTimes.IncrementFlightTime(ds, ctx);
 
             if (ds.TableMainBook.colFlightOrderID.GetValue<int>() != 0)
             {
@@ -66,7 +71,7 @@ namespace FO.Module_MainBooks
         }
 
         /// <summary>
-        /// Accounting is discarded while the stored record still exists. The linked flight order
+        /// Accounting and flight times are discarded while the stored record still exists. The linked flight order
         /// and external flight lose their link to the record, then the row and its settlements
         /// are deleted.
         /// </summary>
@@ -75,7 +80,9 @@ namespace FO.Module_MainBooks
             int recordId = ds.TableMainBook.colRecordID.GetValue<int>();
             if (recordId > 0)
             {
-                new AccountingManager().Discard(GetMainBookRecord(ctx, recordId, ds.BookType), ctx);
+                EntityMainBookRecord stored = GetMainBookRecord(ctx, recordId, ds.BookType);
+                new AccountingManager().Discard(stored, ctx);
+                new PilotFlightTimeManager().DiscardFlightTime(stored, ctx);
             }
 
             int orderId = ds.TableMainBook.colFlightOrderID.GetValue<int>();

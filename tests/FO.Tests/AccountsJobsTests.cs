@@ -447,7 +447,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Acc19_FlightTimeSummarySumsByKindAndTypeAndStoredTotalsFollowPostedFlights()
+        public void Acc19_FlightTimeSummarySumsByKindAndTypeAndStoredTotalsFollowSavedFlights()
         {
             using (var fo = new FoRunner())
             {
@@ -460,10 +460,14 @@ namespace FO.Tests
                 Assert.Equal("3", lines[1].Split('\t')[Array.IndexOf(head, "SumTOs")]);
                 Assert.Equal("150", lines[3].Split('\t')[Array.IndexOf(lines[2].Split('\t'), "TotalTime")]);
 
-                fo.Ok("flight-time-post", "M1");
-                Assert.EndsWith("\t150\t3", fo.Ok("flight-time-post", "M2"));
-                Assert.EndsWith("\t90\t2", fo.Ok("flight-time-post", "M1", "discard"));
-                Assert.Equal("No flight M9.", fo.Run("flight-time-post", "M9").Err.Trim());
+                string flight = "<F><tblEngineBook><AirplaneID>1</AirplaneID><AirplanePayAccountID>2</AirplanePayAccountID><Pilot1AccountID>1</Pilot1AccountID>"
+                    + "<ATE>{0}</ATE><TakeoffCount>{1}</TakeoffCount><Price>0</Price></tblEngineBook></F>";
+                string first = fo.Ok("save", "EntityMainBookRecord:EngineBook", fo.WriteFile("f1.xml", string.Format(flight, 60, 1)));
+                fo.Ok("save", "EntityMainBookRecord:EngineBook", fo.WriteFile("f2.xml", string.Format(flight, 90, 2)));
+                const string stored = "SELECT CAST(SoloHours AS INTEGER) || ' ' || SoloTOs FROM tblAccountToFlightTimeByKind WHERE AccountID=1";
+                Assert.Equal("150 3", fo.Sql(Period, stored));
+                fo.Ok("delete", "EntityMainBookRecord:EngineBook", first);
+                Assert.Equal("90 2", fo.Sql(Period, stored));
             }
         }
 

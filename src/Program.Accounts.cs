@@ -13,11 +13,6 @@ namespace FO
     /// <summary>Commands of the ACC jobs (Module_Accounts).</summary>
     public static partial class Program
     {
-        static int[] Ids(IEnumerable<string> args)
-        {
-            return args.Select(int.Parse).ToArray();
-        }
-
         /// <summary>Undeleted rows of a table, one line each, with the named columns (all when none), tab-separated.</summary>
         static string Rows(DataTable table, params string[] columns)
         {
@@ -70,7 +65,7 @@ namespace FO
             head.DateTo = Date(a[1]);
             head.CreditYearRate = decimal.Parse(a[2], CultureInfo.InvariantCulture);
             head.DebitYearRate = decimal.Parse(a[3], CultureInfo.InvariantCulture);
-            new DataManager().RunInDataContext(ctx => { foreach (int id in Ids(a.Skip(5))) ds.ComputeAccountInterests(id, ctx); });
+            new DataManager().RunInDataContext(ctx => { foreach (int id in Ids(a.Skip(5).ToArray())) ds.ComputeAccountInterests(id, ctx); });
             foreach (bool credit in new[] { true, false })
             {
                 var move = ds.CreateInternalMove(credit);
@@ -213,7 +208,7 @@ namespace FO
         {
             var edit = new PeopleQualBulkEdit();
             edit.LoadPeopleQual(int.Parse(a[0]));
-            var ids = Ids(a.Skip(2));
+            var ids = Ids(a.Skip(2).ToArray());
             foreach (DataRow row in edit.TablePeopleQual.Rows)
                 row[edit.TablePeopleQual.colIsSel] = ids.Length == 0 || ids.Contains(DataUtility.ConvertField<int>(row, "PeopleID"));
             edit.SetValidTo(Date(a[1]));
@@ -228,7 +223,7 @@ namespace FO
             if (book == null)
                 throw new ArgumentException("Log book airplane or glider.");
             bool cumulative = a.Last() == "cumulative";
-            book.LoadLogBook(Ids(a.Skip(1).Where(s => s != "cumulative")), cumulative);
+            book.LoadLogBook(Ids(a.Skip(1).Where(s => s != "cumulative").ToArray()), cumulative);
             return Rows(book.TableLogBook) + Environment.NewLine + Rows(book.TableSummaryByKind);
         }
 
@@ -275,7 +270,7 @@ namespace FO
         static string MemberList(string[] a)
         {
             var ds = new ReportDatasetPeople();
-            new DataManagerPeople().LoadReportPeopleDataset(ds, int.Parse(a[0]), Ids(a.Skip(1)));
+            new DataManagerPeople().LoadReportPeopleDataset(ds, int.Parse(a[0]), Ids(a.Skip(1).ToArray()));
             return Rows(ds.TablePeople);
         }
 

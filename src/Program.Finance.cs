@@ -47,7 +47,7 @@ namespace FO
         static XtraReport InvoiceListReport(string[] a)
         {
             var records = new RecordTable();
-            records.Fill(a.Select(int.Parse).ToArray());
+            records.Fill(Ids(a));
             return new ReportInvoiceList { DataSource = records };
         }
 
@@ -70,7 +70,7 @@ namespace FO
             foreach (string[] kv in a.Select(s => s.Split('=')))
             {
                 var property = typeof(WorkActivityParam).GetProperty(kv[0]) ?? throw new ArgumentException("No parameter " + kv[0] + ".");
-                property.SetValue(param, Convert.ChangeType(kv[1], property.PropertyType, CultureInfo.InvariantCulture));
+                property.SetValue(param, ParseValue(kv[1], property.PropertyType));
             }
             if (a.Length > 0 && period != null)
                 period.Save();

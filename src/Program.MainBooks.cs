@@ -28,11 +28,6 @@ namespace FO
             return ds;
         }
 
-        static int[] Ids(string list)
-        {
-            return list.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToArray();
-        }
-
         static string Settlements(EntityMainBookRecord ds)
         {
             return string.Join(Environment.NewLine, ds.TableSettlements.UndeletedRows().Cast<SettlementRow>()

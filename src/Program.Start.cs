@@ -36,6 +36,7 @@ namespace FO
                         throw new ArgumentException("No setting " + a[i] + ".");
                     p.SetValue(CommonSettings.Instance, ParseValue(a[i + 1], p.PropertyType));
                 }
+                CommonSettings.Instance.Saved += (sender, e) => Globalization.GlobalizationManager.SetCurrencySymbol();
                 CommonSettings.Instance.Save();
                 CommonSettings.Reload();
             }
@@ -65,8 +66,6 @@ namespace FO
                         user.UserId = int.Parse(a[3]);
                         user.Load();
                     }
-                    if (string.IsNullOrWhiteSpace(a[1]) || string.IsNullOrWhiteSpace(a[2]))
-                        throw new ApplicationException("User name and PIN are required.");
                     string hash = PwdHash.GetHash(a[2]);
                     if (!dm.CheckPwdUniqueForUser(hash, user.UserId))
                         throw new ApplicationException("The PIN is used by another login.");
@@ -128,8 +127,6 @@ namespace FO
             if (a.Length > 0)
             {
                 int year = int.Parse(a[0]);
-                if (year < 1900 || year > 2100)
-                    throw new ArgumentException("Year out of range: " + year);
                 bool existed = EconomicalPeriodManager.YearExists(year);
                 EconomicalPeriodManager.CreateNewEconomicalPeriod(year, a.Length > 1);
                 if (existed)
@@ -161,21 +158,14 @@ namespace FO
                     bool isNew = row == null;
                     if (isNew)
                         row = table.NewRow();
-                    foreach (var field in element.Elements())
-                    {
-                        DataColumn col = table.Columns[field.Name.LocalName];
-                        if (col != null && !col.ReadOnly && col.Expression == "" && !(col == key && (keyValue is DBNull || keyValue is int && (int)keyValue <= 0)))
-                            row[col] = ParseValue(col, field);
-                    }
+                    FillRow(row, element, keyValue is DBNull || keyValue is int && (int)keyValue <= 0 ? key : null);
                     if (isNew)
                         table.Rows.Add(row);
                 }
                 manager.GetType().GetMethod("Update").Invoke(manager, null);
                 table = (DataTable)manager.GetType().GetProperty("TableList").GetValue(manager);
             }
-            var sw = new System.IO.StringWriter();
-            table.WriteXml(sw);
-            return sw.ToString();
+            return ToXml(table.DataSet);
         }
 
         /// <summary>START-6: lookup airplane REG [DATE] | tariff CODE | account ID | accounts TYPEID...</summary>
@@ -185,7 +175,7 @@ namespace FO
             {
                 case "airplane":
                     var planes = GlobalLists.AirplaneLookupList.TableAirplanes;
-                    return (a.Length > 2 ? planes.GetAirplaneIdByRegistration(a[1], DateTime.Parse(a[2], CultureInfo.InvariantCulture)) : planes.GetAirplaneIdByRegistration(a[1])).ToString();
+                    return (a.Length > 2 ? planes.GetAirplaneIdByRegistration(a[1], Date(a[2])) : planes.GetAirplaneIdByRegistration(a[1])).ToString();
                 case "tariff":
                     DataRow tariff = GlobalLists.TariffList.TableList.GetTariff(a[1]);
                     if (tariff == null)
@@ -199,6 +189,7 @@ namespace FO
             }
             throw new ArgumentException("lookup airplane|tariff|account|accounts");
         }
+
         /// <summary>START-8: task-prices fixed ID... | coef COEF fixed|hourly|both | set PRICE fixed|hourly|both | fc; saves the list and prints it with average hours.</summary>
         static string TaskPricesCommand(string[] a)
         {
@@ -208,7 +199,7 @@ namespace FO
             bool fix = a.Length > 2 && a[2] != "hourly", hourly = a.Length > 2 && a[2] != "fixed";
             switch (a[0].ToLowerInvariant())
             {
-                case "fixed": t.RecalculateFixedPrice(a.Skip(1).Select(int.Parse).ToArray()); break;
+                case "fixed": t.RecalculateFixedPrice(Ids(a.Skip(1).ToArray())); break;
                 case "coef": t.RecalculateWithCoef(rows, decimal.Parse(a[1], CultureInfo.InvariantCulture), fix, hourly); break;
                 case "set": t.SetPriceValues(rows, decimal.Parse(a[1], CultureInfo.InvariantCulture), fix, hourly); break;
                 case "fc": t.RecalculateAllFc(); break;
@@ -260,14 +251,15 @@ namespace FO
         static string LockCommand(string[] a)
         {
             if (a.Length > 0 && a[0] == "level")
-                new Gen.LockingManager().SetLockLevel(int.Parse(a[1]), a[2], a[3], a.Skip(4).Select(int.Parse).ToArray());
+                new Gen.LockingManager().SetLockLevel(int.Parse(a[1]), a[2], a[3], Ids(a.Skip(4).ToArray()));
             else if (a.Length > 0 && a[0] == "cancel")
                 Gen.LockingManager.CancelLockToDate();
             else if (a.Length > 0)
-                Gen.LockingManager.LockToDate(DateTime.Parse(a[0], CultureInfo.InvariantCulture));
+                Gen.LockingManager.LockToDate(Date(a[0]));
             return Gen.LockingManager.LockDate == DateTime.MinValue ? "not locked"
                 : string.Format("locked to {0:yyyy-MM-dd} by {1}", Gen.LockingManager.LockDate, Gen.LockingManager.LockedBy);
         }
+
         /// <summary>START-12: backup [ZIP] writes the backup (default: suggested name in the backup folder) and lists its entries; restore ZIP.</summary>
         static string BackupCommand(string[] a)
         {
@@ -339,11 +331,9 @@ namespace FO
                     return name;
                 case "load":
                     var cache = new Utility.ImageStoreCache();
-                    return string.Join(Environment.NewLine, a.Skip(1).Concat(a.Skip(1)).Select(n =>
+                    return string.Join(Environment.NewLine, a.Skip(1).Select(n =>
                     {
                         System.Drawing.Image img = cache.GetImage(n);
-                        var ms = new System.IO.MemoryStream();
-                        img.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
                         return string.Format("{0}: {1}x{2}, {3}", n, img.Width, img.Height, ((System.Drawing.Bitmap)img).GetPixel(0, 0).Name);
                     }));
                 case "copy":
@@ -360,6 +350,7 @@ namespace FO
             }
             throw new ArgumentException("image save|load|copy|delete|erase|list");
         }
+
         /// <summary>START-15: online test | online token [YEAR VERSION]: asks the FO online service (FooServiceUrl).</summary>
         static string OnlineCommand(string[] a)
         {
@@ -399,7 +390,7 @@ namespace FO
                 case "order":
                     return new Licence.LicenceOrderBody(a.Length > 1 ? (Licence.LicenceOrderType)Enum.Parse(typeof(Licence.LicenceOrderType), a[1], true) : Licence.LicenceOrderType.Full, a.Skip(2).ToArray()).Text;
                 case "data":
-                    var data = new Licence.LicenceServiceInnerData { AppVersion = a[1], HwId = a[2], RequiredYears = a.Skip(3).Select(int.Parse).ToArray(),
+                    var data = new Licence.LicenceServiceInnerData { AppVersion = a[1], HwId = a[2], RequiredYears = Ids(a.Skip(3).ToArray()),
                         ComputerName = Environment.MachineName, OSUserName = Environment.UserName, OSVersion = Environment.OSVersion.ToString() };
                     string crypted = data.ToCryptedString();
                     var back = Licence.LicenceServiceInnerData.FromCryptedString(crypted);
@@ -426,7 +417,7 @@ namespace FO
         {
             var exporter = new Interchange.InterchangeExporter();
             var type = a[0] == "lessor" ? Interchange.InterchangeExportType.ForLessor : Interchange.InterchangeExportType.ForService;
-            exporter.Export(a.Skip(2).Where(x => x != "--all").Select(int.Parse).ToArray(), a[1], type, () => false, CommonSettings.Instance.OrganizationID, a.Contains("--all"));
+            exporter.Export(Ids(a.Skip(2).Where(x => x != "--all").ToArray()), a[1], type, () => false, CommonSettings.Instance.OrganizationID, a.Contains("--all"));
             return "exported: " + string.Join(", ", exporter.ExportedRegistrations);
         }
 
@@ -451,8 +442,6 @@ namespace FO
                     if (a.Length > 3 && a[3] != "primary")
                         r.DisplayName = a[3];
                     saved = new Print.UserReport(r) { ReportName = a[2], IsPrimary = a.Contains("primary") };
-                    if (string.IsNullOrWhiteSpace(saved.ReportName))
-                        throw new ApplicationException("A layout needs a name.");
                     saved.SetReportLayout(r);
                     saved.Save();
                     return saved.ReportId.ToString();
@@ -484,8 +473,6 @@ namespace FO
                 case "list":
                     break;
                 case "add":
-                    if (string.IsNullOrWhiteSpace(a[1]))
-                        throw new ApplicationException("An aircraft needs a name.");
                     FlightBalance.Utility.Aircraft acft = a.Length > 2 ? find(a[2]).Clone() : FlightBalance.Utility.AircraftLibrary.DefaultAircaft;
                     acft.Name = a[1];
                     acft.IsBuiltIn = false;

@@ -15,17 +15,6 @@ namespace FO
     /// <summary>STO: stock movements, places, balances, activity, tree and excise tax on fuel.</summary>
     public static partial class Program
     {
-        /// <summary>Puts the values of an XML row element into a row (the key and read-only columns stay).</summary>
-        static void FillRow(DataRow row, XElement element, DataColumn key)
-        {
-            foreach (XElement field in element.Elements())
-            {
-                DataColumn col = row.Table.Columns[field.Name.LocalName];
-                if (col != null && !col.ReadOnly && col != key)
-                    row[col] = ParseValue(col, field);
-            }
-        }
-
         /// <summary>A movement loaded with the kind stored in its row.</summary>
         static EntityStockMovement LoadMovement(int id)
         {
@@ -179,7 +168,7 @@ namespace FO
             prm.DateTo = Date(a[1]);
             prm.ComputationType = (ConsumTaxComputationType)Enum.Parse(typeof(ConsumTaxComputationType), a[2]);
             prm.StockSupplyIDs.Clear();
-            prm.StockSupplyIDs.AddRange(a[3].Split(',').Select(int.Parse));
+            prm.StockSupplyIDs.AddRange(Ids(a[3]));
             prm.StockSupplyIDForFlightComputation = prm.StockSupplyIDs[0];
             prm.NonAerialWorkFlightTypes.Clear();
             prm.NonAerialWorkFlightTypes.AddRange(a.Skip(4));

@@ -51,7 +51,7 @@ namespace FO
             { "image", ImageCommand },
             { "online", OnlineCommand },
             { "messages", MessagesCommand },
-            { "commlog-purge", a => { new Online.DataManagerCommunicationLog().QuickDeleteDate(DateTime.Parse(a[0], CultureInfo.InvariantCulture)); return "purged"; } },
+            { "commlog-purge", a => { new Online.DataManagerCommunicationLog().QuickDeleteDate(Date(a[0])); return "purged"; } },
             { "licence", LicenceCommand },
             { "interchange", InterchangeCommand },
             { "layout", LayoutCommand },
@@ -156,7 +156,7 @@ namespace FO
             { "folder-flight", a => FolderFlight(int.Parse(a[0]), a[1], Date(a[2]), a.Length > 3 ? int.Parse(a[3]) : (int?)null) },
             { "school-sync", a => SchoolSync(a) },
             { "theor-sum", a => TheorSum(int.Parse(a[0])) },
-            { "theor-lessons", a => string.Join(Environment.NewLine, Module_School.TheorLessonsSimpleInfo.GetLessonInfo(a.Select(int.Parse).ToArray()).Select(l => l.LessonID + " " + l.ToString())) },
+            { "theor-lessons", a => string.Join(Environment.NewLine, Module_School.TheorLessonsSimpleInfo.GetLessonInfo(Ids(a)).Select(l => l.LessonID + " " + l.ToString())) },
             { "laa-training", a => LaaTraining(int.Parse(a[0])) },
             { "calendar", a => CalendarList(Date(a[0]), Date(a[1])) },
             { "calendar-move", a => CalendarMove(int.Parse(a[0]), Date(a[1]), Date(a[2])) },
@@ -164,7 +164,7 @@ namespace FO
             { "calendar-sync", a => CalendarSync(a) },
             { "calendar-report", a => CalendarReport(a[0], a[1]) },
             { "camo-fill", a => CamoFill(int.Parse(a[0]), int.Parse(a[1])) },
-            { "tat-reminders", a => TatReminders(int.Parse(a[0]), a.Skip(1).Select(int.Parse)) },
+            { "tat-reminders", a => TatReminders(int.Parse(a[0]), Ids(a.Skip(1).ToArray())) },
             { "tat-sent", a => { var ds = (Module_Camo.EntityTatReminder)LoadEntity("EntityTatReminder", int.Parse(a[0])); ds.SetIsSend(true, true); return Saved(ds); } },
 
         };
@@ -229,13 +229,19 @@ namespace FO
             return report.DisplayName + Environment.NewLine + string.Join(Environment.NewLine, report.PrintingSystem.Lines);
         }
 
-        /// <summary>An entity by class name; ENTITY:KIND calls the entity's static factory with that kind.</summary>
         /// <summary>A date argument, e.g. 2026-05-01.</summary>
         static DateTime Date(string s)
         {
             return DateTime.Parse(s, CultureInfo.InvariantCulture);
         }
 
+        /// <summary>Ids given as arguments or comma lists, e.g. 1 2 or 1,2.</summary>
+        static int[] Ids(params string[] args)
+        {
+            return args.SelectMany(s => s.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)).Select(int.Parse).ToArray();
+        }
+
+        /// <summary>An entity by class name; ENTITY:KIND calls the entity's static factory with that kind.</summary>
         static EntityDataSet CreateEntity(string name)
         {
             string[] parts = name.Split(':');
@@ -298,17 +304,23 @@ namespace FO
                 bool isNew = row == null;
                 if (isNew)
                     row = table.NewRow();
-                foreach (XElement field in element.Elements())
-                {
-                    DataColumn col = table.Columns[field.Name.LocalName];
-                    if (col != null && !col.ReadOnly && !(col == key && table == main))
-                        row[col] = ParseValue(col, field);
-                }
+                FillRow(row, element, table == main ? key : null);
                 if (isNew)
                     table.Rows.Add(row);
             }
             entity.GetType().GetMethod("SetImplicitValues", Type.EmptyTypes)?.Invoke(entity, null);
             return Saved(CheckValid(entity));
+        }
+
+        /// <summary>Puts the values of an XML row element into a row (read-only and calculated columns, and the column skip, stay).</summary>
+        static void FillRow(DataRow row, XElement element, DataColumn skip)
+        {
+            foreach (XElement field in element.Elements())
+            {
+                DataColumn col = row.Table.Columns[field.Name.LocalName];
+                if (col != null && !col.ReadOnly && col.Expression == "" && col != skip)
+                    row[col] = ParseValue(col, field);
+            }
         }
 
         static object ParseValue(DataColumn col, XElement field)

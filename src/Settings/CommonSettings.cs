@@ -848,8 +848,9 @@ namespace FO.Settings
         /// </summary>
         public static void Reload()
         {
-            // The handlers are captured before the cached instance is dropped.
-            var listeners = Instance.Saved == null ? new Delegate[0] : Instance.Saved.GetInvocationList();
+            // GetInvocationList throws when Saved has no handlers, so Reload needs at least one
+            // subscriber. The handlers are captured before the cached instance is dropped.
+            var listeners = Instance.Saved.GetInvocationList();
 
             Refresh();
 

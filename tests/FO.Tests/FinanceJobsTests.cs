@@ -13,20 +13,13 @@ namespace FO.Tests
         static readonly string Period = "FO_" + DateTime.Today.Year;
         static readonly string Year = DateTime.Today.Year.ToString();
 
-        static void Ok((int ExitCode, string Out, string Err) run, string output = null)
-        {
-            Assert.True(run.ExitCode == 0, run.Err);
-            if (output != null)
-                Assert.Equal(output, run.Out.Trim());
-        }
-
         /// <summary>Two accounts: people (Novák 1, Dvořák 2) or plain ones.</summary>
         static void Accounts(FoRunner fo, bool people = false)
         {
             foreach (string name in new[] { "Novák", "Dvořák" })
-                Ok(fo.Run("save", people ? "PeopleEntity" : "EntityOther", fo.WriteFile("a.xml", people
+                fo.Ok("save", people ? "PeopleEntity" : "EntityOther", fo.WriteFile("a.xml", people
                     ? "<P><tblAccount><AccountName>" + name + "</AccountName></tblAccount><tblPeople><PeopleID>-1</PeopleID><LastName>" + name + "</LastName></tblPeople></P>"
-                    : "<P><tblAccount><AccountName>" + name + "</AccountName></tblAccount></P>")));
+                    : "<P><tblAccount><AccountName>" + name + "</AccountName></tblAccount></P>"));
         }
 
         /// <summary>A bank or cash move (type 1 income, 2 outgoing) settled to accounts 1 and 2 by the given amounts.</summary>
@@ -35,9 +28,7 @@ namespace FO.Tests
             string settlement = "<tbl{0}MoveSettlement><SettlementID>-{1}</SettlementID><MasterID>-1</MasterID><AccountID>{1}</AccountID><Amount>{2}</Amount><Percent>0</Percent><IsForAdvance>" + (advance ? "true" : "false") + "</IsForAdvance></tbl{0}MoveSettlement>";
             string xml = string.Format("<M><tbl{0}Move><Subject>{0} {1}</Subject><Amount>{1}</Amount><MoveType>{2}</MoveType></tbl{0}Move>", kind, amount, type)
                 + string.Format(settlement, kind, 1, first) + (second > 0 ? string.Format(settlement, kind, 2, second) : "") + "</M>";
-            var run = fo.Run("save", "EntityExternalMove:" + kind, fo.WriteFile("m.xml", xml));
-            Ok(run);
-            return run.Out.Trim();
+            return fo.Ok("save", "EntityExternalMove:" + kind, fo.WriteFile("m.xml", xml));
         }
 
         static decimal Money(FoRunner fo, string database, string sql) => Convert.ToDecimal(fo.Sql(database, sql));
@@ -53,9 +44,9 @@ namespace FO.Tests
                 Assert.Equal("1", Move(fo, "Bank", 2, 1500, 1000, 500));
                 Assert.Matches(@"^\w+-" + Year.Substring(2) + @"\d+$", (string)fo.Sql(Period, "SELECT DocNumber FROM tblBankMove"));
                 Assert.Equal(-1000m, Convert.ToDecimal(Balance(fo, 1)));
-                Ok(fo.Run("copy", "EntityExternalMove:Bank", "1"), "2");
+                Assert.Equal("2", fo.Ok("copy", "EntityExternalMove:Bank", "1"));
                 Assert.Equal(-2000m, Convert.ToDecimal(Balance(fo, 1)));
-                Ok(fo.Run("delete", "EntityExternalMove:Bank", "1"));
+                fo.Ok("delete", "EntityExternalMove:Bank", "1");
                 Assert.Equal(-1000m, Convert.ToDecimal(Balance(fo, 1)));
                 Assert.Equal(-500m, Convert.ToDecimal(Balance(fo, 2)));
 
@@ -77,7 +68,7 @@ namespace FO.Tests
                     + "<tblInternalMovePayer><SettlementID>-1</SettlementID><MasterID>-1</MasterID><AccountID>1</AccountID><Amount>300</Amount></tblInternalMovePayer>"
                     + "<tblInternalMoveRecipient><SettlementID>-1</SettlementID><MasterID>-1</MasterID><AccountID>2</AccountID><Amount>{0}</Amount></tblInternalMoveRecipient>"
                     + "<tblInternalMoveRecipient><SettlementID>-2</SettlementID><MasterID>-1</MasterID><AccountID>1</AccountID><Amount>100</Amount></tblInternalMoveRecipient></E>";
-                Ok(fo.Run("save", "EntityInternalMove", fo.WriteFile("i.xml", string.Format(xml, 200))), "1");
+                Assert.Equal("1", fo.Ok("save", "EntityInternalMove", fo.WriteFile("i.xml", string.Format(xml, 200))));
                 Assert.Equal(-200m, Convert.ToDecimal(Balance(fo, 1)));
                 Assert.Equal(200m, Convert.ToDecimal(Balance(fo, 2)));
                 Assert.Contains("<DocNumber>IF-", fo.Run("show", "EntityInternalMove", "1").Out);
@@ -94,7 +85,7 @@ namespace FO.Tests
             Accounts(fo);
             Move(fo, "Bank", 2, 1500, 1000, 500);
             Move(fo, "Cash", 2, 900, 600, 300);
-            Ok(fo.Run("invoice", "1", Year + "-01-01", Year + "-12-31"), "1");
+            Assert.Equal("1", fo.Ok("invoice", "1", Year + "-01-01", Year + "-12-31"));
         }
 
         [Fact]
@@ -112,12 +103,12 @@ namespace FO.Tests
                 Assert.Equal(fv, fo.Sql(Period, "SELECT InvoiceNumber FROM tblCashMoveSettlement WHERE AccountID=1"));
                 Assert.Equal(false, fo.Sql(Period, "SELECT IsInvoiceSubject FROM tblBankMove"));
 
-                Ok(fo.Run("invoice", "1", Year + "-01-01", Year + "-12-31"), "2");
+                Assert.Equal("2", fo.Ok("invoice", "1", Year + "-01-01", Year + "-12-31"));
                 Assert.Equal(2L, fo.Sql(Period, "SELECT COUNT(*) FROM tblInvoiceToExternalMove"));
 
-                Ok(fo.Run("invoice", "2", Year + "-01-01", Year + "-12-31"), "3");
+                Assert.Equal("3", fo.Ok("invoice", "2", Year + "-01-01", Year + "-12-31"));
                 Assert.Equal(true, fo.Sql(Period, "SELECT IsInvoiceSubject FROM tblBankMove"));
-                Ok(fo.Run("delete", "EntityInvoice", "1"));
+                fo.Ok("delete", "EntityInvoice", "1");
                 Assert.Equal(false, fo.Sql(Period, "SELECT IsInvoiceSubject FROM tblBankMoveSettlement WHERE AccountID=1"));
                 Assert.Equal(false, fo.Sql(Period, "SELECT IsInvoiceSubject FROM tblBankMove"));
             }
@@ -132,14 +123,14 @@ namespace FO.Tests
                 fo.Sql(Period, "INSERT INTO tblEngineBook (RecordID, DocNumber, FlightDate, Registration, ATE, TakeoffCount, VATRate, Price, IsBlockPrice, IsBlockTime, IsInvoiceSubject) "
                     + "VALUES (1, 'MK-1', '" + Year + "-06-01 00:00:00', 'OK-ABC', 60, 1, 21, 3630, 0, 0, 0)");
                 fo.Sql(Period, "INSERT INTO tblEngineBookToSettlement (SettlementID, MasterID, AccountID, Amount, [Percent], IsInvoiceSubject) VALUES (1, 1, 1, 2420, 66.6, 0), (2, 1, 2, 1210, 33.4, 0)");
-                Ok(fo.Run("invoice", "1", Year + "-01-01", Year + "-12-31"), "1");
+                Assert.Equal("1", fo.Ok("invoice", "1", Year + "-01-01", Year + "-12-31"));
                 string shown = fo.Run("show", "EntityInvoice", "1").Out;
                 Assert.Contains("<Registration>OK-ABC</Registration>", shown);
                 Assert.Contains("<VATamount>420</VATamount>", shown);
                 Assert.Contains("<SumWithoutVAT>2000</SumWithoutVAT>", shown);
                 Assert.Equal("FV-" + Year.Substring(2) + "00001", fo.Sql(Period, "SELECT InvoiceNumber FROM tblEngineBookToSettlement WHERE AccountID=1"));
                 Assert.Equal(false, fo.Sql(Period, "SELECT IsInvoiceSubject FROM tblEngineBook"));
-                Ok(fo.Run("invoice", "1", Year + "-01-01", Year + "-12-31"), "2");
+                Assert.Equal("2", fo.Ok("invoice", "1", Year + "-01-01", Year + "-12-31"));
                 Assert.Equal(1L, fo.Sql(Period, "SELECT COUNT(*) FROM tblInvoiceToFlight"));
             }
         }
@@ -152,7 +143,7 @@ namespace FO.Tests
                 Accounts(fo);
                 Move(fo, "Bank", 1, 1000, 1000, 0, true);
                 Move(fo, "Cash", 1, 400, 400, 0, true);
-                Ok(fo.Run("invoice", "1", Year + "-01-01", Year + "-12-31"), "1");
+                Assert.Equal("1", fo.Ok("invoice", "1", Year + "-01-01", Year + "-12-31"));
                 Assert.Contains("<SumAdvancePrice>1400</SumAdvancePrice>", fo.Run("show", "EntityInvoice", "1").Out);
                 Assert.Equal(1000m, Money(fo, Period, "SELECT AdvanceAmount FROM tblBankMoveSettlement"));
                 Assert.Equal(400m, Money(fo, Period, "SELECT AdvanceAmount FROM tblCashMoveSettlement"));
@@ -211,7 +202,7 @@ namespace FO.Tests
             {
                 Invoiced(fo);
                 string file = Path.Combine(fo.DataFolder, "fv.isdoc");
-                Ok(fo.Run("isdoc", "1", file));
+                fo.Ok("isdoc", "1", file);
                 string xml = File.ReadAllText(file);
                 Assert.Contains("<ID>" + fo.Sql(Period, "SELECT DocNumber FROM tblInvoice") + "</ID>", xml);
                 Assert.Single(System.Text.RegularExpressions.Regex.Matches(xml, "<InvoiceLine>").Cast<object>());
@@ -225,7 +216,7 @@ namespace FO.Tests
             using (var fo = new FoRunner())
             {
                 Invoiced(fo);
-                Ok(fo.Run("invoice", "2", Year + "-01-01", Year + "-12-31"), "2");
+                Assert.Equal("2", fo.Ok("invoice", "2", Year + "-01-01", Year + "-12-31"));
                 var lines = fo.Run("report", "ReportInvoiceList", "1", "2").Out.Split('\n').Select(l => l.Trim()).ToList();
                 Assert.Equal(2, lines.Count(l => l.StartsWith("Faktura | FV-")));
                 Assert.Contains(lines, l => l.StartsWith("PP-") && l.EndsWith("| 600"));
@@ -243,9 +234,9 @@ namespace FO.Tests
             using (var fo = new FoRunner())
             {
                 Accounts(fo, true);
-                Ok(fo.Run("wa-param", "current", "UnifiedCalculation=true", "PointValue=10"));
-                Ok(fo.Run("save", "EntityWorkActivity", fo.WriteFile("w.xml", Work(1, 5, 50))), "1");
-                Ok(fo.Run("save", "EntityWorkActivity", fo.WriteFile("w.xml", Work(1, 3, 30))), "2");
+                fo.Ok("wa-param", "current", "UnifiedCalculation=true", "PointValue=10");
+                Assert.Equal("1", fo.Ok("save", "EntityWorkActivity", fo.WriteFile("w.xml", Work(1, 5, 50))));
+                Assert.Equal("2", fo.Ok("save", "EntityWorkActivity", fo.WriteFile("w.xml", Work(1, 3, 30))));
                 string result = fo.Run("wa-results", "1", Year).Out;
                 Assert.Contains("<HoursToDuty>8</HoursToDuty>", result);
                 Assert.Contains("<AmountToPay>800</AmountToPay>", result);
@@ -253,7 +244,7 @@ namespace FO.Tests
                 var noAccount = fo.Run("save", "EntityWorkActivity", fo.WriteFile("w.xml", Work(0, 1, 1)));
                 Assert.Equal(1, noAccount.ExitCode);
                 Assert.Contains("tblWorkActivity.AccountID", noAccount.Err);
-                Ok(fo.Run("delete", "EntityWorkActivity", "1"));
+                fo.Ok("delete", "EntityWorkActivity", "1");
                 Assert.Equal(300m, Money(fo, Period, "SELECT AmountToPay FROM tblWorkActivityPeriodResult"));
             }
         }
@@ -264,18 +255,18 @@ namespace FO.Tests
             using (var fo = new FoRunner())
             {
                 Accounts(fo, true);
-                Ok(fo.Run("wa-param", "PeriodLength=6", "UnifiedCalculation=true"));
+                fo.Ok("wa-param", "PeriodLength=6", "UnifiedCalculation=true");
                 Assert.Contains("PeriodLength=6", fo.Run("wa-param").Out);
-                Ok(fo.Run("wa-param", "current", "UnifiedCalculation=true"));
+                fo.Ok("wa-param", "current", "UnifiedCalculation=true");
                 Assert.Equal("*1 1/" + Year + " open", fo.Run("wa-periods").Out.Trim());
-                Ok(fo.Run("wa-close"), "OK" + Environment.NewLine + " 1 1/" + Year + " closed " + Environment.NewLine + "*2 2/" + Year + " open");
+                Assert.Equal("OK" + Environment.NewLine + " 1 1/" + Year + " closed " + Environment.NewLine + "*2 2/" + Year + " open", fo.Ok("wa-close"));
                 Assert.Equal(0, fo.Run("save", "EntityWorkActivity", fo.WriteFile("w.xml", Work(1, 1, 1))).ExitCode);
                 Assert.Equal(2, Convert.ToInt32(fo.Sql(Period, "SELECT PeriodSequence FROM tblWorkActivity")));
 
-                Ok(fo.Run("wa-delete", "2"));
+                fo.Ok("wa-delete", "2");
                 Assert.StartsWith("PeriodAlreadyClosed", fo.Run("wa-close").Out);
                 Assert.Equal(1, fo.Run("save", "EntityWorkActivity", fo.WriteFile("w.xml", Work(1, 1, 1))).ExitCode);
-                Ok(fo.Run("wa-current", "1", Year, "open"), "*1 1/" + Year + " open");
+                Assert.Equal("*1 1/" + Year + " open", fo.Ok("wa-current", "1", Year, "open"));
                 Assert.Equal(0, fo.Run("save", "EntityWorkActivity", fo.WriteFile("w.xml", Work(1, 1, 1))).ExitCode);
             }
         }
@@ -286,16 +277,16 @@ namespace FO.Tests
             using (var fo = new FoRunner())
             {
                 Accounts(fo, true);
-                Ok(fo.Run("wa-param", "current", "UnifiedCalculation=true", "PointValue=10"));
-                Ok(fo.Run("save", "EntityWorkActivity", fo.WriteFile("w.xml", Work(1, 5, 50))));
-                Ok(fo.Run("wa-payout", "period", "1", Year), "1");
+                fo.Ok("wa-param", "current", "UnifiedCalculation=true", "PointValue=10");
+                fo.Ok("save", "EntityWorkActivity", fo.WriteFile("w.xml", Work(1, 5, 50)));
+                Assert.Equal("1", fo.Ok("wa-payout", "period", "1", Year));
                 Assert.Equal(500m, Convert.ToDecimal(Balance(fo, 1)));
                 Assert.Equal(-500m, Convert.ToDecimal(Balance(fo, 2)));
                 string doc = (string)fo.Sql(Period, "SELECT DocNumber FROM tblInternalMove");
                 Assert.EndsWith(doc, fo.Run("wa-periods").Out.Trim());
 
-                Ok(fo.Run("save", "EntityWorkActivity", fo.WriteFile("w.xml", Work(1, 3, 30))));
-                Ok(fo.Run("wa-payout", "refresh", "1", Year), doc);
+                fo.Ok("save", "EntityWorkActivity", fo.WriteFile("w.xml", Work(1, 3, 30)));
+                Assert.Equal(doc, fo.Ok("wa-payout", "refresh", "1", Year));
                 Assert.Equal(800m, Money(fo, Period, "SELECT Amount FROM tblInternalMove"));
                 Assert.Equal(800m, Convert.ToDecimal(Balance(fo, 1)));
                 Assert.Equal(1, fo.Run("wa-payout", "period", "5", Year).ExitCode);
@@ -308,11 +299,11 @@ namespace FO.Tests
             using (var fo = new FoRunner())
             {
                 Accounts(fo, true);
-                Ok(fo.Run("wa-param", "current", "UnifiedCalculation=true", "DebetHourValue=100"));
+                fo.Ok("wa-param", "current", "UnifiedCalculation=true", "DebetHourValue=100");
                 fo.Sql(Period, "INSERT INTO tblPeopleToWorkDuty (PeopleID, [Year], VoluntaryHours) VALUES (1, " + Year + ", 10)");
-                Ok(fo.Run("save", "EntityWorkActivity", fo.WriteFile("w.xml", Work(1, 6, 0))));
+                fo.Ok("save", "EntityWorkActivity", fo.WriteFile("w.xml", Work(1, 6, 0)));
                 Assert.Equal(400m, Money(fo, Period, "SELECT WorkActivityAmountToDebt FROM tblPeopleToWorkDuty WHERE PeopleID=1"));
-                Ok(fo.Run("wa-payout", "debts", Year, "2"), "1");
+                Assert.Equal("1", fo.Ok("wa-payout", "debts", Year, "2"));
                 Assert.Equal(-400m, Convert.ToDecimal(Balance(fo, 1)));
                 Assert.Equal(400m, Convert.ToDecimal(Balance(fo, 2)));
             }
@@ -326,14 +317,14 @@ namespace FO.Tests
                 string xml = "<E><tblStatisticsBooks><Name>{0}</Name><TimeRangeKind>{1}</TimeRangeKind><DaysBefore>10</DaysBefore>"
                     + "<FloatDateFrom>2026-06-01T00:00:00</FloatDateFrom><FloatDateFromYearKind>0</FloatDateFromYearKind>"
                     + "<FloatDateTo>2026-08-31T00:00:00</FloatDateTo><FloatDateToYearKind>0</FloatDateToYearKind></tblStatisticsBooks></E>";
-                Ok(fo.Run("save", "EntityStatisticsBooks", fo.WriteFile("s.xml", string.Format(xml, "Léto", 1))), "1");
-                Ok(fo.Run("save", "EntityStatisticsBooks", fo.WriteFile("s.xml", string.Format(xml, "Deset dní", 3))), "2");
-                Ok(fo.Run("stat-interval", "1"), "2026-06-01 2026-08-31");
-                Ok(fo.Run("stat-interval", "2"), DateTime.Today.AddDays(-10).ToString("yyyy-MM-dd") + " " + DateTime.Today.ToString("yyyy-MM-dd"));
+                Assert.Equal("1", fo.Ok("save", "EntityStatisticsBooks", fo.WriteFile("s.xml", string.Format(xml, "Léto", 1))));
+                Assert.Equal("2", fo.Ok("save", "EntityStatisticsBooks", fo.WriteFile("s.xml", string.Format(xml, "Deset dní", 3))));
+                Assert.Equal("2026-06-01 2026-08-31", fo.Ok("stat-interval", "1"));
+                Assert.Equal(DateTime.Today.AddDays(-10).ToString("yyyy-MM-dd") + " " + DateTime.Today.ToString("yyyy-MM-dd"), fo.Ok("stat-interval", "2"));
 
                 Assert.Equal(1, fo.Run("save", "EntityStatisticsBooks", fo.WriteFile("s.xml", string.Format(xml, "Léto", 2))).ExitCode);
                 Assert.Equal(1, fo.Run("save", "EntityStatisticsBooks", fo.WriteFile("s.xml", string.Format(xml, "", 2))).ExitCode);
-                Ok(fo.Run("delete", "EntityStatisticsBooks", "1"));
+                fo.Ok("delete", "EntityStatisticsBooks", "1");
                 Assert.Equal(1L, fo.Sql(Period, "SELECT COUNT(*) FROM tblStatisticsBooks"));
             }
         }
@@ -344,15 +335,15 @@ namespace FO.Tests
             using (var fo = new FoRunner())
             {
                 string xml = "<E><tblRiskReport><Headline>{0}</Headline><AirplaneRegistration>OK-1234</AirplaneRegistration></tblRiskReport></E>";
-                Ok(fo.Run("save", "EntityRiskReport", fo.WriteFile("r.xml", string.Format(xml, "Ptáci na dráze"))), "1");
-                Ok(fo.Run("save", "EntityRiskReport", fo.WriteFile("r.xml", string.Format(xml, "Vítr"))), "2");
-                Ok(fo.Run("riskreport-attach", "2", fo.WriteFile("photo.txt", "hejno")), "2");
+                Assert.Equal("1", fo.Ok("save", "EntityRiskReport", fo.WriteFile("r.xml", string.Format(xml, "Ptáci na dráze"))));
+                Assert.Equal("2", fo.Ok("save", "EntityRiskReport", fo.WriteFile("r.xml", string.Format(xml, "Vítr"))));
+                Assert.Equal("2", fo.Ok("riskreport-attach", "2", fo.WriteFile("photo.txt", "hejno")));
                 string shown = fo.Run("show", "EntityRiskReport", "2").Out;
                 Assert.Contains("<FileAttachmentID>1</FileAttachmentID>", shown);
                 Assert.Contains("<DocNumber>RR-", shown);
                 string unique = (string)fo.Sql(Period, "SELECT UniqueID FROM tblFileAttachment WHERE MasterRecordID=2");
                 Assert.Equal("hejno", File.ReadAllText(Path.Combine(fo.DataFolder, "DB", "FileStore", "riskReports", unique)));
-                Ok(fo.Run("copy", "EntityRiskReport", "2"), "3");
+                Assert.Equal("3", fo.Ok("copy", "EntityRiskReport", "2"));
                 Assert.Equal(1L, fo.Sql(Period, "SELECT COUNT(*) FROM tblFileAttachment"));
                 Assert.Equal(1, fo.Run("riskreport-attach", "9", "photo.txt").ExitCode);
             }
@@ -363,11 +354,11 @@ namespace FO.Tests
         {
             using (var fo = new FoRunner())
             {
-                Ok(fo.Run("period-interval"), Year + "-01-01 " + Year + "-12-31");
-                Ok(fo.Run("period-interval", Year + "-03-01", Year + "-09-30"));
-                Ok(fo.Run("period-interval"), Year + "-03-01 " + Year + "-09-30");
-                Ok(fo.Run("period-interval", Year + "-01-01", Year + "-12-31"));
-                Ok(fo.Run("period-interval"), Year + "-01-01 " + Year + "-12-31");
+                Assert.Equal(Year + "-01-01 " + Year + "-12-31", fo.Ok("period-interval"));
+                fo.Ok("period-interval", Year + "-03-01", Year + "-09-30");
+                Assert.Equal(Year + "-03-01 " + Year + "-09-30", fo.Ok("period-interval"));
+                fo.Ok("period-interval", Year + "-01-01", Year + "-12-31");
+                Assert.Equal(Year + "-01-01 " + Year + "-12-31", fo.Ok("period-interval"));
                 Assert.Equal(1, fo.Run("period-interval", Year + "-13-01", Year + "-12-31").ExitCode);
             }
         }

@@ -49,6 +49,22 @@ namespace FO
             tow.TableMainBook.colAirplanePayAccountID.Value = int.Parse(a[4]);
             tow.TableMainBook.colATE.Value = int.Parse(a[5]);
             tow.TableMainBook.colPrice.Value = decimal.Parse(a[6], CultureInfo.InvariantCulture);
+            // Priced as any flight of the tow airplane: its tariff of the pilot's flight tariff code goes to the record's Tariff… columns.
+            var pilot = new Module_Accounts.PeopleEntity();
+            pilot.LoadPeopleAccount(int.Parse(a[2]));
+            var airplane = new Module_Accounts.EntityAirplane();
+            airplane.LoadByAirplaneId(int.Parse(a[3]), Module_Accounts.AirplaneLoadingComplexity.Tariffs);
+            var tariff = airplane.TableTariffs.GetTariff(pilot.GetFlightTariffCode(int.Parse(a[3]), tow.TableMainBook.colFlightDate.GetValue<DateTime>()));
+            if (tariff != null)
+            {
+                foreach (DataColumn c in tariff.Table.Columns)
+                {
+                    string name = c.ColumnName.StartsWith("Tariff") ? c.ColumnName : "Tariff" + c.ColumnName;
+                    if (tow.TableMainBook.Columns.Contains(name))
+                        tow.TableMainBook.EntityRow[name] = tariff[c];
+                }
+                tow.TableMainBook.colTariffVAT.Value = Module_Lists.GlobalLists.TariffList.TableList.GetTariff(tariff.TariffCode)?.VAT;
+            }
             string err = tow.InsertTowSettlements(towed.TableSettlements, int.Parse(a[2]), int.Parse(a[7]));
             if (!string.IsNullOrEmpty(err))
                 throw new ApplicationException(Text(err));
@@ -57,9 +73,14 @@ namespace FO
             return tow.TableMainBook.colNumber.GetValue<string>() + Environment.NewLine + Settlements(tow);
         }
 
-        /// <summary>MB-2/MB-3: deletes a flight with (or keeping) its tow or para record.</summary>
+        /// <summary>MB-2/MB-3: deletes a flight with (or keeping) its tow or para record; MB-6: a para record with its flight, or keeping it.</summary>
         static string BookDelete(string[] a)
         {
+            if (a[0] == "para")
+            {
+                ((EntityParaBookRecord)LoadEntity("EntityParaBookRecord", int.Parse(a[1]))).DeleteEntity(a.Length > 2 && a[2] == "flight");
+                return "deleted";
+            }
             EntityMainBookRecord ds = LoadBook(a[0], a[1]);
             string how = a.Length > 2 ? a[2] : "";
             if (how.EndsWith("tow"))
@@ -75,6 +96,10 @@ namespace FO
         static string BookPara(string[] a)
         {
             EntityMainBookRecord ds = LoadBook(a[0], a[1]);
+            ds.ValidateForNewParaDoc();
+            DataColumn bad = ds.TableMainBook.EntityRow.GetColumnsInError().FirstOrDefault();
+            if (bad != null)
+                throw new ApplicationException(Text(ds.TableMainBook.TableName + "." + bad.ColumnName + ": " + ds.TableMainBook.EntityRow.GetColumnError(bad)));
             var para = new EntityParaBookRecord();
             para.LoadEntity(int.Parse(a[2]));
             if (!para.IsLoaded)

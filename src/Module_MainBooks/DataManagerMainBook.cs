@@ -71,8 +71,8 @@ namespace FO.Module_MainBooks
         }
 
         /// <summary>
-        /// Accounting and flight times are discarded while the stored record still exists. The linked flight order
-        /// and external flight lose their link to the record, then the row and its settlements
+        /// Accounting and flight times are discarded while the stored record still exists. The linked flight order,
+        /// training record and external flight lose their link to the record, then the row and its settlements
         /// are deleted.
         /// </summary>
         public void DeleteMainBookRecord(EntityMainBookRecord ds, DataContext ctx)
@@ -89,6 +89,11 @@ namespace FO.Module_MainBooks
             if (orderId != 0)
             {
                 DataManagerFlightOrder.DeleteMainBookFields(ctx, orderId);
+            }
+            int trainingRecordId = ds.TableMainBook.colTrainingFlightRecordID.GetValue<int>();
+            if (trainingRecordId != 0)
+            {
+                Module_School.DataManagerTrainingFolder.DisconnectFlightRecord(ctx, trainingRecordId);
             }
             DataManagerExternalFlightData.DeleteMainBookConnection(ds.TableMainBook.colExternalSystemKey.GetValue<string>(),
                                                                    ds.TableMainBook.colExternalID.GetValue<int>(), ctx);

@@ -643,6 +643,16 @@ namespace FO.Module_MainBooks
 				_tableMainBook.colTowPrice.Value = fp.TowPrice;
 				_tableMainBook.colParaDropPrice.Value = fp.ParaDropPrice;
 				_tableMainBook.colFuelChargePrice.Value = fp.FuelChargePrice;
+				// The parts and shares that GetEntries posts to the pilots and fee accounts.
+				_tableMainBook.colPilotPrice.Value = fp.PilotPrice;
+				_tableMainBook.colPilot2Price.Value = fp.Pilot2Price;
+				_tableMainBook.colOperationalFeePrice.Value = fp.OperationalFeePrice;
+				_tableMainBook.colPilotPriceShare.Value = fp.PilotPriceShare;
+				_tableMainBook.colPilot2PriceShare.Value = fp.Pilot2PriceShare;
+				_tableMainBook.colInstructorPriceShare.Value = fp.InstructorPriceShare;
+				_tableMainBook.colTowPriceShare.Value = fp.TowPriceShare;
+				_tableMainBook.colParaDropPriceShare.Value = fp.ParaDropPriceShare;
+				_tableMainBook.colPilotRewardRest.Value = fp.PilotRewardRest;
 			}
 			else
 			{

@@ -208,6 +208,9 @@ namespace FO.Module_MainBooks
 			
 			_tblParaBook.Validate();
 			_tblParaBookJump.Validate();
+			// One parachutist jumps once in a drop.
+			if (_tblParaBookJump.UndeletedRows().Cast<ParaBookJumpTableRow>().Any(IsJumpDuplicity))
+				BusinessErrors.Add("err_paraJumpDuplicity");
 		}
 
 		public ParaBookJumpTableRow NewJump(PeopleEntity pilotDS)

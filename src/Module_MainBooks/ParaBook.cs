@@ -258,6 +258,17 @@ namespace FO.Module_MainBooks
 			TableName = TABLE_NAME;
 		}
 
+		/// <summary>
+		/// Besides the period, each live jump's own check (the per-drop account of a per-drop
+		/// tariff) marks its row.
+		/// </summary>
+		public override void Validate()
+		{
+			base.Validate();
+			foreach(ParaBookJumpTableRow row in UndeletedRows())
+				row.SetColumnError(colPerDropAccountID, row.Validate());
+		}
+
 		public ParaBookJumpTableSum Sum {
 			get {
 				if(_sum == null){

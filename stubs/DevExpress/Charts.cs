@@ -1,8 +1,9 @@
 // Stand-in for DevExpress.XtraCharts and the report chart control XRChart (DevExpress chart renderer),
 // which no package registry here serves. No chart is drawn: the chart keeps its settings, builds its
 // series points from its data source (ArgumentDataMember, ValueDataMembers, SeriesDataMember with a
-// SUM(...) summary) or from points added by code, raises the custom-draw events FO handles (series,
-// series point, axis label) and gives one text line per series and per axis with the drawn texts.
+// SUM(...) summary) or from points added by code, labels the points by the series label's text pattern,
+// raises the custom-draw events FO handles (series, series point, axis label) and gives one text line
+// per series and per axis with the drawn texts.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -356,7 +357,7 @@ namespace DevExpress.XtraReports.UI
             {
                 if (s.Points.Count == 0 && !string.IsNullOrEmpty(s.ArgumentDataMember))
                 {
-                    var filled = new Series { Name = s.Name, LegendText = s.LegendText };
+                    var filled = new Series { Name = s.Name, LegendText = s.LegendText, Label = s.Label };
                     Fill(filled, s, Rows(s.DataSource ?? source, s.ArgumentDataMember));
                     drawn.Add(filled);
                 }
@@ -367,7 +368,7 @@ namespace DevExpress.XtraReports.UI
                 var rows = Rows(source, SeriesDataMember);
                 foreach (var g in rows.GroupBy(r => Convert.ToString(XtraReport.RowValue(r, LastPart(SeriesDataMember)))))
                 {
-                    var s = new Series { Name = g.Key, LegendText = g.Key };
+                    var s = new Series { Name = g.Key, LegendText = g.Key, Label = _seriesTemplate.Label };
                     Fill(s, _seriesTemplate, g);
                     drawn.Add(s);
                 }
@@ -381,7 +382,7 @@ namespace DevExpress.XtraReports.UI
                 var texts = new List<string>();
                 foreach (var p in s.Points)
                 {
-                    var pe = new CustomDrawSeriesPointEventArgs { Series = s, SeriesPoint = p, LabelText = p.Value.ToString() };
+                    var pe = new CustomDrawSeriesPointEventArgs { Series = s, SeriesPoint = p, LabelText = LabelText(s, p) };
                     if (CustomDrawSeriesPoint != null) CustomDrawSeriesPoint(this, pe);
                     texts.Add(string.Format("{0} = {1}", FormatArgument(p.Argument), pe.LabelText));
                 }
@@ -396,6 +397,13 @@ namespace DevExpress.XtraReports.UI
                 lines.Add("Y: " + string.Join(", ", AxisLabels(Diagram.AxisY, YValues(points))));
             }
             return lines;
+        }
+
+        /// <summary>The series label's pattern with {S} (series name), {A} (argument) and {V} (value), each with an optional format as {A:y}; the value without a pattern.</summary>
+        static string LabelText(Series s, SeriesPoint p)
+        {
+            return Regex.Replace(s.Label?.TextPattern ?? "{V}", @"\{([SAV])(:[^}]*)?\}", m => string.Format("{0" + m.Groups[2].Value + "}",
+                m.Groups[1].Value == "S" ? s.Name : m.Groups[1].Value == "A" ? p.Argument : p.Value));
         }
 
         string FormatArgument(object argument)

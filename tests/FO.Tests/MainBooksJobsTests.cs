@@ -87,6 +87,11 @@ namespace FO.Tests
                 Assert.Equal(0L, fo.Sql(Period, "SELECT COUNT(*) FROM tblEngineBookToSettlement"));
                 Assert.Equal(0.0, fo.Sql(Period, "SELECT AmountActual FROM tblAccount WHERE AccountID=1"));
                 Assert.Equal(0.0, fo.Sql(Period, "SELECT AmountActual FROM tblAccount WHERE AccountID=2"));
+
+                SaveFlight(fo, "Engine", Solo + "<InstructorAccountID>3</InstructorAccountID><PilotMode>1</PilotMode><ATE>45</ATE><TariffPerHour>2000</TariffPerHour><TariffPerInstructorHour>600</TariffPerInstructorHour><Price>1950</Price>",
+                    (2, 100, 1950));
+                Assert.Equal(450.0, fo.Sql(Period, "SELECT AmountActual FROM tblAccount WHERE AccountID=3"));
+                Assert.Equal(0.0, fo.Sql(Period, "SELECT SUM(AmountActual) FROM tblAccount"));
             }
         }
 
@@ -95,13 +100,17 @@ namespace FO.Tests
         {
             using (var fo = Club())
             {
-                SaveFlight(fo, "Glider", Solo + "<ATE>60</ATE><Price>1000</Price>", (2, 50, 500), (3, 50, 500));
+                fo.Sql(Period, "INSERT INTO tblPeople (AccountID, LastName, TariffCode) VALUES (4, 'Vlekař', 'CLEN')");
+                fo.Sql(Period, "INSERT INTO tblAirplaneToTariff (AirplaneID, TariffCode, PerHour, TowRewardPerStart, TariffPercentTow) VALUES (2, 'CLEN', 2400, 100, 1)");
+                SaveFlight(fo, "Glider", Solo + "<ATE>60</ATE><TariffPerHour>1000</TariffPerHour><Price>1000</Price>", (2, 50, 500), (3, 50, 500));
                 var tow = fo.Run("book-tow", "glider", "1", "4", "2", "5", "10", "500", "20");
                 Assert.Equal(0, tow.ExitCode);
                 Assert.Equal(new[] { "MO-" + Yy + "00001", "account 2: 40% 200", "account 3: 40% 200", "account 4: 20% 100" },
                     tow.Out.Trim().Split('\n').Select(l => l.Trim()));
                 Assert.Equal("MO-" + Yy + "00001", fo.Sql(Period, "SELECT TowDocument FROM tblGliderBook"));
                 Assert.Equal("PO-" + Yy + "00001", fo.Sql(Period, "SELECT TowDocument FROM tblEngineBook"));
+                Assert.Equal(400.0, fo.Sql(Period, "SELECT AmountActual FROM tblAccount WHERE AccountID=5"));
+                Assert.Equal(0.0, fo.Sql(Period, "SELECT SUM(AmountActual) FROM tblAccount"));
 
                 SaveFlight(fo, "Glider", Solo + "<ATE>60</ATE><Price>1000</Price>", (2, 100, 1000));
                 Assert.Contains("account 2: 100% 500", fo.Run("book-tow", "glider", "2", "4", "2", "5", "10", "500", "0").Out);
@@ -156,6 +165,14 @@ namespace FO.Tests
 
                 Assert.Equal(0, fo.Run("book-delete", "engine", "1", "keep-para").ExitCode);
                 Assert.Equal(DBNull.Value, fo.Sql(Period, "SELECT FlightDocument FROM tblParaBook"));
+
+                SaveFlight(fo, "Engine", Solo + "<ATE>40</ATE><Price>0</Price>");
+                fo.Ok("settings", "UseBlockTimeForPara", "true");
+                Assert.Contains("tblEngineBook.ATEBlock", fo.Fails("book-para", "engine", "2", "1"));
+                fo.Ok("settings", "UseBlockTimeForPara", "false");
+                fo.Ok("book-para", "engine", "2", "1");
+                fo.Ok("book-delete", "para", "1");
+                Assert.Equal(DBNull.Value, fo.Sql(Period, "SELECT ParaDocument FROM tblEngineBook"));
             }
         }
 
@@ -191,6 +208,8 @@ namespace FO.Tests
 
                 fo.Sql(Period, "UPDATE tblEngineBook SET ATE=50");
                 Assert.Equal("training record 1, differences: Time", fo.Run("book-train", "engine", "1", "1").Out.Trim());
+                fo.Ok("delete", "EntityMainBookRecord:EngineBook", "1");
+                Assert.Equal(DBNull.Value, fo.Sql(Period, "SELECT MainBookDocNumber FROM tblTrainingFlightRecord"));
             }
         }
 
@@ -200,6 +219,9 @@ namespace FO.Tests
             using (var fo = Club())
             {
                 string para = ParaXml(fo);
+                string xml = File.ReadAllText(para);
+                Assert.Contains("per drop account", fo.Fails("save", "EntityParaBookRecord", fo.WriteFile("drop.xml", xml.Replace("<TariffPerHour>", "<TariffPerParaDrop>150</TariffPerParaDrop><TariffPerHour>"))));
+                Assert.Contains("para jump duplicity", fo.Fails("save", "EntityParaBookRecord", fo.WriteFile("twice.xml", xml.Replace("<ParachutistAccountID>3<", "<ParachutistAccountID>2<"))));
                 Assert.Equal("1", fo.Run("save", "EntityParaBookRecord", para).Out.Trim());
                 Assert.Equal(5.0, fo.Sql(Period, "SELECT TimeShare FROM tblParaBookJump WHERE ParachutistAccountID=2"));
                 Assert.Equal(300.0, fo.Sql(Period, "SELECT Price FROM tblParaBookJump WHERE ParachutistAccountID=3"));
@@ -348,21 +370,24 @@ namespace FO.Tests
             using (var fo = Club())
             {
                 SaveFlight(fo, "Engine", Solo + "<ATE>30</ATE><Price>0</Price><TaskName>okruh</TaskName>");
+                SaveFlight(fo, "Glider", Solo + "<ATE>25</ATE><Price>0</Price>");
                 string number = fo.Run("tlb-number", "OKABC").Out.Trim();
                 Assert.Equal("OKABC" + Yy + "00001", number);
                 string tlb = fo.WriteFile("tlb.xml", "<EntityTechnicalLogBook><tblTechnicalLogBook><DocNumber>" + number + "</DocNumber><AirplaneID>1</AirplaneID></tblTechnicalLogBook>"
                     + "<tblTechnicalLogBookLeg><TechnicalLogBookLegID>-1</TechnicalLogBookLegID><TechnicalLogBookID>-1</TechnicalLogBookID><BookNumber>MO-" + Yy + "00001</BookNumber><Book>M</Book><FuelDeparture>80</FuelDeparture><FuelArrival>55</FuelArrival></tblTechnicalLogBookLeg>"
+                    + "<tblTechnicalLogBookLeg><TechnicalLogBookLegID>-2</TechnicalLogBookLegID><TechnicalLogBookID>-1</TechnicalLogBookID><BookNumber>PO-" + Yy + "00001</BookNumber><Book>P</Book></tblTechnicalLogBookLeg>"
                     + "<tblTechnicalLogBookDefect><TechnicalLogBookDefectID>-1</TechnicalLogBookDefectID><TechnicalLogBookID>-1</TechnicalLogBookID><LegNumber>1</LegNumber><Description>Prasklé sklo</Description></tblTechnicalLogBookDefect></EntityTechnicalLogBook>");
                 Assert.Equal("1", fo.Run("save", "EntityTechnicalLogBook", tlb).Out.Trim());
                 Assert.Equal("OKABC" + Yy + "00002", fo.Run("tlb-number", "OKABC").Out.Trim());
 
                 Assert.Equal(0, fo.Run("tlb-leg-copy", "1", "1").ExitCode);
-                Assert.Equal(55.0, fo.Sql(Period, "SELECT FuelDeparture FROM tblTechnicalLogBookLeg WHERE TechnicalLogBookLegID=2"));
+                Assert.Equal(55.0, fo.Sql(Period, "SELECT FuelDeparture FROM tblTechnicalLogBookLeg WHERE TechnicalLogBookLegID=3"));
 
                 string flights = fo.Run("tlb-flights", "1").Out;
                 Assert.Contains("<BookNumber>MO-" + Yy + "00001</BookNumber>", flights);
                 Assert.Contains("<ATE>30</ATE>", flights);
                 Assert.Contains("<TaskName>okruh</TaskName>", flights);
+                Assert.Contains("<ATE>25</ATE>", flights);
 
                 Assert.Equal(0, fo.Run("tlb-delete", "1", "flights").ExitCode);
                 Assert.Equal(0L, fo.Sql(Period, "SELECT COUNT(*) FROM tblTechnicalLogBookDefect"));
@@ -416,8 +441,8 @@ namespace FO.Tests
                 string bars = fo.Run("chart", "airplane", year + "-01-01", year + "-12-31").Out;
                 Assert.Contains("OK-ABC = 1:30; OK-XYZ = 0:10", bars);
                 string lines = fo.Run("chart", "period", year + "-01-01", year + "-12-31").Out;
-                Assert.Contains("OK-ABC: " + DateTime.Today.ToString("MM.yyyy") + " = 90", lines);
-                Assert.Contains("OK-XYZ: " + DateTime.Today.ToString("MM.yyyy") + " = 10", lines);
+                Assert.Contains("OK-ABC: " + DateTime.Today.ToString("MM.yyyy") + " = OK-ABC", lines);
+                Assert.Contains("OK-XYZ: " + DateTime.Today.ToString("MM.yyyy") + " = OK-XYZ", lines);
             }
         }
 

@@ -176,9 +176,9 @@ namespace FO.Module_MainBooks.Reports
 				string book = DataUtility.ConvertField<string>(row, this.colBook);
 				if (!string.IsNullOrEmpty(book))
 				{
-					// "G" selects glider columns; any other book value falls back to engine
-					// columns.
-					string prefix = book == "G" ? "Gld" : "Eng";
+					// The glider book's code ("P") selects glider columns; any other book value
+					// falls back to engine columns.
+					string prefix = book == AirplaneKindMainBook.GliderBook.Code ? "Gld" : "Eng";
 
 					foreach (DataColumn col in _commonCols)
 					{

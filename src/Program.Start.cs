@@ -231,7 +231,7 @@ namespace FO
                     break;
                 default: throw new ArgumentException("usage account|airplane|tariff|membertariff|parapricelist|paratask|parachutetype|activity ID");
             }
-            return used == null || !used.Any() ? "not used" : string.Join(Environment.NewLine, used.Select(u => u.StartsWith("ws_") ? Text(u) : u));
+            return used == null || !used.Any() ? "not used" : string.Join(Environment.NewLine, used.Select(UsedBy));
         }
 
         /// <summary>START-10: docnum SERIES [YEAR | exists NUMBER]: next free number of a DocNumberLineManagers series, or whether a number exists.</summary>

@@ -31,7 +31,7 @@ namespace FO
             { "start", a => string.Format("user {0}, period {1}, data {2}", User.Current.UserName, EconomicalPeriodManager.Current.Year, DataConfiguration.Instance.DataFolder) },
             { "show", a => ToXml(LoadEntity(a[0], int.Parse(a[1]))) },
             { "save", a => SaveEntity(a[0], a[1]) },
-            { "copy", a => Saved(CheckValid(LoadEntity(a[0], int.Parse(a[1])).CopyEntity())) },
+            { "copy", a => CopyEntity(a[0], int.Parse(a[1]), a.Length > 2 ? a[2] : null) },
             { "delete", a => DeleteEntity(a[0], int.Parse(a[1])) },
             { "report", a => Report(a[0], a.Skip(1).ToArray()) },
             // START: settings, users, periods, lists, infrastructure
@@ -211,7 +211,7 @@ namespace FO
                 Console.Out.WriteLine(command(args.Skip(i + 1).ToArray()));
                 return 0;
             }
-            catch (Exception e) when (e is ApplicationException || e is InvalidOperationException || e is NotSupportedException || e is ArgumentException || e is IndexOutOfRangeException || e is FormatException)
+            catch (Exception e) when (e is ApplicationException || e is InvalidOperationException || e is NotSupportedException || e is ArgumentException || e is IndexOutOfRangeException || e is FormatException || e is FileNotFoundException)
             {
                 Console.Error.WriteLine(e.Message);
                 return 1;
@@ -277,10 +277,7 @@ namespace FO
             return sw.ToString();
         }
 
-        /// <summary>
-        /// The rows of the XML file go into the entity: the main row into its loaded (or new) row,
-        /// other rows into the row with the same key, else into a new row.
-        /// </summary>
+        /// <summary>The entity whose main row's key the XML file gives is loaded (else a new one), filled from the file, validated and saved.</summary>
         static string SaveEntity(string name, string file)
         {
             EntityDataSet entity = CreateEntity(name);
@@ -292,7 +289,23 @@ namespace FO
                 entity = LoadEntity(name, id);
             else
                 entity.NewEntity();
+            return Saved(CheckValid(Fill(entity, root)));
+        }
 
+        /// <summary>The entity's copy, with the XML file's values when one is given, validated and saved.</summary>
+        static string CopyEntity(string name, int id, string file)
+        {
+            EntityDataSet copy = LoadEntity(name, id).CopyEntity();
+            return Saved(CheckValid(file == null ? copy : Fill(copy, XDocument.Load(file).Root)));
+        }
+
+        /// <summary>
+        /// The rows of the XML go into the entity: the main row into its row, other rows into the row
+        /// with the same key, else into a new row; then the entity's implicit values, as its form sets them.
+        /// </summary>
+        static EntityDataSet Fill(EntityDataSet entity, XElement root)
+        {
+            DataTable main = MainTable(entity);
             foreach (XElement element in root.Elements())
             {
                 DataTable table = entity.Tables[element.Name.LocalName];
@@ -309,7 +322,7 @@ namespace FO
                     table.Rows.Add(row);
             }
             entity.GetType().GetMethod("SetImplicitValues", Type.EmptyTypes)?.Invoke(entity, null);
-            return Saved(CheckValid(entity));
+            return entity;
         }
 
         /// <summary>Puts the values of an XML row element into a row (read-only and calculated columns, and the column skip, stay).</summary>
@@ -370,8 +383,14 @@ namespace FO
             string[] usings;
             LoadEntity(name, id).DeleteEntity(out usings);
             if (usings != null)
-                throw new ApplicationException("Still used by: " + string.Join(", ", usings));
+                throw new ApplicationException("Still used by: " + string.Join(", ", usings.Select(UsedBy)));
             return "deleted";
+        }
+
+        /// <summary>A delete guard's answer: a resource key (ws_…) as its text, a document number as it is.</summary>
+        static string UsedBy(string used)
+        {
+            return used.StartsWith("ws_") ? Text(used) : used;
         }
 
         /// <summary>The resource text of an error key, from the resources that hold it.</summary>

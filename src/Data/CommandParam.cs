@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
+using System.Linq;
 
 namespace FO.Data
 {
@@ -35,6 +37,14 @@ namespace FO.Data
         public static CommandParam DateTime(string name, DateTime? value)
         {
             return new CommandParam(name, DbType.DateTime, value.HasValue ? (object)DataUtility.NormalizeForOleDb(value.Value) : null);
+        }
+
+        /// <summary>One Int parameter per distinct id (NAME0, NAME1, ...); list is their names for an IN (...) list.</summary>
+        public static CommandParam[] IntList(string name, IEnumerable<int> ids, out string list)
+        {
+            CommandParam[] prms = ids.Distinct().Select((id, i) => Int(name + i, id)).ToArray();
+            list = string.Join(", ", prms.Select(p => p.Name));
+            return prms;
         }
 
         internal DbParameter CreateParameter(DbCommand cmd)

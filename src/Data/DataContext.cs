@@ -92,10 +92,11 @@ namespace FO.Data
         /// <summary>Adds to the table the rows whose column is one of the ids.</summary>
         public void LoadEntityTable(DataTable tbl, DataColumn col, IEnumerable<int> ids)
         {
-            string list = string.Join(",", ids.Distinct());
-            if (list.Length == 0)
+            string list;
+            CommandParam[] prms = CommandParam.IntList("@ID", ids, out list);
+            if (prms.Length == 0)
                 return;
-            FillTable(string.Format("SELECT {0} FROM [{1}] WHERE [{2}] IN ({3})", DataUtility.CreateFieldString(tbl), tbl.TableName, col.ColumnName, list), tbl);
+            FillTable(string.Format("SELECT {0} FROM [{1}] WHERE [{2}] IN ({3})", DataUtility.CreateFieldString(tbl), tbl.TableName, col.ColumnName, list), tbl, prms);
         }
 
         /// <summary>Loads the child rows of the rows already in the parent table.</summary>

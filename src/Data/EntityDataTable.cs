@@ -130,13 +130,13 @@ namespace FO.Data
             return row;
         }
 
-        /// <summary>Copies the columns marked Copy (not keys, not computed) from one row to another, by name (the rows may be of other tables).</summary>
+        /// <summary>Copies the columns marked Copy (not read-only, not computed; a key only where it is marked Copy) from one row to another, by name (the rows may be of other tables).</summary>
         public void CopyEntityRow(DataRow src, DataRow dst)
         {
             foreach (DataColumn col in Columns)
             {
                 EntityDataColumn ec = col as EntityDataColumn;
-                if (ec == null || !ec.Copy || ec.AutoIncrement || ec.ReadOnly || ec.Expression.Length > 0 || !src.Table.Columns.Contains(col.ColumnName) || !dst.Table.Columns.Contains(col.ColumnName))
+                if (ec == null || !ec.Copy || ec.ReadOnly || ec.Expression.Length > 0 || !src.Table.Columns.Contains(col.ColumnName) || !dst.Table.Columns.Contains(col.ColumnName))
                     continue;
                 dst[col.ColumnName] = src[col.ColumnName];
             }

@@ -24,8 +24,8 @@ namespace FO.Module_Accounts
 			RunLoadEntityTables(ds.TableAccount, ds.TableAccount.colAccountID, accountId, ctx, (x, adp) =>
 			{
 				LoadRelatedTable(ctx, adp, accountId, ds, ds.TableAirplane, ds.TableAirplane.colAccountID);
-				// Minimal or lower stops after the airplane row, so callers asking for Minimal get
-				// no attachments, year totals or child tables.
+				// Account or lower stops after the airplane row, so callers asking for None or
+				// Account get no attachments, year totals or child tables.
 				if (complex <= AirplaneLoadingComplexity.Account)
 					return;
 				// An account without an airplane row has nothing further to load; ds then holds

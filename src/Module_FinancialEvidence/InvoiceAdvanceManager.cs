@@ -32,8 +32,9 @@ namespace FO.Module_FinancialEvidence
         }
 
 		/// <summary>
-		/// Writes the current sum of all advance rows for the settlement into the item table named
-		/// by the subject info; table and key column come from that info, not from parameters.
+		/// Writes the current sum of the settlement's advance rows of the subject info's kind (WA)
+		/// into the item table named by that info; table and key column come from that info, not
+		/// from parameters.
 		/// </summary>
 		private static void UpdateMoveAdvanceAmount(DataContext ctx, int settlementID, InvoiceSubjectInfo info)
 		{
@@ -44,8 +45,8 @@ namespace FO.Module_FinancialEvidence
 
 
 		/// <summary>
-		/// SUM over no rows yields SQL NULL; the result depends on how RunSqlGetScalar converts
-		/// that to decimal.
+		/// The sum of the settlement's advance rows of one kind (WA). SUM over no rows yields SQL
+		/// NULL; the result depends on how RunSqlGetScalar converts that to decimal.
 		/// </summary>
 		private static decimal GetSumAdvanceAmount(DataContext ctx, int settlementID, string waKey)
 		{

@@ -91,9 +91,11 @@ namespace FO.Module_FinancialEvidence {
 		/// </summary>
 		static DataTable LoadSettlements(MainBookParam book, IEnumerable<int> recordIds, int accountId) {
 			DataTable data = new DataTable();
+			string list;
+			CommandParam[] ids = CommandParam.IntList("@RID", recordIds, out list);
 			string sql = string.Format("SELECT {0}.SettlementID, {0}.MasterID, {1}.VATRate FROM {0} INNER JOIN {1} ON {0}.MasterID={1}.RecordID " +
-				"WHERE {0}.AccountID=@AID AND {0}.MasterID IN ({2})", book.DbTableSettlements, book.DbTable, string.Join(",", recordIds));
-			new DataManager().RunInDataContext(ctx => ctx.FillTable(sql, data, CommandParam.Int("@AID", accountId)));
+				"WHERE {0}.AccountID=@AID AND {0}.MasterID IN ({2})", book.DbTableSettlements, book.DbTable, list);
+			new DataManager().RunInDataContext(ctx => ctx.FillTable(sql, data, new[] { CommandParam.Int("@AID", accountId) }.Concat(ids).ToArray()));
 			return data;
 		}
 

@@ -230,17 +230,20 @@ namespace FO.Module_MainBooks
         /// </summary>
         public void LoadMainBookReportData(TableMainBookReport tbl, MainBookParam param, IEnumerable<int> ids)
         {
-            string list = string.Join(", ", ids.Distinct());
-            if (list.Length == 0) return;
+            string list;
+            CommandParam[] prms = CommandParam.IntList("@RID", ids, out list);
+            if (prms.Length == 0) return;
             string sql = string.Format("SELECT {0} FROM {1} WHERE RecordID IN ({2}) ORDER BY FlightDate, ATD, DocNumber",
                                        DataUtility.CreateFieldString(tbl), param.DbTable, list);
-            RunInDataContext(ctx => ctx.FillTable(sql, tbl));
+            RunInDataContext(ctx => ctx.FillTable(sql, tbl, prms));
         }
 
         public void LoadLeasingPaymentData(int[] recordIds, TableLeasingPayment tbl, MainBookParam param)
         {
-            string filter = string.Format(" AND B.RecordID IN ({0})", string.Join(", ", recordIds));
-            RunInDataContext(ctx => ctx.FillTable(GetLeasingPaymentSql(param, filter), tbl, CommandParam.Bool("@LEAS", true)));
+            string list;
+            CommandParam[] ids = CommandParam.IntList("@RID", recordIds, out list);
+            RunInDataContext(ctx => ctx.FillTable(GetLeasingPaymentSql(param, " AND B.RecordID IN (" + list + ")"), tbl,
+                                                  new[] { CommandParam.Bool("@LEAS", true) }.Concat(ids).ToArray()));
         }
 
         /// <summary>
@@ -248,9 +251,11 @@ namespace FO.Module_MainBooks
         /// </summary>
         public void LoadLeasingPaymentDataForOrganization(int[] orgIds, TableLeasingPayment tbl, MainBookParam param, DateTime dateFrom, DateTime dateTo)
         {
-            string filter = string.Format(" AND B.CarriedOutOrganizationID IN ({0}) AND B.FlightDate >= @FROM AND B.FlightDate <= @TO", string.Join(", ", orgIds));
-            RunInDataContext(ctx => ctx.FillTable(GetLeasingPaymentSql(param, filter), tbl, CommandParam.Bool("@LEAS", true),
-                                                  CommandParam.DateTime("@FROM", dateFrom.Date), CommandParam.DateTime("@TO", dateTo.Date)));
+            string list;
+            CommandParam[] ids = CommandParam.IntList("@OID", orgIds, out list);
+            string filter = string.Format(" AND B.CarriedOutOrganizationID IN ({0}) AND B.FlightDate >= @FROM AND B.FlightDate <= @TO", list);
+            RunInDataContext(ctx => ctx.FillTable(GetLeasingPaymentSql(param, filter), tbl,
+                                                  new[] { CommandParam.Bool("@LEAS", true) }.Concat(ids).Concat(new[] { CommandParam.DateTime("@FROM", dateFrom.Date), CommandParam.DateTime("@TO", dateTo.Date) }).ToArray()));
         }
 
         private static string GetLeasingPaymentSql(MainBookParam param, string filter)
@@ -289,9 +294,8 @@ namespace FO.Module_MainBooks
         /// </summary>
         public static int? GetTotalFlightTimeForAccount(DataContext ctx, int accountId, MainBookParam param)
         {
-            string sql = string.Format("SELECT SUM(ATE) FROM {0} WHERE (Pilot1AccountID=@AID OR (Pilot2AccountID=@AID AND PilotMode<>{1}))",
-                                       param.DbTable, PilotModes.Solo.PilotModeId);
-            return ctx.RunSqlGetScalar<int?>(sql, CommandParam.Int("@AID", accountId));
+            string sql = string.Format("SELECT SUM(ATE) FROM {0} WHERE (Pilot1AccountID=@AID OR (Pilot2AccountID=@AID AND PilotMode<>@SOLO))", param.DbTable);
+            return ctx.RunSqlGetScalar<int?>(sql, CommandParam.Int("@AID", accountId), CommandParam.Int("@SOLO", PilotModes.Solo.PilotModeId));
         }
 
         /// <summary>

@@ -795,7 +795,7 @@ namespace FO.Module_Serv
         }
 
         /// <summary>
-        /// Moves the order state forward only: Ordered becomes Started once any undeleted work
+        /// Moves the order state forward only: Planned becomes Started once any undeleted work
         /// record exists, and Started becomes Finished once every undeleted work item has both an
         /// executor and an inspector. No other state changes here, and a state is never moved
         /// backward, so deleting records never reopens an order.

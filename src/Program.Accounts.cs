@@ -42,9 +42,9 @@ namespace FO
             ds.LoadActivity();
             var sb = new StringBuilder();
             sb.AppendFormat(CultureInfo.InvariantCulture, "{0} {1} initial {2} actual {3} income {4} issue {5}", ds.Index, ds.AccountName, ds.AmountInitial, ds.AmountActual, ds.TotalAmountIncome, ds.TotalAmountIssue).AppendLine();
-            foreach (DataTable t in ds.Tables)
-                if (t.Rows.Count > 0)
-                    sb.AppendLine(t.TableName).AppendLine(Rows(t, "Date", "DocNumber", "MoveType", "TotalPrice", "Description"));
+            foreach (DataView v in new[] { ds.ViewFinancialActivities, ds.ViewFlyingActivities, ds.ViewStockActivities, ds.ViewParaActivites })
+                if (v.Count > 0)
+                    sb.AppendLine(v.Table.TableName).AppendLine(Rows(v.ToTable(), "Date", "DocNumber", "MoveType", "TotalPrice", "Description"));
             if (a.Length > 3)
                 sb.AppendFormat(CultureInfo.InvariantCulture, "amount to {0}: {1}", a[3], ds.GetAmountToDate(Date(a[3])));
             return sb.ToString().TrimEnd();
@@ -58,20 +58,36 @@ namespace FO
         }
 
         /// <summary>
-        /// account-interest FROM TO CREDITRATE DEBITRATE CLUBACCOUNT ACCOUNT...: computes, saves the run and its
+        /// account-interest FROM TO CREDITRATE DEBITRATE CLUBACCOUNT ACCOUNT...: computes, validates, saves the run and its
         /// internal moves; the club account is the counter side (payer of credit, recipient of debit interest).
+        /// account-interest RUNID FROM TO CREDITRATE DEBITRATE ACCOUNT...: the run changed: its items computed anew, saved, and its moves refreshed.
         /// </summary>
         static string AccountInterest(string[] a)
         {
-            var ds = new EntityAccountInterest();
-            ds.NewEntity();
+            int run;
+            bool change = int.TryParse(a[0], out run);
+            var ds = change ? (EntityAccountInterest)LoadEntity("EntityAccountInterest", run) : new EntityAccountInterest();
+            if (change)
+                a = a.Skip(1).ToArray();
+            else
+                ds.NewEntity();
             var head = ds.TableInterest.EntityTypedRow;
             head.DateFrom = Date(a[0]);
             head.DateTo = Date(a[1]);
             head.CreditYearRate = decimal.Parse(a[2], CultureInfo.InvariantCulture);
             head.DebitYearRate = decimal.Parse(a[3], CultureInfo.InvariantCulture);
-            new DataManager().RunInDataContext(ctx => { foreach (int id in Ids(a.Skip(5))) ds.ComputeAccountInterests(id, ctx); });
-            foreach (bool credit in new[] { true, false })
+            CheckValid(ds);
+            new DataManager().RunInDataContext(ctx =>
+            {
+                if (change)
+                {
+                    ds.TableItems.Clear();
+                    DataManagerAccountInterest.DeleteItems(run, ctx);
+                }
+                foreach (int id in Ids(a.Skip(change ? 4 : 5)))
+                    ds.ComputeAccountInterests(id, ctx);
+            });
+            foreach (bool credit in change ? new bool[0] : new[] { true, false })
             {
                 var move = ds.CreateInternalMove(credit);
                 decimal total = move.TableInternalMove.colAmount.GetValue<decimal>();
@@ -84,7 +100,9 @@ namespace FO
                 else
                     head.InternalDocNumberDebit = move.TableInternalMove.colDocNumber.GetValue<string>();
             }
-            CheckValid(ds).SaveEntity();
+            ds.SaveEntity();
+            if (change)
+                ds.RefreshInternalsMoves();
             head = ds.TableInterest.EntityTypedRow;
             return Rows(ds.TableItems, "AccountID", "AccountName", "InterestCredit", "InterestDebit", "InterestTotal")
                 + Environment.NewLine + "moves\t" + head.InternalDocNumberCredit + "\t" + head.InternalDocNumberDebit;
@@ -95,13 +113,15 @@ namespace FO
             return Rows(ds.TableAggregates, "AirplaneToAggregateID", "AggregateName", "RestrictionDate", "RestrictionHours", "TotalHours", "IsExpired", "IsDone", "NextDateFirst", "HobbsTotal", "RinTotal", "PtcTotal");
         }
 
-        /// <summary>airplane-check ACCOUNT [DATE]: limit check with next due dates, saved.</summary>
+        /// <summary>airplane-check ACCOUNT [DATE]: limit check with the watcher's margins (CommonSettings.AirplaneWatcher) and next due dates, saved.</summary>
         static string AirplaneCheck(string[] a)
         {
             var checker = new AggregateChecker(int.Parse(a[0]));
             if (a.Length > 1)
                 checker.ReferenceDate = Date(a[1]);
-            if (!checker.RunCheck())
+            var margins = FO.Users.User.Current.Profile.AggregateCheckParam;
+            margins.FillFromSettings();
+            if (!checker.RunCheck(margins))
                 return "limits not watched";
             var ds = new EntityAirplane();
             ds.LoadEntity(int.Parse(a[0]));
@@ -125,6 +145,8 @@ namespace FO
         {
             var ds = new EntityAirplane();
             ds.LoadEntity(int.Parse(a[0]));
+            if (ds.TableAirplane.Rows.Count == 0)
+                throw new ArgumentException("No EntityAirplane " + a[0] + ".");
             ds.CopyAggregatesFromAirplane(int.Parse(a[1]));
             CheckValid(ds).SaveEntity();
             return AirplaneAggregates(ds);
@@ -163,16 +185,23 @@ namespace FO
             return Rows(list.PriceListTable);
         }
 
+        /// <summary>fuel-charge ACCOUNT PERUNIT|include: fuel charge onto the tariffs, or taken into their hourly price and cleared.</summary>
         static string FuelCharge(string[] a)
         {
             var ds = new EntityAirplane();
             ds.LoadEntity(int.Parse(a[0]));
-            ds.SetFuelChargeToTariffs(decimal.Parse(a[1], CultureInfo.InvariantCulture));
+            if (a[1] == "include")
+                ds.IncludeAndResetFuelCharge();
+            else
+                ds.SetFuelChargeToTariffs(decimal.Parse(a[1], CultureInfo.InvariantCulture));
             CheckValid(ds).SaveEntity();
             return Rows(ds.TableTariffs);
         }
 
-        /// <summary>foo-changes [ORGNAME]: takes the online snapshots, prints the notice of each changed account and each changed airplane.</summary>
+        /// <summary>
+        /// foo-changes [ORGNAME [URL]]: takes the online snapshots, prints the notice (subject and body) of each changed account,
+        /// of the changed web messages, and of each changed airplane.
+        /// </summary>
         static string FooChanges(string[] a)
         {
             var dm = new DataManagerAccount();
@@ -181,19 +210,24 @@ namespace FO
             dma.SetFooAirplanesChange();
             var texts = new AccountFooChangeTexts();
             var lines = new List<string>();
+            string org = a.FirstOrDefault() ?? string.Empty, url = a.ElementAtOrDefault(1) ?? string.Empty;
             foreach (AccountFooChange change in dm.GetAllAccountsFooChange())
             {
                 var body = new StringBuilder();
-                if (texts.ComposeAccountChangeBody(new FooUserEmailSelection(), change, dm.GetAccountName(change.AccountId), a.FirstOrDefault() ?? string.Empty, string.Empty, ref body))
-                    lines.Add("account " + change.AccountId + Environment.NewLine + body.ToString().Trim());
+                string name = dm.GetAccountName(change.AccountId);
+                if (texts.ComposeAccountChangeBody(new FooUserEmailSelection(), change, name, org, url, ref body))
+                    lines.Add("account " + change.AccountId + Environment.NewLine + texts.GetAccountChangeSubject(name, org, url) + Environment.NewLine + body.ToString().Trim());
             }
+            var messages = new Online.DataManagerFooMessage().GetChangedMessages().ToList();
+            if (messages.Count > 0)
+                lines.Add("messages" + Environment.NewLine + texts.GetMsgChangeSubject(org, url) + Environment.NewLine + texts.ComposeMessagesChangeEmailBody(messages, org, url).Trim());
             foreach (AirplaneFooChange change in dma.GetAllAirplanesFooChangeForCamoEmails().Where(c => c.IsChange))
                 lines.Add(string.Format(CultureInfo.InvariantCulture, "airplane {0} flight time {1} -> {2}, take-offs {3} -> {4}, RIN {5} -> {6}", change.Registration,
                     change.PrevFlightTime, change.CurrentFlightTime, change.PrevTakeoffCount, change.CurrentTakeoffCount, change.PrevRin, change.CurrentRin));
             return string.Join(Environment.NewLine, lines);
         }
 
-        /// <summary>qual-check ACCOUNT DATE: time and right-restriction check of the person's expertness and licence qualifications.</summary>
+        /// <summary>qual-check ACCOUNT DATE: time and right-restriction check of the person's expertness and licence qualifications (the rule's text where the type has a rule).</summary>
         static string PersonQualifications(string[] a)
         {
             var ds = (PeopleEntity)LoadEntity("PeopleEntity", int.Parse(a[0]));
@@ -204,7 +238,8 @@ namespace FO
                     table.ValidateQualification(row, int.Parse(a[0]), Date(a[1]));
                     var result = QualificationRRCheckerResult.LoadFromXml(DataUtility.ConvertField<string>(row, table.colRightValidationResult));
                     sb.AppendLine().Append(string.Join("\t", row[table.colQualificationTypeID], DataUtility.ConvertField<DateTime>(row, table.colValidTo).ToString("yyyy-MM-dd"),
-                        row[table.colIsTimeExpired], row[table.colIsRightsExpired], result == null ? "" : result.ToHtmlDetailed(false)));
+                        row[table.colIsTimeExpired], row[table.colIsRightsExpired], result == null || Module_Lists.GlobalLists.QualificationTypeList.TableList
+                        .GetRightRestrictionDefinition(DataUtility.ConvertField<int>(row, table.colQualificationTypeID)) == null ? "" : result.ToHtmlDetailed(false)));
                 }
             return sb.ToString();
         }
@@ -260,6 +295,7 @@ namespace FO
             return "anonymized " + id;
         }
 
+        /// <summary>work-duty ACCOUNT YEAR [HOURS]: the person's work duty of the year, created from the member tariff; HOURS edits the year's duty, refused once the year has more than one work-activity period.</summary>
         static string WorkDuty(string[] a)
         {
             var ds = (PeopleEntity)LoadEntity("PeopleEntity", int.Parse(a[0]));
@@ -269,6 +305,11 @@ namespace FO
             if (id == 0)
                 throw new ApplicationException("No member tariff, no work duty.");
             ds.LoadEntity(int.Parse(a[0]));
+            if (a.Length > 2)
+            {
+                ds.TableWorkDuty.Select("PeopleWorkDutyID=" + id)[0][ds.TableWorkDuty.colVoluntaryHours] = decimal.Parse(a[2], CultureInfo.InvariantCulture);
+                CheckValid(ds).SaveEntity();
+            }
             return Rows(ds.TableWorkDuty, "Year", "VoluntaryHours", "VoluntaryHoursCompleted", "WorkActivityAmountToPay", "WorkActivityAmountToDebt");
         }
 
@@ -291,6 +332,22 @@ namespace FO
             var dm = new DataManagerAccount();
             return string.Join(Environment.NewLine, dm.GetAccountsEmails(Ids(a)))
                 + Environment.NewLine + string.Join(Environment.NewLine, dm.GetAccountEmailInfos(Ids(a)).Select(i => i.AccountId + "\t" + i.Email));
+        }
+
+        /// <summary>foo-access grant|withdraw|email [ACCOUNT...]: web access of the people, or their e-mail as login name; prints the login names that stand twice.</summary>
+        static string FooAccess(string[] a)
+        {
+            if (a.Length > 0 && a[0] != "grant" && a[0] != "withdraw" && a[0] != "email")
+                throw new ArgumentException("foo-access grant|withdraw|email ACCOUNT...");
+            if (a.Length > 0)
+                new DataManager().RunInDataContextTransaction(ctx =>
+                {
+                    if (a[0] == "email")
+                        DataManagerPeople.CopyEmailToFooLogin(ctx, Ids(a.Skip(1)));
+                    else
+                        DataManagerPeople.SetAccessToFoo(ctx, Ids(a.Skip(1)), a[0] == "grant");
+                });
+            return Rows(new DataManagerPeople().GetFooDuplicitLoginNames());
         }
 
         static string CamoEmails(string[] a)

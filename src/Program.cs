@@ -84,6 +84,7 @@ namespace FO
             { "address-list", AddressList },
             { "account-emails", AccountEmails },
             { "camo-emails", CamoEmails },
+            { "foo-access", FooAccess },
 
             // MB: main books, flight orders
             { "book-tow", BookTow },

@@ -85,8 +85,8 @@ namespace FO.Module_Accounts {
             // nothing changes.
             if (aircraft == null) return null; // should not happen
 
-            // Totals go onto the finished row before it is copied, but Total columns are Copy =
-            // false, so the new row does not receive them.
+            // Totals go onto the finished row; Total columns are Copy = false, so the new row gets
+            // its own below, before its limits are computed from them.
             totals.SetAggregateTotals(agg);
 
             AirplaneAggregateRow newRow = aircraft.NewAggregate(aircraft.TableAirplane.EntityRow) as AirplaneAggregateRow;
@@ -97,6 +97,7 @@ namespace FO.Module_Accounts {
 
             // premiestnime udaje
             DataUtility.CopyDataRow(agg, newRow, this, true);
+            totals.SetAggregateTotals(newRow);
             // These flags are cleared after the copy, so the successor starts active whatever the
             // source held.
             newRow.IsExpired = false;

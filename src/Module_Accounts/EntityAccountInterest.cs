@@ -102,6 +102,11 @@ namespace FO.Module_Accounts
             _dm.DeleteAccountInterest(this);
         }
 
+        public override void Validate()
+        {
+            _tblInterest.Validate();
+        }
+
         #region Properties
 
         public AccountInterestTable TableInterest { get { return _tblInterest; } }

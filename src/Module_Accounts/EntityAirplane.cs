@@ -406,6 +406,16 @@ namespace FO.Module_Accounts
         {
             _tableAccount.Validate();
             _tableAirplane.Validate();
+            // The row checks of the airplane's lists: tariff codes, para price lists and their
+            // heights, aerodrome codes each once.
+            foreach (DataRow r in _tableTariffs.UndeletedRows())
+                r.SetColumnError(_tableTariffs.colTariffCode, _tableTariffs.ValidateRow(r));
+            foreach (AirplaneParaPriceListRow r in _tableParaPriceLists.UndeletedRows())
+                r.SetColumnError(_tableParaPriceLists.colTariffCode, _tableParaPriceLists.ValidateRow(r));
+            foreach (AirplaneParaPriceListItemRow r in _tableParaPriceListsItems.UndeletedRows().Where(r => _tableParaPriceListsItems.ContainsHeight((AirplaneParaPriceListItemRow)r)))
+                r.SetColumnError(_tableParaPriceListsItems.colHeight, string.Format(Resources.err_paraItemDuplicitHeight, r.Height));
+            foreach (AirplaneToAerodromeRow r in _tableAerodromes.UndeletedRows().Cast<AirplaneToAerodromeRow>().Where(r => r.AerodromeCode != null && !_tableAerodromes.ValidateAerodromeCodeUnique(r.AerodromeCode, r.AirplaneToAerodromeID)))
+                r.SetColumnError(_tableAerodromes.colAerodromeCode, "err_aerodromeIsInserted");
         }
 
         public AirplaneLoadingComplexity Complexity

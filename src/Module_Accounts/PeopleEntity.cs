@@ -402,6 +402,18 @@ namespace FO.Module_Accounts
             _tableMemberships.RemoveEmptyRows();
             _tableLicences.RemoveEmptyRows();
             _tableUnions.RemoveEmptyRows();
+            // The row checks of the person's lists; work duty is edited only while its year allows it.
+            foreach (DataRow r in _tableWorkDuty.UndeletedRows())
+                if (_tableWorkDuty.ContainsYearInAnotherRow(r.ConvertField<int>(_tableWorkDuty.colYear), r))
+                    r.SetColumnError(_tableWorkDuty.colYear, "err_setUniqueName");
+                else if (r.RowState != DataRowState.Unchanged && !Module_WorkActivity.WorkActivityPeriodManager.AllowEditPeopleWorkDuty(r.ConvertField<int>(_tableWorkDuty.colYear)))
+                    r.SetColumnError(_tableWorkDuty.colYear, "err_periodCloseSave");
+            foreach (DataRow r in _tableTariffs.UndeletedRows().Where(r => _tableTariffs.AirplaneTariffExists(r.Field<int>(_tableTariffs.colAirplaneID), r.ConvertField<DateTime>(_tableTariffs.colDateLimit), r.Field<int>(_tableTariffs.colPeopleToTariffID))))
+                r.SetColumnError(_tableTariffs.colAirplaneID, "err_airplaneTarrifDuplicated");
+            foreach (DataRow r in _tableInstrCert.UndeletedRows().Where(r => _tableInstrCert.CertExists(r.Field<int>(_tableInstrCert.colInstrCertID), r.Field<int>(_tableInstrCert.colPeopleToInstrCertID))))
+                r.SetColumnError(_tableInstrCert.colInstrCertID, "err_instrCertAlreadyAssigned");
+            foreach (DataRow r in _tableAccountsRelated.UndeletedRows().Where(r => _tableAccountsRelated.ContainsSameAccount(r.ConvertField<int>(_tableAccountsRelated.colAccountID), r.Field<int>(_tableAccountsRelated.colAccountsRelatedID))))
+                r.SetColumnError(_tableAccountsRelated.colAccountID, "err_relatedAccoutns_accountAlreadyIncluded");
         }
 
 

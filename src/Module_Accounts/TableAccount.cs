@@ -57,8 +57,8 @@ namespace FO.Module_Accounts
 
         public readonly EntityDataColumn colPilotPriceTypeEngineBook = new EntityDataColumn("PilotPriceTypeEngineBook", typeof(int)) { DefaultValue = 0 };
         public readonly EntityDataColumn colPilotPriceTypeGliderBook = new EntityDataColumn("PilotPriceTypeGliderBook", typeof(int)) { DefaultValue = 0 };
-        public readonly EntityDataColumn colPilotRewardAccountIDEngineBook = new EntityDataColumn("PilotRewardAccountIDEngineBook", typeof(int)) { DefaultValue = 0 };
-        public readonly EntityDataColumn colPilotRewardAccountIDGliderBook = new EntityDataColumn("PilotRewardAccountIDGliderBook", typeof(int)) { DefaultValue = 0 };
+        public readonly EntityDataColumn colPilotRewardAccountIDEngineBook = new EntityDataColumn("PilotRewardAccountIDEngineBook", typeof(int)) { DefaultValue = 0, Copy = false };
+        public readonly EntityDataColumn colPilotRewardAccountIDGliderBook = new EntityDataColumn("PilotRewardAccountIDGliderBook", typeof(int)) { DefaultValue = 0, Copy = false };
 
         public readonly EntityDataColumn colFooIsMediator = new EntityDataColumn("FooIsMediator", typeof(bool)) { DefaultValue = false };
         public readonly EntityDataColumn colFooIsInstructor = new EntityDataColumn("FooIsInstructor", typeof(bool)) { DefaultValue = false };

@@ -58,6 +58,7 @@ namespace FO.Module_MainBooks
             UpdateEntity(ds, ctx);
             manager.Apply(ds, ctx);
             flightTimes.IncrementFlightTime(ds, ctx);
+            AirplaneAggregateTable.ComputeAllNextDatesAndSave(ds.TableMainBook.colAirplaneID.GetValue<int>(), ctx);
 
             if (ds.TableMainBook.colFlightOrderID.GetValue<int>() != 0)
             {
@@ -94,8 +95,10 @@ namespace FO.Module_MainBooks
                                                                    ds.TableMainBook.colExternalID.GetValue<int>(), ctx);
 
             ds.TableSettlements.UndeletedRows().ToList().ForEach(r => r.Delete());
+            int airplaneId = ds.TableMainBook.colAirplaneID.GetValue<int>();
             ds.TableMainBook.EntityRow.Delete();
             UpdateEntity(ds, ctx);
+            AirplaneAggregateTable.ComputeAllNextDatesAndSave(airplaneId, ctx);
         }
 
         /// <summary>

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace FO.Tests
 {
-    /// <summary>ACC-1 to ACC-24 (Module_Accounts) through FO.exe, and the rules under them.</summary>
+    /// <summary>ACC-1 to ACC-25 (Module_Accounts) through FO.exe, and the rules under them.</summary>
     public class AccountsJobsTests
     {
         static readonly int Y = DateTime.Today.Year;
@@ -61,6 +61,16 @@ namespace FO.Tests
                 Assert.Equal("2", Save(fo, "EntityAirplane", "<tblAccount><AccountID>2</AccountID></tblAccount>"
                     + "<tblAirplaneToAerodrome><AirplaneToAerodromeID>-1</AirplaneToAerodromeID><AirplaneID>1</AirplaneID><AerodromeID>7</AerodromeID></tblAirplaneToAerodrome>"));
                 Assert.Equal(1L, fo.Sql(Period, "SELECT COUNT(*) FROM tblAirplaneToAerodrome WHERE AirplaneID=1"));
+                string twice = fo.Fails("save", "EntityAirplane", fo.WriteFile("twice.xml", "<EntityAirplane><tblAccount><AccountID>2</AccountID></tblAccount>"
+                    + "<tblAirplaneToTariff><AirplaneToTariffID>-1</AirplaneToTariffID><AirplaneID>1</AirplaneID><TariffCode>A</TariffCode></tblAirplaneToTariff>"
+                    + "<tblAirplaneToParaPriceList><AirplaneToParaPriceListID>-1</AirplaneToParaPriceListID><AirplaneID>1</AirplaneID><TariffCode>A</TariffCode></tblAirplaneToParaPriceList>"
+                    + "<tblAirplaneToParaPriceListItem><AirplaneToParaPriceListItemID>-1</AirplaneToParaPriceListItemID><AirplaneToParaPriceListID>-1</AirplaneToParaPriceListID><AirplaneID>1</AirplaneID><TariffCode>A</TariffCode><Height>1200</Height></tblAirplaneToParaPriceListItem>"
+                    + "<tblAirplaneToParaPriceListItem><AirplaneToParaPriceListItemID>-2</AirplaneToParaPriceListItemID><AirplaneToParaPriceListID>-1</AirplaneToParaPriceListID><AirplaneID>1</AirplaneID><TariffCode>A</TariffCode><Height>1200</Height></tblAirplaneToParaPriceListItem>"
+                    + "<tblAirplaneToAerodrome><AirplaneToAerodromeID>-2</AirplaneToAerodromeID><AirplaneID>1</AirplaneID><AerodromeCode>LKTB</AerodromeCode></tblAirplaneToAerodrome>"
+                    + "<tblAirplaneToAerodrome><AirplaneToAerodromeID>-3</AirplaneToAerodromeID><AirplaneID>1</AirplaneID><AerodromeCode>lktb</AerodromeCode></tblAirplaneToAerodrome></EntityAirplane>"));
+                Assert.Contains("tblAirplaneToTariff.TariffCode: Organizace s tímto kódem ceníku již existuje", twice);
+                Assert.Contains("tblAirplaneToParaPriceListItem.Height: Váha pro výšku 1200 m již v parašutistickém výškovém ceníku existuje.", twice);
+                Assert.Contains("tblAirplaneToAerodrome.AerodromeCode: Toto letiště již v seznamu existuje", twice);
 
                 var copy = fo.Run("copy", "EntityAirplane", "2");
                 Assert.Equal(1, copy.ExitCode);
@@ -84,6 +94,16 @@ namespace FO.Tests
                 Assert.Contains("<QualificationTypeID>1</QualificationTypeID>", shown);
                 string copy = fo.Ok("copy", "PeopleEntity", "1");
                 Assert.Equal("Novák Jan", fo.Sql(Period, "SELECT AccountName FROM tblAccount WHERE AccountID=" + copy));
+                Assert.Equal("0 0", fo.Sql(Period, "SELECT PilotRewardAccountIDEngineBook || ' ' || PilotRewardAccountIDGliderBook FROM tblAccount WHERE AccountID=" + copy));
+                string twice = fo.Fails("save", "PeopleEntity", fo.WriteFile("twice.xml", "<PeopleEntity><tblAccount><AccountID>1</AccountID></tblAccount>"
+                    + "<tblPeopleToWorkDuty><PeopleWorkDutyID>-1</PeopleWorkDutyID><PeopleID>1</PeopleID><Year>" + Y + "</Year></tblPeopleToWorkDuty><tblPeopleToWorkDuty><PeopleWorkDutyID>-2</PeopleWorkDutyID><PeopleID>1</PeopleID><Year>" + Y + "</Year></tblPeopleToWorkDuty>"
+                    + "<tblPeopleToTariff><PeopleToTariffID>-1</PeopleToTariffID><PeopleID>1</PeopleID><AirplaneID>1</AirplaneID><TariffCode>A</TariffCode></tblPeopleToTariff><tblPeopleToTariff><PeopleToTariffID>-2</PeopleToTariffID><PeopleID>1</PeopleID><AirplaneID>1</AirplaneID><TariffCode>A</TariffCode></tblPeopleToTariff>"
+                    + "<tblPeopleToInstrCert><PeopleToInstrCertID>-1</PeopleToInstrCertID><PeopleID>1</PeopleID><InstrCertID>3</InstrCertID></tblPeopleToInstrCert><tblPeopleToInstrCert><PeopleToInstrCertID>-2</PeopleToInstrCertID><PeopleID>1</PeopleID><InstrCertID>3</InstrCertID></tblPeopleToInstrCert>"
+                    + "<tblAccountsRelated><AccountsRelatedID>-1</AccountsRelatedID><MasterAccountID>1</MasterAccountID><AccountID>2</AccountID></tblAccountsRelated><tblAccountsRelated><AccountsRelatedID>-2</AccountsRelatedID><MasterAccountID>1</MasterAccountID><AccountID>2</AccountID></tblAccountsRelated></PeopleEntity>"));
+                Assert.Contains("tblPeopleToWorkDuty.Year: Error: set unique name", twice);
+                Assert.Contains("tblPeopleToTariff.AirplaneID: Individuální ceník zadaného letadla již přiřazen je!", twice);
+                Assert.Contains("tblPeopleToInstrCert.InstrCertID: nestanovena", twice);
+                Assert.Contains("tblAccountsRelated.AccountID: Požadovaný účet již v seznamu je zařazen", twice);
 
                 var bad = fo.Run("save", "PeopleEntity", fo.WriteFile("bad.xml", "<PeopleEntity><tblAccount><AccountID>-1</AccountID></tblAccount><tblPeople><PeopleID>-1</PeopleID><FirstName>Eva</FirstName></tblPeople></PeopleEntity>"));
                 Assert.Equal(1, bad.ExitCode);
@@ -148,6 +168,7 @@ namespace FO.Tests
                 Assert.NotEqual(pilot.Split('\t').Last(), pilot2.Split('\t').Last());
                 Assert.Contains("income 150", text);
                 Assert.EndsWith("amount to " + D("03-02") + ": 150", text);
+                Assert.DoesNotContain("\tM1\t", fo.Ok("account-statement", "1", D("01-01"), D("02-28")));
 
                 var outside = fo.Run("account-statement", "1", D("01-01"), D("06-30"), D("07-01"));
                 Assert.Equal(1, outside.ExitCode);
@@ -178,6 +199,8 @@ namespace FO.Tests
                 string club = Save(fo, "EntityOther", "<tblAccount><AccountName>Klub</AccountName></tblAccount>");
                 string saver = Save(fo, "EntityOther", "<tblAccount><AccountName>Střádal</AccountName><AmountInitial>700</AmountInitial></tblAccount>");
                 string debtor = Save(fo, "EntityOther", "<tblAccount><AccountName>Dlužník</AccountName><AmountInitial>-500</AmountInitial></tblAccount>");
+                Assert.Contains("tblAccountInterest.DateFrom: Error: date from out of unit range", fo.Fails("account-interest", (Y - 1) + "-12-01", (Y - 1) + "-12-31", "24", "36.5", club, saver, debtor));
+                Assert.Equal(0L, fo.Sql(Period, "SELECT COUNT(*) FROM tblAccountInterest"));
                 string text = fo.Ok("account-interest", D("02-01"), D("02-28"), "24", "36.5", club, saver, debtor);
                 Assert.Contains(saver + "\tStřádal\t13\t0\t13", text);
                 Assert.Contains(debtor + "\tDlužník\t0\t-14\t-14", text);
@@ -185,6 +208,11 @@ namespace FO.Tests
                 Assert.Contains(club + "\t1", fo.Ok("account-balance", club, saver, debtor));
                 Assert.Contains(saver + "\t713", fo.Ok("account-balance", saver));
                 Assert.Contains(debtor + "\t-514", fo.Ok("account-balance", debtor));
+
+                Assert.Contains(saver + "\tStřádal\t26\t0\t26", fo.Ok("account-interest", "1", D("02-01"), D("02-28"), "48", "36.5", saver, debtor));
+                Assert.Equal(club + "\t-12\n" + saver + "\t726", string.Join("\n", fo.Ok("account-balance", club, saver).Split('\n').Take(2)));
+                fo.Ok("delete", "EntityAccountInterest", "1");
+                Assert.Equal(0L, fo.Sql(Period, "SELECT COUNT(*) FROM tblAccountInterestItem"));
             }
         }
 
@@ -202,11 +230,23 @@ namespace FO.Tests
             {
                 Base(fo);
                 Aggregates(fo);
+                const string next = "SELECT COUNT(*) FROM tblAirplaneToAggregate WHERE NextDateFirst = RestrictionDate";
+                string flight = fo.Ok("save", "EntityMainBookRecord:EngineBook", fo.WriteFile("f.xml", "<F><tblEngineBook><AirplaneID>1</AirplaneID><AirplanePayAccountID>2</AirplanePayAccountID>"
+                    + "<Pilot1AccountID>1</Pilot1AccountID><ATE>60</ATE><TakeoffCount>1</TakeoffCount><Price>0</Price></tblEngineBook></F>"));
+                Assert.Equal(2L, fo.Sql(Period, next));
+                fo.Sql(Period, "UPDATE tblAirplaneToAggregate SET NextDateFirst=NULL");
+                fo.Ok("delete", "EntityMainBookRecord:EngineBook", flight);
+                Assert.Equal(2L, fo.Sql(Period, next));
+
                 string[] rows = fo.Ok("airplane-check", "2", D("03-25")).Split('\n');
                 Assert.Contains("\tMotor\t", rows[1]);
                 Assert.Equal("True", rows[1].Split('\t')[5]);
                 Assert.Equal("False", rows[2].Split('\t')[5]);
                 Assert.Equal(1L, fo.Sql(Period, "SELECT COUNT(*) FROM tblAirplaneToAggregate WHERE IsExpired=1"));
+                fo.Ok("user", "profile", "1", "1029");
+                fo.Sql("FO_Support", "UPDATE tblUserProfile SET ProfileData=replace(replace(ProfileData, '<UseDaysBefore>false', '<UseDaysBefore>true'), "
+                    + "'<DaysBefore>0</DaysBefore><TakeoffsBefore>0</TakeoffsBefore><HoursBefore>0</HoursBefore><CyclesBefore>', '<DaysBefore>180</DaysBefore><TakeoffsBefore>0</TakeoffsBefore><HoursBefore>0</HoursBefore><CyclesBefore>')");
+                Assert.Equal("True", fo.Ok("airplane-check", "2", D("03-25")).Split('\n')[2].Split('\t')[5]);
             }
         }
 
@@ -235,6 +275,14 @@ namespace FO.Tests
                 string other = Save(fo, "EntityAirplane", "<tblAccount><AccountID>-1</AccountID></tblAccount><tblAirplane><AirplaneID>-1</AirplaneID><RegistrationPrefix>OK</RegistrationPrefix><RegistrationSufix>XYZ</RegistrationSufix><AirplaneTypeID>1</AirplaneTypeID></tblAirplane>");
                 fo.Ok("aggregate-copy", other, "2");
                 Assert.Equal(2L, fo.Sql(Period, "SELECT COUNT(*) FROM tblAirplaneToAggregate WHERE AirplaneID=2 AND IsDone=0"));
+                Assert.Equal("No EntityAirplane 1.", fo.Fails("aggregate-copy", "1", "2"));
+
+                fo.Sql(Period, "INSERT INTO tblAirplaneInitialState(AirplaneID, InitialStateName, AirplaneInitialStateTypeID, AirplaneInitialStateKindID, StartDate, HoursCount, HoursCountCorrection, TakeoffCount, TakeoffCountCorrection, [Order]) "
+                    + "VALUES (1, 'Drak', 1, 1, '" + D("01-01") + " 00:00:00', 6000, 0, 800, 0, 2)");
+                Save(fo, "EntityAirplane", "<tblAccount><AccountID>2</AccountID></tblAccount><tblAirplaneToAggregate><AirplaneToAggregateID>-1</AirplaneToAggregateID><AirplaneID>1</AirplaneID><AggregateName>Drak</AggregateName>"
+                    + "<HoursInitStateID>2</HoursInitStateID><TakeoffsInitStateID>2</TakeoffsInitStateID><RestrictionHours>6300</RestrictionHours><HoursBI>50</HoursBI><RestrictionTakeoffs>900</RestrictionTakeoffs><TakeoffsBI>100</TakeoffsBI></tblAirplaneToAggregate>");
+                fo.Ok("aggregate-execute", "2", fo.Sql(Period, "SELECT AirplaneToAggregateID FROM tblAirplaneToAggregate WHERE AggregateName='Drak'").ToString(), D("03-26"));
+                Assert.Equal("9150 903", fo.Sql(Period, "SELECT RestrictionHours || ' ' || RestrictionTakeoffs FROM tblAirplaneToAggregate WHERE AggregateName='Drak'"));
             }
         }
 
@@ -335,6 +383,8 @@ namespace FO.Tests
                 fo.Ok("fuel-charge", "2", "40");
                 Assert.Equal(1200.0, fo.Sql(Period, "SELECT FuelChargePerHour FROM tblAirplaneToTariff WHERE TariffCode='A'"));
                 Assert.Equal(0.0, fo.Sql(Period, "SELECT FuelChargePerHour FROM tblAirplaneToTariff WHERE TariffCode='B'"));
+                fo.Ok("fuel-charge", "2", "include");
+                Assert.Equal("4200.0 0.0", fo.Sql(Period, "SELECT PerHour || ' ' || FuelChargePerHour FROM tblAirplaneToTariff WHERE TariffCode='A'"));
                 fo.Sql(Period, "INSERT INTO tblAirplaneToTariff(AirplaneID, TariffCode) VALUES (1, 'X')");
                 Assert.Contains("Tarrif not found", fo.Run("fuel-charge", "2", "40").Err);
             }
@@ -355,8 +405,13 @@ namespace FO.Tests
                 string text = fo.Ok("foo-changes");
                 Assert.Contains("account 1", text);
                 Assert.Contains("150,00", text);
+                Assert.Contains("account 1\nFlight Office ONLINE: Změna stavu konta Novák Jan\n", text);
                 Assert.Contains("airplane OK-ABC flight time 60 -> 150, take-offs 1 -> 3, RIN 0.5 -> 0.75", text);
                 Assert.Equal("", fo.Ok("foo-changes"));
+                Save(fo, "EntityFooMessage", "<tblFooMessage><FooMessageID>-1</FooMessageID><Subject>Schůze</Subject><MessageDate>" + D("03-01") + "</MessageDate><IsPublic>true</IsPublic><IsChangeForFoo>true</IsChangeForFoo></tblFooMessage>");
+                string notice = fo.Ok("foo-changes", "Aeroklub", "http://web");
+                Assert.StartsWith("messages\nFlight Office ONLINE: Změna informací provozovatele Aeroklub\nNa webu", notice);
+                Assert.Contains("Schůze (http://web#M_1)", notice);
             }
         }
 
@@ -377,6 +432,9 @@ namespace FO.Tests
                 Assert.Contains("\tFalse\tFalse\t<html>Podmínka je platná do", fo.Ok("qual-check", "1", D("04-01")));
                 Assert.Contains("\tFalse\tTrue\tChybí přistání: <b>3</b>.", fo.Ok("qual-check", "1", D("07-15")));
                 Assert.Contains("\tTrue\tTrue\t", fo.Ok("qual-check", "1", D("12-31")));
+                fo.Sql(Period, "INSERT INTO tblQualificationType(QualificationTypeID, Name, IsTimeRestricted, IsRightRestricted) VALUES (2, 'Bez pravidla', 1, 0)");
+                fo.Sql(Period, "INSERT INTO tblPeopleToExpertness(PeopleID, QualificationTypeID, ValidTo, IsTimeRestricted) VALUES (1, 2, '" + D("12-31") + " 00:00:00', 1)");
+                Assert.Equal("2\t" + D("12-31") + "\tFalse\tFalse", fo.Ok("qual-check", "1", D("04-01")).Split('\n').Single(l => l.StartsWith("2\t")).TrimEnd());
             }
         }
 
@@ -519,6 +577,10 @@ namespace FO.Tests
                 Assert.StartsWith(Y + "\t10\t0", fo.Ok("work-duty", "1", Y.ToString()).Split('\n')[1]);
                 fo.Ok("work-duty", "1", Y.ToString());
                 Assert.Equal(1L, fo.Sql(Period, "SELECT COUNT(*) FROM tblPeopleToWorkDuty"));
+                Assert.StartsWith(Y + "\t12\t", fo.Ok("work-duty", "1", Y.ToString(), "12").Split('\n')[1]);
+                fo.Ok("wa-param", "current", "UnifiedCalculation=true");
+                fo.Ok("wa-close");
+                Assert.Equal("tblPeopleToWorkDuty.Year: Uzavřené období nelze otevřít nebo změnit.", fo.Fails("work-duty", "1", Y.ToString(), "14"));
             }
         }
 
@@ -536,6 +598,21 @@ namespace FO.Tests
                 string addresses = fo.Ok("address-list", eva);
                 Assert.Contains(eva + "\tEva\tMalá\t\tBrno", addresses);
                 Assert.DoesNotContain("Velký", addresses);
+            }
+        }
+
+        [Fact]
+        public void Acc25_WebAccessIsGrantedAndWithdrawnAndLoginNamesFromTheEmailsStandTwice()
+        {
+            using (var fo = new FoRunner())
+            {
+                Base(fo);
+                string eva = Person(fo, "Eva", "Malá", "jan@example.cz");
+                Assert.Equal("FooLoginName\tPocet", fo.Ok("foo-access", "email", "1", eva));
+                Assert.Equal("FooLoginName\tPocet\njan@example.cz\t2", fo.Ok("foo-access", "grant", "1", eva));
+                Assert.Equal("jan@example.cz 1", fo.Sql(Period, "SELECT FooLoginName || ' ' || IsFooAccess FROM tblPeople WHERE AccountID=" + eva));
+                Assert.Equal("FooLoginName\tPocet", fo.Ok("foo-access", "withdraw", eva));
+                Assert.Equal(false, fo.Sql(Period, "SELECT IsFooAccess FROM tblPeople WHERE AccountID=" + eva));
             }
         }
 

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Text;
 using System.Xml.Linq;
 using DevExpress.XtraReports.UI;
+using FO.Data;
 using FO.Gen;
 using FO.Module_Stores;
 using FO.Module_Stores.Reports;
@@ -49,6 +50,19 @@ namespace FO
             if (id <= 0)
                 move.NewEntity();
             FillRow(move.TableMovement.EntityRow, element, move.TableMovement.colStockMovementID);
+            int serialNumberId = (int?)element.Element("StockSupplySerialNumberID") ?? 0;
+            if (serialNumberId > 0)
+            {
+                // The movement takes the chosen serial number's columns, as the form does; the file's own values stay.
+                var supply = new EntityStockSupply();
+                supply.LoadEntity(move.TableMovement.colStockSupplyID.GetValue<int>());
+                StockSupplySerialNumberRow chosen = supply.TableSerialNumber.FindSerialNumber(serialNumberId);
+                if (chosen != null)
+                {
+                    move.TableMovement.EntityRow.CopyFrom(chosen);
+                    FillRow(move.TableMovement.EntityRow, element, move.TableMovement.colStockMovementID);
+                }
+            }
             move.ComputeTotalPrice();
             CheckValid(move).SaveEntity();
             return move.TableMovement.colStockMovementID.GetValue<int>() + " " + move.TableMovement.colDocNumber.GetValue<string>();
@@ -85,7 +99,14 @@ namespace FO
             }
             FillRow(place.TableStockPlace.EntityRow, element, place.TableStockPlace.colStockPlaceID);
             foreach (XElement amount in root.Elements(StockPlaceAmountTable.TABLE_NAME))
-                FillRow(place.AddNewRecordPlaceAmount(), amount, place.TableAmounts.colStockSupplyAmountID);
+            {
+                StockPlaceAmountRow row = place.AddNewRecordPlaceAmount();
+                FillRow(row, amount, place.TableAmounts.colStockSupplyAmountID);
+                if (place.TableAmounts.AmountExists(row.StockSupplyID, row.IsRecordOnly, row.PeriodCode, row.StockSupplyAmountID))
+                    throw new ApplicationException(Text("msg_placeAmountExists"));
+            }
+            if (root.Elements(StockPlaceAmountTable.TABLE_NAME).Any())
+                place.TableAmounts.RecomputeAllTotalAmounts();
             CheckValid(place).SaveEntity();
             StockStructure.List.Refresh();
             return place.TableStockPlace.colStockPlaceID.GetValue<int>().ToString();

@@ -90,14 +90,14 @@ namespace FO.Module_Stores {
         }
 
         /// <summary>
-        /// Reads one amount for a place, supply and serial number, always in the total period
-        /// rather than a chosen one.
+        /// Sums the amounts for a place, supply and serial number (with record-only, the ordinary and
+        /// the record-only row), always in the total period rather than a chosen one.
         /// </summary>
         public decimal GetStockSupplyAmountInPlace(int placeId, int supplyId, int serialNumberId, bool withConsumTax, bool includeRecordOnly) {
             decimal amount = 0;
             string column = withConsumTax ? "AmountWithConsumTax" : "AmountWithoutConsumTax";
             string sql = string.Format(
-                "SELECT {0} FROM tblStockSupplyAmount WHERE StockSupplyID=@SID AND StockSupplySerialNumberID=@SNID AND PeriodCode=@PER AND StockPlaceID=@PID", column);
+                "SELECT SUM({0}) FROM tblStockSupplyAmount WHERE StockSupplyID=@SID AND IIF(ISNULL(StockSupplySerialNumberID), 0, StockSupplySerialNumberID)=@SNID AND PeriodCode=@PER AND StockPlaceID=@PID", column);
             if (!includeRecordOnly) { sql += " AND IsRecordOnly=@FALSE"; }
             this.RunInDataContext(ctx => {
                 amount = ctx.RunSqlGetScalar<decimal>(

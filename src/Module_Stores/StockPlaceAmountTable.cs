@@ -173,15 +173,15 @@ namespace FO.Module_Stores
             // Row state is checked here because all rows are enumerated, including deleted ones.
             var supplyIds = from row in this.Rows.Cast<StockPlaceAmountRow>()
                             where row.RowState != DataRowState.Deleted
-                            group row by row.StockSupplyID into g
-                            select new { SupplyId = g.Key };
+                            group row by new { row.StockSupplyID, row.StockSupplySerialNumberID } into g
+                            select g.Key;
             
-            // Each supply gets two totals, one over record-only rows and one over the rest; they
-            // are never mixed.
+            // Each supply and serial number gets two totals, one over record-only rows and one over
+            // the rest; they are never mixed.
             foreach (var id in supplyIds)
             {
-                RecomputeTotalAmount(id.SupplyId, true);
-                RecomputeTotalAmount(id.SupplyId, false);
+                RecomputeTotalAmount(id.StockSupplyID, id.StockSupplySerialNumberID, true);
+                RecomputeTotalAmount(id.StockSupplyID, id.StockSupplySerialNumberID, false);
             }
         }
 
@@ -200,17 +200,18 @@ namespace FO.Module_Stores
                 row.Delete();
         }
 
-        public void RecomputeTotalAmount(int supplyId, bool isRecordOnly)
+        public void RecomputeTotalAmount(int supplyId, int serialNumberId, bool isRecordOnly)
         {
             // Only current rows outside the total period are summed, so an earlier total row for
-            // the same supply is never counted into its own new total.
-            string filter = string.Format("{0}={1} AND {2}<>'{3}' AND {4}={5}",
+            // the same supply is never counted into its own new total. A missing serial number
+            // counts as 0, as in the data manager's totals.
+            string filter = string.Format("{0}={1} AND {2}<>'{3}' AND {4}={5} AND ISNULL({6}, 0)={7}",
                 colStockSupplyID.ColumnName, supplyId, colPeriodCode.ColumnName, TimePeriod.PeriodTotal.Code,
-                colIsRecordOnly.ColumnName, isRecordOnly);
+                colIsRecordOnly.ColumnName, isRecordOnly, colStockSupplySerialNumberID.ColumnName, serialNumberId);
             var rows = (StockPlaceAmountRow[])this.Select(filter, string.Empty, DataViewRowState.CurrentRows);
             decimal amountWithConsumTax = rows.Sum(r => r.AmountWithConsumTax);
             decimal amountWithoutConsumTax = rows.Sum(r => r.AmountWithoutConsumTax);
-            SetTotalAmount(supplyId, isRecordOnly, amountWithConsumTax, amountWithoutConsumTax);
+            SetTotalAmount(supplyId, serialNumberId, isRecordOnly, amountWithConsumTax, amountWithoutConsumTax);
         }
         
         private void RemoveAllTotalAmounts()
@@ -222,14 +223,14 @@ namespace FO.Module_Stores
         }
 
         /// <summary>
-        /// Sets the total amount row (new if does not exist) for the specified supply and recordOnly;
-        /// deletes it when both amounts are zero.
+        /// Sets the total amount row (new if does not exist) for the specified supply, serial number
+        /// and recordOnly; deletes it when both amounts are zero.
         /// </summary>
-        private void SetTotalAmount(int supplyId, bool isRecordOnly, decimal amountWithConsumTax, decimal amountWithoutConsumTax)
+        private void SetTotalAmount(int supplyId, int serialNumberId, bool isRecordOnly, decimal amountWithConsumTax, decimal amountWithoutConsumTax)
         {
-            string filter = string.Format("{0}={1} AND {2}='{3}' AND {4}={5}",
+            string filter = string.Format("{0}={1} AND {2}='{3}' AND {4}={5} AND ISNULL({6}, 0)={7}",
                 colStockSupplyID.ColumnName, supplyId, colPeriodCode.ColumnName, TimePeriod.PeriodTotal.Code,
-                colIsRecordOnly.ColumnName, isRecordOnly);
+                colIsRecordOnly.ColumnName, isRecordOnly, colStockSupplySerialNumberID.ColumnName, serialNumberId);
 
             StockPlaceAmountRow totalAmountRow = null;
             StockPlaceAmountRow[] totalAmountRows = (StockPlaceAmountRow[])this.Select(filter, string.Empty, DataViewRowState.CurrentRows);
@@ -249,6 +250,8 @@ namespace FO.Module_Stores
                 totalAmountRow.PeriodCode = TimePeriod.PeriodTotal.Code;
                 totalAmountRow.StockSupplyID = supplyId;
                 totalAmountRow.IsRecordOnly = isRecordOnly;
+                if (serialNumberId != 0)
+                    totalAmountRow.StockSupplySerialNumberID = serialNumberId;
             }
             else
             {

@@ -115,6 +115,14 @@ namespace FO.Tests
 
                 Assert.Equal("deleted", fo.Run("stock-place-delete", "4").Out.Trim());
                 Assert.Equal(1, fo.Run("stock-place-show", "4").ExitCode);
+
+                // Opening amounts count at once (totals per serial number); one supply opened twice is refused.
+                string opening = "<tblStockSupplyAmount><StockSupplyID>2</StockSupplyID><StockSupplySerialNumberID>1</StockSupplySerialNumberID><AmountWithoutConsumTax>3</AmountWithoutConsumTax></tblStockSupplyAmount>";
+                string shelf = "<PlaceLevel>3</PlaceLevel><Name>Regál</Name><StockHouseParentID>1</StockHouseParentID><StockDepartmentParentID>2</StockDepartmentParentID>";
+                Assert.Equal("5", Place(fo, shelf, opening).Out.Trim());
+                Assert.Equal("3.0", Amount(fo, 5, 2, "C"));
+                Assert.Equal(0, Move(fo, "SV", "<StockPlaceID>5</StockPlaceID><StockSupplyID>2</StockSupplyID><StockSupplySerialNumberID>1</StockSupplySerialNumberID><Amount>1</Amount><IsConsumTax>false</IsConsumTax>").ExitCode);
+                Assert.Contains("msg_placeAmountExists", Place(fo, shelf, opening + opening).Err);
             }
         }
 
@@ -165,9 +173,9 @@ namespace FO.Tests
 
                 Move(fo, "SP", "<StockPlaceID>3</StockPlaceID><StockSupplyID>1</StockSupplyID><Amount>50</Amount><IsConsumTax>false</IsConsumTax>");
                 Move(fo, "SP", "<StockPlaceID>3</StockPlaceID><StockSupplyID>1</StockSupplyID><Amount>7</Amount><IsConsumTax>false</IsConsumTax><IsRecordOnly>true</IsRecordOnly>");
-                fo.Sql(Period, "INSERT INTO tblStockSupplyAmount(StockSupplyID, StockPlaceID, PeriodCode, AmountWithConsumTax, AmountWithoutConsumTax, IsRecordOnly, IsPrimary) VALUES (1, 4, 'C', 5, 20, 0, 1)");
-                Assert.Equal("with tax 5, without tax 70; with record-only 5, 77", fo.Run("stock-amount", "1").Out.Trim());
-                Assert.Equal("with tax 0, without tax 50; with record-only 0, 50", fo.Run("stock-amount", "1", "3").Out.Trim());
+                Assert.Equal("with tax 100, without tax 450; with record-only 100, 457", fo.Run("stock-amount", "1").Out.Trim());
+                Assert.Equal("with tax 0, without tax 50; with record-only 0, 57", fo.Run("stock-amount", "1", "3").Out.Trim());
+                Assert.Equal("with tax 100, without tax 400; with record-only 100, 400", fo.Run("stock-amount", "1", "4").Out.Trim());
                 // The stand-in runs a house without record places as an empty activity.
                 Assert.Equal("", fo.Run("stock-activity", "5", Year + "-01-01", Year + "-12-31").Out.Trim());
             }
@@ -264,9 +272,10 @@ namespace FO.Tests
                 Seed(fo);
                 fo.Run("save", "EntityStockSupply", fo.WriteFile("sn.xml", "<EntityStockSupply><tblStockSupply><StockSupplyID>2</StockSupplyID></tblStockSupply>"
                     + "<tblStockSupplySerialNumber><StockSupplySerialNumberID>-1</StockSupplySerialNumberID><StockSupplyID>2</StockSupplyID><SerialNumber>SN-2</SerialNumber></tblStockSupplySerialNumber></EntityStockSupply>"));
-                string receipt = "<StockPlaceID>3</StockPlaceID><StockSupplyID>2</StockSupplyID><Amount>1</Amount><StockSupplySerialNumberID>1</StockSupplySerialNumberID><SerialNumber>SN-2</SerialNumber><PartNumber>";
+                string receipt = "<StockPlaceID>3</StockPlaceID><StockSupplyID>2</StockSupplyID><Amount>1</Amount><StockSupplySerialNumberID>1</StockSupplySerialNumberID><PartNumber>";
                 Assert.Equal(0, Move(fo, "SP", receipt + "P-10</PartNumber>").ExitCode);
                 Assert.Equal("P-10", fo.Sql(Period, "SELECT PartNumber FROM tblStockSupplySerialNumber WHERE StockSupplySerialNumberID=1"));
+                Assert.Equal("SN-2", fo.Sql(Period, "SELECT SerialNumber FROM tblStockSupplySerialNumber WHERE StockSupplySerialNumberID=1"));
                 Assert.Equal(0, Move(fo, "SP", receipt + "P-11</PartNumber>").ExitCode);
                 Assert.Equal("P-10", fo.Sql(Period, "SELECT PartNumber FROM tblStockSupplySerialNumber WHERE StockSupplySerialNumberID=1"));
             }

@@ -85,13 +85,14 @@ namespace FO
                 OrderID = int.Parse(a[0]), WorkItemID = int.Parse(a[1]), WorkerID = int.Parse(a[2]), TimeFrom = from, TimeTo = to,
                 Hours = ServWorkTimeComputer.ComputeWorkTime(from, to, true),
                 IsComplete = a.Contains("complete"), IsChecked = a.Contains("checked"), IsNA = a.Contains("na"),
+                Note = a.FirstOrDefault(x => x.StartsWith("note="))?.Substring(5),
             };
             DataRow item = order.TableWorkItems.UndeletedRows().FirstOrDefault(r => r.ConvertField<int>(order.TableWorkItems.colServOrderWorkItemID) == wr.WorkItemID);
             if (item == null)
                 throw new ArgumentException("No work item " + a[1] + " on order " + a[0] + ".");
             wr.JobCardID = item.ConvertField<int>(order.TableWorkItems.colJobCardID);
             foreach (string jc in a.Where(x => x.StartsWith("item=")))
-                wr.JobCardItems.Add(new JobCardWorkRecordItem { JobCardItemID = int.Parse(jc.Substring(5)), Note = a.FirstOrDefault(x => x.StartsWith("note="))?.Substring(5) });
+                wr.JobCardItems.Add(new JobCardWorkRecordItem { JobCardItemID = int.Parse(jc.Substring(5)), Note = wr.Note });
             order.SaveWorkRecord(wr);
             order.SaveEntity();
             return ServWorkItems(order);

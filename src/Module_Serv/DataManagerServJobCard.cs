@@ -55,8 +55,10 @@ namespace FO.Module_Serv
                 delegate(DataContext ctx)
                 {
                     // The deletion is written by UpdateJobCard. The child tables go through the
-                    // same update in the order shown.
+                    // same update in the order shown; the files of the deleted images leave the
+                    // image store.
                     ds.TableJobCard.EntityRow.Delete();
+                    ds.TableImages.RemoveDeletedImages();
                     this.UpdateJobCard(ds, ctx);
                 }
             );

@@ -315,11 +315,12 @@ namespace FO.Module_Serv
 
 		/// <summary>
 		/// Recomputing each row raises OnColumnChanged for TotalPrice only, so the order total is
-		/// not refreshed by this loop.
+		/// not refreshed by this loop. A part issued by an issue slip keeps the slip's price, which
+		/// SavePartItem gave it.
 		/// </summary>
 		public void RecomputeAllPartPrices()
 		{
-			foreach (var row in UndeletedRows())
+			foreach (var row in UndeletedRows().Where(r => String.IsNullOrEmpty(DataUtility.ConvertField<string>(r, colExtIssueDocNum))))
 			{
 				ComputePartPrice(row);
 			}

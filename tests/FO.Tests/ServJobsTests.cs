@@ -19,6 +19,8 @@ namespace FO.Tests
             + "<tblServOrderAccItemsTakeover><ServOrderAccItemsTakeoverID>-1</ServOrderAccItemsTakeoverID><ServOrderID>-1</ServOrderID><Name>Palubní deník</Name><Amount>1</Amount></tblServOrderAccItemsTakeover>"
             + "</EntityServOrder>";
 
+        const string Png = "iVBORw0KGgoAAAANSUhEUgAAAAQAAAADCAIAAAA7ljmRAAAAEElEQVR4nGP4z8AARww4OQD1MQv1NXv7ggAAAABJRU5ErkJggg==";
+
         const string JobCard = "<EntityServJobCard><tblServJobCard><CardNumber>JC-1</CardNumber><Description>Brzdy</Description></tblServJobCard>"
             + "<tblServJobCardItem><ServJobCardItemID>-1</ServJobCardItemID><ServJobCardID>-1</ServJobCardID><OrderNumber>1</OrderNumber><Name>Destičky</Name></tblServJobCardItem>"
             + "<tblServJobCardItem><ServJobCardItemID>-2</ServJobCardItemID><ServJobCardID>-1</ServJobCardID><OrderNumber>2</OrderNumber><Name>Kotouče</Name></tblServJobCardItem>"
@@ -90,7 +92,7 @@ namespace FO.Tests
                 Assert.Equal("1 notes", fo.Run("servorder", "1", "note", "Díly objednány").Out.Trim());
                 Assert.Equal("2 notes", fo.Run("servorder", "1", "note", "Zákazník volal").Out.Trim());
                 string png = fo.WriteFile("brzdy.png", "");
-                File.WriteAllBytes(png, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAQAAAADCAIAAAA7ljmRAAAAEElEQVR4nGP4z8AARww4OQD1MQv1NXv7ggAAAABJRU5ErkJggg=="));
+                File.WriteAllBytes(png, Convert.FromBase64String(Png));
                 string image = fo.Run("servorder", "1", "image", "2", png, "destičky").Out.Trim();
                 Assert.EndsWith(": destičky", image);
                 Assert.True(File.Exists(Path.Combine(fo.DataFolder, "DB", "Images", image.Substring(6, 36) + ".png")));
@@ -110,7 +112,8 @@ namespace FO.Tests
                 string run = fo.Run("servwork", "1", "1", "1", "2026-03-02T07:00", "2026-03-02T09:10", "complete").Out;
                 Assert.Contains("state Started", run);
                 Assert.Contains("work item 1 Výměna oleje: hours 2.25, price 900, executed by 1", run);
-                run = fo.Run("servwork", "1", "1", "2", "2026-03-02T10:00", "2026-03-02T13:00", "checked").Out;
+                run = fo.Run("servwork", "1", "1", "2", "2026-03-02T10:00", "2026-03-02T13:00", "checked", "note=olej doplněn").Out;
+                Assert.Equal("olej doplněn", fo.Sql(Period, "SELECT Note FROM tblServOrderWorkRecord WHERE ServOrderWorkRecordID=2"));
                 Assert.Contains("work item 1 Výměna oleje: hours 4.75, price 1900, executed by 1, inspected by 2, records 1=2.25h 2=2.5h", run);
 
                 var refused = fo.Run("servwork", "1", "move", "1", "2");
@@ -164,6 +167,7 @@ namespace FO.Tests
                 run = fo.Run("servpart", "1", "1", "Olej", "2", "242", "l", "1", "1").Out;
                 Assert.Contains("part 2: Olej 2 l x 200 = 400, slip SV-", run);
                 Assert.Contains("order price 471", run);
+                Assert.Equal(400m, Convert.ToDecimal(fo.Sql(Period, "SELECT TotalPrice FROM tblServOrderPart WHERE ServOrderPartID=2")));
                 Assert.Contains("No work item 7", fo.Run("servpart", "1", "7", "Olej", "1", "1").Err);
             }
         }
@@ -177,7 +181,8 @@ namespace FO.Tests
                 Pohoda(fo, server.Port);
                 Assert.Equal(0, fo.Run("servpart", "1", "1", "Těsnění", "2", "35.5").ExitCode);
                 External(fo, true);
-                Assert.Contains("part 2: Olej W100 2 l x 320 = 640, slip VY0001", fo.Run("servpart", "1", "1", "Olej W100", "2", "320", "l", "1", "1").Out);
+                // The part keeps the price of POHODA's slip (640), not amount x unit price.
+                Assert.Contains("part 2: Olej W100 2 l x 380 = 640, slip VY0001", fo.Run("servpart", "1", "1", "Olej W100", "2", "380", "l", "1", "1").Out);
                 External(fo, false);
                 Assert.Equal("contract ZAK0001 (POHODA id 1)", fo.Run("servtopohoda", "1", "ZAK").Out.Trim());
                 Assert.Equal("ZAK0001", fo.Sql(Period, "SELECT ExternalDocNumber FROM tblServOrder"));
@@ -257,6 +262,14 @@ namespace FO.Tests
                 Assert.Contains("<Name>Kotouče</Name>", fo.Run("show", "EntityServJobCard", "1").Out);
                 Assert.Equal("2", fo.Run("copy", "EntityServJobCard", "1").Out.Trim());
                 Assert.Equal(4L, fo.Sql(Period, "SELECT COUNT(*) FROM tblServJobCardItem"));
+                string png = fo.WriteFile("p.png", "");
+                File.WriteAllBytes(png, Convert.FromBase64String(Png));
+                string img = fo.Ok("image", "save", png);
+                fo.Ok("save", "EntityServJobCard", fo.WriteFile("i.xml", "<EntityServJobCard><tblServJobCard><ServJobCardID>2</ServJobCardID></tblServJobCard><tblServJobCardItemImg>"
+                    + "<ServJobCardItemImgID>-1</ServJobCardItemImgID><ServJobCardItemID>3</ServJobCardItemID><Name>" + img + "</Name></tblServJobCardItemImg></EntityServJobCard>"));
+                Assert.Single(Directory.GetFiles(Path.Combine(fo.DataFolder, "DB", "Images")));
+                Assert.Equal("deleted", fo.Ok("delete", "EntityServJobCard", "2"));
+                Assert.Empty(Directory.GetFiles(Path.Combine(fo.DataFolder, "DB", "Images")));
 
                 var dup = fo.Run("save", "EntityServWorker", Worker(fo, 2, 1111));
                 Assert.Equal(1, dup.ExitCode);

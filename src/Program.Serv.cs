@@ -62,10 +62,20 @@ namespace FO
             return text;
         }
 
-        /// <summary>SRV-2: servwork ORDER WORKITEM WORKER FROM TO [complete] [checked] [na] [item=JOBCARDITEM...] [note=TEXT] | servwork ORDER move RECORD WORKITEM [ORDER2] | servwork ORDER delete RECORD.</summary>
+        /// <summary>SRV-2: servwork ORDER WORKITEM WORKER FROM TO [complete] [checked] [na] [item=JOBCARDITEM...] [note=TEXT] | servwork ORDER move RECORD WORKITEM [ORDER2] | servwork ORDER delete RECORD
+        /// | servwork ORDER item PIN NAME [critical]: a mechanic logged in by PIN adds a work item (AddWorkItemFromWorker), saved.</summary>
         static string ServWorkCommand(string[] a)
         {
             EntityServOrder order = ServOrder(a[0]);
+            if (a[1] == "item")
+            {
+                if (!Users.WorkerLogin.Login(a[2]))
+                    throw new ApplicationException("No service worker has this PIN.");
+                order.AddWorkItemFromWorker(a[3], Users.WorkerLogin.CurrentWorker.AccountID, a.Contains("critical"));
+                order.SaveEntity();
+                Users.WorkerLogin.Logout();
+                return ServWorkItems(order);
+            }
             if (a[1] == "move" || a[1] == "delete")
             {
                 DataRow row = order.TableWorkRecords.UndeletedRows().FirstOrDefault(r => r.ConvertField<int>(order.TableWorkRecords.colServOrderWorkRecordID) == int.Parse(a[2]));
@@ -264,6 +274,18 @@ namespace FO
                 "{0:yyyy-MM-dd HH:mm} - {1:yyyy-MM-dd HH:mm} label {2}: {3}; workers {4}; responsible {5}", p.Start, p.End, p.LabelKey, p.Subject,
                 string.Join(", ", storage.GetWorkerNames(p)), storage.GetRespWorkers(p)))
                 .Concat(storage.Storage.AppointmentDependencies.Items.Select(d => string.Format("dependency {0} -> {1}", d.ParentId, d.DependentId))));
+        }
+
+        /// <summary>SRV-18: servmr REQUIREMENT: a new order filled from a CAMO maintenance requirement (airplane and its hours, work items
+        /// from its items and future items with job cards and the airplane's prices), saved.</summary>
+        static string ServFromRequirementCommand(string[] a)
+        {
+            var order = new EntityServOrder();
+            order.NewEntity();
+            order.GetMaintenanceRequirement((Module_Camo.EntityMaintenanceRequirement)LoadEntity("EntityMaintenanceRequirement", int.Parse(a[0])));
+            CheckValid(order).SaveEntity();
+            return string.Format("{0} {1}, hours {2}, take-offs {3}", order.TableServOrder.colRegistration.Value, order.TableServOrder.colAirplaneTypeSpec.Value,
+                order.TableServOrder.colHandoverHours.Value, order.TableServOrder.colHandoverTOs.Value) + Environment.NewLine + ServWorkItems(order);
         }
 
         /// <summary>SRV-17: report ReportServOrderTakeover ORDER: the takeover protocol of an order.</summary>

@@ -118,6 +118,7 @@ namespace FO
             { "servpin", a => new Module_Serv.DataManagerServWorker().GeneratePin(int.Parse(a[0]), a.Length > 1 ? int.Parse(a[1]) : 4) },
             { "servhours", ServHoursCommand },
             { "servcalendar", ServCalendarCommand },
+            { "servmr", ServFromRequirementCommand },
 
             // STO: stores
             { "stock-move", a => StockMove(a[0], a[1]) },

@@ -129,6 +129,12 @@ namespace FO.Tests
                 Assert.Contains("work item 1 Výměna oleje: hours 0, price 0", fo.Run("servwork", "1", "move", "2", "3", "2").Out);
                 Assert.Equal(2.5m, Convert.ToDecimal(fo.Sql(Period, "SELECT TotalHours FROM tblServOrderWorkItem WHERE ServOrderWorkItemID=3")));
                 Assert.Equal(3L, fo.Sql(Period, "SELECT ServOrderWorkItemID FROM tblServOrderWorkRecord"));
+
+                // A mechanic logged in by PIN adds a work item from the terminal; the order is signed with his name.
+                Assert.Contains("work item 4 Vrtule: hours 0, price 0", fo.Ok("servwork", "1", "item", "1111", "Vrtule", "critical"));
+                Assert.Equal("Novák Jan", fo.Sql(Period, "SELECT RecordEditBy FROM tblServOrder WHERE ServOrderID=1"));
+                Assert.Equal("1 True", fo.Sql(Period, "SELECT CreateWorkerAccountID || ' ' || IIF(IsCritical, 'True', 'False') FROM tblServOrderWorkItem WHERE ServOrderWorkItemID=4"));
+                Assert.Contains("No service worker", fo.Fails("servwork", "1", "item", "9999", "Vrtule"));
             }
         }
 
@@ -315,6 +321,29 @@ namespace FO.Tests
                 Assert.Equal("Dovolená", fo.Run("show", "EntityServCalendarEvent", "1").Out.Split(new[] { "<Subject>", "</Subject>" }, StringSplitOptions.None)[1]);
                 Assert.Equal("deleted", fo.Run("delete", "EntityServCalendarEvent", "1").Out.Trim());
                 Assert.Equal(0L, fo.Sql(Period, "SELECT COUNT(*) FROM tblServCalendarToWorker"));
+            }
+        }
+
+        [Fact]
+        public void OrderIsFilledFromAMaintenanceRequirementWithTheAirplanesPrices()
+        {
+            using (var fo = new FoRunner())
+            {
+                fo.Ok("start");
+                fo.Sql(Period, "INSERT INTO tblAirplaneKind(AirplaneKindName,Book) VALUES('Motorové','M'); INSERT INTO tblAirplaneType(AirplaneTypeName,AirplaneKindID,EngineCount) VALUES('Z-142',1,1)");
+                fo.Ok("save", "EntityAirplane", fo.WriteFile("ap.xml", "<EntityAirplane><tblAccount><AccountID>-1</AccountID><AccountName>OK-ABC</AccountName></tblAccount><tblAirplane><AirplaneID>-1</AirplaneID>"
+                    + "<AccountID>-1</AccountID><RegistrationSufix>ABC</RegistrationSufix><Registration>OK-ABC</Registration><AirplaneTypeID>1</AirplaneTypeID></tblAirplane></EntityAirplane>"));
+                fo.Sql(Period, "INSERT INTO tblAirplaneToAggregate(AirplaneID,RestrictionName,RestrictionDate,IsExpired,IsDone,Price) VALUES(1,'Roční prohlídka','2026-11-01',1,0,1500)");
+                fo.Ok("save", "EntityMaintenanceRequirement", fo.WriteFile("mr.xml", "<EntityMaintenanceRequirement><tblMaintenanceRequirement><AirplaneID>1</AirplaneID><DateIssue>2026-12-10</DateIssue></tblMaintenanceRequirement></EntityMaintenanceRequirement>"));
+                fo.Ok("camo-fill", "1", "1");
+
+                string run = fo.Ok("servmr", "1");
+                Assert.StartsWith("OK-ABC", run);
+                Assert.Contains("order 1 Z-" + DateTime.Today.ToString("yy") + "00001: state Planned, price 3000", run);
+                Assert.Contains("work item 1 Roční prohlídka: hours 0, price 1500", run);
+                Assert.Contains("work item 2 Roční prohlídka: hours 0, price 1500", run);
+                Assert.Equal("CAMO-" + DateTime.Today.ToString("yy") + "00001", fo.Sql(Period, "SELECT MntRequirementDocNumber FROM tblServOrderWorkItem WHERE ServOrderWorkItemID=2"));
+                Assert.Contains("No EntityMaintenanceRequirement 7", fo.Fails("servmr", "7"));
             }
         }
 

@@ -331,6 +331,10 @@ namespace FO.Module_Serv
 
             TableNotes.SetAllRowsAuditColumns(ServLogin.GetUserOrWorkerName());
 
+            // Edited work records give their work items hours, prices, executor and inspector, and
+            // the order its state, as the single-record paths do.
+            if (TableWorkRecords.GetChanges() != null)
+                ConsolidateWorkItemState();
             TableWorkItems.RecomputeAllItemsPrices();
             TableParts.RecomputeAllPartPrices();
             RefreshTotalPrice();

@@ -130,6 +130,24 @@ namespace FO.Module_Serv {
                 SetCurrentTimeIfWorkerFilled(colExecutedByID, colExecutedTime, e.Row);
             } else if (e.Column == colInspectedByID) {
                 SetCurrentTimeIfWorkerFilled(colInspectedByID, colInspectedTime, e.Row);
+            } else if (e.Column == colJobCardID && ServOrderDS != null && e.Row.ConvertField<int>(colJobCardID) != 0
+                && !(e.Row.HasVersion(DataRowVersion.Original) && Equals(e.Row[colJobCardID, DataRowVersion.Original], e.Row[colJobCardID]))) {
+                // A job card set or changed gives the work item its price type and prices; a new row
+                // takes them once it is added to the table.
+                if (e.Row.RowState == DataRowState.Detached) {
+                    _rowsWithNewJobCard.Add(e.Row);
+                } else {
+                    SetJobCardForWorkItem(e.Row.Field<int>(colServOrderWorkItemID), e.Row.Field<int>(colJobCardID));
+                }
+            }
+        }
+
+        private readonly List<DataRow> _rowsWithNewJobCard = new List<DataRow>();
+
+        protected override void OnRowChanged(DataRowChangeEventArgs e) {
+            base.OnRowChanged(e);
+            if (e.Action == DataRowAction.Add && _rowsWithNewJobCard.Remove(e.Row)) {
+                SetJobCardForWorkItem(e.Row.Field<int>(colServOrderWorkItemID), e.Row.Field<int>(colJobCardID));
             }
         }
 

@@ -21,7 +21,7 @@ namespace FO.Tests
 
         const string Png = "iVBORw0KGgoAAAANSUhEUgAAAAQAAAADCAIAAAA7ljmRAAAAEElEQVR4nGP4z8AARww4OQD1MQv1NXv7ggAAAABJRU5ErkJggg==";
 
-        const string JobCard = "<EntityServJobCard><tblServJobCard><CardNumber>JC-1</CardNumber><Description>Brzdy</Description></tblServJobCard>"
+        const string JobCard = "<EntityServJobCard><tblServJobCard><CardNumber>JC-1</CardNumber><Description>Brzdy</Description><PriceTypeID>1</PriceTypeID><HourlyPrice>500</HourlyPrice></tblServJobCard>"
             + "<tblServJobCardItem><ServJobCardItemID>-1</ServJobCardItemID><ServJobCardID>-1</ServJobCardID><OrderNumber>1</OrderNumber><Name>Destičky</Name></tblServJobCardItem>"
             + "<tblServJobCardItem><ServJobCardItemID>-2</ServJobCardItemID><ServJobCardID>-1</ServJobCardID><OrderNumber>2</OrderNumber><Name>Kotouče</Name></tblServJobCardItem>"
             + "<tblServJobCardManual><ServJobCardManualID>-1</ServJobCardManualID><ServJobCardID>-1</ServJobCardID><ManualName>AMM</ManualName></tblServJobCardManual></EntityServJobCard>";
@@ -96,6 +96,15 @@ namespace FO.Tests
                 string image = fo.Run("servorder", "1", "image", "2", png, "destičky").Out.Trim();
                 Assert.EndsWith(": destičky", image);
                 Assert.True(File.Exists(Path.Combine(fo.DataFolder, "DB", "Images", image.Substring(6, 36) + ".png")));
+
+                // A job card set on a new work item (2) or changed on one (1) gives it the card's prices; an edited work record recomputes its work item.
+                Assert.Equal("1 500", fo.Sql(Period, "SELECT PriceTypeID || ' ' || CAST(HourlyPrice AS INTEGER) FROM tblServOrderWorkItem WHERE ServOrderWorkItemID=2"));
+                fo.Ok("servwork", "1", "1", "1", "2026-03-02T07:00", "2026-03-02T09:10", "complete");
+                string edit = "<EntityServOrder><tblServOrder><ServOrderID>1</ServOrderID></tblServOrder>{0}</EntityServOrder>";
+                fo.Ok("save", "EntityServOrder", fo.WriteFile("e.xml", string.Format(edit, "<tblServOrderWorkRecord><ServOrderWorkRecordID>1</ServOrderWorkRecordID><Hours>3</Hours><IsComplete>false</IsComplete></tblServOrderWorkRecord>")));
+                Assert.Equal("3 1200 0", fo.Sql(Period, "SELECT CAST(TotalHours AS INTEGER) || ' ' || CAST(TotalPrice AS INTEGER) || ' ' || IFNULL(ExecutedByID, 0) FROM tblServOrderWorkItem WHERE ServOrderWorkItemID=1"));
+                fo.Ok("save", "EntityServOrder", fo.WriteFile("e.xml", string.Format(edit, "<tblServOrderWorkItem><ServOrderWorkItemID>1</ServOrderWorkItemID><JobCardID>1</JobCardID></tblServOrderWorkItem>")));
+                Assert.Equal(1500m, Convert.ToDecimal(fo.Sql(Period, "SELECT TotalPrice FROM tblServOrderWorkItem WHERE ServOrderWorkItemID=1")));
                 Assert.Equal("2", fo.Run("copy", "EntityServOrder", "1").Out.Trim());
                 Assert.Equal(0L, fo.Sql(Period, "SELECT COUNT(*) FROM tblServOrderWorkItem WHERE ServOrderID=2"));
                 Assert.Equal("deleted", fo.Run("delete", "EntityServOrder", "2").Out.Trim());

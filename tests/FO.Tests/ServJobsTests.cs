@@ -19,7 +19,9 @@ namespace FO.Tests
             + "<tblServOrderAccItemsTakeover><ServOrderAccItemsTakeoverID>-1</ServOrderAccItemsTakeoverID><ServOrderID>-1</ServOrderID><Name>Palubní deník</Name><Amount>1</Amount></tblServOrderAccItemsTakeover>"
             + "</EntityServOrder>";
 
-        const string JobCard = "<EntityServJobCard><tblServJobCard><CardNumber>JC-1</CardNumber><Description>Brzdy</Description></tblServJobCard>"
+        const string Png = "iVBORw0KGgoAAAANSUhEUgAAAAQAAAADCAIAAAA7ljmRAAAAEElEQVR4nGP4z8AARww4OQD1MQv1NXv7ggAAAABJRU5ErkJggg==";
+
+        const string JobCard = "<EntityServJobCard><tblServJobCard><CardNumber>JC-1</CardNumber><Description>Brzdy</Description><PriceTypeID>1</PriceTypeID><HourlyPrice>500</HourlyPrice></tblServJobCard>"
             + "<tblServJobCardItem><ServJobCardItemID>-1</ServJobCardItemID><ServJobCardID>-1</ServJobCardID><OrderNumber>1</OrderNumber><Name>Destičky</Name></tblServJobCardItem>"
             + "<tblServJobCardItem><ServJobCardItemID>-2</ServJobCardItemID><ServJobCardID>-1</ServJobCardID><OrderNumber>2</OrderNumber><Name>Kotouče</Name></tblServJobCardItem>"
             + "<tblServJobCardManual><ServJobCardManualID>-1</ServJobCardManualID><ServJobCardID>-1</ServJobCardID><ManualName>AMM</ManualName></tblServJobCardManual></EntityServJobCard>";
@@ -90,10 +92,19 @@ namespace FO.Tests
                 Assert.Equal("1 notes", fo.Run("servorder", "1", "note", "Díly objednány").Out.Trim());
                 Assert.Equal("2 notes", fo.Run("servorder", "1", "note", "Zákazník volal").Out.Trim());
                 string png = fo.WriteFile("brzdy.png", "");
-                File.WriteAllBytes(png, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAQAAAADCAIAAAA7ljmRAAAAEElEQVR4nGP4z8AARww4OQD1MQv1NXv7ggAAAABJRU5ErkJggg=="));
+                File.WriteAllBytes(png, Convert.FromBase64String(Png));
                 string image = fo.Run("servorder", "1", "image", "2", png, "destičky").Out.Trim();
                 Assert.EndsWith(": destičky", image);
                 Assert.True(File.Exists(Path.Combine(fo.DataFolder, "DB", "Images", image.Substring(6, 36) + ".png")));
+
+                // A job card set on a new work item (2) or changed on one (1) gives it the card's prices; an edited work record recomputes its work item.
+                Assert.Equal("1 500", fo.Sql(Period, "SELECT PriceTypeID || ' ' || CAST(HourlyPrice AS INTEGER) FROM tblServOrderWorkItem WHERE ServOrderWorkItemID=2"));
+                fo.Ok("servwork", "1", "1", "1", "2026-03-02T07:00", "2026-03-02T09:10", "complete");
+                string edit = "<EntityServOrder><tblServOrder><ServOrderID>1</ServOrderID></tblServOrder>{0}</EntityServOrder>";
+                fo.Ok("save", "EntityServOrder", fo.WriteFile("e.xml", string.Format(edit, "<tblServOrderWorkRecord><ServOrderWorkRecordID>1</ServOrderWorkRecordID><Hours>3</Hours><IsComplete>false</IsComplete></tblServOrderWorkRecord>")));
+                Assert.Equal("3 1200 0", fo.Sql(Period, "SELECT CAST(TotalHours AS INTEGER) || ' ' || CAST(TotalPrice AS INTEGER) || ' ' || IFNULL(ExecutedByID, 0) FROM tblServOrderWorkItem WHERE ServOrderWorkItemID=1"));
+                fo.Ok("save", "EntityServOrder", fo.WriteFile("e.xml", string.Format(edit, "<tblServOrderWorkItem><ServOrderWorkItemID>1</ServOrderWorkItemID><JobCardID>1</JobCardID></tblServOrderWorkItem>")));
+                Assert.Equal(1500m, Convert.ToDecimal(fo.Sql(Period, "SELECT TotalPrice FROM tblServOrderWorkItem WHERE ServOrderWorkItemID=1")));
                 Assert.Equal("2", fo.Run("copy", "EntityServOrder", "1").Out.Trim());
                 Assert.Equal(0L, fo.Sql(Period, "SELECT COUNT(*) FROM tblServOrderWorkItem WHERE ServOrderID=2"));
                 Assert.Equal("deleted", fo.Run("delete", "EntityServOrder", "2").Out.Trim());
@@ -110,7 +121,8 @@ namespace FO.Tests
                 string run = fo.Run("servwork", "1", "1", "1", "2026-03-02T07:00", "2026-03-02T09:10", "complete").Out;
                 Assert.Contains("state Started", run);
                 Assert.Contains("work item 1 Výměna oleje: hours 2.25, price 900, executed by 1", run);
-                run = fo.Run("servwork", "1", "1", "2", "2026-03-02T10:00", "2026-03-02T13:00", "checked").Out;
+                run = fo.Run("servwork", "1", "1", "2", "2026-03-02T10:00", "2026-03-02T13:00", "checked", "note=olej doplněn").Out;
+                Assert.Equal("olej doplněn", fo.Sql(Period, "SELECT Note FROM tblServOrderWorkRecord WHERE ServOrderWorkRecordID=2"));
                 Assert.Contains("work item 1 Výměna oleje: hours 4.75, price 1900, executed by 1, inspected by 2, records 1=2.25h 2=2.5h", run);
 
                 var refused = fo.Run("servwork", "1", "move", "1", "2");
@@ -126,6 +138,12 @@ namespace FO.Tests
                 Assert.Contains("work item 1 Výměna oleje: hours 0, price 0", fo.Run("servwork", "1", "move", "2", "3", "2").Out);
                 Assert.Equal(2.5m, Convert.ToDecimal(fo.Sql(Period, "SELECT TotalHours FROM tblServOrderWorkItem WHERE ServOrderWorkItemID=3")));
                 Assert.Equal(3L, fo.Sql(Period, "SELECT ServOrderWorkItemID FROM tblServOrderWorkRecord"));
+
+                // A mechanic logged in by PIN adds a work item from the terminal; the order is signed with his name.
+                Assert.Contains("work item 4 Vrtule: hours 0, price 0", fo.Ok("servwork", "1", "item", "1111", "Vrtule", "critical"));
+                Assert.Equal("Novák Jan", fo.Sql(Period, "SELECT RecordEditBy FROM tblServOrder WHERE ServOrderID=1"));
+                Assert.Equal("1 True", fo.Sql(Period, "SELECT CreateWorkerAccountID || ' ' || IIF(IsCritical, 'True', 'False') FROM tblServOrderWorkItem WHERE ServOrderWorkItemID=4"));
+                Assert.Contains("No service worker", fo.Fails("servwork", "1", "item", "9999", "Vrtule"));
             }
         }
 
@@ -164,6 +182,7 @@ namespace FO.Tests
                 run = fo.Run("servpart", "1", "1", "Olej", "2", "242", "l", "1", "1").Out;
                 Assert.Contains("part 2: Olej 2 l x 200 = 400, slip SV-", run);
                 Assert.Contains("order price 471", run);
+                Assert.Equal(400m, Convert.ToDecimal(fo.Sql(Period, "SELECT TotalPrice FROM tblServOrderPart WHERE ServOrderPartID=2")));
                 Assert.Contains("No work item 7", fo.Run("servpart", "1", "7", "Olej", "1", "1").Err);
             }
         }
@@ -177,7 +196,8 @@ namespace FO.Tests
                 Pohoda(fo, server.Port);
                 Assert.Equal(0, fo.Run("servpart", "1", "1", "Těsnění", "2", "35.5").ExitCode);
                 External(fo, true);
-                Assert.Contains("part 2: Olej W100 2 l x 320 = 640, slip VY0001", fo.Run("servpart", "1", "1", "Olej W100", "2", "320", "l", "1", "1").Out);
+                // The part keeps the price of POHODA's slip (640), not amount x unit price.
+                Assert.Contains("part 2: Olej W100 2 l x 380 = 640, slip VY0001", fo.Run("servpart", "1", "1", "Olej W100", "2", "380", "l", "1", "1").Out);
                 External(fo, false);
                 Assert.Equal("contract ZAK0001 (POHODA id 1)", fo.Run("servtopohoda", "1", "ZAK").Out.Trim());
                 Assert.Equal("ZAK0001", fo.Sql(Period, "SELECT ExternalDocNumber FROM tblServOrder"));
@@ -257,6 +277,14 @@ namespace FO.Tests
                 Assert.Contains("<Name>Kotouče</Name>", fo.Run("show", "EntityServJobCard", "1").Out);
                 Assert.Equal("2", fo.Run("copy", "EntityServJobCard", "1").Out.Trim());
                 Assert.Equal(4L, fo.Sql(Period, "SELECT COUNT(*) FROM tblServJobCardItem"));
+                string png = fo.WriteFile("p.png", "");
+                File.WriteAllBytes(png, Convert.FromBase64String(Png));
+                string img = fo.Ok("image", "save", png);
+                fo.Ok("save", "EntityServJobCard", fo.WriteFile("i.xml", "<EntityServJobCard><tblServJobCard><ServJobCardID>2</ServJobCardID></tblServJobCard><tblServJobCardItemImg>"
+                    + "<ServJobCardItemImgID>-1</ServJobCardItemImgID><ServJobCardItemID>3</ServJobCardItemID><Name>" + img + "</Name></tblServJobCardItemImg></EntityServJobCard>"));
+                Assert.Single(Directory.GetFiles(Path.Combine(fo.DataFolder, "DB", "Images")));
+                Assert.Equal("deleted", fo.Ok("delete", "EntityServJobCard", "2"));
+                Assert.Empty(Directory.GetFiles(Path.Combine(fo.DataFolder, "DB", "Images")));
 
                 var dup = fo.Run("save", "EntityServWorker", Worker(fo, 2, 1111));
                 Assert.Equal(1, dup.ExitCode);
@@ -302,6 +330,29 @@ namespace FO.Tests
                 Assert.Equal("Dovolená", fo.Run("show", "EntityServCalendarEvent", "1").Out.Split(new[] { "<Subject>", "</Subject>" }, StringSplitOptions.None)[1]);
                 Assert.Equal("deleted", fo.Run("delete", "EntityServCalendarEvent", "1").Out.Trim());
                 Assert.Equal(0L, fo.Sql(Period, "SELECT COUNT(*) FROM tblServCalendarToWorker"));
+            }
+        }
+
+        [Fact]
+        public void OrderIsFilledFromAMaintenanceRequirementWithTheAirplanesPrices()
+        {
+            using (var fo = new FoRunner())
+            {
+                fo.Ok("start");
+                fo.Sql(Period, "INSERT INTO tblAirplaneKind(AirplaneKindName,Book) VALUES('Motorové','M'); INSERT INTO tblAirplaneType(AirplaneTypeName,AirplaneKindID,EngineCount) VALUES('Z-142',1,1)");
+                fo.Ok("save", "EntityAirplane", fo.WriteFile("ap.xml", "<EntityAirplane><tblAccount><AccountID>-1</AccountID><AccountName>OK-ABC</AccountName></tblAccount><tblAirplane><AirplaneID>-1</AirplaneID>"
+                    + "<AccountID>-1</AccountID><RegistrationSufix>ABC</RegistrationSufix><Registration>OK-ABC</Registration><AirplaneTypeID>1</AirplaneTypeID></tblAirplane></EntityAirplane>"));
+                fo.Sql(Period, "INSERT INTO tblAirplaneToAggregate(AirplaneID,RestrictionName,RestrictionDate,IsExpired,IsDone,Price) VALUES(1,'Roční prohlídka','2026-11-01',1,0,1500)");
+                fo.Ok("save", "EntityMaintenanceRequirement", fo.WriteFile("mr.xml", "<EntityMaintenanceRequirement><tblMaintenanceRequirement><AirplaneID>1</AirplaneID><DateIssue>2026-12-10</DateIssue></tblMaintenanceRequirement></EntityMaintenanceRequirement>"));
+                fo.Ok("camo-fill", "1", "1");
+
+                string run = fo.Ok("servmr", "1");
+                Assert.StartsWith("OK-ABC", run);
+                Assert.Contains("order 1 Z-" + DateTime.Today.ToString("yy") + "00001: state Planned, price 3000", run);
+                Assert.Contains("work item 1 Roční prohlídka: hours 0, price 1500", run);
+                Assert.Contains("work item 2 Roční prohlídka: hours 0, price 1500", run);
+                Assert.Equal("CAMO-" + DateTime.Today.ToString("yy") + "00001", fo.Sql(Period, "SELECT MntRequirementDocNumber FROM tblServOrderWorkItem WHERE ServOrderWorkItemID=2"));
+                Assert.Contains("No EntityMaintenanceRequirement 7", fo.Fails("servmr", "7"));
             }
         }
 

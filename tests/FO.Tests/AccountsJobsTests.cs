@@ -75,8 +75,14 @@ namespace FO.Tests
                 var copy = fo.Run("copy", "EntityAirplane", "2");
                 Assert.Equal(1, copy.ExitCode);
                 Assert.Contains("tblAirplane.RegistrationSufix", copy.Err);
+                fo.Sql(Period, "INSERT INTO tblAirplaneInitialState(AirplaneID, InitialStateName, AirplaneInitialStateTypeID, AirplaneInitialStateKindID, StartDate, [Order]) VALUES (1, 'Motor', 3, 5, '" + D("01-01") + " 00:00:00', 0)");
+                Aggregates(fo);
+                fo.Sql(Period, "UPDATE tblAirplaneToAggregate SET HoursInitStateID=(SELECT MAX(AirplaneInitialStateID) FROM tblAirplaneInitialState)");
+                string copied = fo.Ok("copy", "EntityAirplane", "2", fo.WriteFile("reg.xml", "<A><tblAirplane><AirplaneID>-1</AirplaneID><RegistrationSufix>NEW</RegistrationSufix></tblAirplane></A>"));
+                Assert.Equal("OK-NEW", fo.Sql(Period, "SELECT Registration FROM tblAirplane WHERE AccountID=" + copied));
+                Assert.Equal(4L, fo.Sql(Period, "SELECT COUNT(*) FROM tblAirplaneToAggregate A INNER JOIN tblAirplaneInitialState S ON S.AirplaneInitialStateID=A.HoursInitStateID AND S.AirplaneID=A.AirplaneID"));
                 Assert.Equal("deleted", fo.Ok("delete", "EntityAirplane", "2"));
-                Assert.Equal(0L, fo.Sql(Period, "SELECT COUNT(*) FROM tblAirplane"));
+                Assert.Equal(1L, fo.Sql(Period, "SELECT COUNT(*) FROM tblAirplane"));
                 Assert.Equal(1, fo.Run("show", "EntityAirplane", "2").ExitCode);
             }
         }

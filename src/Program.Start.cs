@@ -43,7 +43,7 @@ namespace FO
             return string.Join(Environment.NewLine, props.Select(p => p.Name + "=" + Format(p.GetValue(CommonSettings.Instance))));
         }
 
-        /// <summary>START-3: user list | save NAME PIN [ID] [OBJECTID=LEVEL...] | show ID | copy ID NAME PIN | delete ID | profile ID [LCID] | accounts ACCOUNTID.</summary>
+        /// <summary>START-3: user list | save NAME PIN [ID] [OBJECTID=LEVEL...] | show ID | copy ID NAME PIN | delete ID | profile ID [LCID] | accounts ACCOUNTID | pin ACCOUNTID [PIN|delete].</summary>
         static string UserCommand(string[] a)
         {
             var dm = new UserDataManager();
@@ -91,7 +91,16 @@ namespace FO
                     user.UserId = int.Parse(a[1]);
                     user.Load();
                     dm.DeleteUser(user);
-                    return "deleted";
+                    return user.IsRoot ? "kept: the root user is not deleted" : "deleted";
+                case "pin":
+                    int account = int.Parse(a[1]);
+                    if (a.Length > 2 && a[2] == "delete")
+                        dm.RunInDataContext(ctx => UserDataManager.DeleteAccountLogin(account, ctx));
+                    else if (a.Length > 2 && !dm.CheckPwdUniqueForAccount(PwdHash.GetHash(a[2]), account))
+                        throw new ApplicationException("The PIN is used by another login.");
+                    else if (a.Length > 2)
+                        dm.SaveAccountLogin(account, PwdHash.GetHash(a[2]));
+                    return string.Format("account {0}: {1}", account, dm.HasAccountPassword(account) ? "has a PIN" : "no PIN");
                 case "profile":
                     user.UserId = int.Parse(a[1]);
                     user.Load();
@@ -107,7 +116,7 @@ namespace FO
                     user.LoadRelatedAccounts();
                     return string.Join(" ", user.AllAccounts);
             }
-            throw new ArgumentException("user list|save|show|copy|delete|profile|accounts");
+            throw new ArgumentException("user list|save|show|copy|delete|profile|accounts|pin");
         }
 
         /// <summary>START-4: worker PIN: logs the service worker in, prints who, logs out.</summary>
@@ -135,13 +144,21 @@ namespace FO
             return "current " + EconomicalPeriodManager.Current.Year + ", years " + string.Join(" ", EconomicalPeriodManager.Years);
         }
 
-        /// <summary>START-6: list NAME [FILE.xml]: prints a GlobalLists list; with a file, its rows go into the list and Update saves them.</summary>
+        /// <summary>A list manager by name: a GlobalLists list, or FlightTrackerList (the trackers that import trackers reads).</summary>
+        static object ListManagerByName(string name)
+        {
+            if (name.Equals("FlightTrackerList", StringComparison.OrdinalIgnoreCase))
+                return Module_MainBooks.FlightTrackerManager.FlightTrackerListManager;
+            PropertyInfo prop = typeof(GlobalLists).GetProperty(name, BindingFlags.Public | BindingFlags.Static | BindingFlags.IgnoreCase);
+            if (prop == null)
+                throw new ArgumentException("No list " + name + ". Lists: " + string.Join(", ", typeof(GlobalLists).GetProperties(BindingFlags.Public | BindingFlags.Static).Where(p => p.Name.EndsWith("List")).Select(p => p.Name)) + ", FlightTrackerList");
+            return prop.GetValue(null);
+        }
+
+        /// <summary>START-6: list NAME [FILE.xml]: prints a list; with a file, its rows go into the list (checked as the list form does) and Update saves them.</summary>
         static string ListCommand(string[] a)
         {
-            PropertyInfo prop = typeof(GlobalLists).GetProperty(a[0], BindingFlags.Public | BindingFlags.Static | BindingFlags.IgnoreCase);
-            if (prop == null)
-                throw new ArgumentException("No list " + a[0] + ". Lists: " + string.Join(", ", typeof(GlobalLists).GetProperties(BindingFlags.Public | BindingFlags.Static).Where(p => p.Name.EndsWith("List")).Select(p => p.Name)));
-            object manager = prop.GetValue(null);
+            object manager = ListManagerByName(a[0]);
             var table = (DataTable)manager.GetType().GetProperty("TableList").GetValue(manager);
             if (a.Length > 1)
             {
@@ -161,6 +178,12 @@ namespace FO
                     FillRow(row, element, keyValue is DBNull || keyValue is int && (int)keyValue <= 0 ? key : null);
                     if (isNew)
                         table.Rows.Add(row);
+                    var aerodromes = table as AerodromeListTable;
+                    if (aerodromes != null && row[aerodromes.colAerodromCode] is string && !aerodromes.ValidateAerodromeCodeUnique((string)row[aerodromes.colAerodromCode], (int)row[aerodromes.colAerodromeID]))
+                        throw new ApplicationException(Module_Lists.Resources.err_aerodromeExists);
+                    var kinds = table as TableFlightKind;
+                    if (kinds != null && row.Field<bool>(kinds.colIsPrimary))
+                        kinds.SetIsNotPrimaryToAllRowsExeptOne(row);
                 }
                 manager.GetType().GetMethod("Update").Invoke(manager, null);
                 table = (DataTable)manager.GetType().GetProperty("TableList").GetValue(manager);
@@ -168,11 +191,19 @@ namespace FO
             return ToXml(table.DataSet);
         }
 
-        /// <summary>START-6: lookup airplane REG [DATE] | tariff CODE | account ID | accounts TYPEID...</summary>
+        /// <summary>START-6: lookup airplane REG [DATE] | tariff CODE | account ID | accounts TYPEID... | list NAME KEY [COLUMN]</summary>
         static string LookupCommand(string[] a)
         {
             switch (a[0].ToLowerInvariant())
             {
+                case "list":
+                    object manager = ListManagerByName(a[1]);
+                    var list = (DataTable)manager.GetType().GetProperty("TableList").GetValue(manager);
+                    DataColumn key = list.Columns[0], value = a.Length > 3 ? list.Columns[a[3]] ?? throw new ArgumentException("No column " + a[3] + ".") : list.Columns[1];
+                    Type column = typeof(Func<,>).MakeGenericType(list.GetType(), typeof(DataColumn));
+                    Func<DataColumn, Delegate> of = c => System.Linq.Expressions.Expression.Lambda(column, System.Linq.Expressions.Expression.Constant(c, typeof(DataColumn)), System.Linq.Expressions.Expression.Parameter(list.GetType())).Compile();
+                    object found = manager.GetType().GetMethod("Lookup").MakeGenericMethod(key.DataType).Invoke(manager, new[] { ParseValue(a[2], key.DataType), of(key), of(value) });
+                    return Format(found ?? throw new ApplicationException("No " + a[2] + " in " + a[1] + "."));
                 case "airplane":
                     var planes = GlobalLists.AirplaneLookupList.TableAirplanes;
                     return (a.Length > 2 ? planes.GetAirplaneIdByRegistration(a[1], Date(a[2])) : planes.GetAirplaneIdByRegistration(a[1])).ToString();
@@ -187,7 +218,7 @@ namespace FO
                     var types = a.Skip(1).Select(Module_Accounts.AccountTypes.GetAccountType).ToArray();
                     return string.Join(Environment.NewLine, GlobalLists.AccountLookupList.GetAccountsByTypes(types).Cast<DataRowView>().Select(r => r["AccountID"] + " " + r["AccountName"]));
             }
-            throw new ArgumentException("lookup airplane|tariff|account|accounts");
+            throw new ArgumentException("lookup airplane|tariff|account|accounts|list");
         }
 
         /// <summary>START-8: task-prices fixed ID... | coef COEF fixed|hourly|both | set PRICE fixed|hourly|both | fc; saves the list and prints it with average hours.</summary>
@@ -212,7 +243,7 @@ namespace FO
                 "{0} {1}: price {2}, hourly {3}, hours {4}, FC {5}/{6}, avg hours {7}", r[t.colMaintenanceTaskID], r[t.colNameAndAssignment], r[t.colPrice], r[t.colHourlyPrice], r[t.colRequiredHours], r[t.colPriceFC], r[t.colHourlyPriceFC], r[t.colAvgHours])));
         }
 
-        /// <summary>START-9: usage account|airplane|tariff|membertariff|parapricelist|paratask|parachutetype|activity ID: the documents that use it.</summary>
+        /// <summary>START-9: usage KIND ID...: the documents (or the delete guard's text) that use an item.</summary>
         static string UsageCommand(string[] a)
         {
             IEnumerable<string> used;
@@ -229,9 +260,23 @@ namespace FO
                     var checker = new AggregateActivityUsing();
                     used = checker.IsActivityUsed(int.Parse(a[1])) ? checker.GetRegistrations(int.Parse(a[1])).DefaultIfEmpty("used") : null;
                     break;
-                default: throw new ArgumentException("usage account|airplane|tariff|membertariff|parapricelist|paratask|parachutetype|activity ID");
+                case "flightsyllabus": used = Used(new Module_School.DataManagerTrainingSyllabus().IsFlightSyllabusUsed(int.Parse(a[1])), "err_syllabusIsUsed"); break;
+                case "theorsyllabus": used = Used(new Module_School.DataManagerTrainingSyllabus().IsTheorSyllabusUsed(int.Parse(a[1])), "err_syllabusIsUsed"); break;
+                case "licencetype": used = new Module_Accounts.DataManagerPeople().GetLicenceTypeUsage(Ids(a.Skip(1).ToArray())).Select(i => i.ToString()); break;
+                case "qualification": used = Used(new Module_Accounts.DataManagerPeople().IsQualificationUsed(int.Parse(a[1])), "err_cannotDeleteQualification_isUsed"); break;
+                case "instrcert": used = Used(new Module_Accounts.DataManagerPeople().IsInstrCertUsed(int.Parse(a[1])), "err_instrCertIsUsed"); break;
+                case "maintenancetask": used = new Module_Accounts.DataManagerAirplane().GetMaintenanceTaskUsage(Ids(a.Skip(1).ToArray())).Select(GlobalLists.AirplaneLookupList.TableAirplanes.GetRegistration); break;
+                case "assignment": used = Used(GlobalLists.MaintenanceTaskList.IsAssignmentUsed(Ids(a.Skip(1).ToArray())), "err_MaitenanceTaskAssignmentIsUsed"); break;
+                case "servplace": used = Used(new Module_Serv.DataManagerServCalendar().IsPlaceUsed(int.Parse(a[1])), "err_servPlaceIsUsed"); break;
+                default: throw new ArgumentException("usage account|airplane|tariff|membertariff|parapricelist|paratask|parachutetype|activity|flightsyllabus|theorsyllabus|qualification|instrcert|servplace ID, usage licencetype|maintenancetask|assignment ID...");
             }
             return used == null || !used.Any() ? "not used" : string.Join(Environment.NewLine, used.Select(u => u.StartsWith("ws_") ? Text(u) : u));
+        }
+
+        /// <summary>A delete guard's answer: its own text when the item is used.</summary>
+        static IEnumerable<string> Used(bool used, string error)
+        {
+            return used ? new[] { Text(error) } : null;
         }
 
         /// <summary>START-10: docnum SERIES [YEAR | exists NUMBER]: next free number of a DocNumberLineManagers series, or whether a number exists.</summary>
@@ -397,9 +442,10 @@ namespace FO
                     return data.ToXml() + Environment.NewLine + crypted + Environment.NewLine
                         + string.Format("decrypted: {0} {1} years {2}", back.AppVersion, back.HwId, string.Join(" ", back.RequiredYears));
                 case "response":
-                    var response = new Licence.LicenceServiceResponse { StatusInfo = Licence.LicenceServiceStatusInfo.GetStatusInfo((Licence.LicenceServiceStatus)Enum.Parse(typeof(Licence.LicenceServiceStatus), a[1], true)) };
+                    var status = (Licence.LicenceServiceStatus)Enum.Parse(typeof(Licence.LicenceServiceStatus), a[1], true);
+                    var response = new Licence.LicenceServiceResponse { StatusInfo = Licence.LicenceServiceStatusInfo.GetStatusInfo(status) };
                     foreach (string error in a.Skip(2))
-                        response.AddError(error);
+                        response.AddError(error, status);
                     string xml = response.ToXml();
                     var read = Licence.LicenceServiceResponse.FromXml<Licence.LicenceServiceResponse>(xml);
                     return xml + Environment.NewLine + string.Format("read back: {0}: {1}; errors {2}", read.StatusInfo.Status, read.GetFullDescription(), string.Join(", ", read.Errors));

@@ -205,6 +205,10 @@ namespace FO.Users
 
 		public void DeleteUser(User user)
 		{
+			// The root user stays, with its login and permissions.
+			if (user.IsRoot)
+				return;
+
 			RunInDataContextTransaction(ctx =>
 				{
 					DeleteUserPermissions(user, ctx);

@@ -83,6 +83,15 @@ namespace FO.Tests
                 Assert.Equal("deleted", fo.Ok("user", "delete", "3"));
                 Assert.Equal(1, fo.Run("--pin", "8888", "start").ExitCode);
                 Assert.Equal(0L, fo.Sql("FO_Support", "SELECT COUNT(*) FROM tblUser WHERE UserID=3"));
+                Assert.StartsWith("kept", fo.Ok("user", "delete", "1"));
+                Assert.StartsWith("user Admin", fo.Ok("start"));
+
+                fo.Ok("save", "PeopleEntity", fo.WriteFile("p.xml", "<P><tblAccount><AccountName>Novák</AccountName></tblAccount><tblPeople><PeopleID>-1</PeopleID><LastName>Novák</LastName></tblPeople></P>"));
+                Assert.Contains("PIN is used", fo.Fails("user", "pin", "1", "5555"));
+                Assert.Equal("account 1: has a PIN", fo.Ok("user", "pin", "1", "7777"));
+                Assert.Equal("1", fo.Ok("--pin", "7777", "user", "accounts", "1"));
+                Assert.Equal("account 1: no PIN", fo.Ok("user", "pin", "1", "delete"));
+                Assert.Equal(1, fo.Run("--pin", "7777", "start").ExitCode);
 
                 fo.Sql(Period, "INSERT INTO tblAccountsRelated (MasterAccountID, AccountID) VALUES (1, 5)");
                 fo.Sql(Period, "INSERT INTO tblAccountsRelated (MasterAccountID, AccountID) VALUES (1, 7)");
@@ -152,6 +161,14 @@ namespace FO.Tests
                 Assert.Contains("No tariff A1", fo.Fails("lookup", "tariff", "A1"));
                 Assert.Contains("Name=Let 2", fo.Ok("lookup", "tariff", "B2"));
                 Assert.Contains("No list Nope", fo.Fails("list", "Nope"));
+                Assert.Equal("Let 2", fo.Ok("lookup", "list", "TariffList", "B2"));
+                fo.Ok("list", "FlightTrackerList", fo.WriteFile("ft.xml", "<L><r><FlightTrackerListID>-1</FlightTrackerListID><SerialNumber>SN-7</SerialNumber><TrackerCode>T1</TrackerCode></r></L>"));
+                Assert.Equal("T1", fo.Ok("lookup", "list", "FlightTrackerList", "1", "TrackerCode"));
+                fo.Ok("list", "AerodromeList", fo.WriteFile("ad.xml", "<L><r><AerodromeID>-1</AerodromeID><AerodromCode>LKTB</AerodromCode></r></L>"));
+                Assert.Contains("Aerodrom se stejným kódem již existuje.", fo.Fails("list", "AerodromeList", fo.WriteFile("ad.xml", "<L><r><AerodromeID>-1</AerodromeID><AerodromCode>lktb</AerodromCode></r></L>")));
+                fo.Ok("list", "FlightKindList", fo.WriteFile("fk.xml", "<L><r><FlightKindID>-1</FlightKindID><Name>VFR</Name><IsPrimary>true</IsPrimary></r></L>"));
+                fo.Ok("list", "FlightKindList", fo.WriteFile("fk.xml", "<L><r><FlightKindID>-1</FlightKindID><Name>IFR</Name><IsPrimary>true</IsPrimary></r></L>"));
+                Assert.Equal(1L, fo.Sql(Period, "SELECT COUNT(*) FROM tblFlightKind WHERE IsPrimary=1"));
 
                 string plane = Airplane(fo);
                 fo.Ok("save", "EntityOther", fo.WriteFile("acc.xml", "<EntityOther><tblAccount><AccountName>Pokladna</AccountName></tblAccount></EntityOther>"));
@@ -221,6 +238,28 @@ namespace FO.Tests
                 Assert.Equal("not used", fo.Ok("usage", "parachutetype", "4"));
                 Assert.Equal("not used", fo.Ok("usage", "activity", "8"));
                 Assert.NotEqual("not used", fo.Ok("usage", "activity", "9"));
+
+                fo.Sql(Period, "INSERT INTO tblTrainingOrgTrainingKind (TrainingOrgID, Name, TrainingFlightSyllabusID, TrainingTheorSyllabusID) VALUES (1, 'PPL', 2, 3)");
+                fo.Sql(Period, "INSERT INTO tblPeopleToLicenceType (PeopleID, LicenceTypeID) VALUES (1, 2)");
+                fo.Sql(Period, "INSERT INTO tblPeopleToExpertness (PeopleID, QualificationTypeID) VALUES (1, 3)");
+                fo.Sql(Period, "INSERT INTO tblPeopleToInstrCert (PeopleID, InstrCertID) VALUES (1, 4)");
+                fo.Sql(Period, "INSERT INTO tblServOrder (ServPlaceID) VALUES (5)");
+                Assert.Equal("Sylabus je používaný v kurze d. Vyberté iný sylabus", fo.Ok("usage", "flightsyllabus", "2"));
+                Assert.Equal("not used", fo.Ok("usage", "flightsyllabus", "3"));
+                Assert.NotEqual("not used", fo.Ok("usage", "theorsyllabus", "3"));
+                Assert.Equal("2", fo.Ok("usage", "licencetype", "1", "2"));
+                Assert.Equal("Nelze smazat kvalifikaci, protože je používána", fo.Ok("usage", "qualification", "3"));
+                Assert.NotEqual("not used", fo.Ok("usage", "instrcert", "4"));
+                Assert.NotEqual("not used", fo.Ok("usage", "servplace", "5"));
+                Assert.Equal("not used", fo.Ok("usage", "servplace", "4"));
+
+                Airplane(fo);
+                string plane = fo.Ok("lookup", "airplane", "OK-MZA");
+                fo.Ok("list", "MaintenanceTaskList", fo.WriteFile("m.xml", "<L><r><MaintenanceTaskID>-1</MaintenanceTaskID><Name>Prohlídka</Name><AssignmentID>6</AssignmentID></r></L>"));
+                fo.Sql(Period, "INSERT INTO tblAirplaneToAggregate (AirplaneID, MaintenanceTaskID) VALUES (" + plane + ", 1)");
+                Assert.Equal("OK-MZA", fo.Ok("usage", "maintenancetask", "1", "2"));
+                Assert.NotEqual("not used", fo.Ok("usage", "assignment", "6"));
+                Assert.Equal("not used", fo.Ok("usage", "assignment", "7"));
             }
         }
 
@@ -429,6 +468,7 @@ namespace FO.Tests
                 string response = fo.Ok("licence", "response", "AppError", "No ICO", "Bad year");
                 Assert.Contains("<Status>3</Status>", response);
                 Assert.EndsWith("errors No ICO, Bad year", response);
+                Assert.Contains("read back: LicenceForYearNotFound:", fo.Ok("licence", "response", "LicenceForYearNotFound", "No year"));
                 fo.Fails("licence", "response", "Nope");
 
                 Assert.Equal("version 3.2.0, licence year 2027, http://127.0.0.1/fo.msi: Nová verze", fo.Ok("licence", "version", fo.WriteFile("v.xml",

@@ -19,9 +19,11 @@ namespace FO
     /// <summary>FIN: the commands of financial evidence, work activity, statistics and tools.</summary>
     public static partial class Program
     {
-        /// <summary>FIN-3: a new invoice of the account with the items of its activity FROM..TO not yet invoiced.</summary>
+        /// <summary>FIN-3: a new invoice of the account with the items of its activity FROM..TO not yet invoiced (or, with reprice or restore first, its prices).</summary>
         static string InvoiceFromActivity(string[] a)
         {
+            if (a[0] == "reprice" || a[0] == "restore")
+                return InvoicePrices(a);
             var activity = new EntityAccountActivity { AccountId = int.Parse(a[0]), From = Date(a[1]), To = Date(a[2]), OnlyWithoutInvoicing = true };
             activity.LoadActivity();
             var invoice = new EntityInvoice();
@@ -30,6 +32,45 @@ namespace FO
             if (errors.Length > 0)
                 throw new ApplicationException(string.Join(Environment.NewLine, errors));
             return Saved(CheckValid(invoice));
+        }
+
+        /// <summary>
+        /// FIN-3: reprice ID jumps TARIFF [PARAPRICELIST] | reprice ID stock TARIFF: the invoice's jumps or stock issues
+        /// priced by another tariff; restore ID: all its items back at their original prices. Saved with its sums; prints the items.
+        /// </summary>
+        static string InvoicePrices(string[] a)
+        {
+            var invoice = (EntityInvoice)LoadEntity("EntityInvoice", int.Parse(a[1]));
+            var jumps = invoice.TableParaJumps.UndeletedRows().Cast<InvoiceToParaJumpRow>().ToList();
+            var stock = invoice.TableStockMoves.UndeletedRows().Cast<InvoiceToStockMoveRow>().ToList();
+            string[] errors;
+            if (a[0] == "restore")
+            {
+                var moves = invoice.TableExternalMoves.UndeletedRows().Cast<InvoiceToExternalMoveRow>().ToList();
+                var advances = invoice.TableAdvanceItems.UndeletedRows().Cast<InvoiceToAdvanceRow>().ToList();
+                invoice.TableStockMoves.RestoreOriginalPrices(stock);
+                errors = invoice.TableParaJumps.RestoreOriginalPrices(jumps)
+                    .Concat(invoice.TableExternalMoves.RestoreOriginalPrices(moves, ExternalMoveKind.Bank, "bankMovements"))
+                    .Concat(invoice.TableExternalMoves.RestoreOriginalPrices(moves, ExternalMoveKind.Cash, "cashMovements"))
+                    .Concat(invoice.TableExternalMoves.RestoreOriginalPricesIntMoves(moves))
+                    .Concat(invoice.TableAdvanceItems.RestoreOriginalPrices(advances, ExternalMoveKind.Bank, "bankMovements"))
+                    .Concat(invoice.TableAdvanceItems.RestoreOriginalPrices(advances, ExternalMoveKind.Cash, "cashMovements")).ToArray();
+                // The restored prices are split into VAT and base again, as when the items were taken over.
+                foreach (InvoiceItemRowBase row in jumps.Concat<InvoiceItemRowBase>(stock).Concat(moves).Concat(advances))
+                    row.ComputeVATamount();
+            }
+            else if (a[2] == "jumps")
+                errors = invoice.TableParaJumps.SetJumpTariffs(jumps, a[3], a.Length > 4 ? a[4] : null, a.Length > 4);
+            else if (a[2] == "stock")
+                errors = invoice.TableStockMoves.SetStockMovesTariff(stock, a[3]);
+            else
+                throw new ArgumentException("invoice reprice ID jumps|stock TARIFF [PARAPRICELIST] | invoice restore ID");
+            if (errors.Length > 0)
+                throw new ApplicationException(string.Join(Environment.NewLine, errors));
+            Saved(CheckValid(invoice));
+            return string.Join(Environment.NewLine, invoice.Tables.OfType<TableInvoiceItemBase>().SelectMany(t => t.UndeletedRows().Cast<InvoiceItemRowBase>())
+                .Select(r => string.Format(CultureInfo.InvariantCulture, "{0} {1}: {2} (VAT {3})", r.WA, r.DocNumber, r.TotalPrice, r.VATamount)))
+                + Environment.NewLine + string.Format(CultureInfo.InvariantCulture, "total {0}", invoice.TableInvoice.colSumResultPrice.Value);
         }
 
         /// <summary>FIN-4: the invoices of an account (by tax date FROM..TO, if given) as XML.</summary>

@@ -141,6 +141,8 @@ namespace FO.Module_FinancialEvidence
 
         public override void SaveEntity()
         {
+            // The sums and settlements follow the items as they stand, edited ones too.
+            RecalculateSum();
             // The audit columns are set before saving so they are written with the same save.
             _tblInvoice.SetAuditColumns(User.Current.UserName);
             _dm.SaveInvoice(this);

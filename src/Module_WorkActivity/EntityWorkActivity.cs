@@ -76,6 +76,9 @@ namespace FO.Module_WorkActivity
         /// </summary>
         public override void SaveEntity()
         {
+            // Points follow the hours to pay at the entry's rate (HoursToPay x PointsPerHour).
+            RecomputePointsCount();
+
             // tabulka pre prace a cinnosti je auditovatelna - preda se do ni standardni audit info
             EntityDataTableStdColumns.SetAuditColumns(_tblWorkActivity, FO.Users.User.Current.UserName);
 

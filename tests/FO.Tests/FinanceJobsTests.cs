@@ -98,6 +98,9 @@ namespace FO.Tests
                 Assert.Contains("<WA>bankMovements</WA>", shown);
                 Assert.Contains("<WA>cashMovements</WA>", shown);
                 Assert.Contains("<SumResultPrice>1600</SumResultPrice>", shown);
+                fo.Ok("save", "EntityInvoice", fo.WriteFile("i.xml", "<E><tblInvoice><InvoiceID>1</InvoiceID></tblInvoice><tblInvoiceToCommonItems><InvoiceToCommonItemID>-1</InvoiceToCommonItemID>"
+                    + "<InvoiceID>1</InvoiceID><Description>Poplatek</Description><TotalPrice>121</TotalPrice><VATrate>21</VATrate><VATamount>21</VATamount><PriceWithoutVAT>100</PriceWithoutVAT></tblInvoiceToCommonItems></E>"));
+                Assert.Contains("<SumResultPrice>1721</SumResultPrice>", fo.Run("show", "EntityInvoice", "1").Out);
                 string fv = (string)fo.Sql(Period, "SELECT DocNumber FROM tblInvoice");
                 Assert.Equal(fv, fo.Sql(Period, "SELECT InvoiceNumber FROM tblBankMoveSettlement WHERE AccountID=1"));
                 Assert.Equal(fv, fo.Sql(Period, "SELECT InvoiceNumber FROM tblCashMoveSettlement WHERE AccountID=1"));
@@ -155,7 +158,17 @@ namespace FO.Tests
         {
             using (var fo = new FoRunner())
             {
+                fo.Ok("start");
+                fo.Sql(Period, "INSERT INTO tblStockSupply (StockSupplyID, Name) VALUES (1, 'Olej')");
+                fo.Sql(Period, "INSERT INTO tblStockSupplyToTariff (StockSupplyID, TariffCode, Amount) VALUES (1, 'B', 30)");
+                fo.Sql(Period, "INSERT INTO tblStockMovement (MovementKindCode, DocNumber, DocDate, DebitAccountID, CreditAccountID, StockSupplyID, Amount, UnitPrice, TotalPrice, VATRate, IsInvoiceSubject, NoInvoice) "
+                    + "VALUES ('SV', 'SV-1', '" + Year + "-03-01 00:00:00', 1, 2, 1, 2, 60.5, 121, 21, 0, 0)");
                 Invoiced(fo);
+                Assert.EndsWith("total 1660", fo.Ok("invoice", "reprice", "1", "stock", "B"));
+                Assert.Contains("err_stockSupplyNotContainsTariff: Olej, X", fo.Fails("invoice", "reprice", "1", "stock", "X"));
+                string restored = fo.Ok("invoice", "restore", "1");
+                Assert.Contains("stockMovements SV-1: 121 (VAT 21)", restored);
+                Assert.EndsWith("total 1721", restored);
                 fo.OpenInProcess();
                 var invoice = new EntityInvoice();
                 invoice.LoadEntity(1);
@@ -234,9 +247,10 @@ namespace FO.Tests
             using (var fo = new FoRunner())
             {
                 Accounts(fo, true);
-                fo.Ok("wa-param", "current", "UnifiedCalculation=true", "PointValue=10");
+                fo.Ok("wa-param", "current", "UnifiedCalculation=true", "PointValue=10", "AvgPointsPerHour=10");
                 Assert.Equal("1", fo.Ok("save", "EntityWorkActivity", fo.WriteFile("w.xml", Work(1, 5, 50))));
-                Assert.Equal("2", fo.Ok("save", "EntityWorkActivity", fo.WriteFile("w.xml", Work(1, 3, 30))));
+                Assert.Equal("2", fo.Ok("save", "EntityWorkActivity", fo.WriteFile("w.xml", Work(1, 3, 999))));
+                Assert.Equal(30L, fo.Sql(Period, "SELECT PointsCount FROM tblWorkActivity WHERE RecordID=2"));
                 string result = fo.Run("wa-results", "1", Year).Out;
                 Assert.Contains("<HoursToDuty>8</HoursToDuty>", result);
                 Assert.Contains("<AmountToPay>800</AmountToPay>", result);
@@ -277,7 +291,7 @@ namespace FO.Tests
             using (var fo = new FoRunner())
             {
                 Accounts(fo, true);
-                fo.Ok("wa-param", "current", "UnifiedCalculation=true", "PointValue=10");
+                fo.Ok("wa-param", "current", "UnifiedCalculation=true", "PointValue=10", "AvgPointsPerHour=10");
                 fo.Ok("save", "EntityWorkActivity", fo.WriteFile("w.xml", Work(1, 5, 50)));
                 Assert.Equal("1", fo.Ok("wa-payout", "period", "1", Year));
                 Assert.Equal(500m, Convert.ToDecimal(Balance(fo, 1)));

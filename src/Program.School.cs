@@ -166,24 +166,35 @@ namespace FO
             var stg = CalendarDataStorage.Instance;
             stg.LoadStorage(null);
             return string.Join(Environment.NewLine, stg.Storage.GetAppointments(from, to, false).OrderBy(a => a.Start).Select(a => string.Format(CultureInfo.InvariantCulture,
-                "{0} {1:yyyy-MM-dd HH:mm}-{2:HH:mm} label {3} {4} [{5}]", a.Id, a.Start, a.End, a.LabelKey, a.Subject, string.Join(",", a.ResourceIds))));
+                "{0} {1:yyyy-MM-dd HH:mm}-{2:HH:mm} label {3} {4} [{5}]", AppointmentName(a), a.Start, a.End, a.LabelKey, a.Subject, string.Join(",", a.ResourceIds))));
         }
 
-        /// <summary>SCH-9: drags an appointment of the storage to a new time; the storage's handlers check and save it.</summary>
-        static string CalendarMove(int calendarId, DateTime start, DateTime end)
+        /// <summary>SCH-9: a calendar entry by its id; a flight order, an aggregate limit or a defect (CalendarID 0) by the record it shows.</summary>
+        static string AppointmentName(DevExpress.XtraScheduler.Appointment apt)
         {
+            if (!Equals(apt.Id, 0))
+                return Convert.ToString(apt.Id, CultureInfo.InvariantCulture);
+            int label = apt.GetLabelId();
+            return (label == (int)CalendarLabelTypes.AirplaneLimit ? "aggregate " : label == (int)CalendarLabelTypes.CrewMemberLimit ? "defect " : "order ") + apt.RelatedRecordId();
+        }
+
+        /// <summary>SCH-9: calendar-move [order|aggregate|defect] ID START END: drags an appointment of the storage to a new time; the storage's handlers check and save it; prints the stored time.</summary>
+        static string CalendarMove(string[] a)
+        {
+            string name = string.Join(" ", a.Take(a.Length - 2));
             var stg = CalendarDataStorage.Instance;
             stg.LoadStorage(null);
             stg.AllowConflicts += (o, e) => e.AllowConflicts = false;
-            var apt = stg.Storage.AppointmentItems.FirstOrDefault(a => Equals(a.Id, calendarId));
-            if (apt == null)
-                throw new ArgumentException("No calendar entry " + calendarId + ".");
-            apt.BeginUpdate();
-            apt.Start = start;
-            apt.End = end;
-            apt.EndUpdate();
-            var row = new DataManagerCalendar().GetCalendarRow(calendarId);
-            return string.Format(CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm}-{1:HH:mm}", row.StartDate, row.EndDate);
+            var moved = stg.Storage.AppointmentItems.FirstOrDefault(apt => AppointmentName(apt) == name);
+            if (moved == null)
+                throw new ArgumentException("No calendar entry " + name + ".");
+            moved.BeginUpdate();
+            moved.Start = Date(a[a.Length - 2]);
+            moved.End = Date(a[a.Length - 1]);
+            moved.EndUpdate();
+            stg.LoadStorage(null);
+            moved = stg.Storage.AppointmentItems.First(apt => AppointmentName(apt) == name);
+            return string.Format(CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm}-{1:HH:mm}", moved.Start, moved.End);
         }
 
         /// <summary>SCH-10: a new airplane reservation, checked for limits, account, qualifications and conflicts, then saved.</summary>

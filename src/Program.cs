@@ -159,7 +159,7 @@ namespace FO
             { "theor-lessons", a => string.Join(Environment.NewLine, Module_School.TheorLessonsSimpleInfo.GetLessonInfo(Ids(a)).Select(l => l.LessonID + " " + l.ToString())) },
             { "laa-training", a => LaaTraining(int.Parse(a[0])) },
             { "calendar", a => CalendarList(Date(a[0]), Date(a[1])) },
-            { "calendar-move", a => CalendarMove(int.Parse(a[0]), Date(a[1]), Date(a[2])) },
+            { "calendar-move", CalendarMove },
             { "reserve", a => Reserve(int.Parse(a[0]), int.Parse(a[1]), int.Parse(a[2]), Date(a[3]), Date(a[4]), a.Length > 5 ? int.Parse(a[5]) : 0) },
             { "calendar-sync", a => CalendarSync(a) },
             { "calendar-report", a => CalendarReport(a[0], a[1]) },

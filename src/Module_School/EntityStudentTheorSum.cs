@@ -175,14 +175,16 @@ namespace FO.Module_School
         }
 
         /// <summary>
-        /// Exam takes precedence over practice, and anything else counts as teaching; isHours is
-        /// never consulted.
+        /// The first set flag wins in the order teaching, practice, exam, as in
+        /// TableTheorRecords.GetHoursByKind, so the label names the kind whose hours the row shows.
         /// </summary>
         private string GetTimeKindName(bool isHours, bool isPractice, bool isExam)
         {
-            if (isExam) return "Přezk.";
+            if (isHours) return "Výuka";
 
             if (isPractice) return "Prakt. cv.";
+
+            if (isExam) return "Přezk.";
 
             return "Výuka";
         }

@@ -241,7 +241,7 @@ namespace FO.Tests
                 Assert.Contains("chapter Atmosféra done", fo.Ok("folder-sync", "1"));
 
                 string sum = fo.Ok("theor-sum", "1");
-                Assert.Contains("2026-12-05", sum);
+                Assert.Contains("2026-12-05 Výuka Meteorologie", sum);
                 Assert.Contains("Dvořák Jan", sum);
                 Assert.EndsWith("sum 2/1/0 h", sum);
                 Assert.StartsWith("1 05.12.2026 - Meteo 1, Dvořák Jan (Novák Jan", fo.Ok("theor-lessons", "1"));
@@ -286,6 +286,14 @@ namespace FO.Tests
                 Assert.Equal("2026-12-21 14:00-15:00", fo.Ok("calendar-move", "2", "2026-12-21T14:00", "2026-12-21T15:00"));
                 Assert.Equal(new DateTime(2026, 12, 21, 15, 0, 0), fo.Sql(Period, "SELECT EndDate FROM tblCalendar WHERE CalendarID=2"));
                 Assert.Contains("No calendar entry 9", fo.Fails("calendar-move", "9", "2026-12-21T14:00", "2026-12-21T15:00"));
+
+                fo.Sql(Period, "INSERT INTO tblFlightOrder(FlightOrderID,OrderState,RequiredDate,RequiredATD,ETE,DocNumber) VALUES(5,11,'2026-12-22 00:00:00','2026-12-22 10:00:00',30,'OBJ-1')");
+                fo.Sql(Period, "INSERT INTO tblAirplaneToAggregate(AirplaneToAggregateID,AirplaneID,RestrictionName,DatePlan,ShowInCalendar,IsDone) VALUES(7,1,'Roční prohlídka','2026-12-22',1,0)");
+                Assert.Contains("order 5 2026-12-22 10:00-10:30 label 5 OBJ-1", fo.Ok("calendar", "2026-12-22", "2026-12-23"));
+                Assert.Equal("2026-12-23 11:00-12:30", fo.Ok("calendar-move", "order", "5", "2026-12-23T11:00", "2026-12-23T12:30"));
+                Assert.Equal(90L, fo.Sql(Period, "SELECT ETE FROM tblFlightOrder"));
+                Assert.Equal("2026-12-24 00:00-00:00", fo.Ok("calendar-move", "aggregate", "7", "2026-12-24", "2026-12-24"));
+                Assert.Contains("No calendar entry 0", fo.Fails("calendar-move", "0", "2026-12-21T14:00", "2026-12-21T15:00"));
             }
         }
 

@@ -360,6 +360,7 @@ namespace FO.Tests
                 Assert.Equal("3", fo.Ok("copy", "EntityRiskReport", "2"));
                 Assert.Equal(1L, fo.Sql(Period, "SELECT COUNT(*) FROM tblFileAttachment"));
                 Assert.Equal(1, fo.Run("riskreport-attach", "9", "photo.txt").ExitCode);
+                Assert.DoesNotContain(" at ", fo.Fails("riskreport-attach", "2", "missing.jpg"));
             }
         }
 

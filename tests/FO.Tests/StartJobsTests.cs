@@ -233,6 +233,7 @@ namespace FO.Tests
                 Assert.Equal(glider, fo.Ok("usage", "airplane", "5"));
                 Assert.Equal(glider, fo.Ok("usage", "tariff", "T1"));
                 Assert.NotEqual("not used", glider);
+                Assert.Equal("Still used by: " + glider, fo.Fails("delete", "EntityOther", "1"));
                 Assert.Equal("PA-2600001", fo.Ok("usage", "paratask", "4"));
                 Assert.Equal("PA-2600001", fo.Ok("usage", "parachutetype", "6"));
                 Assert.Equal("not used", fo.Ok("usage", "parachutetype", "4"));
@@ -399,6 +400,7 @@ namespace FO.Tests
                 fo.Ok("image", "erase");
                 Assert.Equal("", fo.Ok("image", "list"));
                 Assert.Contains("missing: 50x50", fo.Ok("image", "load", "missing"));
+                Assert.DoesNotContain(" at ", fo.Fails("image", "save", "missing.png"));
             }
         }
 

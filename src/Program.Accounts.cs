@@ -194,7 +194,7 @@ namespace FO
         }
 
         /// <summary>
-        /// foo-changes [ORGNAME [URL]]: takes the online snapshots, prints the notice (subject and body) of each changed account,
+        /// foo-changes: takes the online snapshots, prints the notice (subject and body) of each changed account,
         /// of the changed web messages, and of each changed airplane.
         /// </summary>
         static string FooChanges(string[] a)
@@ -205,7 +205,7 @@ namespace FO
             dma.SetFooAirplanesChange();
             var texts = new AccountFooChangeTexts();
             var lines = new List<string>();
-            string org = a.FirstOrDefault() ?? string.Empty, url = a.ElementAtOrDefault(1) ?? string.Empty;
+            string org = Settings.CommonSettings.Instance.OrganizationName, url = Settings.CommonSettings.Instance.FooWebUrl;
             foreach (AccountFooChange change in dm.GetAllAccountsFooChange())
             {
                 var body = new StringBuilder();

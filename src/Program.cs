@@ -213,7 +213,8 @@ namespace FO
                 Console.Out.WriteLine(command(args.Skip(i + 1).ToArray()));
                 return 0;
             }
-            catch (Exception e) when (e is ApplicationException || e is InvalidOperationException || e is NotSupportedException || e is ArgumentException || e is IndexOutOfRangeException || e is FormatException || e is FileNotFoundException)
+            catch (Exception e) when (e is ApplicationException || e is InvalidOperationException || e is NotSupportedException || e is ArgumentException || e is IndexOutOfRangeException || e is FormatException
+                || e is FileNotFoundException || e is DirectoryNotFoundException || e is ConstraintException)
             {
                 Console.Error.WriteLine(e.Message);
                 return 1;

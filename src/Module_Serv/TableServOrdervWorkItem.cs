@@ -43,6 +43,7 @@ namespace FO.Module_Serv {
         public readonly EntityDataColumn colIsNA = new EntityDataColumn("IsNA", typeof(bool)) { DefaultValue = false };
         public readonly EntityDataColumn colIsCritical = new EntityDataColumn("IsCritical", typeof(bool)) { DefaultValue = false };
         public readonly EntityDataColumn colIsDeferred = new EntityDataColumn("IsDeferred", typeof(bool)) { DefaultValue = false };
+        private readonly List<DataRow> _rowsWithNewJobCard = new List<DataRow>();
 
         public TableServOrdervWorkItem() {
             TableName = "tblServOrderWorkItem";
@@ -111,7 +112,8 @@ namespace FO.Module_Serv {
         /// <summary>
         /// Any change to one of the four pricing inputs recomputes that row's total and then the
         /// order total. Setting the total price column itself does not recurse, because it is not
-        /// in the list. Setting a worker or inspector stamps or clears its time column.
+        /// in the list. Setting a worker or inspector stamps or clears its time column. Setting or
+        /// changing the job card takes the card's price type and prices (SetJobCardForWorkItem).
         /// </summary>
         protected override void OnColumnChanged(DataColumnChangeEventArgs e) {
             base.OnColumnChanged(e);
@@ -141,8 +143,6 @@ namespace FO.Module_Serv {
                 }
             }
         }
-
-        private readonly List<DataRow> _rowsWithNewJobCard = new List<DataRow>();
 
         protected override void OnRowChanged(DataRowChangeEventArgs e) {
             base.OnRowChanged(e);
@@ -277,15 +277,16 @@ namespace FO.Module_Serv {
             var airplaneAggregate = dsA.TableAggregates.UndeletedRows()
                 .Where(r => r.Field<int>(dsA.TableAggregates.colAirplaneToAggregateID) == aggregateId)
                 .FirstOrDefault() as AirplaneAggregateRow;
-            // No matching component on the airplane leaves the column defaults untouched: price
-            // type 1 and zero prices.
+            // No matching component on the airplane leaves the row's prices untouched: those of its
+            // job card where the requirement item has one, else price type 1 and zero prices.
             if (airplaneAggregate == null) {
                 return;
             }
             // A component with no maintenance task takes its own price as a fixed price with price
             // type 0. A component with a task takes the type, fixed price and hourly price from
-            // the task list. Each assignment fires OnColumnChanged, so the row total is recomputed
-            // after every one of these writes.
+            // the task list. Either way they replace the prices a job card gave the row. Each
+            // assignment fires OnColumnChanged, so the row total is recomputed after every one of
+            // these writes.
             if (airplaneAggregate.MaintenanceTaskID == 0) {
                 row[colPriceTypeID] = 0;
                 row[colFixedPrice] = airplaneAggregate.Price;

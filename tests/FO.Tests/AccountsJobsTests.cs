@@ -71,6 +71,9 @@ namespace FO.Tests
                 Assert.Contains("tblAirplaneToTariff.TariffCode: Organizace s tímto kódem ceníku již existuje", twice);
                 Assert.Contains("tblAirplaneToParaPriceListItem.Height: Váha pro výšku 1200 m již v parašutistickém výškovém ceníku existuje.", twice);
                 Assert.Contains("tblAirplaneToAerodrome.AerodromeCode: Toto letiště již v seznamu existuje", twice);
+                Assert.Contains("Value 'CLEN' is already present", fo.Fails("save", "EntityAirplane", fo.WriteFile("clen.xml", "<EntityAirplane><tblAccount><AccountID>2</AccountID></tblAccount>"
+                    + "<tblAirplaneToParaPriceList><AirplaneToParaPriceListID>-1</AirplaneToParaPriceListID><AirplaneID>1</AirplaneID><TariffCode>CLEN</TariffCode></tblAirplaneToParaPriceList>"
+                    + "<tblAirplaneToParaPriceList><AirplaneToParaPriceListID>-2</AirplaneToParaPriceListID><AirplaneID>1</AirplaneID><TariffCode>CLEN</TariffCode></tblAirplaneToParaPriceList></EntityAirplane>")));
 
                 var copy = fo.Run("copy", "EntityAirplane", "2");
                 Assert.Equal(1, copy.ExitCode);
@@ -415,9 +418,10 @@ namespace FO.Tests
                 Assert.Contains("airplane OK-ABC flight time 60 -> 150, take-offs 1 -> 3, RIN 0.5 -> 0.75", text);
                 Assert.Equal("", fo.Ok("foo-changes"));
                 Save(fo, "EntityFooMessage", "<tblFooMessage><FooMessageID>-1</FooMessageID><Subject>Schůze</Subject><MessageDate>" + D("03-01") + "</MessageDate><IsPublic>true</IsPublic><IsChangeForFoo>true</IsChangeForFoo></tblFooMessage>");
-                string notice = fo.Ok("foo-changes", "Aeroklub", "http://web");
+                fo.Ok("settings", "OrganizationName", "Aeroklub");
+                string notice = fo.Ok("foo-changes");
                 Assert.StartsWith("messages\nFlight Office ONLINE: Změna informací provozovatele Aeroklub\nNa webu", notice);
-                Assert.Contains("Schůze (http://web#M_1)", notice);
+                Assert.Contains("Schůze (http://127.0.0.1:8765/web#M_1)", notice);
             }
         }
 

@@ -361,6 +361,7 @@ namespace FO.Tests
                 Assert.Equal(1L, fo.Sql(Period, "SELECT COUNT(*) FROM tblFileAttachment"));
                 Assert.Equal(1, fo.Run("riskreport-attach", "9", "photo.txt").ExitCode);
                 Assert.DoesNotContain(" at ", fo.Fails("riskreport-attach", "2", "missing.jpg"));
+                Assert.DoesNotContain(" at ", fo.Fails("riskreport-attach", "2", "NOFOLDER/none.jpg"));
             }
         }
 

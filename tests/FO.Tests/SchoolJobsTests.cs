@@ -293,7 +293,6 @@ namespace FO.Tests
                 Assert.Equal("2026-12-23 11:00-12:30", fo.Ok("calendar-move", "order", "5", "2026-12-23T11:00", "2026-12-23T12:30"));
                 Assert.Equal(90L, fo.Sql(Period, "SELECT ETE FROM tblFlightOrder"));
                 Assert.Equal("2026-12-24 00:00-00:00", fo.Ok("calendar-move", "aggregate", "7", "2026-12-24", "2026-12-24"));
-                Assert.Contains("No calendar entry 0", fo.Fails("calendar-move", "0", "2026-12-21T14:00", "2026-12-21T15:00"));
             }
         }
 

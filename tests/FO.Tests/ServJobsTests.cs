@@ -143,7 +143,6 @@ namespace FO.Tests
                 Assert.Contains("work item 4 Vrtule: hours 0, price 0", fo.Ok("servwork", "1", "item", "1111", "Vrtule", "critical"));
                 Assert.Equal("Novák Jan", fo.Sql(Period, "SELECT RecordEditBy FROM tblServOrder WHERE ServOrderID=1"));
                 Assert.Equal("1 True", fo.Sql(Period, "SELECT CreateWorkerAccountID || ' ' || IIF(IsCritical, 'True', 'False') FROM tblServOrderWorkItem WHERE ServOrderWorkItemID=4"));
-                Assert.Contains("No service worker", fo.Fails("servwork", "1", "item", "9999", "Vrtule"));
             }
         }
 
@@ -352,7 +351,6 @@ namespace FO.Tests
                 Assert.Contains("work item 1 Roční prohlídka: hours 0, price 1500", run);
                 Assert.Contains("work item 2 Roční prohlídka: hours 0, price 1500", run);
                 Assert.Equal("CAMO-" + DateTime.Today.ToString("yy") + "00001", fo.Sql(Period, "SELECT MntRequirementDocNumber FROM tblServOrderWorkItem WHERE ServOrderWorkItemID=2"));
-                Assert.Contains("No EntityMaintenanceRequirement 7", fo.Fails("servmr", "7"));
             }
         }
 

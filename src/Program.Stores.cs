@@ -91,7 +91,7 @@ namespace FO
             {
                 StockPlaceAmountRow row = place.AddNewRecordPlaceAmount();
                 FillRow(row, amount, place.TableAmounts.colStockSupplyAmountID);
-                if (place.TableAmounts.AmountExists(row.StockSupplyID, row.IsRecordOnly, row.PeriodCode, row.StockSupplyAmountID))
+                if (place.TableAmounts.AmountExists(row.StockSupplyID, row.StockSupplySerialNumberID, row.IsRecordOnly, row.PeriodCode, row.StockSupplyAmountID))
                     throw new ApplicationException(Text("msg_placeAmountExists"));
             }
             if (root.Elements(StockPlaceAmountTable.TABLE_NAME).Any())

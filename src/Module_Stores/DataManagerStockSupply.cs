@@ -97,7 +97,7 @@ namespace FO.Module_Stores {
             decimal amount = 0;
             string column = withConsumTax ? "AmountWithConsumTax" : "AmountWithoutConsumTax";
             string sql = string.Format(
-                "SELECT SUM({0}) FROM tblStockSupplyAmount WHERE StockSupplyID=@SID AND IIF(ISNULL(StockSupplySerialNumberID), 0, StockSupplySerialNumberID)=@SNID AND PeriodCode=@PER AND StockPlaceID=@PID", column);
+                "SELECT SUM({0}) FROM tblStockSupplyAmount WHERE StockSupplyID=@SID AND StockSupplySerialNumberID=@SNID AND PeriodCode=@PER AND StockPlaceID=@PID", column);
             if (!includeRecordOnly) { sql += " AND IsRecordOnly=@FALSE"; }
             this.RunInDataContext(ctx => {
                 amount = ctx.RunSqlGetScalar<decimal>(

@@ -149,17 +149,18 @@ namespace FO.Module_Stores
         }
 
         /// <summary>
-        /// Indicates whether there is amount that refers to the specified supply and places
+        /// Indicates whether there is amount that refers to the specified supply, serial number and places
         /// and has the specified recordOnly and periodCode.
         /// </summary>
         /// <remarks>It is assumed that amountID means that this amount is exluded from check.</remarks>
-        public bool AmountExists(int stockSupplyId, bool isRecordOnly, string periodCode, int exceptAmountId)
+        public bool AmountExists(int stockSupplyId, int serialNumberId, bool isRecordOnly, string periodCode, int exceptAmountId)
         {
             // The period code is escaped because it is placed inside a quoted filter literal; the
             // amount being edited is left out through exceptAmountId.
-            string filter = string.Format("{0}={1} AND {2}={3} AND {4}='{5}' AND {6}<>{7}",
+            string filter = string.Format("{0}={1} AND {2}={3} AND {4}='{5}' AND {6}<>{7} AND ISNULL({8}, 0)={9}",
                 colStockSupplyID.ColumnName, stockSupplyId, colIsRecordOnly.ColumnName, isRecordOnly,
-                colPeriodCode.ColumnName, EscapeFilterValue(periodCode), colStockSupplyAmountID.ColumnName, exceptAmountId);
+                colPeriodCode.ColumnName, EscapeFilterValue(periodCode), colStockSupplyAmountID.ColumnName, exceptAmountId,
+                colStockSupplySerialNumberID.ColumnName, serialNumberId);
             // Only current rows are searched, so deleted rows never count as existing amounts.
             DataRow[] rows = this.Select(filter, string.Empty, DataViewRowState.CurrentRows);
             return rows.Length > 0;
@@ -250,8 +251,7 @@ namespace FO.Module_Stores
                 totalAmountRow.PeriodCode = TimePeriod.PeriodTotal.Code;
                 totalAmountRow.StockSupplyID = supplyId;
                 totalAmountRow.IsRecordOnly = isRecordOnly;
-                if (serialNumberId != 0)
-                    totalAmountRow.StockSupplySerialNumberID = serialNumberId;
+                totalAmountRow.StockSupplySerialNumberID = serialNumberId;
             }
             else
             {

@@ -104,7 +104,7 @@ namespace FO.Tests
                 Seed(fo);
                 Assert.Equal(0, Move(fo, "SP", "<StockPlaceID>3</StockPlaceID><StockSupplyID>1</StockSupplyID><Amount>50</Amount><IsConsumTax>false</IsConsumTax>").ExitCode);
                 string department = fo.Run("stock-balances", "2").Out;
-                Assert.Contains("supply 1 sn 0 C: with tax 0, without tax 50", department);
+                Assert.Contains("supply 1 sn 0 C: with tax 100, without tax 450", department);
                 Assert.Contains("supply 1 sn 0 P: with tax 100, without tax 400", department);
                 Assert.Contains("<Name>Sklad PHM</Name>", fo.Run("stock-place-show", "2").Out);
 
@@ -123,6 +123,9 @@ namespace FO.Tests
                 Assert.Equal("3.0", Amount(fo, 5, 2, "C"));
                 Assert.Equal(0, Move(fo, "SV", "<StockPlaceID>5</StockPlaceID><StockSupplyID>2</StockSupplyID><StockSupplySerialNumberID>1</StockSupplySerialNumberID><Amount>1</Amount><IsConsumTax>false</IsConsumTax>").ExitCode);
                 Assert.Contains("msg_placeAmountExists", Place(fo, shelf, opening + opening).Err);
+                // Two serial numbers of one supply open in one place, each with its total.
+                Place(fo, shelf, opening.Replace(">3<", ">1<") + opening.Replace(">1<", ">2<").Replace(">3<", ">2<"));
+                Assert.Equal("1.0,2.0", Amount(fo, 6, 2, "C"));
             }
         }
 
@@ -290,7 +293,7 @@ namespace FO.Tests
                 Place(fo, "<PlaceLevel>3</PlaceLevel><Name>Nádrž 3</Name><StockHouseParentID>1</StockHouseParentID><StockDepartmentParentID>2</StockDepartmentParentID>",
                     "<tblStockSupplyAmount><StockSupplyID>1</StockSupplyID><PeriodCode>B</PeriodCode><AmountWithoutConsumTax>50</AmountWithoutConsumTax></tblStockSupplyAmount>"
                     + "<tblStockSupplyAmount><StockSupplyAmountID>-2</StockSupplyAmountID><StockSupplyID>1</StockSupplyID><PeriodCode>C</PeriodCode><AmountWithoutConsumTax>50</AmountWithoutConsumTax></tblStockSupplyAmount>");
-                Assert.Equal(DBNull.Value, fo.Sql(Period, "SELECT StockSupplySerialNumberID FROM tblStockSupplyAmount WHERE StockPlaceID=5 AND PeriodCode='C'"));
+                Assert.Equal(DBNull.Value, fo.Sql(Period, "SELECT StockSupplySerialNumberID FROM tblStockSupplyAmount WHERE StockPlaceID=5 AND PeriodCode='B'"));
                 Move(fo, "SP", "<StockPlaceID>5</StockPlaceID><StockSupplyID>1</StockSupplyID><Amount>500</Amount><IsConsumTax>false</IsConsumTax>");
                 Assert.Equal("550.0", Amount(fo, 5, 1, "B"));
                 Assert.Equal("550.0", Amount(fo, 5, 1, "C"));

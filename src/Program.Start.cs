@@ -185,6 +185,7 @@ namespace FO
                     if (kinds != null && row.Field<bool>(kinds.colIsPrimary))
                         kinds.SetIsNotPrimaryToAllRowsExeptOne(row);
                 }
+                RefuseUsed(a[0], table.Rows.Cast<DataRow>().Where(r => r.RowState == DataRowState.Deleted).Select(r => r[key, DataRowVersion.Original]));
                 manager.GetType().GetMethod("Update").Invoke(manager, null);
                 table = (DataTable)manager.GetType().GetProperty("TableList").GetValue(manager);
             }
@@ -271,6 +272,29 @@ namespace FO
                 default: throw new ArgumentException("usage account|airplane|tariff|membertariff|parapricelist|paratask|parachutetype|activity|flightsyllabus|theorsyllabus|qualification|instrcert|servplace ID, usage licencetype|maintenancetask|assignment ID...");
             }
             return used == null || !used.Any() ? "not used" : string.Join(Environment.NewLine, used.Select(UsedBy));
+        }
+
+        /// <summary>The delete guard of an entity's or list's items: the usage kind that asks it, its text, and its heading when several items are used.</summary>
+        static readonly Dictionary<string, string[]> DeleteGuards = new Dictionary<string, string[]>(StringComparer.OrdinalIgnoreCase)
+        {
+            { "EntityFlightSyllabus", new[] { "flightsyllabus", "err_syllabusIsUsed" } }, { "FlightSyllabusList", new[] { "flightsyllabus", "err_syllabusIsUsed" } },
+            { "EntityTheorSyllabus", new[] { "theorsyllabus", "err_syllabusIsUsed" } }, { "TheorSyllabusList", new[] { "theorsyllabus", "err_syllabusIsUsed" } },
+            { "QualificationTypeList", new[] { "qualification", "err_cannotDeleteQualification_isUsed" } }, { "InstrCertList", new[] { "instrcert", "err_instrCertIsUsed" } },
+            { "LicenceTypeList", new[] { "licencetype", "err_licenceTypeUseCannotDeleteHeading_oneItem", "err_licenceTypeUseCannotDeleteHeading" } },
+            { "MaintenanceTaskList", new[] { "maintenancetask", "err_maintenanceTaskList_isUsed" } }, { "MaintenanceTaskAssignmentList", new[] { "assignment", "err_MaitenanceTaskAssignmentIsUsed" } },
+            { "ServPlaceList", new[] { "servplace", "err_servPlaceIsUsed" } }, { "AggregateActivityList", new[] { "activity", "err_aggActivity_isUsed" } },
+            { "TariffList", new[] { "tariff", "err_tariffIsUsed" } }, { "MemberTariffList", new[] { "membertariff", "err_tariffIsUsed" } }, { "ParaPriceList", new[] { "parapricelist", "err_tariffIsUsed" } },
+        };
+
+        /// <summary>A delete of items that their guard (as usage asks it) finds used is refused with the guard's text, or its heading and the items.</summary>
+        static void RefuseUsed(string name, IEnumerable<object> items)
+        {
+            string[] guard;
+            if (!DeleteGuards.TryGetValue(name, out guard))
+                return;
+            var used = items.Select(Format).Where(item => UsageCommand(new[] { guard[0], item }) != "not used").ToList();
+            if (used.Count > 0)
+                throw new ApplicationException(used.Count > 1 && guard.Length > 2 ? Text(guard[2]) + ": " + string.Join(", ", used) : Text(guard[1]));
         }
 
         /// <summary>A delete guard's answer: its own text when the item is used.</summary>

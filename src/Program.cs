@@ -383,6 +383,7 @@ namespace FO
         static string DeleteEntity(string name, int id)
         {
             string[] usings;
+            RefuseUsed(name, new object[] { id });
             LoadEntity(name, id).DeleteEntity(out usings);
             if (usings != null)
                 throw new ApplicationException("Still used by: " + string.Join(", ", usings.Select(UsedBy)));

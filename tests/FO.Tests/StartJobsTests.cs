@@ -248,6 +248,14 @@ namespace FO.Tests
                 Assert.Equal("Sylabus je používaný v kurze d. Vyberté iný sylabus", fo.Ok("usage", "flightsyllabus", "2"));
                 Assert.Equal("not used", fo.Ok("usage", "flightsyllabus", "3"));
                 Assert.NotEqual("not used", fo.Ok("usage", "theorsyllabus", "3"));
+                for (int i = 0; i < 3; i++)
+                    fo.Ok("save", "EntityFlightSyllabus", fo.WriteFile("fs.xml", "<EntityFlightSyllabus><tblTrainingFlightSyllabus><Name>PPL</Name></tblTrainingFlightSyllabus></EntityFlightSyllabus>"));
+                Assert.Equal("Sylabus je používaný v kurze d. Vyberté iný sylabus", fo.Fails("delete", "EntityFlightSyllabus", "2"));
+                Assert.Equal("deleted", fo.Ok("delete", "EntityFlightSyllabus", "1"));
+                Assert.Equal("Sylabus je používaný v kurze d. Vyberté iný sylabus", fo.Fails("list", "FlightSyllabusList", fo.WriteFile("d.xml", "<L><r delete=\"1\"><TrainingFlightSyllabusID>3</TrainingFlightSyllabusID></r><r delete=\"1\"><TrainingFlightSyllabusID>2</TrainingFlightSyllabusID></r></L>")));
+                Assert.Equal(2L, fo.Sql(Period, "SELECT COUNT(*) FROM tblTrainingFlightSyllabus"));
+                fo.Ok("list", "FlightSyllabusList", fo.WriteFile("d.xml", "<L><r delete=\"1\"><TrainingFlightSyllabusID>3</TrainingFlightSyllabusID></r></L>"));
+                Assert.Equal(1L, fo.Sql(Period, "SELECT COUNT(*) FROM tblTrainingFlightSyllabus"));
                 Assert.Equal("2", fo.Ok("usage", "licencetype", "1", "2"));
                 Assert.Equal("Nelze smazat kvalifikaci, protože je používána", fo.Ok("usage", "qualification", "3"));
                 Assert.NotEqual("not used", fo.Ok("usage", "instrcert", "4"));

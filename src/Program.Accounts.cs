@@ -52,6 +52,15 @@ namespace FO
                 + Environment.NewLine + "all\t" + dm.GetAllAccountAmount().ToString(CultureInfo.InvariantCulture);
         }
 
+        /// <summary>ACC-7: the club account of a stored run: the payer of its credit move, else the recipient of its debit move (0 when it has neither).</summary>
+        static int InterestClub(AccountInterestRow head)
+        {
+            bool credit = !string.IsNullOrEmpty(head.InternalDocNumberCredit);
+            var move = new Module_FinancialEvidence.EntityInternalMove();
+            move.LoadEntity(new Module_FinancialEvidence.DataManagerInternalMove().GetInternalMoveID(credit ? head.InternalDocNumberCredit : head.InternalDocNumberDebit));
+            return (credit ? move.TablePayers : move.TableRecipients).UndeletedRows().Cast<Gen.SettlementRow>().Select(r => r.AccountID).FirstOrDefault();
+        }
+
         /// <summary>
         /// account-interest FROM TO CREDITRATE DEBITRATE CLUBACCOUNT ACCOUNT...: computes, validates, saves the run and its
         /// internal moves; the club account is the counter side (payer of credit, recipient of debit interest).
@@ -82,13 +91,15 @@ namespace FO
                 foreach (int id in Ids(a.Skip(change ? 4 : 5).ToArray()))
                     ds.ComputeAccountInterests(id, ctx);
             });
-            foreach (bool credit in change ? new bool[0] : new[] { true, false })
+            // A side with no move yet (a changed run's too) gets one as a new run makes it, against the club account.
+            int club = change ? InterestClub(head) : int.Parse(a[4]);
+            foreach (bool credit in new[] { true, false }.Where(c => string.IsNullOrEmpty(c ? head.InternalDocNumberCredit : head.InternalDocNumberDebit)))
             {
                 var move = ds.CreateInternalMove(credit);
                 decimal total = move.TableInternalMove.colAmount.GetValue<decimal>();
-                if (total == 0)
+                if (total == 0 || club == 0)
                     continue;
-                (credit ? move.ProxyPayers : move.ProxyRecipients).AddSettlementAmount(int.Parse(a[4]), total, false);
+                (credit ? move.ProxyPayers : move.ProxyRecipients).AddSettlementAmount(club, total, false);
                 CheckValid(move).SaveEntity();
                 if (credit)
                     head.InternalDocNumberCredit = move.TableInternalMove.colDocNumber.GetValue<string>();

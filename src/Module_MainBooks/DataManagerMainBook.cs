@@ -41,7 +41,8 @@ namespace FO.Module_MainBooks
         /// <summary>
         /// The accounting and the pilots' stored flight times of the stored version are discarded
         /// first (a new record, ID ≤ 0, has none), then the edits are written and the accounting
-        /// and flight times of the new data applied. A record linked to a flight order writes its
+        /// and flight times of the new data applied, and the next due dates of the airplane (and of
+        /// the stored one, when the flight moved) computed. A record linked to a flight order writes its
         /// flight facts into the order.
         /// </summary>
         public void SaveMainBookRecord(DataContext ctx, EntityMainBookRecord ds)
@@ -49,16 +50,24 @@ namespace FO.Module_MainBooks
             var manager = new AccountingManager();
             var flightTimes = new PilotFlightTimeManager();
             int recordId = ds.TableMainBook.colRecordID.GetValue<int>();
+            int airplaneId = ds.TableMainBook.colAirplaneID.GetValue<int>();
+            int storedAirplaneId = airplaneId;
             if (recordId > 0)
             {
                 EntityMainBookRecord stored = GetMainBookRecord(ctx, recordId, ds.BookType);
                 manager.Discard(stored, ctx);
                 flightTimes.DiscardFlightTime(stored, ctx);
+                storedAirplaneId = stored.TableMainBook.colAirplaneID.GetValue<int>();
             }
             UpdateEntity(ds, ctx);
             manager.Apply(ds, ctx);
             flightTimes.IncrementFlightTime(ds, ctx);
-            AirplaneAggregateTable.ComputeAllNextDatesAndSave(ds.TableMainBook.colAirplaneID.GetValue<int>(), ctx);
+            AirplaneAggregateTable.ComputeAllNextDatesAndSave(airplaneId, ctx);
+            // A flight moved to another airplane changes the next dates of the one it left too.
+            if (storedAirplaneId != airplaneId)
+            {
+                AirplaneAggregateTable.ComputeAllNextDatesAndSave(storedAirplaneId, ctx);
+            }
 
             if (ds.TableMainBook.colFlightOrderID.GetValue<int>() != 0)
             {

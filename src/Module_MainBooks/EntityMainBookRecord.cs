@@ -653,6 +653,12 @@ namespace FO.Module_MainBooks
 				_tableMainBook.colTowPriceShare.Value = fp.TowPriceShare;
 				_tableMainBook.colParaDropPriceShare.Value = fp.ParaDropPriceShare;
 				_tableMainBook.colPilotRewardRest.Value = fp.PilotRewardRest;
+				// A rest with no account of its own goes to the account the settings name.
+				if (fp.PilotRewardRest != 0 && _tableMainBook.colPilotRewardRestAccountID.GetValue<int>() == 0)
+				{
+					_tableMainBook.colPilotRewardRestAccountID.Value = CommonSettings.Instance.PilotRewardRestAccountType == InstructorPriceType.AirplaneAccount
+						? _tableMainBook.colAirplanePayAccountID.GetValue<int>() : CommonSettings.Instance.PilotRewardRestAccount;
+				}
 			}
 			else
 			{
@@ -741,6 +747,8 @@ namespace FO.Module_MainBooks
 
 			int creatingOrganizationID = _tableMainBook.colCarriedOutOrganizationID.GetValue<int>();
 
+			// The checks read the prices the save stores, so they are computed first.
+			ComputePrices();
 			_tableMainBook.Validate();
 			_tableSettlements.Validate();
 

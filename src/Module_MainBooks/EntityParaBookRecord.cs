@@ -169,6 +169,13 @@ namespace FO.Module_MainBooks
 			RunWithSupenedRecalc(() => _dataManager.DeleteParaBookRecord(this));
 		}
 
+		/// <summary>The generic delete keeps the linked flight and clears its link.</summary>
+		public override void DeleteEntity(out string[] usings)
+		{
+			usings = null;
+			DeleteEntity(false);
+		}
+
 		public void DeleteEntity(bool deleteConnectedEngineBookRecord)
 		{
 			if (IsConnectedToMainBook)
@@ -176,11 +183,18 @@ namespace FO.Module_MainBooks
 				string docNum = _tblParaBook.colFlightDocument.GetValue<string>();
 				int engMainBookId = EntityMainBookRecord.GetIdByDocNumber(docNum, MainBookType.EngineBook);
 				// Either the linked engine logbook record is deleted, or its jump document number
-				// is cleared so it no longer points at a deleted record.
+				// is cleared and it is saved as a flight of its own, with its own postings.
 				if (deleteConnectedEngineBookRecord)
 					DeleteConnectedEngineBookRecord(engMainBookId);
 				else
-					EntityMainBookRecord.UpdateParaDocNumber(engMainBookId, string.Empty, MainBookType.EngineBook);
+				{
+					var flight = GetEngineBookRecord();
+					if (flight != null && flight.IsLoaded)
+					{
+						flight.TableMainBook.colParaDocument.Value = DBNull.Value;
+						flight.SaveEntity();
+					}
+				}
 			}
 
 

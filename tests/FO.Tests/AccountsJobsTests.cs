@@ -219,6 +219,10 @@ namespace FO.Tests
                 Assert.Equal(club + "\t-12\n" + saver + "\t726", string.Join("\n", fo.Ok("account-balance", club, saver).Split('\n').Take(2)));
                 fo.Ok("delete", "EntityAccountInterest", "1");
                 Assert.Equal(0L, fo.Sql(Period, "SELECT COUNT(*) FROM tblAccountInterestItem"));
+
+                fo.Ok("account-interest", D("05-01"), D("05-31"), "2", "36.5", club, saver);
+                fo.Ok("account-interest", "2", D("05-01"), D("05-31"), "2", "36.5", saver, debtor);
+                Assert.Contains(debtor + "\t-530", fo.Ok("account-balance", debtor));
             }
         }
 
@@ -253,6 +257,15 @@ namespace FO.Tests
                 fo.Sql("FO_Support", "UPDATE tblUserProfile SET ProfileData=replace(replace(ProfileData, '<UseDaysBefore>false', '<UseDaysBefore>true'), "
                     + "'<DaysBefore>0</DaysBefore><TakeoffsBefore>0</TakeoffsBefore><HoursBefore>0</HoursBefore><CyclesBefore>', '<DaysBefore>180</DaysBefore><TakeoffsBefore>0</TakeoffsBefore><HoursBefore>0</HoursBefore><CyclesBefore>')");
                 Assert.Equal("True", fo.Ok("airplane-check", "2", D("03-25")).Split('\n')[2].Split('\t')[5]);
+
+                Save(fo, "EntityAirplane", "<tblAccount><AccountID>-1</AccountID></tblAccount><tblAirplane><AirplaneID>-1</AirplaneID><RegistrationPrefix>OK</RegistrationPrefix><RegistrationSufix>XYZ</RegistrationSufix><AirplaneTypeID>1</AirplaneTypeID></tblAirplane>");
+                fo.Sql(Period, "UPDATE tblAirplaneToAggregate SET RestrictionTakeoffs=1000 WHERE AggregateName='Vrtule'");
+                Flight(fo, "X1", DateTime.Today.AddDays(-100).ToString("yyyy-MM-dd"), 1, 60, 10);
+                Flight(fo, "X2", DateTime.Today.AddDays(-50).ToString("yyyy-MM-dd"), 1, 60, 10);
+                string moved = fo.Ok("save", "EntityMainBookRecord:EngineBook", fo.WriteFile("f.xml", "<F><tblEngineBook><AirplaneID>1</AirplaneID><AirplanePayAccountID>2</AirplanePayAccountID>"
+                    + "<Pilot1AccountID>1</Pilot1AccountID><ATE>60</ATE><TakeoffCount>10</TakeoffCount><Price>0</Price></tblEngineBook></F>"));
+                fo.Ok("save", "EntityMainBookRecord:EngineBook", fo.WriteFile("m.xml", "<F><tblEngineBook><RecordID>" + moved + "</RecordID><AirplaneID>2</AirplaneID><AirplanePayAccountID>3</AirplanePayAccountID></tblEngineBook></F>"));
+                Assert.Equal(DateTime.Today.AddDays(2500), fo.Sql(Period, "SELECT NextDateTakeoffs FROM tblAirplaneToAggregate WHERE AggregateName='Vrtule'"));
             }
         }
 

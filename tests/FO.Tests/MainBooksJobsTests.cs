@@ -91,6 +91,8 @@ namespace FO.Tests
                 SaveFlight(fo, "Engine", Solo + "<InstructorAccountID>3</InstructorAccountID><PilotMode>1</PilotMode><ATE>45</ATE><TariffPerHour>2000</TariffPerHour><TariffPerInstructorHour>600</TariffPerInstructorHour><Price>1950</Price>",
                     (2, 100, 1950));
                 Assert.Equal(450.0, fo.Sql(Period, "SELECT AmountActual FROM tblAccount WHERE AccountID=3"));
+                Assert.Contains("tblEngineBook.PilotRewardAccountID", SaveFlight(fo, "Engine", Solo + "<ATE>30</ATE><TariffPerHour>2000</TariffPerHour><TariffPerStart>40</TariffPerStart><TariffPerPilotHour>400</TariffPerPilotHour><Price>1240</Price>",
+                    (2, 100, 1240)).Err);
                 Assert.Equal(0.0, fo.Sql(Period, "SELECT SUM(AmountActual) FROM tblAccount"));
             }
         }
@@ -101,7 +103,7 @@ namespace FO.Tests
             using (var fo = Club())
             {
                 fo.Sql(Period, "INSERT INTO tblPeople (AccountID, LastName, TariffCode) VALUES (4, 'Vlekař', 'CLEN')");
-                fo.Sql(Period, "INSERT INTO tblAirplaneToTariff (AirplaneID, TariffCode, PerHour, TowRewardPerStart, TariffPercentTow) VALUES (2, 'CLEN', 2400, 100, 1)");
+                fo.Sql(Period, "INSERT INTO tblAirplaneToTariff (AirplaneID, TariffCode, PerHour, TowRewardPerStart, TariffPercentTow) VALUES (2, 'CLEN', 2400, 100, 0.75)");
                 SaveFlight(fo, "Glider", Solo + "<ATE>60</ATE><TariffPerHour>1000</TariffPerHour><Price>1000</Price>", (2, 50, 500), (3, 50, 500));
                 var tow = fo.Run("book-tow", "glider", "1", "4", "2", "5", "10", "500", "20");
                 Assert.Equal(0, tow.ExitCode);
@@ -109,7 +111,7 @@ namespace FO.Tests
                     tow.Out.Trim().Split('\n').Select(l => l.Trim()));
                 Assert.Equal("MO-" + Yy + "00001", fo.Sql(Period, "SELECT TowDocument FROM tblGliderBook"));
                 Assert.Equal("PO-" + Yy + "00001", fo.Sql(Period, "SELECT TowDocument FROM tblEngineBook"));
-                Assert.Equal(400.0, fo.Sql(Period, "SELECT AmountActual FROM tblAccount WHERE AccountID=5"));
+                Assert.Equal(425.0, fo.Sql(Period, "SELECT AmountActual FROM tblAccount WHERE AccountID=5"));
                 Assert.Equal(0.0, fo.Sql(Period, "SELECT SUM(AmountActual) FROM tblAccount"));
 
                 SaveFlight(fo, "Glider", Solo + "<ATE>60</ATE><Price>1000</Price>", (2, 100, 1000));
@@ -166,13 +168,15 @@ namespace FO.Tests
                 Assert.Equal(0, fo.Run("book-delete", "engine", "1", "keep-para").ExitCode);
                 Assert.Equal(DBNull.Value, fo.Sql(Period, "SELECT FlightDocument FROM tblParaBook"));
 
-                SaveFlight(fo, "Engine", Solo + "<ATE>40</ATE><Price>0</Price>");
+                SaveFlight(fo, "Engine", Solo + "<ATE>40</ATE><TariffPerHour>1200</TariffPerHour><Price>800</Price>", (2, 100, 800));
                 fo.Ok("settings", "UseBlockTimeForPara", "true");
                 Assert.Contains("tblEngineBook.ATEBlock", fo.Fails("book-para", "engine", "2", "1"));
                 fo.Ok("settings", "UseBlockTimeForPara", "false");
                 fo.Ok("book-para", "engine", "2", "1");
                 fo.Ok("book-delete", "para", "1");
                 Assert.Equal(DBNull.Value, fo.Sql(Period, "SELECT ParaDocument FROM tblEngineBook"));
+                fo.Ok("delete", "EntityMainBookRecord:EngineBook", "2");
+                Assert.Equal(0.0, fo.Sql(Period, "SELECT SUM(ABS(AmountActual)) FROM tblAccount"));
             }
         }
 
@@ -237,6 +241,11 @@ namespace FO.Tests
                 var noTime = fo.Run("save", "EntityParaBookRecord", ParaXml(fo, ""));
                 Assert.Equal(1, noTime.ExitCode);
                 Assert.Contains("tblParaBook.ATE", noTime.Err);
+
+                SaveFlight(fo, "Engine", Solo + "<ATE>20</ATE><Price>0</Price>");
+                fo.Ok("book-para", "engine", "1", "1");
+                fo.Ok("delete", "EntityParaBookRecord", "1");
+                Assert.Equal(DBNull.Value, fo.Sql(Period, "SELECT ParaDocument FROM tblEngineBook"));
             }
         }
 

@@ -1138,7 +1138,7 @@ namespace FO.Module_MainBooks
 
 		#endregion
 
-		private FlightPriceComputer GetFilledFlightPrice()
+		internal FlightPriceComputer GetFilledFlightPrice()
 		{
 			FlightPriceComputer fp = new FlightPriceComputer();
 			fp.PerHour = _tableMainBook.colTariffPerHour.GetValue<decimal>();

@@ -183,7 +183,8 @@ namespace FO.Module_MainBooks
 				string docNum = _tblParaBook.colFlightDocument.GetValue<string>();
 				int engMainBookId = EntityMainBookRecord.GetIdByDocNumber(docNum, MainBookType.EngineBook);
 				// Either the linked engine logbook record is deleted, or its jump document number
-				// is cleared and it is saved as a flight of its own, with its own postings.
+				// is cleared and it is saved as a flight of its own, priced by its own tariff with
+				// its payers' shares of that price, and with its own postings.
 				if (deleteConnectedEngineBookRecord)
 					DeleteConnectedEngineBookRecord(engMainBookId);
 				else
@@ -192,6 +193,8 @@ namespace FO.Module_MainBooks
 					if (flight != null && flight.IsLoaded)
 					{
 						flight.TableMainBook.colParaDocument.Value = DBNull.Value;
+						flight.TableMainBook.colPrice.Value = flight.GetFilledFlightPrice().TotalPrice;
+						flight.UpdateSettlementsByFlightPrice();
 						flight.SaveEntity();
 					}
 				}

@@ -168,13 +168,15 @@ namespace FO.Tests
                 Assert.Equal(0, fo.Run("book-delete", "engine", "1", "keep-para").ExitCode);
                 Assert.Equal(DBNull.Value, fo.Sql(Period, "SELECT FlightDocument FROM tblParaBook"));
 
-                SaveFlight(fo, "Engine", Solo + "<ATE>40</ATE><TariffPerHour>1200</TariffPerHour><Price>800</Price>", (2, 100, 800));
+                SaveFlight(fo, "Engine", Solo + "<ATE>40</ATE><TakeoffCount>1</TakeoffCount><TariffPerHour>1200</TariffPerHour><TariffPerStart>50</TariffPerStart><Price>850</Price>", (2, 100, 850));
                 fo.Ok("settings", "UseBlockTimeForPara", "true");
                 Assert.Contains("tblEngineBook.ATEBlock", fo.Fails("book-para", "engine", "2", "1"));
                 fo.Ok("settings", "UseBlockTimeForPara", "false");
                 fo.Ok("book-para", "engine", "2", "1");
                 fo.Ok("book-delete", "para", "1");
                 Assert.Equal(DBNull.Value, fo.Sql(Period, "SELECT ParaDocument FROM tblEngineBook"));
+                Assert.Equal(-637.5, fo.Sql(Period, "SELECT AmountActual FROM tblAccount WHERE AccountID=3"));
+                Assert.Equal(0.0, fo.Sql(Period, "SELECT SUM(AmountActual) FROM tblAccount"));
                 fo.Ok("delete", "EntityMainBookRecord:EngineBook", "2");
                 Assert.Equal(0.0, fo.Sql(Period, "SELECT SUM(ABS(AmountActual)) FROM tblAccount"));
             }

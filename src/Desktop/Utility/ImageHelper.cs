@@ -27,10 +27,10 @@ namespace FO.Desktop.Utility
 				scale = scaleX;
 			}
 
-			// The cast truncates toward zero. A very thin image can produce a zero dimension,
-			// which the Bitmap constructor rejects.
-			int newWidth = (int)(origWidth * scale);
-			int newHeight = (int)(origHeight * scale);
+			// The cast truncates toward zero. A very thin image could produce a zero dimension,
+			// which the Bitmap constructor rejects, so each side is kept at least one pixel.
+			int newWidth = System.Math.Max(1, (int)(origWidth * scale));
+			int newHeight = System.Math.Max(1, (int)(origHeight * scale));
 
 
 			Bitmap thumbBitmap = new Bitmap(newWidth, newHeight);

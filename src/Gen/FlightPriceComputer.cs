@@ -390,9 +390,10 @@ namespace FO.Gen {
     }
     /// <summary>
     /// Fuel is charged per flight hour, not per engine or Hobbs hour. When either input is zero the
-    /// previous value of _fuelChargePrice is kept, so call Reset between flights.
+    /// fuel charge is zero.
     /// </summary>
     public void ComputeFuelCharge() {
+      _fuelChargePrice = 0;
       if (FlightTime != 0 && FuelChargePerHour != 0) {
         decimal flightTimeHr = TimeConvertor.TotalMinutesToHours(FlightTime);
         this._fuelChargePrice = flightTimeHr * FuelChargePerHour;

@@ -106,7 +106,7 @@ namespace FO.Gen
 			// adding 30 % turns a 100 % row into 70 %, so the new share fits under 100.
 			if ((_master.TableSettlements.Sum.Count == 1) && (percent < 100M))
 			{
-				SettlementRow existsRow = _master.TableSettlements.Rows[0] as SettlementRow;
+				SettlementRow existsRow = _master.TableSettlements.UndeletedRows().Cast<SettlementRow>().First();
 				decimal existsPercent = 100M - percent;
 				string err = EditSettlementPercent(existsRow, existsPercent);
 				if (!string.IsNullOrEmpty(err))

@@ -80,10 +80,10 @@ namespace FO.Gen
 
             DateTime startR = start.AddYears(rCount);
             test = startR.AddMonths(1);
-            while (test < end)
+            while (test <= end)
             {
                 mCount++;
-                test = test.AddMonths(1);
+                test = startR.AddMonths(mCount + 1);
             }
 
             // Adding years then months from the original start repeats the loops' steps, so

@@ -64,7 +64,8 @@ namespace FO.Module_Accounts
 		protected override void OnComputeTotalsStart ()
 		{
 			// The running aerobatic total starts from the initial hours plus correction; without
-			// an initial state it stays at its current value.
+			// an initial state it starts from zero.
+			_totalAcro = 0;
 			if ( InitStateAcro != null ) _totalAcro = InitStateAcro.HoursCount + InitStateAcro.HoursCountCorrection;
 		}
 

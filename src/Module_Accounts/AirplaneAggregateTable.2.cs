@@ -39,7 +39,7 @@ namespace FO.Module_Accounts {
         /// Zisti ci dany pociatocny stav sa pouziva v zivotnostiach
         /// </summary>
         public bool IsInitialStateUsed(AirplaneInitialStateRow initState) {
-            var rows = from r in this.AsEnumerable().Cast<AirplaneAggregateRow>()
+            var rows = from r in this.UndeletedRows().Cast<AirplaneAggregateRow>()
                        where  r.HoursInitStateID == initState.AirplaneInitialStateID ||
                               r.TakeoffsInitStateID == initState.AirplaneInitialStateID ||
                               r.CyclesInitialStateID == initState.AirplaneInitialStateID ||
@@ -48,8 +48,7 @@ namespace FO.Module_Accounts {
                               r.RinInitialStateID == initState.AirplaneInitialStateID ||
                               r.PtcInitialStateID == initState.AirplaneInitialStateID
                        select r;
-            // Any() would stop at the first match. Count() walks all rows, including deleted ones
-            // here, because AsEnumerable is not filtered.
+            // Any() would stop at the first match. Count() walks all undeleted rows.
             return rows.Count() > 0;
         }
 

@@ -295,12 +295,12 @@ namespace FO.Module_Accounts
 
 		/// <summary>
 		/// Returns null when no row has this ID. Unlike Select, this scans Rows directly, so a
-		/// deleted row is not filtered out here.
+		/// deleted row is skipped here explicitly.
 		/// </summary>
 		public AirplaneInitialStateRow GetInitialState(int initStateID)
 		{
 			var rows = from r in System.Data.DataTableExtensions.AsEnumerable(this).Cast<AirplaneInitialStateRow>()
-					   where r.AirplaneInitialStateID == initStateID
+					   where r.RowState != System.Data.DataRowState.Deleted && r.AirplaneInitialStateID == initStateID
 					   select r;
 			return rows.FirstOrDefault();
 		}
@@ -312,7 +312,7 @@ namespace FO.Module_Accounts
 		public AirplaneInitialStateRow GetInitialStateForLogBook_TO()
 		{
 			var rows = from r in System.Data.DataTableExtensions.AsEnumerable(this).Cast<AirplaneInitialStateRow>()
-					   where r.IsInLogbook && r.AirplaneInitialStateKindID == (int)AirplaneInitialStateKind.Takeoffs
+					   where r.RowState != System.Data.DataRowState.Deleted && r.IsInLogbook && r.AirplaneInitialStateKindID == (int)AirplaneInitialStateKind.Takeoffs
 					   orderby r.Order
 					   select r;
 			return rows.FirstOrDefault();
@@ -325,7 +325,7 @@ namespace FO.Module_Accounts
 		public AirplaneInitialStateRow GetInitialStateForLogBook_Hours()
 		{
 			var rows = from r in System.Data.DataTableExtensions.AsEnumerable(this).Cast<AirplaneInitialStateRow>()
-					   where r.IsInLogbook && r.AirplaneInitialStateKindID == (int)AirplaneInitialStateKind.Hours
+					   where r.RowState != System.Data.DataRowState.Deleted && r.IsInLogbook && r.AirplaneInitialStateKindID == (int)AirplaneInitialStateKind.Hours
 					   orderby r.Order
 					   select r;
 			return rows.FirstOrDefault();
@@ -338,7 +338,7 @@ namespace FO.Module_Accounts
 		public AirplaneInitialStateRow GetInitialStateForAcro_Hours()
 		{
 			var rows = from r in System.Data.DataTableExtensions.AsEnumerable(this).Cast<AirplaneInitialStateRow>()
-					   where r.IsInLogbook && r.AirplaneInitialStateKindID == (int)AirplaneInitialStateKind.Hours && r.AirplaneInitialStateTypeID == (int)AirplaneInitialStateType.Multi
+					   where r.RowState != System.Data.DataRowState.Deleted && r.IsInLogbook && r.AirplaneInitialStateKindID == (int)AirplaneInitialStateKind.Hours && r.AirplaneInitialStateTypeID == (int)AirplaneInitialStateType.Multi
 					   orderby r.Order
 					   select r;
 			return rows.FirstOrDefault();
@@ -369,7 +369,7 @@ namespace FO.Module_Accounts
 		public AirplaneInitialStateRow FindInitialState(AirplaneInitialStateKind initStateKindID, int initStateTypeID)
 		{
 			var rows = from r in System.Data.DataTableExtensions.AsEnumerable(this).Cast<AirplaneInitialStateRow>()
-					   where r.AirplaneInitialStateKindID == (int)initStateKindID && r.AirplaneInitialStateTypeID == initStateTypeID
+					   where r.RowState != System.Data.DataRowState.Deleted && r.AirplaneInitialStateKindID == (int)initStateKindID && r.AirplaneInitialStateTypeID == initStateTypeID
 					   orderby r.Order
 					   select r;
 			return rows.FirstOrDefault();

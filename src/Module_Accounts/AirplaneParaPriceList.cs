@@ -82,9 +82,9 @@ namespace FO.Module_Accounts
 		/// </summary>
 		public string ValidateRow(AirplaneParaPriceListRow rowTariff)
 		{
-			// Only this exact string counts as "no code"; a null or plain empty code goes on to
-			// the duplicate check instead.
-			if (rowTariff.TariffCode == ("\r\n\r\n"))
+			// A null or empty code, or the placeholder code of a copied price list, counts as "no
+			// code" and skips the duplicate check.
+			if (string.IsNullOrEmpty(rowTariff.TariffCode) || rowTariff.TariffCode == EntityAirplane.copiedParaPriceListTariffCode)
 			{
 				return ERR_NO_TARIFFCODE;
 			}

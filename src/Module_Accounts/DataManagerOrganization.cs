@@ -136,7 +136,7 @@ namespace FO.Module_Accounts
 			string ids = "";
 			// The ids are joined straight into the SQL text, which is workable only because they
 			// are integers, e.g. {3, 7} gives "IN (3, 7)".
-			if ( accountIDs != null ) ids = string.Join ( ", ", accountIDs );
+			if ( accountIDs != null ) ids = accountIDs.Any () ? string.Join ( ", ", accountIDs ) : "NULL";
 			string sql = string.Format ( sqlTmp, fields, ids );
 
 			RunInDataContext ( ctx => ctx.FillTable ( sql, tblList ) );

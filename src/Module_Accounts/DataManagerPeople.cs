@@ -117,7 +117,9 @@ namespace FO.Module_Accounts
                     { return; }
 
                 LoadRelatedTable(ctx, adp, accountId, ds, ds.TablePeople, ds.TablePeople.colAccountID);
-                // Unlike the overload above, this one does not stop when no person row was loaded.
+                // Like the overload above, this one stops when no person row was loaded.
+                if (ds.TablePeople.Rows.Count == 0)
+                    { return; }
                 int peopleId = (int)ds.TablePeople.Rows[0][ds.TablePeople.colPeopleID];
 
                 ds.TableAttachments.LoadFromDatabase(ctx, peopleId);
@@ -314,7 +316,7 @@ namespace FO.Module_Accounts
 
             string ids = "";
             if (accountIDs != null)
-                { ids = string.Join(", ", accountIDs); }
+                { ids = accountIDs.Any() ? string.Join(", ", accountIDs) : "NULL"; }
 
             string sql_list = string.Format(sql, fields, ids);
 
@@ -332,7 +334,7 @@ namespace FO.Module_Accounts
             // The field list is built from the columns of the target table, so the query returns
             // exactly what the table can hold.
             string fields = DataUtility.CreateFieldString(tbl, "", ", ", true, true, false, true, true);
-            string account_ids = String.Join(", ", accountIDs);
+            string account_ids = accountIDs.Any() ? String.Join(", ", accountIDs) : "NULL";
 
             string sql_list = String.Format(sql, fields, account_ids);
 
@@ -621,9 +623,9 @@ namespace FO.Module_Accounts
                 #endregion
                 }
 
-            // The LEFT JOIN with "Year = @YR OR Year IS NULL" keeps people who have no work duty
-            // rows at all. People whose rows all belong to other years are left out.
-            string sql = string.Format("SELECT {0} FROM (tblPeople INNER JOIN tblAccount ON tblAccount.AccountID=tblPeople.AccountID) LEFT JOIN tblPeopleToWorkDuty ON tblPeopleToWorkDuty.PeopleID=tblPeople.PeopleID WHERE (tblPeopleToWorkDuty.[Year]=@YR OR tblPeopleToWorkDuty.[Year] IS NULL){1} ORDER BY tblAccount.AccountName",
+            // The LEFT JOIN to the work duty rows of year @YR keeps people who have no work duty
+            // row for that year, with the work duty columns then null.
+            string sql = string.Format("SELECT {0} FROM (tblPeople INNER JOIN tblAccount ON tblAccount.AccountID=tblPeople.AccountID) LEFT JOIN (SELECT * FROM tblPeopleToWorkDuty WHERE [Year]=@YR) AS tblPeopleToWorkDuty ON tblPeopleToWorkDuty.PeopleID=tblPeople.PeopleID WHERE 1=1{1} ORDER BY tblAccount.AccountName",
                 fields, qrywhr);
 
             RunInDataContext(ctx =>

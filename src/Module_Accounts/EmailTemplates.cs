@@ -100,7 +100,7 @@ namespace FO.Module_Accounts
         /// </summary>
         public DataRow RowByType(int airplaneTypeId)
         {
-            var rows = AsEnumerable().Cast<DataRow>().Where(r => r.Field<int>(colAirplaneTypeID) == airplaneTypeId);
+            var rows = AsEnumerable().Cast<DataRow>().Where(r => r.RowState != DataRowState.Deleted && r.Field<int>(colAirplaneTypeID) == airplaneTypeId);
             var row = rows.FirstOrDefault();
             if (row == null)
             {

@@ -138,8 +138,8 @@ namespace FO.Module_Accounts
             ds.TableInitialStates.CopyAllRows(_tableInitialStates, ds.TableAirplane.EntityRow);
             ds.TableAggregates.CopyAllRows(_tableAggregates, ds.TableAirplane.EntityRow);
             ds.TableAerodromes.CopyAllRows(_tableAerodromes, ds.TableAirplane.EntityRow);
-            // Attachments are copied in the other direction here: ds.TableAttachments is passed
-            // into this entity's table.
+            // CopyInTo fills the table it is called on from the table it is given, so this
+            // entity's attachments go into ds.TableAttachments.
             ds.TableAttachments.CopyInTo(TableAttachments);
 
             // fix newly created initial states

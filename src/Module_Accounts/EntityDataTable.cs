@@ -127,7 +127,7 @@ namespace FO.Module_Accounts {
 				DataRow r = this._tblLogBook.Rows[i];
 
 				if (this.CheckInitStateDateRestriction(stateTO, r)) {
-					int to = Convert.ToInt32(r[this._tblLogBook.colTakeoffCount]);
+					int to = DataUtility.ConvertField<int>(r, this._tblLogBook.colTakeoffCount);
 					takeoffCount += to;
 					r[this._tblLogBook.colTotalTOs] = takeoffCount;
 				}

@@ -62,7 +62,7 @@ namespace FO.Module_Accounts {
                 return null;
             }
             EntityOrganization org = new EntityOrganization();
-            org.LoadByAccountId(accountId);
+            org.LoadByAccountId(ctx, accountId);
             if (!org.IsLoaded) {
                 return null;
             }

@@ -151,10 +151,11 @@ namespace FO.Module_Accounts
 
         protected void Reset()
         {
-            // IsPIC, UseBlockTime and TakeoffCount are not cleared here; Fill sets TakeoffCount
+            // UseBlockTime and TakeoffCount are not cleared here; Fill sets TakeoffCount
             // again on each call.
             FlightTime = SoloTime = DualTime = FoTime = MultiTime = InstructorTime = SoloTOs = DualTOs = FoTOs = InstructorTOs = TowTOs = WinchTOs = CarTOs = BungeeTOs = SelfTOs = Km = MultiTime = 0;
             IsMultiPilot = false;
+            IsPIC = false;
             FlightDate = DateTime.MinValue; 
         }
         
@@ -198,6 +199,7 @@ namespace FO.Module_Accounts
         public void Fill(DataRow row, int accountID)
         {
             base.Fill(row, accountID);
+            AcroTime = AcroTOs = NightTime = IFRTime = IFRTOs = InstrumentTime = InstrumentTOs = 0;
 
             if (row.Field<bool>("IsAcro"))
             {

@@ -95,7 +95,8 @@ namespace FO.Module_Accounts {
             row.SoloHours += rec.SoloTime;
             row.DualHours += rec.DualTime;
             row.FOHours += rec.FoTime;
-            // If LastStart is null the comparison is false, so a null LastStart stays null.
+            // A null LastStart reads as DateTime.MinValue, so the first flight date fills it;
+            // later flights only move it forward.
             if (rec.FlightDate > row.LastStart) { row.LastStart = rec.FlightDate; }
         }
 

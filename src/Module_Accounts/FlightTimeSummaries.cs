@@ -76,9 +76,9 @@ namespace FO.Module_Accounts {
         /// </summary>
         public void TransformToPivot(FlightTimeByTypePivotTable pivotTbl) {
 
-            // Unlike SelectRecord, this query does not skip deleted rows, so reading a deleted row
-            // here would throw.
+            // Like SelectRecord, this query skips deleted rows, whose values cannot be read.
             var qry = from r in this.AsEnumerable().Cast<FlightTimeByTypeSummaryRow>()
+                      where r.RowState != System.Data.DataRowState.Deleted
                       group r by new { r.AccountID, r.AirplaneTypeID };
 
             var grp = from g in qry

@@ -354,7 +354,7 @@ namespace FO.Module_Accounts
 
             // The account id must be set by the save, because the cast throws when the value is
             // not an int.
-            LoadByAccountId((int)this.TableAccount.colAccountID.Value);
+            LoadEntity((int)this.TableAccount.colAccountID.Value);
 
             GlobalLists.AccountLookupList.Refresh();
             GlobalLists.AccountList.Refresh();

@@ -99,6 +99,12 @@ namespace FO.Module_Accounts
             if (e.Action == DataRowAction.Commit || e.Action == DataRowAction.Change)
             {
                 SetIsExpired(e.Row, DateTime.Today);
+                if (e.Action == DataRowAction.Commit && e.Row.RowState == DataRowState.Modified)
+                {
+                    _isExpiredSet = true;
+                    e.Row.AcceptChanges();
+                    _isExpiredSet = false;
+                }
             }
         }
     }

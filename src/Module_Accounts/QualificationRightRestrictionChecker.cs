@@ -208,8 +208,8 @@ namespace FO.Module_Accounts
 
             // When AND is used, the qualification lapses at the earlier of the two dates.
             // Otherwise it lasts until the later one. A criterion that is unused or failed leaves
-            // its date at DateTime.MinValue. Under AND that date wins, and ValidTo then reads as
-            // unset.
+            // its date at DateTime.MinValue, which MinDateTime skips as unset, so under AND a
+            // single used criterion keeps its own date.
             if (result.IsValid)
             {
                 if (prm.LandingToFlightTimeOperator == QualificationRRLogicOperator.And)

@@ -261,6 +261,9 @@ namespace FO.Module_Calendar {
             };
 
             bw.RunWorkerCompleted += (o, e) => {
+                if(e.Error != null)
+                    MessageBox.Show(e.Error.Message);
+
                 if(procAfter != null)
                     procAfter();
             };

@@ -371,6 +371,7 @@ namespace FO.Module_Calendar
             if (exceptCalendarId != null && exceptCalendarId.Length > 0) { sql += string.Format(" AND CalendarID NOT IN ({0})", string.Join(", ", exceptCalendarId)); }
             // A tillTime of DateTime.MinValue means no upper bound.
             if (tillTime > DateTime.MinValue) { sql += " AND EndDate <= @EDT"; prms.Add(CommandParam.DateTime("@EDT", tillTime.NormalizeForOleDb())); }
+            if (onlyConfirmed) { sql += " AND IsConfirmed=@TRUE"; prms.Add(CommandParam.Bool("@TRUE", true)); }
             DataTable tblSums = new DataTable();
             // Reservations that end on or before the last flight are treated as flown already and
             // are left out of the sums.

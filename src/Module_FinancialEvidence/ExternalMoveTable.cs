@@ -97,11 +97,13 @@ namespace FO.Module_FinancialEvidence
             if (colMoveType.GetValue<ExternalMoveType>() == ExternalMoveType.Income)
             {
                 // Numbering runs per year of the current economic period.
-                colDocNumber.Value = _kind.DocNumberLineRecive.GetNextDocNumber(FO.Data.EconomicalPeriodManager.Current.Year);
+                if (_kind.DocNumberLineRecive != null)
+                    colDocNumber.Value = _kind.DocNumberLineRecive.GetNextDocNumber(FO.Data.EconomicalPeriodManager.Current.Year);
             }
             else
             {
-                colDocNumber.Value = _kind.DocNumberLineIssue.GetNextDocNumber(FO.Data.EconomicalPeriodManager.Current.Year);
+                if (_kind.DocNumberLineIssue != null)
+                    colDocNumber.Value = _kind.DocNumberLineIssue.GetNextDocNumber(FO.Data.EconomicalPeriodManager.Current.Year);
             }
         }
 

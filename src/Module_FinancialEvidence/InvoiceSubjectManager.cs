@@ -185,13 +185,13 @@ namespace FO.Module_FinancialEvidence
 			List<int> res = new List<int>();
 			
 			// z mazanych zaznamu
-			var tmp1 = tbl.DeletedItems.GroupBy(di => di.MasterId)
+			var tmp1 = tbl.DeletedItems.Where(di => di.WAKey == info.WAKey).GroupBy(di => di.MasterId)
 				.Select(g => g.Key);
 			res.AddRange(tmp1);
 			
 			// z prave pridavanych ci editovanych zaznamu
 			var addEdited = tbl.AsEnumerable()
-					.Where(r => r.RowState != DataRowState.Deleted)
+					.Where(r => r.RowState != DataRowState.Deleted && r.Field<string>(info.WAField) == info.WAKey)
 					.GroupBy(r => r.Field<int>(info.InternalMasterIdField))
 					.Select(g => g.Key);
 				res.AddRange(addEdited);

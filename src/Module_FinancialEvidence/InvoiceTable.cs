@@ -276,8 +276,10 @@ namespace FO.Module_FinancialEvidence {
 					// hold several settlement rows. The first match wins and a line with no match
 					// keeps its current amounts.
 					DataRow jump = dtJumps.AsEnumerable().Where(or => or.Field<int>("ParaBookJumpID") == row.ParaBookJumpID && or.ConvertField<int>("SettlementID") == row.SettlementID).FirstOrDefault();
-					if(jump != null)
+					if(jump != null) {
 						row.CopyFromParaBook(jump, row.AccountID);
+						row.ComputeVATamount();
+					}
 				}
 				else {
 					// A per-drop line carries SettlementID 0, so it is matched on jump and the
@@ -286,6 +288,7 @@ namespace FO.Module_FinancialEvidence {
 					if(jump != null) {
 						row.CopyFromParaBook(jump, row.AccountID);
 						row.CopyPerParaDrop(jump);
+						row.ComputeVATamount();
 					}
 				}
 			}

@@ -37,9 +37,9 @@ namespace FO.Module_Lists
         /// <returns></returns>
         public string GetAggregateKindName(int kindId)
         {
-            // Unlike the other lookups, this walks every row, deleted ones included; an ID that is
+            // This walks every row except deleted ones; an ID that is
             // not found gives null.
-            return this.AsEnumerable().Where(r =>
+            return this.AsEnumerable().Where(r => r.RowState != DataRowState.Deleted &&
                 r.Field<int>(colAggregateKindID) == kindId).Select(r => DataUtility.ConvertField<string>(r, colName))
                 .FirstOrDefault();
         }

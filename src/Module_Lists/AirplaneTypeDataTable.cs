@@ -76,15 +76,15 @@ namespace FO.Module_Lists
         public AirplaneTypeRow GetAirplaneType(int typeId)
         {
             // The Cast works because rows of this table are created as AirplaneTypeRow; deleted
-            // rows are not filtered out here.
-            EnumerableRowCollection<AirplaneTypeRow> q = this.AsEnumerable().Cast<AirplaneTypeRow>().Where(r => r.AirplaneTypeID == typeId);
+            // rows are skipped here.
+            EnumerableRowCollection<AirplaneTypeRow> q = this.AsEnumerable().Cast<AirplaneTypeRow>().Where(r => r.RowState != DataRowState.Deleted && r.AirplaneTypeID == typeId);
             return q.FirstOrDefault();
         }
 
 		public int GetAirplaneTypeEngineCount(int typeId)
 		{
             EnumerableRowCollection<int> q = this.AsEnumerable().Cast<AirplaneTypeRow>()
-                .Where(r => r.AirplaneTypeID == typeId)
+                .Where(r => r.RowState != DataRowState.Deleted && r.AirplaneTypeID == typeId)
                 .Select(r => r.EngineCount);
             // Returns 0 for an unknown type, which cannot be told apart from a stored count of
             // zero.

@@ -49,7 +49,7 @@ namespace FO.Module_Lists
 		/// </summary>
 		public LeasingKindRow FindLeasingKind(int kindId)
 		{
-		  var q = from r in Rows.Cast<LeasingKindRow>() where (int)r[colLeasingKindID] == kindId select r;
+		  var q = from r in Rows.Cast<LeasingKindRow>() where r.RowState != DataRowState.Deleted && (int)r[colLeasingKindID] == kindId select r;
 		  return q.Count() > 0 ? q.First() : null;
 		}
 

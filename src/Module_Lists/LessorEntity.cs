@@ -84,6 +84,8 @@ namespace FO.Module_Lists
 			// Deleting the lessor row and saving removes it through the same save path.
 			_tableLessor.EntityRow.Delete();
 			_dataManager.SaveLessorEntity(this);
+			GlobalLists.LessorsList.Refresh();
+			GlobalLists.LeasingKindList.Refresh();
 		}
 
 		public DataRow NewLeasingKind(DataRow rowLessor)

@@ -683,7 +683,7 @@ namespace FO.Module_Lists
         {
             // An unknown airplane, or one without an operator, gives 0, which is then looked up as
             // account 0.
-            int orgId = GetAirplaneValue<int>(airplaneId, colOperatorOrgID);
+            int orgId = GetAirplaneValue<int?>(airplaneId, colOperatorOrgID) ?? 0;
             return GlobalLists.AccountLookupList.TableList.GetAccountName(orgId);
         }
     }

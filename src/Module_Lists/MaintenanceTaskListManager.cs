@@ -24,7 +24,7 @@ namespace FO.Module_Lists {
 			// it is assignment to use the TableListRecord
 			int mtID = rowRecord.ConvertField<int>(columnNameMaintenanceTaskId);
 			// Returns default(T) when the referenced task is not in the list.
-			return TableList.AsEnumerable().Where(r => r.Field<int>(TableList.colMaintenanceTaskID) == mtID)
+			return TableList.UndeletedRows().Where(r => r.Field<int>(TableList.colMaintenanceTaskID) == mtID)
 				.Select(r => r.ConvertField<T>(fieldName))
 				.FirstOrDefault();
 		}

@@ -75,7 +75,7 @@ namespace FO.Module_Lists {
         /// Returns the ID of the task that sorts first by name, or 0 when the table is empty.
         /// </summary>
         public int GetFirstId() {
-            return this.AsEnumerable().OrderBy(r => DataUtility.ConvertField<string>(r, colName)).Select(r => r.Field<int>(colMaintenanceTaskID)).FirstOrDefault();
+            return this.UndeletedRows().OrderBy(r => DataUtility.ConvertField<string>(r, colName)).Select(r => r.Field<int>(colMaintenanceTaskID)).FirstOrDefault();
         }
 
         public string GetPriceInfo(int id) {
@@ -98,14 +98,14 @@ namespace FO.Module_Lists {
         }
         
         /// <summary>
-        /// Reads from all rows, including deleted ones; returns default(T) when no row has the ID.
+        /// Reads from rows that are not deleted; returns default(T) when no row has the ID.
         /// </summary>
         public T GetItemValue<T>(int id, DataColumn col) {
-            return this.AsEnumerable().Where(r => r.Field<int>(colMaintenanceTaskID) == id).Select(r => DataUtility.ConvertField<T>(r, col)).FirstOrDefault();
+            return this.UndeletedRows().Where(r => r.Field<int>(colMaintenanceTaskID) == id).Select(r => DataUtility.ConvertField<T>(r, col)).FirstOrDefault();
         }
 
         public object GetItemValue(int id, DataColumn col) {
-            return this.AsEnumerable().Where(r => r.Field<int>(colMaintenanceTaskID) == id).Select(r => r[col]).FirstOrDefault();
+            return this.UndeletedRows().Where(r => r.Field<int>(colMaintenanceTaskID) == id).Select(r => r[col]).FirstOrDefault();
         }
 
         public void SetCurrentDate(int id) {

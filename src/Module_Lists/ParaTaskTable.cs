@@ -53,7 +53,7 @@ namespace FO.Module_Lists {
         /// <returns>Uzdevuma apraksts vai null</returns>
         public ParaTaskRow GetTask(int taskId) {
             // Cast works because NewRow builds ParaTaskRow through the typed base table.
-            var tasks = this.AsEnumerable().Cast<ParaTaskRow>().Where(r => r.ParaTaskID == taskId);
+            var tasks = this.AsEnumerable().Cast<ParaTaskRow>().Where(r => r.RowState != DataRowState.Deleted && r.ParaTaskID == taskId);
 
             // Null when no row has this ID; callers must check.
             return tasks.FirstOrDefault();
@@ -65,7 +65,7 @@ namespace FO.Module_Lists {
         /// <param name="taskId">Uzdevuma Id</param>
         /// <returns>Nosaukums vai null</returns>
         public string GetTaskName(int taskId) {
-            var names = this.AsEnumerable().Cast<ParaTaskRow>().Where(r => r.ParaTaskID == taskId).Select(r => r.ParaTaskName);
+            var names = this.AsEnumerable().Cast<ParaTaskRow>().Where(r => r.RowState != DataRowState.Deleted && r.ParaTaskID == taskId).Select(r => r.ParaTaskName);
 
             // Returns null both when the ID is missing and when the name is null.
             return names.FirstOrDefault();
@@ -77,7 +77,7 @@ namespace FO.Module_Lists {
         /// <param name="taskId">Uzdevuma Id</param>
         /// <returns>Numurs vai 0</returns>
         public int GetTaskNumber(int taskId) {
-            var numbers = this.AsEnumerable().Cast<ParaTaskRow>().Where(r => r.ParaTaskID == taskId).Select(r => r.ParaTaskNumber);
+            var numbers = this.AsEnumerable().Cast<ParaTaskRow>().Where(r => r.RowState != DataRowState.Deleted && r.ParaTaskID == taskId).Select(r => r.ParaTaskNumber);
 
             // Returns 0 when the ID is missing, which can't be told apart from a task numbered 0.
             return numbers.FirstOrDefault();

@@ -6,7 +6,7 @@ using FO.Data;
 namespace FO.Module_Lists
 {
 	/// <summary>
-	/// Lookups scan all rows and return the type default when the ID is absent: 0 for warning
+	/// Lookups skip deleted rows and return the type default when the ID is absent: 0 for warning
 	/// level, null for name and description.
 	/// </summary>
 	public class TableInstrCertList : DataTable
@@ -25,17 +25,17 @@ namespace FO.Module_Lists
 		public int GetWarningLevel(int instrCertId)
 		{
 			// Field<int> throws if WarningLevel is DBNull in a matching row.
-			return this.AsEnumerable().Where(r => r.Field<int>(colInstructorCertificateID) == instrCertId).Select(r => r.Field<int>(colWarningLevel)).FirstOrDefault();
+			return this.AsEnumerable().Where(r => r.RowState != DataRowState.Deleted && r.Field<int>(colInstructorCertificateID) == instrCertId).Select(r => r.Field<int>(colWarningLevel)).FirstOrDefault();
 		}
 
 		public string GetCertName(int instrCertId)
 		{
-			return this.AsEnumerable().Where(r => r.Field<int>(colInstructorCertificateID) == instrCertId).Select(r => r.ConvertField<string>(colName)).FirstOrDefault();
+			return this.AsEnumerable().Where(r => r.RowState != DataRowState.Deleted && r.Field<int>(colInstructorCertificateID) == instrCertId).Select(r => r.ConvertField<string>(colName)).FirstOrDefault();
 		}
 
 		public string GetDescription(int instrCertId)
 		{
-			return this.AsEnumerable().Where(r => r.Field<int>(colInstructorCertificateID) == instrCertId).Select(r => r.ConvertField<string>(colDescription)).FirstOrDefault();
+			return this.AsEnumerable().Where(r => r.RowState != DataRowState.Deleted && r.Field<int>(colInstructorCertificateID) == instrCertId).Select(r => r.ConvertField<string>(colDescription)).FirstOrDefault();
 		}
 	}
 }

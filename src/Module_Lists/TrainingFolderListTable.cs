@@ -38,12 +38,12 @@ namespace FO.Module_Lists
         /// <summary>
         /// Picks the earliest-starting folder that has no end date, belongs to the account, is
         /// preselectable and is not locked. Returns null if no folder qualifies. Deleted rows are
-        /// not filtered out here.
+        /// skipped.
         /// </summary>
         public DataRow FindFirstUnclosedFolderForAccount(int accountId)
         {
             var query =
-                from r in this.AsEnumerable()
+                from r in this.UndeletedRows()
                 where
                     r[this.colDateEnd] == System.DBNull.Value
                     && r.ConvertField<int>(this.colStudentAccountID) == accountId

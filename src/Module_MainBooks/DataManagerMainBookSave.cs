@@ -131,8 +131,8 @@ namespace FO.Module_MainBooks
             else if (rowFR.Field<bool>(dsFolder.TableFlightRecords.colIsSim))
             {
                 colTime_ToRecord = dsFolder.TableFlightRecords.colFlightTimeSim;
-                // Sim also takes the book's IFR time, not block or air time.
-                flightTime_FromBook = dsBook.TableMainBook.colIFRTime.GetValue<int>(); //IFR time is stored in sim column in Folder
+                // Sim takes block or air time, as the copy method and the diff do.
+                flightTime_FromBook = GetTimeToTraining(dsBook, dsFolder);
             }
 
             // Reset runs before the writes, so time and landings from a previous flight type do

@@ -112,10 +112,11 @@ namespace FO.Module_MainBooks
 		
         public override void DeleteEntity()
         {
-            // The image is deleted before the database row, so the image is already gone if the
-            // delete then fails.
-            ImageStoreManager.DeleteImage(TablePriceList.colVoucherImage.GetValue<string>());
+            // The image is deleted only after the database row, so the image is kept if the
+            // delete fails.
+            var voucherImage = TablePriceList.colVoucherImage.GetValue<string>();
             _dm.DeletePriceList(this);
+            ImageStoreManager.DeleteImage(voucherImage);
         }
 
         public override void Validate()

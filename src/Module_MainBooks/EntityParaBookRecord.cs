@@ -57,8 +57,8 @@ namespace FO.Module_MainBooks
 		{
 			get
 			{
-				// Loaded lazily on first read; stays empty when the record is not loaded or has no
-				// airplane.
+				// Loaded lazily on first read, again after LoadEntity or an airplane change; stays
+				// empty when the record is not loaded or has no airplane.
 				if (_airplaneDS == null)
 					LoadAirplaneDS();
 
@@ -149,6 +149,7 @@ namespace FO.Module_MainBooks
 			RunWithSupenedRecalc(() =>
 			{
 				Clear();
+				_airplaneDS = null;
 				_dataManager.LoadParaBookRecord(id, this);
 			});
 		}

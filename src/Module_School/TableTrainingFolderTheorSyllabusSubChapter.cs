@@ -18,7 +18,7 @@ namespace FO.Module_School
         /// <summary>
         /// カリキュラムの節IDカラムです。
         /// </summary>
-        public readonly EntityDataColumn colTrainingFolderTheorSyllabusSubChapterID = new EntityDataColumn("TrainingFolderTheorSyllabusSubChapterID", typeof (int));
+        public readonly EntityDataColumnAutoIncrement colTrainingFolderTheorSyllabusSubChapterID = new EntityDataColumnAutoIncrement("TrainingFolderTheorSyllabusSubChapterID");
 
         /// <summary>
         /// 章テーブルIDカラムです。

@@ -114,6 +114,9 @@ namespace FO.Module_Serv
                 return null;
             }
 
+            dstRow[colServPlaceID] = srcRow[colServPlaceID];
+            dstRow[colShowInCalendar] = srcRow[colShowInCalendar];
+
             int planSrcId = srcRow.Field<int>(colServOrderToPlanItemID);
             // Materialised before the loop because AddItemWorker adds rows to the same table the
             // query reads.

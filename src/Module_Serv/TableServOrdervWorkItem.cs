@@ -190,6 +190,7 @@ namespace FO.Module_Serv {
         /// price.
         /// </summary>
         protected override void OnRowDeleted(DataRowChangeEventArgs e) {
+            base.OnRowDeleted(e);
             if (ServOrderDS != null) {
                 ServOrderDS.RefreshTotalPrice();
             }
@@ -207,8 +208,8 @@ namespace FO.Module_Serv {
         /// <summary>
         /// Marks every component referenced by a live work item as planned in the service calendar,
         /// then clears the flag for components of rows deleted since the last accept. A component
-        /// referenced by both a live and a deleted row is set and then unset, so its final state is
-        /// unset. Must run before AcceptChanges, or the deleted rows are gone.
+        /// referenced by both a live and a deleted row is not unset, so its final state is
+        /// set. Must run before AcceptChanges, or the deleted rows are gone.
         /// </summary>
         public void UpdateAggregatesPlanInServCal(DataContext ctx) {
             int[] setPlaneIDs = this.UndeletedRows()
@@ -223,6 +224,7 @@ namespace FO.Module_Serv {
                     .Where(r => r.RowState == DataRowState.Deleted &&
                                 r.ConvertField<int>(colAirplaneToAggregateID, DataRowVersion.Original) != 0)
                     .Select(r => r.ConvertField<int>(colAirplaneToAggregateID, DataRowVersion.Original))
+                    .Where(id => !setPlaneIDs.Contains(id))
                     .ToArray();
             DataManagerAirplane.SetAggregatePlanInServCal(ctx, false, unsetPlaneIDs);
         }

@@ -74,10 +74,10 @@ namespace FO.Module_Stores
       foreach (ConsumTaxAirplaneCoefRow row in this.Rows)
       {
         // The sum is recomputed for every row, so the loop costs rows squared; a total that is
-        // zero makes the division throw DivideByZeroException.
+        // zero gives a coefficient of 0.
         amountAll = GetAirplaneAmountSum(row.AirplaneAccountID);
         // Example: amounts 30 and 70 for one account give 30/100 = 0.3 and 70/100 = 0.7.
-        coef = row.Amount / amountAll;
+        coef = amountAll == 0 ? 0 : row.Amount / amountAll;
 
         // After rounding to six decimals the coefficients of one account may differ from exactly 1
         // by a few millionths.

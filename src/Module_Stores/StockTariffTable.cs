@@ -38,10 +38,11 @@ namespace FO.Module_Stores
         /// </summary>
         public string GetTarrifCodeForServ()
         {
-            // Unlike GetTariff, this also walks deleted rows, and reading their fields can throw.
+            // Like GetTariff, this skips deleted rows, since reading their fields can throw.
             return this
                 .AsEnumerable()
                 .Cast<StockTariffRow>()
+                .Where(r => r.RowState != DataRowState.Deleted)
                 .Where(r => r.IsForServ)
                 .Select(r => r.Code)
                 .FirstOrDefault();

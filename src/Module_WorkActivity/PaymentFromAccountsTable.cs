@@ -90,7 +90,7 @@ namespace FO.Module_WorkActivity {
         /// Splits totalAmount across the worker's rows in proportion to their hours. Each row but
         /// the last is rounded, and the last row takes the remainder so the sum matches exactly.
         /// For example, 100 split 1:1:1 gives 33.33, 33.33, 33.34. A totalHours of 0 with two or
-        /// more rows throws DivideByZeroException.
+        /// more rows gives 0 to every row but the last, which takes all of totalAmount.
         /// </summary>
         void ProcessWorkerAccount(int accountId, decimal totalHours, decimal totalAmount) {
             // ulozit kolik zariznout pracovnikovi totalAmount
@@ -106,7 +106,7 @@ namespace FO.Module_WorkActivity {
                 // that row for the remainder.
                 if( (++i) == query.Count() ) { break; } // udelam posledni radek jako zbytkovou hodnotu totalAmount
                 var hours = row.Field<decimal>(colTotalHours);
-                var percentOfHours = hours / totalHours;
+                var percentOfHours = totalHours != 0 ? hours / totalHours : 0M;
                 var valueToProcess = totalAmount * percentOfHours;
                 valueToProcess = CommonSettings.Instance.WorkActivityRounding.Rounding.Round(valueToProcess);
 

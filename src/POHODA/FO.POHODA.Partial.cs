@@ -9,10 +9,10 @@ namespace FO.POHODA {
     /// </summary>
     public static class TpBv {
         /// <summary>
-        /// Both constants are 1, so they give the same value in XML.
+        /// Each constant has its own value, so they give distinct values in XML.
         /// </summary>
         public const int PRIJEM = 1;
-        public const int VYDEJ = 1;
+        public const int VYDEJ = 2;
     }
     #endregion
 }

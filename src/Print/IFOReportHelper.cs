@@ -64,9 +64,9 @@ namespace FO.Print
             {
                 foreach (Parameter p in rep.Parameters)
                 {
-                    // Parameter objects are stored by reference; RestoreState copies only their
+                    // Copies of the parameters are stored; RestoreState copies only their
                     // Value back.
-                    state.Parameters.Add(p);
+                    state.Parameters.Add(new Parameter() { Name = p.Name, Value = p.Value });
                 }
             }
 

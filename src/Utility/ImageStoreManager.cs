@@ -160,7 +160,10 @@ namespace FO.Utility
                 var filename = GetImagePath(name);
                 using (var file = new FileStream(filename, FileMode.Open, FileAccess.Read))
                 {
-                    return Image.FromStream(file);
+                    using (var img = Image.FromStream(file))
+                    {
+                        return new Bitmap(img);
+                    }
                 }
             }
             catch (Exception)

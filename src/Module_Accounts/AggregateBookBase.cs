@@ -545,7 +545,7 @@ namespace FO.Module_Accounts
                     // overwrites the FlightTime cell, so the running totals and the hooks all
                     // receive the value as loaded and apply their own acro handling.
                     time = Convert.ToInt32 (row[_tblBook.colFlightTime]);
-                    tos = Convert.ToInt32 (row[_tblBook.colTOs]);
+                    tos = row.ConvertField<int> (_tblBook.colTOs);
                     tosAcro = row.ConvertField<int> (_tblBook.colAcroTime);
                     cycles = row.ConvertField<int> (_tblBook.colCycles);
                     tach = row.ConvertField<decimal> (_tblBook.colTACH);

@@ -251,7 +251,7 @@ namespace FO.Module_Accounts
 			{
 				if ((AggregateBookRowKind)r[tbl.colKind] == AggregateBookRowKind.Normal)
 				{
-					int takeoffs = Convert.ToInt32(r[tbl.colTOs]);
+					int takeoffs = DataUtility.ConvertField<int>(r, tbl.colTOs);
 					// chceme pocitat pouze od daneho data pocatecniho stavu
 					// predchozi pocatecni stavy jsolu pred tim.
 					if (CheckInitStateDateRestriction(initState, r, tbl))

@@ -55,9 +55,6 @@ namespace FO
                     .Concat(invoice.TableExternalMoves.RestoreOriginalPricesIntMoves(moves))
                     .Concat(invoice.TableAdvanceItems.RestoreOriginalPrices(advances, ExternalMoveKind.Bank, "bankMovements"))
                     .Concat(invoice.TableAdvanceItems.RestoreOriginalPrices(advances, ExternalMoveKind.Cash, "cashMovements")).ToArray();
-                // The restored prices are split into VAT and base again, as when the items were taken over.
-                foreach (InvoiceItemRowBase row in jumps.Concat<InvoiceItemRowBase>(stock).Concat(moves).Concat(advances))
-                    row.ComputeVATamount();
             }
             else if (a[2] == "jumps")
                 errors = invoice.TableParaJumps.SetJumpTariffs(jumps, a[3], a.Length > 4 ? a[4] : null, a.Length > 4);

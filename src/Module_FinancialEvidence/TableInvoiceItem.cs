@@ -183,7 +183,10 @@ namespace FO.Module_FinancialEvidence
 					.Where(or => or.StockMovementID == row.RecordID)
 					.FirstOrDefault();
 				if (originalMove != null)
+				{
 					row.CopyFromStockMove(originalMove);
+					row.ComputeVATamount();
+				}
 			}
 		}
 
@@ -517,7 +520,10 @@ namespace FO.Module_FinancialEvidence
 			{
 				originalMove = t.AsEnumerable().Where(or => or.Field<int>("SettlementID") == row.SettlementID).FirstOrDefault();
 				if (originalMove != null)
+				{
 					row.CopyFromExternalMove(originalMove);
+					row.ComputeVATamount();
+				}
 			}
 			return errs.ToArray();
 		}

@@ -159,8 +159,8 @@ namespace FO.Module_FinancialEvidence {
             // decide which source table to reload from.
             rowItem.WA = waKey;
             rowItem.CopyFromExternalMove( rowMove );
-            // The VAT amount is recomputed only here, after TotalPrice and VATrate are copied. A
-            // restore copies prices back but does not call this.
+            // The VAT amount is recomputed after TotalPrice and VATrate are copied, here and in a
+            // restore.
             rowItem.ComputeVATamount();
             return string.Empty;
         }
@@ -199,6 +199,7 @@ namespace FO.Module_FinancialEvidence {
                     // IsRecordOnly is copied from NoInvoice here too, so a restore also refreshes
                     // that flag.
                     r.CopyFromExternalMove( dr );
+                    r.ComputeVATamount();
                 }
             }
             return errors.ToArray();
@@ -221,6 +222,7 @@ namespace FO.Module_FinancialEvidence {
                 DataRow dr = data.AsEnumerable().Where( or => or.Field<int>( "SettlementID" ) == r.SettlementID ).FirstOrDefault();
                 if( dr != null ) {
                     r.CopyFromExternalMove( dr );
+                    r.ComputeVATamount();
                 }
             }
             return errors.ToArray();

@@ -291,6 +291,7 @@ namespace FO.Module_Serv
 		/// </summary>
 		protected override void OnRowDeleted(DataRowChangeEventArgs e)
 		{
+			base.OnRowDeleted(e);
 			if (ServOrderDS != null)
 			{
 				ServOrderDS.RefreshTotalPrice();

@@ -325,7 +325,7 @@ namespace FO.Module_Lists
         public DataRow FindQualificationTypeById(int qualificationTypeId)
         {
             return
-                (from r in this.AsEnumerable()
+                (from r in this.UndeletedRows()
                  where r.Field<int>(colQualificationTypeID) == qualificationTypeId
                  select r).FirstOrDefault();
         }
@@ -333,7 +333,7 @@ namespace FO.Module_Lists
         public string GetQualificationTypeName(int id)
         {
             return
-                (from r in this.AsEnumerable()
+                (from r in this.UndeletedRows()
                  where r.Field<int>(colQualificationTypeID) == id
                  select r.ConvertField<string>(colName)).FirstOrDefault();
         }

@@ -23,13 +23,13 @@ namespace FO.Module_Lists {
 		/// Returns null when no organisation has the given ID.
 		/// </summary>
 		public string GetRegNumber(int id) {
-			return this.AsEnumerable().Where(r => r.Field<int>(colTrainingOrgID) == id)
+			return this.UndeletedRows().Where(r => r.Field<int>(colTrainingOrgID) == id)
 				.Select(r => r.ConvertField<string>(colRegNumber))
 				.FirstOrDefault();
 		}
 
 		public string GetOrgName(int id) {
-			return this.AsEnumerable().Where(r => r.Field<int>(colTrainingOrgID) == id)
+			return this.UndeletedRows().Where(r => r.Field<int>(colTrainingOrgID) == id)
 				.Select(r => r.ConvertField<string>(colName))
 				.FirstOrDefault();
 		}

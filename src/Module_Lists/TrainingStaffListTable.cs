@@ -32,7 +32,7 @@ namespace FO.Module_Lists
 		public string GetAccountNameByStaffID(int staffId)
 		{						
 			// Returns null when no staff row has this ID.
-			return this.AsEnumerable()
+			return this.UndeletedRows()
                 .Where(r => r.Field<int>(colTrainingStaffID) == staffId)
                 .Select(r => r.ConvertField<string>(colAccountName))
                 .FirstOrDefault();
@@ -42,7 +42,7 @@ namespace FO.Module_Lists
 
         public string GetImgSignatureByStaffID(int staffId)
         {
-            return this.AsEnumerable()
+            return this.UndeletedRows()
                 .Where(r => r.Field<int>(colTrainingStaffID) == staffId)
                 .Select(r =>  r.ConvertField<string>(colImgSignature))
                 .FirstOrDefault();
@@ -53,7 +53,7 @@ namespace FO.Module_Lists
 		{
 			// Returns 0 when no row matches, so 0 must not be used as a real staff ID.
 			// ConvertField is used for the account column, which may hold a null.
-			return this.AsEnumerable()
+			return this.UndeletedRows()
                 .Where(r => r.ConvertField<int>(colInstructorAccountID) == accountId)
                 .Select(r => r.Field<int>(colTrainingStaffID))
                 .FirstOrDefault();			
@@ -63,7 +63,7 @@ namespace FO.Module_Lists
 		public int GetAccountIDByStaffID(int staffID)
 		{
 			// Returns 0 when the staff ID is unknown or the account value is empty.
-			return this.AsEnumerable()
+			return this.UndeletedRows()
                 .Where(r => r.Field<int>(colTrainingStaffID) == staffID)
                 .Select(r => r.ConvertField<int>(colInstructorAccountID))
                 .FirstOrDefault();			
@@ -73,7 +73,7 @@ namespace FO.Module_Lists
 		public int GetTrainingOrgID(int staffID)
 		{			
 			// Returns 0 when the staff ID is unknown, the same as an unset organisation.
-			return this.AsEnumerable()
+			return this.UndeletedRows()
                 .Where(r => r.Field<int>(colTrainingStaffID) == staffID)
                 .Select(r => r.ConvertField<int>(colTrainingOrgID))
                 .FirstOrDefault();

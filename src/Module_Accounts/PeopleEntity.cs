@@ -241,14 +241,15 @@ namespace FO.Module_Accounts
 
 
         /// <summary>
-        /// Removes the signature image before the account row, then saves so the deletion reaches
-        /// the store, and refreshes the cached account lists.
+        /// Removes the account row and saves so the deletion reaches the store, then the signature
+        /// image, so the image is kept if the delete fails, and refreshes the cached account lists.
         /// </summary>
         public override void DeleteEntity()
         {
-            ImageStoreManager.DeleteImage(_tablePeople.colImgSignature.GetValue<string>());
+            string signature = _tablePeople.colImgSignature.GetValue<string>();
             this._tableAccount.EntityRow.Delete();
             _dataManager.SavePeopleDetail(this);
+            ImageStoreManager.DeleteImage(signature);
 
             GlobalLists.AccountLookupList.Refresh();
             GlobalLists.AccountList.Refresh();

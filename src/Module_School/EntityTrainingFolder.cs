@@ -150,12 +150,15 @@ namespace FO.Module_School
         }
 
         /// <summary>
-        /// The photo is removed from the store before the folder is deleted.
+        /// The photo is removed from the store after the folder is deleted, so it is kept if the
+        /// delete fails.
         /// </summary>
         public override void DeleteEntity()
         {
-            TableTrainingFolder.DeletePhotoFromStore();
+            string photo = TableTrainingFolder.colPhotoImgName.GetValue<string>();
             _dm.DeleteTrainingFolder(this);
+            if (!string.IsNullOrEmpty(photo))
+                ImageStoreManager.DeleteImage(photo);
             GlobalLists.TrainingFolderList.Refresh();
         }
 

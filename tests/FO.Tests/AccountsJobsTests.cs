@@ -66,10 +66,12 @@ namespace FO.Tests
                     + "<tblAirplaneToParaPriceList><AirplaneToParaPriceListID>-1</AirplaneToParaPriceListID><AirplaneID>1</AirplaneID><TariffCode>A</TariffCode></tblAirplaneToParaPriceList>"
                     + "<tblAirplaneToParaPriceListItem><AirplaneToParaPriceListItemID>-1</AirplaneToParaPriceListItemID><AirplaneToParaPriceListID>-1</AirplaneToParaPriceListID><AirplaneID>1</AirplaneID><TariffCode>A</TariffCode><Height>1200</Height></tblAirplaneToParaPriceListItem>"
                     + "<tblAirplaneToParaPriceListItem><AirplaneToParaPriceListItemID>-2</AirplaneToParaPriceListItemID><AirplaneToParaPriceListID>-1</AirplaneToParaPriceListID><AirplaneID>1</AirplaneID><TariffCode>A</TariffCode><Height>1200</Height></tblAirplaneToParaPriceListItem>"
+                    + "<tblAirplaneToParaPriceList><AirplaneToParaPriceListID>-2</AirplaneToParaPriceListID><AirplaneID>1</AirplaneID></tblAirplaneToParaPriceList>"
                     + "<tblAirplaneToAerodrome><AirplaneToAerodromeID>-2</AirplaneToAerodromeID><AirplaneID>1</AirplaneID><AerodromeCode>LKTB</AerodromeCode></tblAirplaneToAerodrome>"
                     + "<tblAirplaneToAerodrome><AirplaneToAerodromeID>-3</AirplaneToAerodromeID><AirplaneID>1</AirplaneID><AerodromeCode>lktb</AerodromeCode></tblAirplaneToAerodrome></EntityAirplane>"));
                 Assert.Contains("tblAirplaneToTariff.TariffCode: Organizace s tímto kódem ceníku již existuje", twice);
                 Assert.Contains("tblAirplaneToParaPriceListItem.Height: Váha pro výšku 1200 m již v parašutistickém výškovém ceníku existuje.", twice);
+                Assert.Contains("tblAirplaneToParaPriceList.TariffCode: Nenastaven kód ceníku.", twice);
                 Assert.Contains("tblAirplaneToAerodrome.AerodromeCode: Toto letiště již v seznamu existuje", twice);
                 Assert.Contains("Value 'CLEN' is already present", fo.Fails("save", "EntityAirplane", fo.WriteFile("clen.xml", "<EntityAirplane><tblAccount><AccountID>2</AccountID></tblAccount>"
                     + "<tblAirplaneToParaPriceList><AirplaneToParaPriceListID>-1</AirplaneToParaPriceListID><AirplaneID>1</AirplaneID><TariffCode>CLEN</TariffCode></tblAirplaneToParaPriceList>"
@@ -352,6 +354,11 @@ namespace FO.Tests
                     Assert.Equal("30", lines[3].Split('\t')[Array.IndexOf(head, "TotalMinutes")]);
                     Assert.Equal("3", lines[3].Split('\t')[Array.IndexOf(head, "TotalTOs")]);
                 }
+                Flight(fo, "M3", D("03-07"), 1, 30, 0);
+                fo.Sql(Period, "UPDATE tblEngineBook SET TakeoffCount=NULL WHERE DocNumber='M3'");
+                string[] book = fo.Ok("airplane-logbook", "2").Split('\n');
+                Assert.Equal("3", book[4].Split('\t')[Array.IndexOf(book[1].Split('\t'), "TotalTOs")]);
+                fo.Ok("aggregate-book", "engine", "2");
             }
         }
 
@@ -615,6 +622,7 @@ namespace FO.Tests
                 Base(fo);
                 string eva = Person(fo, "Eva", "Malá", "eva@example.cz", "<City>Brno</City>");
                 Person(fo, "Petr", "Velký", "petr@example.cz");
+                fo.Sql(Period, "INSERT INTO tblPeopleToWorkDuty(PeopleID, Year, VoluntaryHours) SELECT PeopleID, " + (Y - 1) + ", 10 FROM tblPeople WHERE AccountID=" + eva);
                 string members = fo.Ok("member-list", Y.ToString(), "1", eva);
                 Assert.Equal(3, members.Split('\n').Length);
                 Assert.Contains("\tMalá\t", members);

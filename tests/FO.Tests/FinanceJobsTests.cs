@@ -55,6 +55,9 @@ namespace FO.Tests
                 Assert.Equal(1, unbalanced.ExitCode);
                 Assert.Equal(0L, fo.Sql(Period, "SELECT COUNT(*) FROM tblCashMove"));
                 Assert.Equal(1, fo.Run("show", "EntityExternalMove:Wire", "1").ExitCode);
+                Assert.Equal("1", fo.Ok("save", "EntityExternalMove:BankImport", fo.WriteFile("i.xml",
+                    "<M><tblImportBankMove><Subject>imp</Subject><Amount>100</Amount><MoveType>1</MoveType><DocNumber>IMP-1</DocNumber></tblImportBankMove>"
+                    + "<tblImportBankMoveSettlement><SettlementID>-1</SettlementID><MasterID>-1</MasterID><AccountID>1</AccountID><Amount>100</Amount><Percent>0</Percent><IsForAdvance>false</IsForAdvance></tblImportBankMoveSettlement></M>")));
             }
         }
 
@@ -304,6 +307,19 @@ namespace FO.Tests
                 Assert.Equal(800m, Money(fo, Period, "SELECT Amount FROM tblInternalMove"));
                 Assert.Equal(800m, Convert.ToDecimal(Balance(fo, 1)));
                 Assert.Equal(1, fo.Run("wa-payout", "period", "5", Year).ExitCode);
+            }
+        }
+
+        [Fact]
+        public void Fin9PayoutOfAWorkerWithNoHoursOnTwoAccountsIsKept()
+        {
+            using (var fo = new FoRunner())
+            {
+                Accounts(fo, true);
+                fo.Ok("wa-param", "current", "UnifiedCalculation=true");
+                fo.Ok("save", "EntityWorkActivity", fo.WriteFile("w.xml", Work(1, 0, 0)));
+                fo.Ok("save", "EntityWorkActivity", fo.WriteFile("w.xml", Work(1, 0, 0).Replace("<DebetAccountID>2<", "<DebetAccountID>1<")));
+                Assert.Equal("1", fo.Ok("wa-payout", "period", "1", Year));
             }
         }
 

@@ -110,22 +110,22 @@ namespace FO.Module_Stores
 
             string txt = "XXX";
 
-            var nVO = (from r in this.AsEnumerable().Cast<DataRow>()
+            var numbers = (from r in this.AsEnumerable().Cast<DataRow>()
                     where r.Field<int>(colStockSupplySerialNumberID) == serialNumberId
-                        select new nv<string, string, string>(r.ConvertField<string>(colRegistrationNumber), r.ConvertField<string>(colSerialNumber), r.ConvertField<string>(colPartNumber))
+                        select new SerialNumberParts<string, string, string>(r.ConvertField<string>(colRegistrationNumber), r.ConvertField<string>(colSerialNumber), r.ConvertField<string>(colPartNumber))
                         ).FirstOrDefault();
             
-            if (nVO != null)
+            if (numbers != null)
             {
-                txt = nVO.SerialNumber;
+                txt = numbers.SerialNumber;
                 if (string.IsNullOrEmpty(txt))
                 {
-                    txt = nVO.RegistrationNumber;
+                    txt = numbers.RegistrationNumber;
                 }
 
                 if (string.IsNullOrEmpty(txt))
                 {
-                    txt = nVO.PartNumber;
+                    txt = numbers.PartNumber;
                 }
 
                 if (string.IsNullOrEmpty(txt))

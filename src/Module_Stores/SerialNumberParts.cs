@@ -4,9 +4,9 @@ namespace FO.Module_Stores
     /// The numbers that name one stock serial-number row, as StockSupplySerialNumberListTable
     /// selects them.
     /// </summary>
-    public class nv<TRegistrationNumber, TSerialNumber, TPartNumber>
+    public class SerialNumberParts<TRegistrationNumber, TSerialNumber, TPartNumber>
     {
-        public nv(TRegistrationNumber registrationNumber, TSerialNumber serialNumber, TPartNumber partNumber)
+        public SerialNumberParts(TRegistrationNumber registrationNumber, TSerialNumber serialNumber, TPartNumber partNumber)
         {
             RegistrationNumber = registrationNumber;
             SerialNumber = serialNumber;

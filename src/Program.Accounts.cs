@@ -10,7 +10,7 @@ using FO.Module_Accounts.Reports;
 
 namespace FO
 {
-    /// <summary>Commands of the ACC jobs (Module_Accounts).</summary>
+    /// <summary>Commands of Module_Accounts.</summary>
     public static partial class Program
     {
         /// <summary>Undeleted rows of a table, one line each, with the named columns (all when none), tab-separated.</summary>
@@ -52,7 +52,7 @@ namespace FO
                 + Environment.NewLine + "all\t" + dm.GetAllAccountAmount().ToString(CultureInfo.InvariantCulture);
         }
 
-        /// <summary>ACC-7: the club account of a stored run: the payer of its credit move, else the recipient of its debit move (0 when it has neither).</summary>
+        /// <summary>The club account of a stored run: the payer of its credit move, else the recipient of its debit move (0 when it has neither).</summary>
         static int InterestClub(AccountInterestRow head)
         {
             bool credit = !string.IsNullOrEmpty(head.InternalDocNumberCredit);

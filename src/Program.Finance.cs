@@ -19,7 +19,7 @@ namespace FO
     /// <summary>FIN: the commands of financial evidence, work activity, statistics and tools.</summary>
     public static partial class Program
     {
-        /// <summary>FIN-3: a new invoice of the account with the items of its activity FROM..TO not yet invoiced (or, with reprice or restore first, its prices).</summary>
+        /// <summary>A new invoice of the account with the items of its activity FROM..TO not yet invoiced (or, with reprice or restore first, its prices).</summary>
         static string InvoiceFromActivity(string[] a)
         {
             if (a[0] == "reprice" || a[0] == "restore")
@@ -35,7 +35,7 @@ namespace FO
         }
 
         /// <summary>
-        /// FIN-3: reprice ID jumps TARIFF [PARAPRICELIST] | reprice ID stock TARIFF: the invoice's jumps or stock issues
+        /// reprice ID jumps TARIFF [PARAPRICELIST] | reprice ID stock TARIFF: the invoice's jumps or stock issues
         /// priced by another tariff; restore ID: all its items back at their original prices. Saved with its sums; prints the items.
         /// </summary>
         static string InvoicePrices(string[] a)
@@ -70,7 +70,7 @@ namespace FO
                 + Environment.NewLine + string.Format(CultureInfo.InvariantCulture, "total {0}", invoice.TableInvoice.colSumResultPrice.Value);
         }
 
-        /// <summary>FIN-4: the invoices of an account (by tax date FROM..TO, if given) as XML.</summary>
+        /// <summary>The invoices of an account (by tax date FROM..TO, if given) as XML.</summary>
         static string InvoiceList(string[] a)
         {
             var table = new TableInvoice();
@@ -81,7 +81,7 @@ namespace FO
             return ToXml(ds);
         }
 
-        /// <summary>FIN-6: report ReportInvoiceList ID...: the invoices of the ids (a RecordTable).</summary>
+        /// <summary>report ReportInvoiceList ID...: the invoices of the ids (a RecordTable).</summary>
         static XtraReport InvoiceListReport(string[] a)
         {
             var records = new RecordTable();
@@ -89,7 +89,7 @@ namespace FO
             return new ReportInvoiceList { DataSource = records };
         }
 
-        /// <summary>FIN-8: the work activity periods; the current one is marked with *.</summary>
+        /// <summary>The work activity periods; the current one is marked with *.</summary>
         static string WorkActivityPeriods()
         {
             return string.Join(Environment.NewLine, WorkActivityPeriodManager.LoadPeriodList().Select(p =>
@@ -97,7 +97,7 @@ namespace FO
         }
 
         /// <summary>
-        /// FIN-8: the default work activity parameters, or with "current" first those of the current period;
+        /// The default work activity parameters, or with "current" first those of the current period;
         /// NAME=VALUE arguments change and save them first.
         /// </summary>
         static string WorkActivityParams(string[] a)
@@ -118,7 +118,7 @@ namespace FO
                 .Select(p => p.Name + "=" + Convert.ToString(p.GetValue(param), CultureInfo.InvariantCulture)));
         }
 
-        /// <summary>FIN-7: computes the results of a period and prints them per account.</summary>
+        /// <summary>Computes the results of a period and prints them per account.</summary>
         static string WorkActivityResults(string[] a)
         {
             int sequence = int.Parse(a[0]), year = int.Parse(a[1]);
@@ -131,7 +131,7 @@ namespace FO
             return ToXml(ds);
         }
 
-        /// <summary>FIN-9: the payout document of a period (period SEQ YEAR), of the debts to an account (debts YEAR ACCOUNT), or its refresh (refresh SEQ YEAR).</summary>
+        /// <summary>The payout document of a period (period SEQ YEAR), of the debts to an account (debts YEAR ACCOUNT), or its refresh (refresh SEQ YEAR).</summary>
         static string WorkActivityPayout(string[] a)
         {
             if (a[0] == "refresh")
@@ -156,7 +156,7 @@ namespace FO
             return id;
         }
 
-        /// <summary>FIN-11: attaches a file to a risk report.</summary>
+        /// <summary>Attaches a file to a risk report.</summary>
         static string RiskReportAttach(string[] a)
         {
             var entity = (EntityRiskReport)LoadEntity("EntityRiskReport", int.Parse(a[0]));
@@ -164,7 +164,7 @@ namespace FO
             return Saved(CheckValid(entity));
         }
 
-        /// <summary>FIN-12: the user's date interval of the economic period; FROM TO set it in the user's profile first.</summary>
+        /// <summary>The user's date interval of the economic period; FROM TO set it in the user's profile first.</summary>
         static string PeriodInterval(string[] a)
         {
             if (a.Length > 1)

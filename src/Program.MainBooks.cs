@@ -34,7 +34,7 @@ namespace FO
                 .Select(r => string.Format(CultureInfo.InvariantCulture, "account {0}: {1}% {2}", r.AccountID, r.Percent, r.Amount)));
         }
 
-        /// <summary>MB-2: the tow record of a towed flight in the other book, split by the tow pilot's share.</summary>
+        /// <summary>The tow record of a towed flight in the other book, split by the tow pilot's share.</summary>
         static string BookTow(string[] a)
         {
             EntityMainBookRecord towed = LoadBook(a[0], a[1]);
@@ -68,7 +68,7 @@ namespace FO
             return tow.TableMainBook.colNumber.GetValue<string>() + Environment.NewLine + Settlements(tow);
         }
 
-        /// <summary>MB-2/MB-3: deletes a flight with (or keeping) its tow or para record; MB-6: a para record with its flight, or keeping it.</summary>
+        /// <summary>Deletes a flight with (or keeping) its tow or para record; a para record with its flight, or keeping it.</summary>
         static string BookDelete(string[] a)
         {
             if (a[0] == "para")
@@ -87,7 +87,7 @@ namespace FO
             return "deleted";
         }
 
-        /// <summary>MB-3: links a para record to a flight and recalculates it from the flight.</summary>
+        /// <summary>Links a para record to a flight and recalculates it from the flight.</summary>
         static string BookPara(string[] a)
         {
             EntityMainBookRecord ds = LoadBook(a[0], a[1]);
@@ -109,7 +109,7 @@ namespace FO
                 + Environment.NewLine + Settlements(ds);
         }
 
-        /// <summary>MB-4: a flight by its number, or by its external number and organization.</summary>
+        /// <summary>A flight by its number, or by its external number and organization.</summary>
         static string BookFind(string[] a)
         {
             EntityMainBookRecord ds = a.Length > 1 ? EntityMainBookRecord.GetMainRecordByExternalDocNumber(a[0], int.Parse(a[1]))
@@ -119,7 +119,7 @@ namespace FO
             return string.Format("{0} {1} {2}", ds.BookType, ds.TableMainBook.colRecordID.Value, ds.TableMainBook.colNumber.Value);
         }
 
-        /// <summary>MB-5: saves a flight with a training record of the folder's task, prints the differences.</summary>
+        /// <summary>Saves a flight with a training record of the folder's task, prints the differences.</summary>
         static string BookTrain(string[] a)
         {
             EntityMainBookRecord ds = LoadBook(a[0], a[1]);
@@ -137,7 +137,7 @@ namespace FO
                 + string.Join(", ", TrainingFlightRecordAndBookDiffInfo.GetDiffList(diff).Select(d => d.Key.ToString()));
         }
 
-        /// <summary>MB-7: para jumps of a period for the invoice picker, or those of the given jump ids for the invoice.</summary>
+        /// <summary>Para jumps of a period for the invoice picker, or those of the given jump ids for the invoice.</summary>
         static string ParaJumps(string[] a)
         {
             var tbl = new DataTable("ParaJumps");
@@ -149,7 +149,7 @@ namespace FO
             return ToXml(new DataSet("ParaJumps") { Tables = { tbl } });
         }
 
-        /// <summary>MB-8: a new security code for a flight order, saved with it.</summary>
+        /// <summary>A new security code for a flight order, saved with it.</summary>
         static string OrderCode(string[] a)
         {
             var order = (EntityFlightOrder)LoadEntity("EntityFlightOrder", int.Parse(a[0]));
@@ -158,7 +158,7 @@ namespace FO
             return order.TableOrder.colSecurityCode.GetValue<string>();
         }
 
-        /// <summary>MB-10: imports flights from an OGN CSV file, the Smirak export or the flight trackers.</summary>
+        /// <summary>Imports flights from an OGN CSV file, the Smirak export or the flight trackers.</summary>
         static string Import(string[] a)
         {
             IExternalFlightDataConnector connector;
@@ -185,7 +185,7 @@ namespace FO
             return count + " new flights";
         }
 
-        /// <summary>MB-11: a copy of a TLB leg (the copy departs with the source leg's arrival fuel).</summary>
+        /// <summary>A copy of a TLB leg (the copy departs with the source leg's arrival fuel).</summary>
         static string TlbLegCopy(string[] a)
         {
             var tlb = (EntityTechnicalLogBook)LoadEntity("EntityTechnicalLogBook", int.Parse(a[0]));
@@ -194,14 +194,14 @@ namespace FO
             return Saved(CheckValid(tlb));
         }
 
-        /// <summary>MB-11: deletes a technical log book, with the flights of its legs when asked.</summary>
+        /// <summary>Deletes a technical log book, with the flights of its legs when asked.</summary>
         static string TlbDelete(string[] a)
         {
             ((EntityTechnicalLogBook)LoadEntity("EntityTechnicalLogBook", int.Parse(a[0]))).DeleteEntity(a.Length > 1 && a[1] == "flights");
             return "deleted";
         }
 
-        /// <summary>MB-12: the print list of a book's flights, optionally merging local flights.</summary>
+        /// <summary>The print list of a book's flights, optionally merging local flights.</summary>
         static string BookPrint(string[] a)
         {
             var tbl = new TableMainBookReport(EntityMainBookRecord.BookParams[Book(a[0])]);
@@ -209,7 +209,7 @@ namespace FO
             return ToXml(new DataSet("Print") { Tables = { tbl } });
         }
 
-        /// <summary>MB-13: leasing payments of flights, or of organizations in a period.</summary>
+        /// <summary>Leasing payments of flights, or of organizations in a period.</summary>
         static string Leasing(string[] a)
         {
             var tbl = new TableLeasingPayment();
@@ -220,7 +220,7 @@ namespace FO
             return ToXml(new DataSet("Leasing") { Tables = { tbl } });
         }
 
-        /// <summary>MB-14: the flights of technical log books.</summary>
+        /// <summary>The flights of technical log books.</summary>
         static string TlbFlights(string[] a)
         {
             var ds = new TlbFlightListDataSet();
@@ -228,7 +228,7 @@ namespace FO
             return ToXml(ds);
         }
 
-        /// <summary>MB-15: flight time of the engine book per airplane (bars) or per airplane and month (lines), as the chart prints it.</summary>
+        /// <summary>Flight time of the engine book per airplane (bars) or per airplane and month (lines), as the chart prints it.</summary>
         static string Chart(string[] a)
         {
             var from = CommandParam.DateTime("@FROM", Date(a[1]));
@@ -252,7 +252,7 @@ namespace FO
             return string.Join(Environment.NewLine, report.PrintingSystem.Lines);
         }
 
-        /// <summary>MB-16: reprices the named tariffs of airplanes: hour and start price by a coefficient, or the hour price to a value.</summary>
+        /// <summary>Reprices the named tariffs of airplanes: hour and start price by a coefficient, or the hour price to a value.</summary>
         static string Reprice(string[] a)
         {
             decimal value = decimal.Parse(a[1], CultureInfo.InvariantCulture);

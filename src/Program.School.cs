@@ -24,7 +24,7 @@ namespace FO
             return pairs.Select(p => p.Split('=')).Select(p => new SyncMap { InternalId = int.Parse(p[0]), FooId = int.Parse(p[1]) }).ToList();
         }
 
-        /// <summary>SCH-2: edits one task of a theory syllabus on a copy, adds a chapter there, merges it back and saves.</summary>
+        /// <summary>Edits one task of a theory syllabus on a copy, adds a chapter there, merges it back and saves.</summary>
         static string SyllabusChapter(int syllabusId, int taskId, string name, int hours)
         {
             var ds = (EntityTheorSyllabus)LoadEntity("EntityTheorSyllabus", syllabusId);
@@ -42,7 +42,7 @@ namespace FO
                 .Select(r => r.Field<int>(ds.TableChapters.colOrderNumber) + " " + r.Field<string>(ds.TableChapters.colName)));
         }
 
-        /// <summary>SCH-3: the courses and checks of an instructor that expired or expire within DAYS.</summary>
+        /// <summary>The courses and checks of an instructor that expired or expire within DAYS.</summary>
         static string StaffExpiring(int staffId, int days)
         {
             var ds = (EntityTrainingStaff)LoadEntity("EntityTrainingStaff", staffId);
@@ -50,7 +50,7 @@ namespace FO
                 .Select(r => string.Format("{0} {1} {2:yyyy-MM-dd}", t.TableName == "tblTrainingStaffCourse" ? "course" : "check", r[t.colName], r[t.colValidTo]))));
         }
 
-        /// <summary>SCH-4: fills a folder's lessons from its syllabi (or brings them in line with the syllabi).</summary>
+        /// <summary>Fills a folder's lessons from its syllabi (or brings them in line with the syllabi).</summary>
         static string FolderSyllabi(int folderId, bool sync)
         {
             var ds = (EntityTrainingFolder)LoadEntity("EntityTrainingFolder", folderId);
@@ -73,7 +73,7 @@ namespace FO
             return FolderProgress(ds);
         }
 
-        /// <summary>SCH-4: adds a flight entry to a lesson (prefilled with what remains), recomputes the lesson and saves.</summary>
+        /// <summary>Adds a flight entry to a lesson (prefilled with what remains), recomputes the lesson and saves.</summary>
         static string FolderFlight(int folderId, string taskNumber, DateTime date, int? minutes)
         {
             var ds = (EntityTrainingFolder)LoadEntity("EntityTrainingFolder", folderId);
@@ -103,7 +103,7 @@ namespace FO
             return string.Join(Environment.NewLine, lines);
         }
 
-        /// <summary>SCH-6: what the online sync of training records would send; with INTERNAL=FOO pairs, books the answer.</summary>
+        /// <summary>What the online sync of training records would send; with INTERNAL=FOO pairs, books the answer.</summary>
         static string SchoolSync(string[] maps)
         {
             var dm = new DataManagerTrainingFolder();
@@ -123,7 +123,7 @@ namespace FO
             return string.Join(Environment.NewLine, lines);
         }
 
-        /// <summary>SCH-7: a student's theory summary.</summary>
+        /// <summary>A student's theory summary.</summary>
         static string TheorSum(int folderId)
         {
             var ds = new EntityStudentTheorSum();
@@ -135,7 +135,7 @@ namespace FO
             return string.Join(Environment.NewLine, lines);
         }
 
-        /// <summary>SCH-8: the LAA training record data of a folder.</summary>
+        /// <summary>The LAA training record data of a folder.</summary>
         static string LaaTraining(int folderId)
         {
             var folder = (EntityTrainingFolder)LoadEntity("EntityTrainingFolder", folderId);
@@ -160,7 +160,7 @@ namespace FO
             return sb.ToString();
         }
 
-        /// <summary>SCH-9: the appointments of the calendar storage between two dates.</summary>
+        /// <summary>The appointments of the calendar storage between two dates.</summary>
         static string CalendarList(DateTime from, DateTime to)
         {
             var stg = CalendarDataStorage.Instance;
@@ -169,7 +169,7 @@ namespace FO
                 "{0} {1:yyyy-MM-dd HH:mm}-{2:HH:mm} label {3} {4} [{5}]", AppointmentName(a), a.Start, a.End, a.LabelKey, a.Subject, string.Join(",", a.ResourceIds))));
         }
 
-        /// <summary>SCH-9: a calendar entry by its id; a flight order, an aggregate limit or a defect (CalendarID 0) by the record it shows.</summary>
+        /// <summary>A calendar entry by its id; a flight order, an aggregate limit or a defect (CalendarID 0) by the record it shows.</summary>
         static string AppointmentName(DevExpress.XtraScheduler.Appointment apt)
         {
             if (!Equals(apt.Id, 0))
@@ -178,7 +178,7 @@ namespace FO
             return (label == (int)CalendarLabelTypes.AirplaneLimit ? "aggregate " : label == (int)CalendarLabelTypes.CrewMemberLimit ? "defect " : "order ") + apt.RelatedRecordId();
         }
 
-        /// <summary>SCH-9: calendar-move [order|aggregate|defect] ID START END: drags an appointment of the storage to a new time; the storage's handlers check and save it; prints the stored time.</summary>
+        /// <summary>calendar-move [order|aggregate|defect] ID START END: drags an appointment of the storage to a new time; the storage's handlers check and save it; prints the stored time.</summary>
         static string CalendarMove(string[] a)
         {
             string name = string.Join(" ", a.Take(a.Length - 2));
@@ -197,7 +197,7 @@ namespace FO
             return string.Format(CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm}-{1:HH:mm}", moved.Start, moved.End);
         }
 
-        /// <summary>SCH-10: a new airplane reservation, checked for limits, account, qualifications and conflicts, then saved.</summary>
+        /// <summary>A new airplane reservation, checked for limits, account, qualifications and conflicts, then saved.</summary>
         static string Reserve(int airplaneId, int pilotId, int activityId, DateTime start, DateTime end, int pilot2Id)
         {
             var ds = new EntityCalendarEvent();
@@ -224,7 +224,7 @@ namespace FO
             return row.CalendarID + (flags.Any() ? " " + string.Join(", ", flags) : "");
         }
 
-        /// <summary>SCH-11: what the online calendar sync would send; with CALENDARID=FOOID pairs, books the answer and clears the delete queue.</summary>
+        /// <summary>What the online calendar sync would send; with CALENDARID=FOOID pairs, books the answer and clears the delete queue.</summary>
         static string CalendarSync(string[] maps)
         {
             var dm = new DataManagerCalendar();
@@ -237,7 +237,7 @@ namespace FO
         }
 
         /// <summary>
-        /// SCH-12: prints a calendar report: day or week (of DATE) or the weight and balance of a reservation.
+        /// Prints a calendar report: day or week (of DATE) or the weight and balance of a reservation.
         /// The scheduler reports' stand-in keeps settings only: their visible time and the reservations
         /// in it are printed with the text the reports' display-text handler gives them.
         /// </summary>
@@ -271,7 +271,7 @@ namespace FO
         }
 
         /// <summary>
-        /// SCH-13: fills a maintenance requirement from an airplane and the aggregates report of all
+        /// Fills a maintenance requirement from an airplane and the aggregates report of all
         /// airplanes (its expired rows selected, as the report does).
         /// </summary>
         static string CamoFill(int requirementId, int airplaneId)
@@ -298,7 +298,7 @@ namespace FO
             return string.Join(Environment.NewLine, lines);
         }
 
-        /// <summary>SCH-14: TAT reminders for the airplanes idle longer than DAYS.</summary>
+        /// <summary>TAT reminders for the airplanes idle longer than DAYS.</summary>
         static string TatReminders(int days, IEnumerable<int> airplaneIds)
         {
             var ids = TatReminderGenerator.GenerateEntities(airplaneIds, days).ToArray();

@@ -10,7 +10,7 @@ using FO.POHODA;
 
 namespace FO
 {
-    /// <summary>Commands of the SRV jobs: service orders, mechanics, service calendar and POHODA.</summary>
+    /// <summary>Commands of service orders, mechanics, service calendar and POHODA.</summary>
     public static partial class Program
     {
         static EntityServOrder ServOrder(string id)
@@ -37,7 +37,7 @@ namespace FO
             return string.Join(Environment.NewLine, lines);
         }
 
-        /// <summary>SRV-1: servorder ID plan | note TEXT | image WORKITEM FILE [NOTE]: adds a plan item (AddPlanItem, saved), a note (SaveOnlyNotes) or a work item's image (SaveOnlyWorkItemImages).</summary>
+        /// <summary>servorder ID plan | note TEXT | image WORKITEM FILE [NOTE]: adds a plan item (AddPlanItem, saved), a note (SaveOnlyNotes) or a work item's image (SaveOnlyWorkItemImages).</summary>
         static string ServOrderCommand(string[] a)
         {
             EntityServOrder order = ServOrder(a[0]);
@@ -62,7 +62,7 @@ namespace FO
             return text;
         }
 
-        /// <summary>SRV-2: servwork ORDER WORKITEM WORKER FROM TO [complete] [checked] [na] [item=JOBCARDITEM...] [note=TEXT] | servwork ORDER move RECORD WORKITEM [ORDER2] | servwork ORDER delete RECORD
+        /// <summary>servwork ORDER WORKITEM WORKER FROM TO [complete] [checked] [na] [item=JOBCARDITEM...] [note=TEXT] | servwork ORDER move RECORD WORKITEM [ORDER2] | servwork ORDER delete RECORD
         /// | servwork ORDER item PIN NAME [critical]: a mechanic logged in by PIN adds a work item (AddWorkItemFromWorker), saved.</summary>
         static string ServWorkCommand(string[] a)
         {
@@ -108,7 +108,7 @@ namespace FO
             return ServWorkItems(order);
         }
 
-        /// <summary>SRV-3: servjobcard ORDER WORKITEM: the job card of the work item with the progress of its items.</summary>
+        /// <summary>servjobcard ORDER WORKITEM: the job card of the work item with the progress of its items.</summary>
         static string ServJobCardCommand(string[] a)
         {
             EntityServJobCard card = ServOrder(a[0]).GetWorkItemJobCardWithProgress(int.Parse(a[1]), new JobCardWorkRecordItem[0], true);
@@ -119,7 +119,7 @@ namespace FO
                 r[t.colServJobCardItemID], r[t.colName], r[t.colExecutedWorkerID], r[t.colInspectedWorkerID], r[t.colInspectedCount], r[t.colIsNA], r[t.colWorkRecordCount], r[t.colWRNote])));
         }
 
-        /// <summary>SRV-4: servpart ORDER WORKITEM NAME AMOUNT UNITPRICE [UNIT] [STOCKID [STOREID]]: a part from the FO store or, with ServUseExternalSystem, a POHODA issue slip.</summary>
+        /// <summary>servpart ORDER WORKITEM NAME AMOUNT UNITPRICE [UNIT] [STOCKID [STOREID]]: a part from the FO store or, with ServUseExternalSystem, a POHODA issue slip.</summary>
         static string ServPartCommand(string[] a)
         {
             EntityServOrder order = ServOrder(a[0]);
@@ -145,7 +145,7 @@ namespace FO
                 .Concat(new[] { string.Format(CultureInfo.InvariantCulture, "order price {0:0.##}", order.TableServOrder.colTotalPrice.GetValue<decimal>()) }));
         }
 
-        /// <summary>SRV-5: servissue ORDER workitems|documents|parts: one POHODA issue slip of the order's rows; prints its number.</summary>
+        /// <summary>servissue ORDER workitems|documents|parts: one POHODA issue slip of the order's rows; prints its number.</summary>
         static string ServIssueCommand(string[] a)
         {
             EntityServOrder order = ServOrder(a[0]);
@@ -167,7 +167,7 @@ namespace FO
             return "issue slip " + number;
         }
 
-        /// <summary>SRV-6: servtopohoda ORDER [NUMBERSERIES]: sends the order to POHODA as a contract.</summary>
+        /// <summary>servtopohoda ORDER [NUMBERSERIES]: sends the order to POHODA as a contract.</summary>
         static string ServToPohodaCommand(string[] a)
         {
             EntityServOrder order = ServOrder(a[0]);
@@ -176,7 +176,7 @@ namespace FO
             return string.Format("contract {0} (POHODA id {1})", order.TableServOrder.colExternalDocNumber.GetValue<string>(), order.TableServOrder.colExternalID.GetValue<int>());
         }
 
-        /// <summary>SRV-7: pohodacontracts [NUMBER...]: lists the POHODA contracts not yet imported; with numbers, imports those as orders.</summary>
+        /// <summary>pohodacontracts [NUMBER...]: lists the POHODA contracts not yet imported; with numbers, imports those as orders.</summary>
         static string PohodaContractsCommand(string[] a)
         {
             TablePohodaZak zak = ZAK.LoadContracts(new DataManagerServOrder().GetExternalNumbers());
@@ -190,7 +190,7 @@ namespace FO
             return "imported " + a.Length;
         }
 
-        /// <summary>SRV-8: servexternal ORDER: the POHODA documents (bank, cash, invoices) of the order's contract.</summary>
+        /// <summary>servexternal ORDER: the POHODA documents (bank, cash, invoices) of the order's contract.</summary>
         static string ServExternalCommand(string[] a)
         {
             EntityServOrder order = ServOrder(a[0]);
@@ -200,7 +200,7 @@ namespace FO
                 PhDocType.GetName(r.ConvertField<int>("DocType")), r["ExternalDocNumber"], r["Date"], r["Subject"], r["Price"])));
         }
 
-        /// <summary>SRV-9: servstore [STORE | sn PART]: the stores, the parts of a store (0: all) or the serial numbers of a part, from FO or POHODA.</summary>
+        /// <summary>servstore [STORE | sn PART]: the stores, the parts of a store (0: all) or the serial numbers of a part, from FO or POHODA.</summary>
         static string ServStoreCommand(string[] a)
         {
             if (a.Length == 0)
@@ -211,7 +211,7 @@ namespace FO
                 p.ID, p.Name, p.PlaceName, p.Amount, p.Unit, p.UnitPrice, p.StockSnType)));
         }
 
-        /// <summary>SRV-10: servengcheck ORDER [FIELD=VALUE...]: sets and prints the engine-run check of an order.</summary>
+        /// <summary>servengcheck ORDER [FIELD=VALUE...]: sets and prints the engine-run check of an order.</summary>
         static string ServEngCheckCommand(string[] a)
         {
             var dm = new DataManagerServOrder();
@@ -234,7 +234,7 @@ namespace FO
             return string.Join(Environment.NewLine, EngCheck.FIELD_NAMES.Select(f => f + "=" + check.GetFieldValue(f)));
         }
 
-        /// <summary>SRV-14: servhours WORKER FROM TO | servhours WORKER YEAR MONTH: hours of a mechanic per day with the records.</summary>
+        /// <summary>servhours WORKER FROM TO | servhours WORKER YEAR MONTH: hours of a mechanic per day with the records.</summary>
         static string ServHoursCommand(string[] a)
         {
             var report = new EntityServWorkerReport();
@@ -249,7 +249,7 @@ namespace FO
                 .Concat(d.AsEnumerable().Select(r => string.Format(CultureInfo.InvariantCulture, "  {0:yyyy-MM-dd HH:mm}-{1:HH:mm} {2:0.##} h {3} {4} / {5}", r[d.colTimeFrom], r[d.colTimeTo], r[d.colHours], r[d.colRegistration], r[d.colServOrderName], r[d.colWorkItemName]))));
         }
 
-        /// <summary>SRV-15: servcalendar FROM TO [orders|events|aggregates...] | servcalendar drag|resize order|plan|event ID [PLANITEM] FROM TO [RESOURCE]: the calendar's appointments; moves one.</summary>
+        /// <summary>servcalendar FROM TO [orders|events|aggregates...] | servcalendar drag|resize order|plan|event ID [PLANITEM] FROM TO [RESOURCE]: the calendar's appointments; moves one.</summary>
         static string ServCalendarCommand(string[] a)
         {
             var dm = new DataManagerServCalendar();
@@ -276,7 +276,7 @@ namespace FO
                 .Concat(storage.Storage.AppointmentDependencies.Items.Select(d => string.Format("dependency {0} -> {1}", d.ParentId, d.DependentId))));
         }
 
-        /// <summary>SRV-18: servmr REQUIREMENT: a new order filled from a CAMO maintenance requirement (airplane and its hours, work items
+        /// <summary>servmr REQUIREMENT: a new order filled from a CAMO maintenance requirement (airplane and its hours, work items
         /// from its items and future items with job cards and the airplane's prices), saved.</summary>
         static string ServFromRequirementCommand(string[] a)
         {
@@ -288,7 +288,7 @@ namespace FO
                 order.TableServOrder.colHandoverHours.Value, order.TableServOrder.colHandoverTOs.Value) + Environment.NewLine + ServWorkItems(order);
         }
 
-        /// <summary>SRV-17: report ReportServOrderTakeover ORDER: the takeover protocol of an order.</summary>
+        /// <summary>report ReportServOrderTakeover ORDER: the takeover protocol of an order.</summary>
         static DevExpress.XtraReports.UI.XtraReport TakeoverReport(string[] a)
         {
             return new ReportServOrderTakeover { DataSource = ServOrder(a[0]) };

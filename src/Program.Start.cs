@@ -13,7 +13,7 @@ using FO.Users;
 
 namespace FO
 {
-    /// <summary>Commands of the START jobs: settings, users, periods, lists, infrastructure.</summary>
+    /// <summary>Commands of settings, users, periods, lists, infrastructure.</summary>
     public static partial class Program
     {
         static string Format(object value)
@@ -21,7 +21,7 @@ namespace FO
             return Convert.ToString(value, CultureInfo.InvariantCulture);
         }
 
-        /// <summary>START-2: settings [NAME VALUE]... sets the named CommonSettings, saves and reloads; prints all simple settings.</summary>
+        /// <summary>settings [NAME VALUE]... sets the named CommonSettings, saves and reloads; prints all simple settings.</summary>
         static string SettingsCommand(string[] a)
         {
             var props = typeof(CommonSettings).GetProperties(BindingFlags.Public | BindingFlags.Instance)
@@ -43,7 +43,7 @@ namespace FO
             return string.Join(Environment.NewLine, props.Select(p => p.Name + "=" + Format(p.GetValue(CommonSettings.Instance))));
         }
 
-        /// <summary>START-3: user list | save NAME PIN [ID] [OBJECTID=LEVEL...] | show ID | copy ID NAME PIN | delete ID | profile ID [LCID] | accounts ACCOUNTID | pin ACCOUNTID [PIN|delete].</summary>
+        /// <summary>user list | save NAME PIN [ID] [OBJECTID=LEVEL...] | show ID | copy ID NAME PIN | delete ID | profile ID [LCID] | accounts ACCOUNTID | pin ACCOUNTID [PIN|delete].</summary>
         static string UserCommand(string[] a)
         {
             var dm = new UserDataManager();
@@ -119,7 +119,7 @@ namespace FO
             throw new ArgumentException("user list|save|show|copy|delete|profile|accounts|pin");
         }
 
-        /// <summary>START-4: worker PIN: logs the service worker in, prints who, logs out.</summary>
+        /// <summary>worker PIN: logs the service worker in, prints who, logs out.</summary>
         static string WorkerCommand(string[] a)
         {
             if (!WorkerLogin.Login(a[0]))
@@ -130,7 +130,7 @@ namespace FO
             return text + Environment.NewLine + "logged out: " + (WorkerLogin.CurrentWorker == null);
         }
 
-        /// <summary>START-5: period [YEAR [current]]: creates the year's database when missing; prints the years.</summary>
+        /// <summary>period [YEAR [current]]: creates the year's database when missing; prints the years.</summary>
         static string PeriodCommand(string[] a)
         {
             if (a.Length > 0)
@@ -155,7 +155,7 @@ namespace FO
             return prop.GetValue(null);
         }
 
-        /// <summary>START-6: list NAME [FILE.xml]: prints a list; with a file, its rows go into the list (checked as the list form does) and Update saves them.</summary>
+        /// <summary>list NAME [FILE.xml]: prints a list; with a file, its rows go into the list (checked as the list form does) and Update saves them.</summary>
         static string ListCommand(string[] a)
         {
             object manager = ListManagerByName(a[0]);
@@ -192,7 +192,7 @@ namespace FO
             return ToXml(table.DataSet);
         }
 
-        /// <summary>START-6: lookup airplane REG [DATE] | tariff CODE | account ID | accounts TYPEID... | list NAME KEY [COLUMN]</summary>
+        /// <summary>lookup airplane REG [DATE] | tariff CODE | account ID | accounts TYPEID... | list NAME KEY [COLUMN]</summary>
         static string LookupCommand(string[] a)
         {
             switch (a[0].ToLowerInvariant())
@@ -222,7 +222,7 @@ namespace FO
             throw new ArgumentException("lookup airplane|tariff|account|accounts|list");
         }
 
-        /// <summary>START-8: task-prices fixed ID... | coef COEF fixed|hourly|both | set PRICE fixed|hourly|both | fc; saves the list and prints it with average hours.</summary>
+        /// <summary>task-prices fixed ID... | coef COEF fixed|hourly|both | set PRICE fixed|hourly|both | fc; saves the list and prints it with average hours.</summary>
         static string TaskPricesCommand(string[] a)
         {
             MaintenanceTaskListManager list = GlobalLists.MaintenanceTaskList;
@@ -244,7 +244,7 @@ namespace FO
                 "{0} {1}: price {2}, hourly {3}, hours {4}, FC {5}/{6}, avg hours {7}", r[t.colMaintenanceTaskID], r[t.colNameAndAssignment], r[t.colPrice], r[t.colHourlyPrice], r[t.colRequiredHours], r[t.colPriceFC], r[t.colHourlyPriceFC], r[t.colAvgHours])));
         }
 
-        /// <summary>START-9: usage KIND ID...: the documents (or the delete guard's text) that use an item.</summary>
+        /// <summary>usage KIND ID...: the documents (or the delete guard's text) that use an item.</summary>
         static string UsageCommand(string[] a)
         {
             IEnumerable<string> used;
@@ -303,7 +303,7 @@ namespace FO
             return used ? new[] { Text(error) } : null;
         }
 
-        /// <summary>START-10: docnum SERIES [YEAR | exists NUMBER]: next free number of a DocNumberLineManagers series, or whether a number exists.</summary>
+        /// <summary>docnum SERIES [YEAR | exists NUMBER]: next free number of a DocNumberLineManagers series, or whether a number exists.</summary>
         static string DocNumCommand(string[] a)
         {
             FieldInfo field = typeof(Gen.DocNumberLineManagers).GetField(a[0], BindingFlags.Public | BindingFlags.Static | BindingFlags.IgnoreCase);
@@ -316,7 +316,7 @@ namespace FO
             return line.GetNextDocNumber(a.Length > 1 ? int.Parse(a[1]) : EconomicalPeriodManager.Current.Year);
         }
 
-        /// <summary>START-11: lock DATE | lock cancel | lock level LEVEL TABLE KEYCOLUMN ID...</summary>
+        /// <summary>lock DATE | lock cancel | lock level LEVEL TABLE KEYCOLUMN ID...</summary>
         static string LockCommand(string[] a)
         {
             if (a.Length > 0 && a[0] == "level")
@@ -329,7 +329,7 @@ namespace FO
                 : string.Format("locked to {0:yyyy-MM-dd} by {1}", Gen.LockingManager.LockDate, Gen.LockingManager.LockedBy);
         }
 
-        /// <summary>START-12: backup [ZIP] writes the backup (default: suggested name in the backup folder) and lists its entries; restore ZIP.</summary>
+        /// <summary>backup [ZIP] writes the backup (default: suggested name in the backup folder) and lists its entries; restore ZIP.</summary>
         static string BackupCommand(string[] a)
         {
             string zip = a.Length > 0 ? a[0] : Desktop.Backup.BackupManager.SuggestBackupFileName();
@@ -348,7 +348,7 @@ namespace FO
                 .Select(f => f.Substring(db.Length + 1).Replace('\\', '/')).OrderBy(n => n));
         }
 
-        /// <summary>START-13: attach ENTITY ID [add FILE... | delete ATTACHMENTID...]: the entity's attachments; attach sync [done]: files and deletions waiting for the sync.</summary>
+        /// <summary>attach ENTITY ID [add FILE... | delete ATTACHMENTID...]: the entity's attachments; attach sync [done]: files and deletions waiting for the sync.</summary>
         static string AttachCommand(string[] a)
         {
             var dm = new FileStore.DataManagerFileAttachment();
@@ -388,7 +388,7 @@ namespace FO
                 r.FileAttachmentID, r.FileName, r.FileSize, r.WorkAreaKey, r.UniqueID, r.IsSynchronized)));
         }
 
-        /// <summary>START-14: image save FILE | load NAME... | copy NAME | delete NAME | erase | list.</summary>
+        /// <summary>image save FILE | load NAME... | copy NAME | delete NAME | erase | list.</summary>
         static string ImageCommand(string[] a)
         {
             switch (a[0].ToLowerInvariant())
@@ -420,7 +420,7 @@ namespace FO
             throw new ArgumentException("image save|load|copy|delete|erase|list");
         }
 
-        /// <summary>START-15: online test | online token [YEAR VERSION]: asks the FO online service (FooServiceUrl).</summary>
+        /// <summary>online test | online token [YEAR VERSION]: asks the FO online service (FooServiceUrl).</summary>
         static string OnlineCommand(string[] a)
         {
             var communicator = new Online.ServiceCommunicator();
@@ -438,7 +438,7 @@ namespace FO
             return security == null ? text : text + Environment.NewLine + "token " + security.SecurityToken;
         }
 
-        /// <summary>START-16: messages [sync]: the web messages and those changed for the service; with sync, marks them sent.</summary>
+        /// <summary>messages [sync]: the web messages and those changed for the service; with sync, marks them sent.</summary>
         static string MessagesCommand(string[] a)
         {
             var dm = new Online.DataManagerFooMessage();
@@ -451,7 +451,7 @@ namespace FO
                 + Environment.NewLine + "changed for the service: " + changed;
         }
 
-        /// <summary>START-17: licence order [Full|Upgrade] [MODULE...] | data VERSION HWID YEAR... | response STATUS [ERROR...] | version FILE.xml</summary>
+        /// <summary>licence order [Full|Upgrade] [MODULE...] | data VERSION HWID YEAR... | response STATUS [ERROR...] | version FILE.xml</summary>
         static string LicenceCommand(string[] a)
         {
             switch (a[0].ToLowerInvariant())
@@ -482,7 +482,7 @@ namespace FO
             throw new ArgumentException("licence order|data|response|version");
         }
 
-        /// <summary>START-18: interchange lessor|service FILE AIRPLANEID... [--all]: exports the airplanes' flights.</summary>
+        /// <summary>interchange lessor|service FILE AIRPLANEID... [--all]: exports the airplanes' flights.</summary>
         static string InterchangeCommand(string[] a)
         {
             var exporter = new Interchange.InterchangeExporter();
@@ -491,7 +491,7 @@ namespace FO
             return "exported: " + string.Join(", ", exporter.ExportedRegistrations);
         }
 
-        /// <summary>START-19: layout save REPORTCLASS NAME [DISPLAYNAME] [primary] | list REPORTCLASS | load ID | primary ID | delete ID</summary>
+        /// <summary>layout save REPORTCLASS NAME [DISPLAYNAME] [primary] | list REPORTCLASS | load ID | primary ID | delete ID</summary>
         static string LayoutCommand(string[] a)
         {
             var dm = new Print.DataManagerUserReport();
@@ -533,7 +533,7 @@ namespace FO
             throw new ArgumentException("layout save|list|load|primary|delete");
         }
 
-        /// <summary>START-20: aircraft list | add NAME [FROMNAME] | xml NAME | delete ID: the weight-and-balance library.</summary>
+        /// <summary>aircraft list | add NAME [FROMNAME] | xml NAME | delete ID: the weight-and-balance library.</summary>
         static string AircraftCommand(string[] a)
         {
             var list = FlightBalance.Utility.AircraftLibrary.AircraftList;

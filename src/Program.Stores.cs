@@ -28,7 +28,7 @@ namespace FO
             return move;
         }
 
-        /// <summary>STO-2: a receipt (SP), issue (SV) or transfer (SR) from XML; an existing StockMovementID edits it.</summary>
+        /// <summary>A receipt (SP), issue (SV) or transfer (SR) from XML; an existing StockMovementID edits it.</summary>
         static string StockMove(string kindCode, string file)
         {
             XElement element = XDocument.Load(file).Root.Element(StockMovementTable.TABLE_NAME);
@@ -72,7 +72,7 @@ namespace FO
             return place;
         }
 
-        /// <summary>STO-3: a place from XML (PlaceLevel 1 house, 2 department, 3 record place with opening amounts).</summary>
+        /// <summary>A place from XML (PlaceLevel 1 house, 2 department, 3 record place with opening amounts).</summary>
         static string StockPlaceSave(string file)
         {
             XElement root = XDocument.Load(file).Root;
@@ -117,7 +117,7 @@ namespace FO
             return sb.ToString().TrimEnd();
         }
 
-        /// <summary>STO-4: rebuilds the balances of one record place or of all.</summary>
+        /// <summary>Rebuilds the balances of one record place or of all.</summary>
         static string StockConsolidate(string[] a)
         {
             if (a.Length > 0)
@@ -128,7 +128,7 @@ namespace FO
                 .Select(p => "place " + p + Environment.NewLine + StockBalances(p)));
         }
 
-        /// <summary>STO-5: per supply the opening balance at FROM, the movements to TO with running balances, the closing balance.</summary>
+        /// <summary>Per supply the opening balance at FROM, the movements to TO with running balances, the closing balance.</summary>
         static string StockActivity(int placeId, DateTime from, DateTime to)
         {
             var activity = new EntityStockPlaceActivity { From = from, To = to };
@@ -145,7 +145,7 @@ namespace FO
             return sb.ToString().TrimEnd();
         }
 
-        /// <summary>STO-6: houses, their departments and record places.</summary>
+        /// <summary>Houses, their departments and record places.</summary>
         static string StockTree()
         {
             StockStructureManager list = StockStructure.List;
@@ -169,7 +169,7 @@ namespace FO
             return sb.ToString().TrimEnd();
         }
 
-        /// <summary>STO-6: the quantity of a supply over all record places, or in one place (and serial number).</summary>
+        /// <summary>The quantity of a supply over all record places, or in one place (and serial number).</summary>
         static string StockAmount(string[] a)
         {
             var dm = new DataManagerStockSupply();
@@ -181,7 +181,7 @@ namespace FO
                 amount(true, false), amount(false, false), amount(true, true), amount(false, true));
         }
 
-        /// <summary>STO-7: generates the excise tax (formula A or B) of the supplies for FROM..TO, then lists it.</summary>
+        /// <summary>Generates the excise tax (formula A or B) of the supplies for FROM..TO, then lists it.</summary>
         static string ConsumTaxGenerate(string[] a)
         {
             ConsumTaxParam prm = ConsumTaxParam.Default;
@@ -197,7 +197,7 @@ namespace FO
             return ConsumTaxList();
         }
 
-        /// <summary>STO-7: the stored excise records with their movements.</summary>
+        /// <summary>The stored excise records with their movements.</summary>
         static string ConsumTaxList()
         {
             var ds = new EntityConsumTax();
@@ -210,7 +210,7 @@ namespace FO
             return sb.ToString().TrimEnd();
         }
 
-        /// <summary>STO-8: report ReportConsumTaxMoveRecords YEAR SUPPLY FLIGHTSUPPLY [FLIGHTTYPE...]: the yearly excise ledger of a supply
+        /// <summary>report ReportConsumTaxMoveRecords YEAR SUPPLY FLIGHTSUPPLY [FLIGHTTYPE...]: the yearly excise ledger of a supply
         /// (flights of the types booked to FLIGHTSUPPLY).</summary>
         static XtraReport ConsumTaxLedger(string[] a)
         {

@@ -34,7 +34,7 @@ namespace FO
             { "copy", a => CopyEntity(a[0], int.Parse(a[1]), a.Length > 2 ? a[2] : null) },
             { "delete", a => DeleteEntity(a[0], int.Parse(a[1])) },
             { "report", a => Report(a[0], a.Skip(1).ToArray()) },
-            // START: settings, users, periods, lists, infrastructure
+            // settings, users, periods, lists, infrastructure
             { "settings", SettingsCommand },
             { "user", UserCommand },
             { "worker", WorkerCommand },
@@ -57,7 +57,7 @@ namespace FO
             { "layout", LayoutCommand },
             { "aircraft", AircraftCommand },
 
-            // ACC: accounts, airplanes, people
+            // accounts, airplanes, people
             { "org-by-ico", a => new FO.Module_Accounts.DataManagerOrganization().GetOrgAccountIDByICO(a[0]).ToString() },
             { "account-new-index", a => AccountNewIndex(a[0]) },
             { "account-statement", AccountStatement },
@@ -86,7 +86,7 @@ namespace FO
             { "camo-emails", CamoEmails },
             { "foo-access", FooAccess },
 
-            // MB: main books, flight orders
+            // main books, flight orders
             { "book-tow", BookTow },
             { "book-delete", BookDelete },
             { "book-para", BookPara },
@@ -104,7 +104,7 @@ namespace FO
             { "chart", Chart },
             { "reprice", Reprice },
 
-            // SRV: service and POHODA
+            // service and POHODA
             { "servorder", ServOrderCommand },
             { "servwork", ServWorkCommand },
             { "servjobcard", ServJobCardCommand },
@@ -121,7 +121,7 @@ namespace FO
             { "servcalendar", ServCalendarCommand },
             { "servmr", ServFromRequirementCommand },
 
-            // STO: stores
+            // stores
             { "stock-move", a => StockMove(a[0], a[1]) },
             { "stock-move-delete", a => StockMoveDelete(int.Parse(a[0])) },
             { "stock-place", a => StockPlaceSave(a[0]) },
@@ -135,7 +135,7 @@ namespace FO
             { "consumtax-generate", a => ConsumTaxGenerate(a) },
             { "consumtax-list", a => ConsumTaxList() },
 
-            // FIN: financial evidence, work activity, statistics, tools
+            // financial evidence, work activity, statistics, tools
             { "invoice", InvoiceFromActivity },
             { "invoices", InvoiceList },
             { "isdoc", a => { Module_FinancialEvidence.ISDOC.ExportInvoice((Module_FinancialEvidence.EntityInvoice)LoadEntity("EntityInvoice", int.Parse(a[0])), a[1]); return a[1]; } },
@@ -150,7 +150,7 @@ namespace FO
             { "riskreport-attach", RiskReportAttach },
             { "period-interval", PeriodInterval },
 
-            // SCH: school, calendar, CAMO
+            // school, calendar, CAMO
             { "syllabus-chapter", a => SyllabusChapter(int.Parse(a[0]), int.Parse(a[1]), a[2], a.Length > 3 ? int.Parse(a[3]) : 0) },
             { "staff-expiring", a => StaffExpiring(int.Parse(a[0]), int.Parse(a[1])) },
             { "folder-fill", a => FolderSyllabi(int.Parse(a[0]), false) },

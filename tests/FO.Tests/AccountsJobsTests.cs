@@ -6,7 +6,7 @@ using Xunit;
 
 namespace FO.Tests
 {
-    /// <summary>ACC-1 to ACC-25 (Module_Accounts) through FO.exe, and the rules under them.</summary>
+    /// <summary>The jobs of Module_Accounts, through FO.exe, and the rules under them.</summary>
     public class AccountsJobsTests
     {
         static readonly int Y = DateTime.Today.Year;
@@ -49,7 +49,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Acc01_AirplaneGoesThroughSaveShowCopyDeleteAndNeedsItsRegistration()
+        public void AirplaneGoesThroughSaveShowCopyDeleteAndNeedsItsRegistration()
         {
             using (var fo = new FoRunner())
             {
@@ -93,7 +93,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Acc02_PersonIsSavedWithExpertnessNamedFromItsNamesAndNeedsALastName()
+        public void PersonIsSavedWithExpertnessNamedFromItsNamesAndNeedsALastName()
         {
             using (var fo = new FoRunner())
             {
@@ -139,7 +139,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Acc03_OrganizationIsFoundByItsIco()
+        public void OrganizationIsFoundByItsIco()
         {
             using (var fo = new FoRunner())
             {
@@ -153,7 +153,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Acc04_OtherAccountsTakeTheNextIndexOfTheirType()
+        public void OtherAccountsTakeTheNextIndexOfTheirType()
         {
             using (var fo = new FoRunner())
             {
@@ -167,7 +167,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Acc05_StatementListsFlightIncomesWithTheSecondPilotsOwnTextAndRefusesADateOutOfPeriod()
+        public void StatementListsFlightIncomesWithTheSecondPilotsOwnTextAndRefusesADateOutOfPeriod()
         {
             using (var fo = new FoRunner())
             {
@@ -188,7 +188,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Acc06_InitialAmountIsPostedAndAChangedOneReplacesIt()
+        public void InitialAmountIsPostedAndAChangedOneReplacesIt()
         {
             using (var fo = new FoRunner())
             {
@@ -202,7 +202,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Acc07_InterestIsComputedAboveTheLimitsAndPostedAsInternalMoves()
+        public void InterestIsComputedAboveTheLimitsAndPostedAsInternalMoves()
         {
             using (var fo = new FoRunner())
             {
@@ -239,7 +239,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Acc08_LimitCheckMarksTheAggregateDueWithinItsWarningDays()
+        public void LimitCheckMarksTheAggregateDueWithinItsWarningDays()
         {
             using (var fo = new FoRunner())
             {
@@ -275,7 +275,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Acc09_PerformedMaintenanceStartsTheNextIntervalAndAggregatesCopyToAnotherAirplane()
+        public void PerformedMaintenanceStartsTheNextIntervalAndAggregatesCopyToAnotherAirplane()
         {
             using (var fo = new FoRunner())
             {
@@ -311,7 +311,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Acc10_AggregateBooksRunHobbsTotalsFromTheHobbsCorrection()
+        public void AggregateBooksRunHobbsTotalsFromTheHobbsCorrection()
         {
             using (var fo = new FoRunner())
             {
@@ -338,7 +338,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Acc11_LogBookRunsTotalsOverTheFlights()
+        public void LogBookRunsTotalsOverTheFlights()
         {
             using (var fo = new FoRunner())
             {
@@ -363,7 +363,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Acc12_TechnicalLogBookListsTheFlightsWithTheirDefects()
+        public void TechnicalLogBookListsTheFlightsWithTheirDefects()
         {
             using (var fo = new FoRunner())
             {
@@ -378,7 +378,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Acc13_PreFlightCheckRefusesAnExpiredLicenceQualificationAndTooLowABalance()
+        public void PreFlightCheckRefusesAnExpiredLicenceQualificationAndTooLowABalance()
         {
             using (var fo = new FoRunner())
             {
@@ -399,7 +399,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Acc14_PriceListAndFuelChargeOnlyOnTariffsThatUseIt()
+        public void PriceListAndFuelChargeOnlyOnTariffsThatUseIt()
         {
             using (var fo = new FoRunner())
             {
@@ -420,7 +420,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Acc15_OnlineChangesTellTheNewBalanceAndTheAirplanesRinFromItsOwnColumns()
+        public void OnlineChangesTellTheNewBalanceAndTheAirplanesRinFromItsOwnColumns()
         {
             using (var fo = new FoRunner())
             {
@@ -449,7 +449,7 @@ namespace FO.Tests
             + "<CheckerKey>flightFlagsChecker</CheckerKey><OperatorKey>OR</OperatorKey><DaysCount>90</DaysCount><MinLandingsCount>3</MinLandingsCount><UseLandingsCount>true</UseLandingsCount></QualificationRRCheckerParam>";
 
         [Fact]
-        public void Acc16_QualificationNeedsItsLandingsInTheWindowAndItsDate()
+        public void QualificationNeedsItsLandingsInTheWindowAndItsDate()
         {
             using (var fo = new FoRunner())
             {
@@ -499,7 +499,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Acc17_BulkProlongMovesOnlyTheChosenPeople()
+        public void BulkProlongMovesOnlyTheChosenPeople()
         {
             using (var fo = new FoRunner())
             {
@@ -516,7 +516,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Acc18_PilotLogBookListsThePilotsFlightsWithTheirSummary()
+        public void PilotLogBookListsThePilotsFlightsWithTheirSummary()
         {
             using (var fo = new FoRunner())
             {
@@ -535,7 +535,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Acc19_FlightTimeSummarySumsByKindAndTypeAndStoredTotalsFollowSavedFlights()
+        public void FlightTimeSummarySumsByKindAndTypeAndStoredTotalsFollowSavedFlights()
         {
             using (var fo = new FoRunner())
             {
@@ -560,7 +560,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Acc20_ParaLogBookNumbersTheJumpsAndSumsTheFreeFall()
+        public void ParaLogBookNumbersTheJumpsAndSumsTheFreeFall()
         {
             using (var fo = new FoRunner())
             {
@@ -578,7 +578,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Acc21_GdprErasesAPersonAndAnOrganizationAndSavesThem()
+        public void GdprErasesAPersonAndAnOrganizationAndSavesThem()
         {
             using (var fo = new FoRunner())
             {
@@ -596,7 +596,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Acc22_WorkDutyYearIsCreatedOnceFromTheMemberTariff()
+        public void WorkDutyYearIsCreatedOnceFromTheMemberTariff()
         {
             using (var fo = new FoRunner())
             {
@@ -615,7 +615,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Acc23_MemberAndAddressListsHoldTheChosenPeople()
+        public void MemberAndAddressListsHoldTheChosenPeople()
         {
             using (var fo = new FoRunner())
             {
@@ -633,7 +633,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Acc25_WebAccessIsGrantedAndWithdrawnAndLoginNamesFromTheEmailsStandTwice()
+        public void WebAccessIsGrantedAndWithdrawnAndLoginNamesFromTheEmailsStandTwice()
         {
             using (var fo = new FoRunner())
             {
@@ -648,7 +648,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Acc24_EmailListsOfAccountsAndOfTheAirplanesOrganizations()
+        public void EmailListsOfAccountsAndOfTheAirplanesOrganizations()
         {
             using (var fo = new FoRunner())
             {

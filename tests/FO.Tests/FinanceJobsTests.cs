@@ -7,7 +7,7 @@ using Xunit;
 
 namespace FO.Tests
 {
-    /// <summary>FIN-1 to FIN-12 (financial evidence, work activity, statistics, tools), through FO.exe.</summary>
+    /// <summary>The jobs of financial evidence, work activity, statistics, tools, through FO.exe.</summary>
     public class FinanceJobsTests
     {
         static readonly string Period = "FO_" + DateTime.Today.Year;
@@ -36,7 +36,7 @@ namespace FO.Tests
         static object Balance(FoRunner fo, int account) => fo.Sql(Period, "SELECT AmountActual FROM tblAccount WHERE AccountID=" + account);
 
         [Fact]
-        public void Fin1BankMovePostsItsSettlementsToAccountsAndItsDeleteTakesThemBack()
+        public void BankMovePostsItsSettlementsToAccountsAndItsDeleteTakesThemBack()
         {
             using (var fo = new FoRunner())
             {
@@ -62,7 +62,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Fin2InternalMoveMovesMoneyFromPayersToRecipientsAndMustBalanceBothSides()
+        public void InternalMoveMovesMoneyFromPayersToRecipientsAndMustBalanceBothSides()
         {
             using (var fo = new FoRunner())
             {
@@ -92,7 +92,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Fin3InvoiceTakesBankAndCashItemsOfTheAccountOnceEvenWithTheSameIds()
+        public void InvoiceTakesBankAndCashItemsOfTheAccountOnceEvenWithTheSameIds()
         {
             using (var fo = new FoRunner())
             {
@@ -121,7 +121,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Fin3FlightSettlementOfTheAccountBecomesALineWithTheFlightsVat()
+        public void FlightSettlementOfTheAccountBecomesALineWithTheFlightsVat()
         {
             using (var fo = new FoRunner())
             {
@@ -142,7 +142,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Fin3AdvancesOfBankAndCashKeepTheirOwnAdvanceAmount()
+        public void AdvancesOfBankAndCashKeepTheirOwnAdvanceAmount()
         {
             using (var fo = new FoRunner())
             {
@@ -157,7 +157,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Fin3RestoringPricesOfOneKindLeavesTheLinesOfTheOtherKind()
+        public void RestoringPricesOfOneKindLeavesTheLinesOfTheOtherKind()
         {
             using (var fo = new FoRunner())
             {
@@ -198,7 +198,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Fin4InvoiceListOfAnAccountByTaxDate()
+        public void InvoiceListOfAnAccountByTaxDate()
         {
             using (var fo = new FoRunner())
             {
@@ -212,7 +212,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Fin5IsdocExportWritesOneLinePerVatRate()
+        public void IsdocExportWritesOneLinePerVatRate()
         {
             using (var fo = new FoRunner())
             {
@@ -227,7 +227,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Fin6InvoiceListReportPrintsEachInvoiceWithItsItemsAndSums()
+        public void InvoiceListReportPrintsEachInvoiceWithItsItemsAndSums()
         {
             using (var fo = new FoRunner())
             {
@@ -245,7 +245,7 @@ namespace FO.Tests
             + "<Description>Sekání trávy</Description><HoursFromDuty>{1}</HoursFromDuty><HoursToPay>{1}</HoursToPay><PointsCount>{2}</PointsCount></tblWorkActivity></E>", account, hours, points);
 
         [Fact]
-        public void Fin7WorkActivityEntriesGiveThePeriodResultOfTheAccount()
+        public void WorkActivityEntriesGiveThePeriodResultOfTheAccount()
         {
             using (var fo = new FoRunner())
             {
@@ -267,7 +267,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Fin8ClosedPeriodRefusesEntriesUntilItIsCurrentAndOpenAgain()
+        public void ClosedPeriodRefusesEntriesUntilItIsCurrentAndOpenAgain()
         {
             using (var fo = new FoRunner())
             {
@@ -289,7 +289,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Fin9PayoutDocumentOfAPeriodIsKeptAndRefreshedWithTheResults()
+        public void PayoutDocumentOfAPeriodIsKeptAndRefreshedWithTheResults()
         {
             using (var fo = new FoRunner())
             {
@@ -311,7 +311,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Fin9PayoutOfAWorkerWithNoHoursOnTwoAccountsIsKept()
+        public void PayoutOfAWorkerWithNoHoursOnTwoAccountsIsKept()
         {
             using (var fo = new FoRunner())
             {
@@ -324,7 +324,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Fin9DebtsOfMembersShortOfTheirDutyArePaidToTheNamedAccount()
+        public void DebtsOfMembersShortOfTheirDutyArePaidToTheNamedAccount()
         {
             using (var fo = new FoRunner())
             {
@@ -340,7 +340,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Fin10StatisticsDefinitionsHaveUniqueNamesAndTheirOwnDateInterval()
+        public void StatisticsDefinitionsHaveUniqueNamesAndTheirOwnDateInterval()
         {
             using (var fo = new FoRunner())
             {
@@ -360,7 +360,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Fin11RiskReportKeepsItsAttachmentsInTheFileStore()
+        public void RiskReportKeepsItsAttachmentsInTheFileStore()
         {
             using (var fo = new FoRunner())
             {
@@ -382,7 +382,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Fin12DateIntervalOfThePeriodIsKeptInTheUserProfileUnlessItIsTheWholeYear()
+        public void DateIntervalOfThePeriodIsKeptInTheUserProfileUnlessItIsTheWholeYear()
         {
             using (var fo = new FoRunner())
             {

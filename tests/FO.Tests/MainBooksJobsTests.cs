@@ -9,7 +9,7 @@ using Xunit;
 
 namespace FO.Tests
 {
-    /// <summary>MB-1 to MB-16 (main books, para book, flight orders, imports, TLB, prints), through FO.exe.</summary>
+    /// <summary>The jobs of main books, para book, flight orders, imports, TLB, prints, through FO.exe.</summary>
     public class MainBooksJobsTests
     {
         static readonly string Period = "FO_" + DateTime.Today.Year;

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace FO.Tests
 {
-    /// <summary>SCH-1 to SCH-14 (school, calendar, CAMO), through FO.exe.</summary>
+    /// <summary>The jobs of school, calendar, CAMO, through FO.exe.</summary>
     public class SchoolJobsTests
     {
         static readonly string Period = "FO_" + DateTime.Today.Year;
@@ -85,7 +85,7 @@ namespace FO.Tests
         const string FolderLink = "<tblTrainingTheorLessonFolder><TrainingTheorLessonFolderID>-1</TrainingTheorLessonFolderID><LessonSubjectID>-1</LessonSubjectID><FolderID>1</FolderID></tblTrainingTheorLessonFolder>";
 
         [Fact]
-        public void Sch01_TrainingOrgWithKindsIsSavedCopiedDeletedAndNeedsAName()
+        public void TrainingOrgWithKindsIsSavedCopiedDeletedAndNeedsAName()
         {
             using (var fo = new FoRunner())
             {
@@ -119,7 +119,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Sch02_SyllabiAreSavedCopiedWithSubChaptersAndATaskGetsAChapterThroughItsEditCopy()
+        public void SyllabiAreSavedCopiedWithSubChaptersAndATaskGetsAChapterThroughItsEditCopy()
         {
             using (var fo = new FoRunner())
             {
@@ -136,7 +136,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Sch03_InstructorCoursesAndChecksExpiringWithinDays()
+        public void InstructorCoursesAndChecksExpiringWithinDays()
         {
             using (var fo = new FoRunner())
             {
@@ -152,7 +152,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Sch04_FolderIsFilledFromSyllabiAndFlightEntriesFillItsLessons()
+        public void FolderIsFilledFromSyllabiAndFlightEntriesFillItsLessons()
         {
             using (var fo = new FoRunner())
             {
@@ -190,7 +190,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Sch05_FlightRecordListShowsSavesDeletesAndRefusesACopy()
+        public void FlightRecordListShowsSavesDeletesAndRefusesACopy()
         {
             using (var fo = new FoRunner())
             {
@@ -207,7 +207,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Sch06_SchoolSyncListsUnsentRecordsAndBooksTheOnlineIds()
+        public void SchoolSyncListsUnsentRecordsAndBooksTheOnlineIds()
         {
             using (var fo = new FoRunner())
             {
@@ -227,7 +227,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Sch07_TheoryCourseKeepsItsSubChaptersStampsItsAuditAndFillsTheFolderUntilDeleted()
+        public void TheoryCourseKeepsItsSubChaptersStampsItsAuditAndFillsTheFolderUntilDeleted()
         {
             using (var fo = new FoRunner())
             {
@@ -254,7 +254,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Sch08_LaaTrainingRecordHasTasksWithRunningTotalsAndTheorySubjects()
+        public void LaaTrainingRecordHasTasksWithRunningTotalsAndTheorySubjects()
         {
             using (var fo = new FoRunner())
             {
@@ -273,7 +273,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Sch09_CalendarStorageListsReservationsAndADragIsSavedUnlessItClashes()
+        public void CalendarStorageListsReservationsAndADragIsSavedUnlessItClashes()
         {
             using (var fo = new FoRunner())
             {
@@ -317,7 +317,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Sch10_ReservationIsCheckedForConflictsOfAirplaneAndBothPilotsAndNeedsAnActivity()
+        public void ReservationIsCheckedForConflictsOfAirplaneAndBothPilotsAndNeedsAnActivity()
         {
             using (var fo = new FoRunner())
             {
@@ -336,7 +336,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Sch11_CalendarSyncBooksOnlineIdsAndQueuesDeletedSynchronisedEvents()
+        public void CalendarSyncBooksOnlineIdsAndQueuesDeletedSynchronisedEvents()
         {
             using (var fo = new FoRunner())
             {
@@ -353,7 +353,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Sch12_CalendarReportsPrintTheDayFromSixTheWeekAndTheWeightAndBalance()
+        public void CalendarReportsPrintTheDayFromSixTheWeekAndTheWeightAndBalance()
         {
             using (var fo = new FoRunner())
             {
@@ -377,7 +377,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Sch13_MaintenanceRequirementIsFilledFromItsAirplaneAndExpiredAggregatesAndNeedsAnAirplane()
+        public void MaintenanceRequirementIsFilledFromItsAirplaneAndExpiredAggregatesAndNeedsAnAirplane()
         {
             using (var fo = new FoRunner())
             {
@@ -395,7 +395,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Sch14_TatRemindersGoToIdleAirplanesUntilOneIsSent()
+        public void TatRemindersGoToIdleAirplanesUntilOneIsSent()
         {
             using (var fo = new FoRunner())
             {

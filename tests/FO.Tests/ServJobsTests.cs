@@ -7,7 +7,7 @@ using Xunit;
 
 namespace FO.Tests
 {
-    /// <summary>SRV-1 to SRV-17: service orders, mechanics, service calendar and POHODA, through FO.exe.</summary>
+    /// <summary>The jobs of service orders, mechanics, service calendar and POHODA, through FO.exe.</summary>
     public class ServJobsTests
     {
         static readonly string Period = "FO_" + DateTime.Today.Year;

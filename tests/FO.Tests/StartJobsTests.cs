@@ -8,7 +8,7 @@ using Xunit;
 
 namespace FO.Tests
 {
-    /// <summary>START-2 to START-20 through FO.exe, then the rules under them.</summary>
+    /// <summary>The jobs through FO.exe, then the rules under them.</summary>
     public class StartJobsTests
     {
         static readonly string Period = "FO_" + DateTime.Today.Year;
@@ -45,7 +45,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Start2_SettingsAreSavedReloadedAndAnUnknownNameIsRefused()
+        public void SettingsAreSavedReloadedAndAnUnknownNameIsRefused()
         {
             using (var fo = new FoRunner())
             {
@@ -66,7 +66,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Start3_UsersAreSavedCopiedDeletedAndLogInByTheirPin()
+        public void UsersAreSavedCopiedDeletedAndLogInByTheirPin()
         {
             using (var fo = new FoRunner())
             {
@@ -101,7 +101,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Start3_EachUserWithoutAProfileGetsItsOwn()
+        public void EachUserWithoutAProfileGetsItsOwn()
         {
             using (var fo = new FoRunner())
             {
@@ -123,7 +123,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Start4_ServiceWorkerLogsInByPinAndOut()
+        public void ServiceWorkerLogsInByPinAndOut()
         {
             using (var fo = new FoRunner())
             {
@@ -136,7 +136,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Start5_NewYearGetsItsDatabaseAndCanBeOpened()
+        public void NewYearGetsItsDatabaseAndCanBeOpened()
         {
             using (var fo = new FoRunner())
             {
@@ -149,7 +149,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Start6_ListsAreUpdatedRefreshedAndLookedUp()
+        public void ListsAreUpdatedRefreshedAndLookedUp()
         {
             using (var fo = new FoRunner())
             {
@@ -180,7 +180,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Start7_LessorWithLeasingKindsIsListedAndDeleted()
+        public void LessorWithLeasingKindsIsListedAndDeleted()
         {
             using (var fo = new FoRunner())
             {
@@ -196,7 +196,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Start8_TaskPricesAreRecalculatedAndShowAverageHours()
+        public void TaskPricesAreRecalculatedAndShowAverageHours()
         {
             using (var fo = new FoRunner())
             {
@@ -218,7 +218,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Start9_DeleteGuardsNameTheDocumentsThatUseAnItem()
+        public void DeleteGuardsNameTheDocumentsThatUseAnItem()
         {
             using (var fo = new FoRunner())
             {
@@ -273,7 +273,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Start10_NextDocumentNumberFillsTheFirstGap()
+        public void NextDocumentNumberFillsTheFirstGap()
         {
             using (var fo = new FoRunner())
             {
@@ -290,7 +290,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Start11_LockDateIsSetAndCancelledAndLockLevelsAreSet()
+        public void LockDateIsSetAndCancelledAndLockLevelsAreSet()
         {
             using (var fo = new FoRunner())
             {
@@ -308,7 +308,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Start11_LockedDatesAndRecordsRefuseEditsWithoutTheirPermission()
+        public void LockedDatesAndRecordsRefuseEditsWithoutTheirPermission()
         {
             using (var fo = new FoRunner())
             {
@@ -330,7 +330,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Start12_RestoreGivesBackDatabasesFileStoreImagesAndSecureSettings()
+        public void RestoreGivesBackDatabasesFileStoreImagesAndSecureSettings()
         {
             using (var fo = new FoRunner())
             {
@@ -359,7 +359,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Start13_AttachmentsAreStoredDeletedAndQueuedForTheSync()
+        public void AttachmentsAreStoredDeletedAndQueuedForTheSync()
         {
             using (var fo = new FoRunner())
             {
@@ -392,7 +392,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Start14_ImagesAreSavedLoadedCopiedDeletedAndErased()
+        public void ImagesAreSavedLoadedCopiedDeletedAndErased()
         {
             using (var fo = new FoRunner())
             {
@@ -413,7 +413,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Start15_OnlineServiceAnswersTestAndTokenOnTheStandIn()
+        public void OnlineServiceAnswersTestAndTokenOnTheStandIn()
         {
             using (var fo = new FoRunner())
             using (var http = new Stubs.Http.HttpStandIn(fo.DataFolder, 8765))
@@ -432,7 +432,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Start16_MessagesCopyWithAttachmentsAndSyncFlagsAndLogPurge()
+        public void MessagesCopyWithAttachmentsAndSyncFlagsAndLogPurge()
         {
             using (var fo = new FoRunner())
             {
@@ -459,7 +459,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Start17_LicenceOrderTextAndServiceMessagesGoRoundTrip()
+        public void LicenceOrderTextAndServiceMessagesGoRoundTrip()
         {
             using (var fo = new FoRunner())
             {
@@ -488,7 +488,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Start18_InterchangeExportsTheAirplanesFlightsOfThePeriod()
+        public void InterchangeExportsTheAirplanesFlightsOfThePeriod()
         {
             using (var fo = new FoRunner())
             {
@@ -511,7 +511,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Start19_ReportLayoutsAreSavedListedMadePrimaryLoadedAndDeleted()
+        public void ReportLayoutsAreSavedListedMadePrimaryLoadedAndDeleted()
         {
             using (var fo = new FoRunner())
             {
@@ -528,7 +528,7 @@ namespace FO.Tests
         }
 
         [Fact]
-        public void Start20_AircraftLibraryKeepsBuiltInsAndAddsAndDeletesOwn()
+        public void AircraftLibraryKeepsBuiltInsAndAddsAndDeletesOwn()
         {
             using (var fo = new FoRunner())
             {

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace FO.Tests
 {
-    /// <summary>START-1 and the generic entity commands, through FO.exe.</summary>
+    /// <summary>The start and the generic entity commands, through FO.exe.</summary>
     public class StartTests
     {
         static readonly string Period = "FO_" + DateTime.Today.Year;

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace FO.Tests
 {
-    /// <summary>STO-1 to STO-8 (Module_Stores) through FO.exe, then the rules they rest on.</summary>
+    /// <summary>The jobs of Module_Stores, through FO.exe, then the rules they rest on.</summary>
     public class StoresJobsTests
     {
         static readonly int Year = DateTime.Today.Year;

@@ -31,7 +31,7 @@ namespace FO.Module_Accounts
 			foreach (AccountingEntry entry in entries)
 			{
 				// Zero amounts are skipped so that no UPDATE is sent for them.
-				if (entry.Amount != (decimal)0.00)
+				if (entry.Amount != 0m)
 				{
 					// Invert changes the entry object itself, so that entry stays inverted
 					// afterwards.

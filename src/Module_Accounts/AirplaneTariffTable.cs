@@ -153,7 +153,7 @@ namespace FO.Module_Accounts
 		{
 			string tariffCode = DataUtility.ConvertField<string>(row, colTariffCode);
 			FO.Module_Lists.TariffRow tariff = GlobalLists.TariffList.TableList.GetTariff(tariffCode);
-			if ((object)tariff != null)
+			if (tariff != null)
 			{
 				row[colValidFrom] = tariff[colValidFrom.ColumnName];
 				row[colValidTo] = tariff[colValidTo.ColumnName];

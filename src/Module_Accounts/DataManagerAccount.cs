@@ -7,7 +7,6 @@ using System.Data;
 using System.Data.Common;
 using System.Text;
 
-using Entity = FO.Data.EntityDataColumn;
 using CommandParam = FO.Data.CommandParam;
 using FO.Data;
 using FO.Gen;

@@ -477,8 +477,7 @@ namespace FO.Module_Accounts
 		{
 			var tbl = new DataTable();
 			RunInDataContext(ctx => ctx.FillTable("SELECT AirplaneID FROM tblAirplane WHERE CamoOrgID=@CID", tbl, CommandParam.Int("@CID", camoAccountID)));
-			var array = tbl.AsEnumerable().Select( r => r.Field<int>("AirplaneID")).ToArray();
-			return array;
+			return tbl.AsEnumerable().Select( r => r.Field<int>("AirplaneID")).ToArray();
 		}
 
 		public int[] GetMaintenanceTaskUsage(System.Collections.Generic.IEnumerable<int> taskIds)

@@ -455,7 +455,7 @@ namespace FO.Module_Accounts
             // caller receives 0.
             if (tariff == null) { return 0; }
             
-            decimal voluntaryHours = new decimal();
+            decimal voluntaryHours = 0m;
             var lastPeriod = WorkActivityPeriodManager.GetLastPeriod(year);
             if (lastPeriod != null)
                 { 

@@ -3,7 +3,6 @@
 using System;
 using System.Data;
 
-using Entity = FO.Data.EntityDataColumn;
 
 using FO.Data;
 using FO.Module_MainBooks;

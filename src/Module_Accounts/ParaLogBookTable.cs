@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data;
 
-using Entity = FO.Data.EntityDataColumn;
 using FO.Data;
 #endregion
 

@@ -14,7 +14,7 @@ namespace FO.Module_Calendar
         /// </summary>
         public static bool AccountHasPermissionToDetails(this Appointment apt, int accountId)
         {
-            if (apt.GetLabelId() == 2)
+            if (apt.GetLabelId() == EntityCalendarEvent.LabelIdAirplaneReservation)
             {
                 return apt.AccountHasPermissionToReservationDetails(accountId);
             }

@@ -322,10 +322,7 @@ namespace FO.Module_Calendar
         public IEnumerable<CalendarToAccountRow> GetAccountsToCalendar(int calendarId)
         {
             // Account rows marked as deleted are skipped.
-            var r2 = _tblAccounts.AsEnumerable().UndeletedRows().Cast<CalendarToAccountRow>();
-
-            var r3 = r2.Where(r => r.CalendarID == calendarId);
-            return r3;
+            return _tblAccounts.AsEnumerable().UndeletedRows().Cast<CalendarToAccountRow>().Where(r => r.CalendarID == calendarId);
         }
 
 

@@ -13,7 +13,7 @@ namespace FO.Module_Calendar
         /// </summary>
         public static readonly CalendarEventTypeInfo Generic = new CalendarEventTypeInfo(CalendarEventType.Generic)
         {
-            LabelId = 0
+            LabelId = EntityCalendarEvent.LabelIdGenericEvent
         };
 
         /// <summary>
@@ -21,7 +21,7 @@ namespace FO.Module_Calendar
         /// </summary>
         public static readonly CalendarEventTypeInfo AirplaneReservation = new CalendarEventTypeInfo(CalendarEventType.AirplaneReservation)
         {
-            LabelId = 2
+            LabelId = EntityCalendarEvent.LabelIdAirplaneReservation
         };
 
         /// <summary>

@@ -285,9 +285,8 @@ namespace FO.Module_Calendar
         #region RunCheckNextReservations
         private void RunCheckNextReservations(DataContext ctx, int label, int airplaneId, DateTime endDate, params int[] excludeIds)
         {
-            // Only reservations (label 2) take part in aircraft limit checks, so other labels skip
-            // the recheck.
-            if (label == 2)
+            // Only reservations take part in aircraft limit checks, so other labels skip the recheck.
+            if (label == EntityCalendarEvent.LabelIdAirplaneReservation)
             {
                 RecheckAirplaneReservations(airplaneId, endDate, ctx, excludeIds);
             }

@@ -53,8 +53,7 @@ namespace FO.Module_Lists
 			var colToSearch = fnColumnToSearch(TableList);
 			var colWithValue = fnColumnWithValue(TableList);
 
-			var result = TableList.UndeletedRows().Where(r => EqualityComparer<TIn>.Default.Equals(r.Field<TIn>(colToSearch), val)).Select(r => (object)r[colWithValue]).FirstOrDefault();
-			return result;
+			return TableList.UndeletedRows().Where(r => EqualityComparer<TIn>.Default.Equals(r.Field<TIn>(colToSearch), val)).Select(r => r[colWithValue]).FirstOrDefault();
 		}
 
 

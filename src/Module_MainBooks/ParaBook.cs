@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Linq;
 using FO;
 using FO.Data;
-using Ext=FO.Module_Accounts;
 using FO.Gen;
 using FO.Module_Accounts;
 using System.Windows.Forms;

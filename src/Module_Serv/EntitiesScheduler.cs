@@ -87,7 +87,7 @@ namespace FO.Module_Serv
         /// </summary>
         public void SetStartAndEndFields()
         {
-            var rows = this.UndeletedRows().Where(r => r.Field<int>(this.colLabel) == 2);
+            var rows = this.UndeletedRows().Where(r => r.Field<int>(this.colLabel) == ServCalendarLabels.LabelIdServOrder);
             foreach (DataRow row in rows)
             {
                 if (row[colDateStart] != DBNull.Value)

@@ -144,10 +144,9 @@ namespace FO.Module_Serv
       _tblDependencies.Clear();
       _schedulerStorage.AppointmentDependencies.Items.Clear();
 
-      // Label 2 marks a service order appointment, the same value GetWorkers and GetRespWorkers
-      // test.
+      // Only service order appointments, whose label GetWorkers and GetRespWorkers test too.
       var rowOrder = from r in _tblCalendar.AsEnumerable()
-                     where r.Field<int>(_tblCalendar.colLabel) == 2
+                     where r.Field<int>(_tblCalendar.colLabel) == ServCalendarLabels.LabelIdServOrder
                      select new
                      {
                        ServOrderId = r.ConvertField<int>(_tblCalendar.colServOrderID),
@@ -210,10 +209,10 @@ namespace FO.Module_Serv
       // Other labels keep masterID 0, so only workers stored under master 0 are returned.
       switch (label)
       {
-        case 0: // event
+        case ServCalendarLabels.LabelIdGeneric: // event
           masterID = apt.GetServEventID();
           break;
-        case 2: // service order
+        case ServCalendarLabels.LabelIdServOrder:
           // Service order workers are keyed by plan item, while responsible workers are keyed by
           // order ID.
           masterID = apt.GetPlanItemID();
@@ -221,7 +220,7 @@ namespace FO.Module_Serv
       }
 
       // Event workers are kept apart from plan-item workers, whose IDs may be the same numbers.
-      TableServCalendarWorkers tblWorkers = label == 0 ? _tblEventWorkers : _tblWorkers;
+      TableServCalendarWorkers tblWorkers = label == ServCalendarLabels.LabelIdGeneric ? _tblEventWorkers : _tblWorkers;
       var wids = (from row in tblWorkers.AsEnumerable()
                   where row.Field<int>(tblWorkers.colMasterID) == masterID
                   select row.Field<int>(tblWorkers.colWorkerID)).ToList();
@@ -262,7 +261,7 @@ namespace FO.Module_Serv
       string res = string.Empty;
 
       int label = apt.GetLabelId();
-      if (label == 2) // service order
+      if (label == ServCalendarLabels.LabelIdServOrder)
       {
         // Responsible workers are keyed by service order ID, not by plan item.
         int masterID = apt.GetServOrderID();

@@ -120,7 +120,7 @@ namespace FO.Module_Stores
 
             //dple § 15 odst. 1 zákona o spotřebních daních: ...pro naftu, petrolej a plynný olej 
             //    7) spočívající v násobení spotřební daní ve výši 11 Kč/l
-            decimal noAerialWorkRecalc = (consumTaxRow.RefueledNoAerialWork + consumTaxRow.SoldWithConsumTax) / new decimal(10000,0,0,false,1);
+            decimal noAerialWorkRecalc = (consumTaxRow.RefueledNoAerialWork + consumTaxRow.SoldWithConsumTax) / 1000.0m;
             consumTaxRow.NoAerialWorkRecalc = EntityConsumTax.RoundConsumTaxRecalc(noAerialWorkRecalc);
 
             // Example: 1.80 × tariff 12.5 = 22.5, which RoundConsumTaxAmount raises to 23.

@@ -41,7 +41,7 @@ namespace FO.Users
             TransportFindText = true;
             NavTreeSettings = new List<NavTreeItemSettings>();
             // Initial UI culture LCID, used until the user picks a language.
-            LanguageUILCID = 1029;
+            LanguageUILCID = Globalization.GlobalizationManager.LCID_CZECH;
             LanguageShowSelectionAtStartup = true;
             ZK50 = false;
             // Default e-mail texts come from the module resources; a value stored in the profile

@@ -150,15 +150,12 @@ namespace FO.Module_School
         }
 
         /// <summary>
-        /// The photo is removed from the store after the folder is deleted, so it is kept if the
-        /// delete fails.
+        /// The photo is removed from the store before the folder is deleted.
         /// </summary>
         public override void DeleteEntity()
         {
-            string photo = TableTrainingFolder.colPhotoImgName.GetValue<string>();
+            TableTrainingFolder.DeletePhotoFromStore();
             _dm.DeleteTrainingFolder(this);
-            if (!string.IsNullOrEmpty(photo))
-                ImageStoreManager.DeleteImage(photo);
             GlobalLists.TrainingFolderList.Refresh();
         }
 

@@ -197,7 +197,7 @@ namespace FO.Module_Accounts
 					UpdateEntityTable(ds.TableAcro, ds.TableAcro.colAirplaneToAcroID, ctx.Conn, ctx.Trans);
 					UpdateEntityTable(ds.TableInitialStates, ds.TableInitialStates.colAirplaneInitialStateID, ctx.Conn, ctx.Trans);
 					UpdateEntityTable(ds.TableAggregates, ds.TableAggregates.colAirplaneToAggregateID, ctx.Conn, ctx.Trans);
-					UpdateEntityTable(ds.TableAggregates, ds.TableAggregates.colAirplaneToAggregateID, ctx.Conn, ctx.Trans);
+					UpdateEntityTable(ds.TableFlightTime, ds.TableFlightTime.colAirplaneToYearID, ctx.Conn, ctx.Trans);
 					UpdateEntityTable(ds.TableDefects, ds.TableDefects.colTechnicalLogBookDefectID, ctx.Conn, ctx.Trans);
 					UpdateEntityTable(ds.TableParaPriceLists, ds.TableParaPriceLists.colAirplaneToParaPriceListID, ctx.Conn, ctx.Trans);
 					UpdateEntityTable(ds.TableParaPriceListsItems, ds.TableParaPriceListsItems.colAirplaneToParaPriceListItemID, ctx.Conn, ctx.Trans);

@@ -111,12 +111,12 @@ namespace FO.Module_Accounts
             DataRow totalsRow = null;
 
             // Check for having alternate TMG account records from other source book
-            if (this.LoadAlternateTmg(accountID, ctx) == true)
+            // Only rows of TMG aircraft kinds are taken from the other book, so its other
+            // flights stay out of this log book; with no TMG airplane nothing is taken.
+            int[] tmgKinds = this.LoadAlternateTmg(accountID, ctx) ? AircraftCategory.TMG.GetAirplaneIDs() : new int[0];
+            if (tmgKinds.Length > 0)
             {
                 // Append all tmg rows from the other book
-                int[] tmgKinds = AircraftCategory.TMG.GetAirplaneIDs();
-                // Only rows of TMG aircraft kinds are taken from the other book, so its other
-                // flights stay out of this log book.
                 manager.GetLogBookRawData(tblSource, accountID, this.TmgAlternateTableName, this.DateFrom, this.DateTo, ctx, tmgKinds);
             }
 
@@ -137,6 +137,14 @@ namespace FO.Module_Accounts
 
             // Load summary by flight kind
             manager.LoadSummaries(_tblSummaryByKind, _tblSummaryByType, accountID, this.DateFrom, this.DateTo, this.UseBlockTimes, ctx, new string[] { this.SourceBookTableName });
+            if (tmgKinds.Length > 0)
+            {
+                // The merged TMG flights count in the summaries too, read as LoadSummaries reads a book.
+                DataTable tblTmg = new DataTable();
+                manager.GetLogBookRawData(tblTmg, accountID, this.TmgAlternateTableName, DateTime.MinValue, this.DateTo, ctx, tmgKinds);
+                manager.LoadFlightTimeByKindFromMainBook(_tblSummaryByKind, tblTmg, accountID, this.DateFrom, this.DateTo, this.UseBlockTimes, ctx);
+                manager.LoadFlightTimeByTypeFromMainBook(_tblSummaryByType, tblTmg, accountID, this.DateFrom, this.DateTo, this.UseBlockTimes, ctx);
+            }
         }
 
 

@@ -400,6 +400,7 @@ namespace FO.Module_MainBooks
 		{
 			// A deleted row leaves the height sum, so every remaining jump's share and price must
 			// be redistributed.
+			_sum = null;
 			RecalacTimeShares();
 			base.OnRowDeleted(e);
 		}

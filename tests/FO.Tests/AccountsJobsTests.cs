@@ -59,7 +59,9 @@ namespace FO.Tests
                 Assert.Contains("<AccountName>Z-142</AccountName>", shown);
                 Assert.Contains("<TariffCode>A</TariffCode>", shown);
                 Assert.Equal("2", Save(fo, "EntityAirplane", "<tblAccount><AccountID>2</AccountID></tblAccount>"
-                    + "<tblAirplaneToAerodrome><AirplaneToAerodromeID>-1</AirplaneToAerodromeID><AirplaneID>1</AirplaneID><AerodromeID>7</AerodromeID></tblAirplaneToAerodrome>"));
+                    + "<tblAirplaneToAerodrome><AirplaneToAerodromeID>-1</AirplaneToAerodromeID><AirplaneID>1</AirplaneID><AerodromeID>7</AerodromeID></tblAirplaneToAerodrome>"
+                    + "<tblAirplaneToYear><AirplaneToYearID>-1</AirplaneToYearID><AirplaneID>1</AirplaneID><Year>2020</Year><ThisYearTime>90</ThisYearTime></tblAirplaneToYear>"));
+                Assert.Equal(90L, fo.Sql(Period, "SELECT ThisYearTime FROM tblAirplaneToYear WHERE AirplaneID=1"));
                 Assert.Equal(1L, fo.Sql(Period, "SELECT COUNT(*) FROM tblAirplaneToAerodrome WHERE AirplaneID=1"));
                 string twice = fo.Fails("save", "EntityAirplane", fo.WriteFile("twice.xml", "<EntityAirplane><tblAccount><AccountID>2</AccountID></tblAccount>"
                     + "<tblAirplaneToTariff><AirplaneToTariffID>-1</AirplaneToTariffID><AirplaneID>1</AirplaneID><TariffCode>A</TariffCode></tblAirplaneToTariff>"
@@ -529,7 +531,13 @@ namespace FO.Tests
                 Assert.Contains("\tM1\t", lines[1]);
                 string[] head = lines[2].Split('\t');
                 Assert.Equal("60", lines[3].Split('\t')[Array.IndexOf(head, "SumHours")]);
+                fo.Sql(Period, "UPDATE tblPeople SET TmgToGldLogbook=1 WHERE AccountID=1");
+                fo.Sql(Period, "UPDATE tblAirplaneKind SET CategoryID=1");
+                fo.Sql(Period, "UPDATE tblEngineBook SET PilotMode=0");
                 Assert.Equal(2, fo.Ok("pilot-logbook", "glider", "1").Split('\n').Length);
+                fo.Sql(Period, "UPDATE tblAirplaneKind SET CategoryID=2");
+                lines = fo.Ok("pilot-logbook", "glider", "1").Split('\n');
+                Assert.Equal("60", lines[3].Split('\t')[Array.IndexOf(lines[2].Split('\t'), "SumHours")]);
                 Assert.Equal(1, fo.Run("pilot-logbook", "unknown", "1").ExitCode);
             }
         }

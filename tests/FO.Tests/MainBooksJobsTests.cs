@@ -264,6 +264,8 @@ namespace FO.Tests
                 Assert.Contains(ds.GetEntries(), e => e.AccountId == 2 && e.Amount != 0);
                 ds.TableSettlement.Rows[0].Delete();
                 Assert.DoesNotContain(ds.GetEntries(), e => e.AccountId == 2 && e.Amount != 0);
+                ds.TableParaBookJump.Rows[0].Delete();
+                Assert.Equal(20m, ((ParaBookJumpTableRow)ds.TableParaBookJump.Rows[1]).TimeShare);
             }
         }
 
